@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.Debug: writes to the console; exceptions are also kept in UnityStandIn.Player.Errors.
+using System;
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        /// <summary>When false, plain logs are not written (warnings, errors and exceptions still are).</summary>
+        public static bool isDebugBuild { get { return true; } }
+        public static bool logEnabled = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
+
+        public static void Log(object message) { if (logEnabled) Console.WriteLine(message); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogWarning(object message) { if (logEnabled) Console.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+        public static void LogException(Exception exception)
+        {
+            UnityStandIn.Player.Errors.Add(exception);
+            Console.Error.WriteLine(exception);
+        }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
+        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
+    }
+}
