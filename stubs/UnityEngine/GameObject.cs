@@ -93,6 +93,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform) && !(transform is RectTransform)) UseRectTransform();
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -102,6 +103,18 @@ namespace UnityEngine
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             if (Running && c is Behaviour b) b.Wake();
             return c;
+        }
+
+        /// <summary>As Unity does when a UI component is added: the Transform becomes a RectTransform in place.</summary>
+        void UseRectTransform()
+        {
+            var old = transform;
+            var rect = new RectTransform { gameObject = this };
+            old.CopyTo(rect);
+            rect.parentValue = old.parentValue;
+            if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = rect;
+            foreach (var child in old.children) { child.parentValue = rect; rect.children.Add(child); }
+            components[0] = rect;
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

@@ -81,6 +81,10 @@ namespace UnityEngine
             if (obj == null) return;
             UnityStandIn.Player.ScheduleDestroy(obj, t);
         }
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {

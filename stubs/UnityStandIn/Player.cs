@@ -68,6 +68,7 @@ namespace UnityStandIn
                     destroys.Remove(d);
                     if (d.Key != null) Object.DestroyImmediate(d.Key);
                 }
+            InputState.EndFrame();
         }
 
         /// <summary>Steps frames until the given seconds of game time have passed.</summary>
@@ -121,6 +122,7 @@ namespace UnityStandIn
             lock (posted) posted.Clear();
             Errors.Clear();
             Time.Reset();
+            InputState.Reset();
             UnityEngine.SceneManagement.SceneManager.Reset();
         }
 

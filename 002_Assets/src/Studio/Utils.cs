@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace Studio
 {
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>Parses JSON: objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, numbers long or double.</summary>
         public static Dictionary<string, object> JsonToDictionary(string json)
@@ -52,6 +55,131 @@ namespace Studio
             catch (OverflowException) { return default(T); }
             catch (ArgumentException) { return default(T); }
             return default(T);
+        }
+            public static bool ToBool(this int value)
+        {
+            return value != 0;
+        }
+
+        public static int ToInt(this object value)
+        {
+            if (value == null) return 0;
+            if (value is string s)
+            {
+                int result;
+                return int.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0;
+            }
+            return Convert.ToInt32(value, CultureInfo.InvariantCulture);
+        }
+
+        public static Vector2 ToVector2(string value)
+        {
+            if (string.IsNullOrEmpty(value)) return Vector2.zero;
+            var parts = value.Trim('(', ')', ' ').Split(',');
+            float x = parts.Length > 0 ? float.Parse(parts[0].Trim(), CultureInfo.InvariantCulture) : 0f;
+            float y = parts.Length > 1 ? float.Parse(parts[1].Trim(), CultureInfo.InvariantCulture) : 0f;
+            return new Vector2(x, y);
+        }
+
+        public static string GetGameOS()
+        {
+            switch (Application.platform)
+            {
+                case RuntimePlatform.Android:
+                    return "android";
+                case RuntimePlatform.IPhonePlayer:
+                    return "ios";
+                case RuntimePlatform.WebGLPlayer:
+                    return "webgl";
+                default:
+                    return Application.platform.ToString().ToLower();
+            }
+        }
+
+        public static string GenerateFakeVersionForWeb()
+        {
+            return "v=" + DateTime.Now.Ticks;
+        }
+
+        public static void OpenURL(string url)
+        {
+            Application.OpenURL(url);
+        }
+
+        public static string DictionaryToJson(Dictionary<string, object> data)
+        {
+            return JsonConvert.SerializeObject(data);
+        }
+
+        public static string DeepTrace(Dictionary<string, object> data)
+        {
+            return JsonConvert.SerializeObject(data, Formatting.Indented);
+        }
+
+        public static string ToMoneyFormat(this long value)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static string ToQuantityFormat(long value, bool isShort)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static string GetTimeFormatString(long seconds)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static string GetDeviceUniqueIdentifier()
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void ClearAllChild(Transform parent)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void SetLayer(GameObject go, string layerName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static class SimpleEncryptDecrypt
+        {
+            const string Marker = "#BCENC#";
+            const string Key = "bc_simple_key";
+
+            public static bool HasEncrypt(string content)
+            {
+                return content != null && content.StartsWith(Marker, StringComparison.Ordinal);
+            }
+
+            public static string Encrypt(string content)
+            {
+                if (content == null) return null;
+                return Marker + Convert.ToBase64String(Xor(Encoding.UTF8.GetBytes(content)));
+            }
+
+            public static string Decrypt(string content)
+            {
+                if (!HasEncrypt(content)) return content;
+                return Encoding.UTF8.GetString(Xor(Convert.FromBase64String(content.Substring(Marker.Length))));
+            }
+
+            static byte[] Xor(byte[] data)
+            {
+                var key = Encoding.UTF8.GetBytes(Key);
+                for (int i = 0; i < data.Length; i++)
+                    data[i] ^= key[i % key.Length];
+                return data;
+            }
+        }
+
+        public static List<object> ToListObject<T>(this List<T> list)
+        {
+            return Studio.Utility.SUtils.ToListObject(list);
         }
     }
 }

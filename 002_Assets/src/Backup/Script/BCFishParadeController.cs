@@ -1,7 +1,6 @@
 using Studio.BC;
 using UiParticles;
 using UnityEngine;
-using FTLanguage;
 using UnityEngine.UI;
 
 namespace Studio.BC

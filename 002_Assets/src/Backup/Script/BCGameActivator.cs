@@ -4,11 +4,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Studio.BC;
-using Studio.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using FTLanguage;
-using Studio.Audio;
 
 namespace Studio.BC
 {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Studio;
 using Studio.BC;
-using ObjectExtension;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -17,7 +17,7 @@ namespace Studio.BC
             ID = data.ID;
             if (Text != null && data.Localize.Length > 0)
             {
-                Text.text = Studio.BC.LanguageManager.api.GetKey(data.Localize);
+                Text.text = LanguageManager.api.GetKey(data.Localize);
             }
 
             Studio.BC.BCCache.Api.GetButtonPrefabAsync(data.IconName, (prefab => {
@@ -52,7 +52,7 @@ namespace Studio.BC
             ID = data.ID;
             if (Text != null && data.Localize.Length > 0)
             {
-                Text.text = Studio.BC.LanguageManager.api.GetKey(data.Localize);
+                Text.text = LanguageManager.api.GetKey(data.Localize);
             }
             IconTrans.sizeDelta = data.Size;
             if(data.Asset2d.Length > 0) {

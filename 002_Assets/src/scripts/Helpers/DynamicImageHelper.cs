@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public class BCAvatarCellView : WELRALIX.DynamicScroller.DynamicScrollerCellView
+    public class BCAvatarCellView : TTBT.DynamicScroller.DynamicScrollerCellView
     {
         public BCDynamicImage Image;
         public GameObject goTick;

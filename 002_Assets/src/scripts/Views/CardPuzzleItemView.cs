@@ -2,7 +2,7 @@ namespace Studio.BC
 {
     using UnityEngine;
     using UnityEngine.UI;
-    using WELRALIX.DynamicScroller;
+    using TTBT.DynamicScroller;
 
     public class CardPuzzleItemView : DynamicScrollerCellView
     {

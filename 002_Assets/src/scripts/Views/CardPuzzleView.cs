@@ -3,7 +3,7 @@ namespace Studio.BC
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;
-    using WELRALIX.DynamicScroller;
+    using TTBT.DynamicScroller;
 
     public class CardPuzzleView : MonoBehaviour, IDynamicScrollerDelegate
     {

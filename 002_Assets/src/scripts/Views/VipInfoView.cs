@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Studio.BC;
-using Studio.Utility.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Studio.BC;
-using GameLayer;
 namespace Studio.BC
 {
     public class BCConfig
@@ -156,6 +155,7 @@ namespace Studio.BC
         public void ResetGunBulletDelay()
         {
             ListSpeedEffect.Clear();
+            M_BulletDelay_Multiple = 1f;
             M_BulletDelay = M_BulletDelay_Origin;
         }
 

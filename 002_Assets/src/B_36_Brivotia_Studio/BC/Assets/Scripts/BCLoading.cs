@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Studio.Sound;
 using UnityEngine.UI;
 using UnityEngine;
 using Newtonsoft.Json;

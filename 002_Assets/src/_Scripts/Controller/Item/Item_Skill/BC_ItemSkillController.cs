@@ -2,7 +2,7 @@ namespace Studio.BC
 {
     using System;
     using System.Collections.Generic;
-    using WELRALIX.DynamicScroller;
+    using TTBT.DynamicScroller;
     using UnityEngine;
     using UnityEngine.UI;
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public class DailyWheelVIPItemView : WELRALIX.DynamicScroller.DynamicScrollerCellView
+    public class DailyWheelVIPItemView : TTBT.DynamicScroller.DynamicScrollerCellView
     {
         public Text2 VIPTxt;
         public Text2 PercentTxt;

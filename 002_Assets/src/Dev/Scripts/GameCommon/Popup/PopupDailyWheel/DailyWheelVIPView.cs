@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WELRALIX.DynamicScroller;
+using TTBT.DynamicScroller;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -58,7 +58,7 @@ namespace Studio
             text += subfixText;
         }
 
-        public void SetLocalize(string key, string[] tokens = null)
+        public void SetLocalize(string key, params string[] tokens)
         {
             LocalizeId = key;
             Tokens = tokens == null ? Tokens : tokens.ToList();
@@ -68,7 +68,7 @@ namespace Studio
 
 
         }
-        public void SetTokens(string[] tokens)
+        public void SetTokens(params string[] tokens)
         {
             Tokens = tokens == null ? new List<string>() : tokens.ToList();
             text = (tokens == null || tokens.Length == 0) ? LanguageManager.api.GetKey(LocalizeId) : LanguageManager.api.GetKey(LocalizeId, tokens);

@@ -2,7 +2,6 @@
 
 using System;
 using System.Linq;
-using Assets.Scripts.BC.Common;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;

@@ -43,7 +43,7 @@ namespace Studio.BC
 			
 			Warning.SetActive(BCConfig.Api.IsReview);
 			
-			if (BCConfig.Api.ResourceConfigType == RESOURCE_CONFIG_TYPE.LOCAL)
+			if (BCConfig.Api.ResourceConfigType == EnumResourceConfigType.Local)
 			{
 				gameObject.AddComponent<BCCode>();
 			}

@@ -1,6 +1,6 @@
 using Studio;
 using Studio.BC;
-using WELRALIX.DynamicScroller;
+using TTBT.DynamicScroller;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Studio;
 using Studio.BC;
-using WELRALIX.DynamicScroller;
+using TTBT.DynamicScroller;
 using UnityEngine;
 
 public class WeeklyEventData

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Studio.BC;
-using WELRALIX.DynamicScroller;
+using TTBT.DynamicScroller;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,12 @@
+namespace Studio.BC
+{
+    public enum EnumFriendAction
+    {
+        AcceptRequest,
+        SendRequest,
+        DenyRequest,
+        ReceiveGift,
+        SendGift,
+        UnFriend
+    }
+}

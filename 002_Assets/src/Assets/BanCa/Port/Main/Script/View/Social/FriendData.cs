@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace Studio.BC
+{
+    public partial class FriendData
+    {
+        public bool IsUpdatedFriendList;
+        public List<FriendCellData> ListFriend = new List<FriendCellData>();
+        public Dictionary<string, object> RawData;
+
+        public FriendData(Dictionary<string, object> data)
+        {
+            RawData = data;
+        }
+    }
+}

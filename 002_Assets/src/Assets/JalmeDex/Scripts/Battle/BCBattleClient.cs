@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCBattleClient : BCSmartFoxClient
+    {
+        private static BCBattleClient _api = null;
+        public static BCBattleClient Api
+        {
+            get
+            {
+                if (_api == null)
+                {
+                    GameObject newObj = new GameObject("_BCBattleClient");
+                    _api = newObj.AddComponent<BCBattleClient>();
+                    DontDestroyOnLoad(newObj);
+                }
+                return _api;
+            }
+        }
+    }
+}

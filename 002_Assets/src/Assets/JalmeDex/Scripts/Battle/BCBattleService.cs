@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+
+namespace Studio.BC
+{
+    public partial class BCBattleService : BCBaseService
+    {
+        private static BCBattleService _api;
+
+        public static BCBattleService Api
+        {
+            get
+            {
+                if (_api == null)
+                {
+                    _api = new BCBattleService();
+                }
+
+                return _api;
+            }
+        }
+
+        public override void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ChangeSecretKeys(Dictionary<string, object> data)
+        {
+            SecretKeys.Clear();
+            SecretKeys.Add("key1", Utils.Get<string>(data, "key1"));
+            SecretKeys.Add("key2", Utils.Get<string>(data, "key2"));
+            SecretKeys.Add("key3", Utils.Get<string>(data, "key3"));
+        }
+
+        public void SendRequest(string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(command, keyValuePairs);
+        }
+
+        public void SendRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(onComplete, command, keyValuePairs);
+        }
+
+        public void SendBroadcastReady(Action<Dictionary<string, object>> onComplete)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SendFishGameStart(Action<Dictionary<string, object>> onComplete, int fishID, int fishGameID, long currentGold)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SendFishGamePlay(Action<Dictionary<string, object>> onComplete, int oneTwoThreeID, long currentGold)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SendFishGameQuit(Action<Dictionary<string, object>> onComplete, long currentGold)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SendChangeGunIngame(Action<Dictionary<string, object>> onComplete, int gunID)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

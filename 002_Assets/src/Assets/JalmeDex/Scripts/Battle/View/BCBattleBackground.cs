@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCBattleBackground : MonoBehaviour
+    {
+        public void BackgroundFadeAway(bool isFade)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCBattleLeaderBoardView : MonoBehaviour
+    {
+        public void HideLeaderBoard()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCRoomQuestView : MonoBehaviour
+    {
+        public void RoomQuestInit(int questId, int questTargetId, int currentQuantity, int maxQuantity, int bossId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void RoomQuestUpdate(int questId, int questTargetId, int currentQuantity, int maxQuantity, int reward)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

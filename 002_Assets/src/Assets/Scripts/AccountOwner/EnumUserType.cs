@@ -1,0 +1,9 @@
+namespace Studio.BC
+{
+    public enum EnumUserType
+    {
+        Normal,
+        Facebook,
+        Trial
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+
+namespace Studio.BC
+{
+    public partial class PlayerBaseInfo
+    {
+        public int PlayerId;
+        public string Nick;
+        public long Gold;
+        public long Gem;
+        public long Ticket;
+        public long Medal;
+        public long Charm;
+        public int Level;
+        public int LevelExp;
+        public int LevelTotalExp;
+        public int VIPLevel;
+        public int VIPExp;
+        public int VipLevelTotalExp;
+        public int Active_Gun;
+        public int Active_GunGroup;
+        public int Active_Wing;
+        public int AchievementTitleID;
+        public string Avatar;
+        public int AvatarBorder;
+        public Dictionary<int, long> WingActiveList = new Dictionary<int, long>();
+
+        public void Parse(Dictionary<string, object> data)
+        {
+            PlayerId = Utils.Get<int>(data, "PlayerId", true);
+            Nick = Utils.Get<string>(data, "Nick", true);
+            Gold = Utils.Get<long>(data, "Gold", true);
+            Gem = Utils.Get<long>(data, "gem", true);
+            Ticket = Utils.Get<long>(data, "ticket", true);
+            Medal = Utils.Get<long>(data, "medal", true);
+            Charm = Utils.Get<long>(data, "charm", true);
+            Level = Utils.Get<int>(data, "Level", true);
+            LevelExp = Utils.Get<int>(data, "Exp", true);
+            LevelTotalExp = Utils.Get<int>(data, "level_total_exp", true);
+            VIPLevel = Utils.Get<int>(data, "vip_level", true);
+            VIPExp = Utils.Get<int>(data, "vip_exp", true);
+            VipLevelTotalExp = Utils.Get<int>(data, "vip_level_total_exp", true);
+            Active_Gun = Utils.Get<int>(data, "Active_Gun", true);
+            Active_GunGroup = Utils.Get<int>(data, "Active_GunGroup", true);
+            Active_Wing = Utils.Get<int>(data, "Active_Wing", true);
+            AchievementTitleID = Utils.Get<int>(data, "AchievementTitleID", true);
+            Avatar = Utils.Get<string>(data, "Avatar", true);
+            AvatarBorder = Utils.Get<int>(data, "AvatarBorder", true);
+            WingActiveList = new Dictionary<int, long>();
+            var wings = Utils.Get<Dictionary<string, object>>(data, "WingActiveList");
+            if (wings != null)
+            {
+                foreach (var wing in wings)
+                {
+                    WingActiveList[wing.Key.ToInt()] = Utils.Get<long>(wings, wing.Key, true);
+                }
+            }
+        }
+
+        public long GetCurencyFromType(EnumChargeUnit unit)
+        {
+            switch (unit)
+            {
+                case EnumChargeUnit.Gold:
+                    return Gold;
+                case EnumChargeUnit.Diamond:
+                    return Gem;
+                default:
+                    throw new ArgumentOutOfRangeException("unit", unit, null);
+            }
+        }
+
+        public void UpdateExpValueEquiment(Dictionary<string, object> data)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

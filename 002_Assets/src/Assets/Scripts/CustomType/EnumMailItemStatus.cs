@@ -1,0 +1,7 @@
+namespace Studio.BC
+{
+    public enum EnumMailItemStatus
+    {
+        
+    }
+}

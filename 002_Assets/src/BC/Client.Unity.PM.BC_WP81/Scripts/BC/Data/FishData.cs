@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class FishData
+    {
+
+
+        public FishData Parse(Dictionary<string, object> data)
+        {
+            return this;
+        }
+    }
+}

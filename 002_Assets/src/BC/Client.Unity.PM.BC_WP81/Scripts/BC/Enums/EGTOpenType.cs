@@ -1,0 +1,9 @@
+namespace Studio.BC
+{
+    public enum EGTOpenType
+    {
+        EGT,
+        GOLD,
+        GEM
+    }
+}

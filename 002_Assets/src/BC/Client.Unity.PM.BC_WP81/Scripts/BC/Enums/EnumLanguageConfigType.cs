@@ -1,0 +1,8 @@
+namespace Studio.BC
+{
+    public enum EnumLanguageConfigType
+    {
+        vn,
+        en
+    }
+}

@@ -1,0 +1,10 @@
+namespace Studio.BC
+{
+    public enum EnumResourceConfigType
+    {
+        Dev,
+        QC,
+        Online,
+        Local
+    }
+}

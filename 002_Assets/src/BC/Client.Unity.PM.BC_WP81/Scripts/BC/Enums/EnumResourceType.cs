@@ -1,0 +1,8 @@
+namespace Studio.BC
+{
+    public enum EnumResourceType
+    {
+        Internal,
+        Local
+    }
+}

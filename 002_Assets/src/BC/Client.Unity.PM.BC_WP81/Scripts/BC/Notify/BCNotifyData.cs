@@ -1,0 +1,6 @@
+namespace Studio.BC
+{
+    public partial class BCNotifyData
+    {
+    }
+}

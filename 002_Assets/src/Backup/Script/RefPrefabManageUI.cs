@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class RefPrefabManageUI : MonoBehaviour
+    {
+        public GameObject objectReference;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Studio.BC
+{
+    public enum FISH_STATE
+    {
+        SWIM,
+        DIE,
+        DISAPEAR
+    }
+}

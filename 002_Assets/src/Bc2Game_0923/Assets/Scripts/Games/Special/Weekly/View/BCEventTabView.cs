@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCEventTabView : MonoBehaviour
+    {
+        public GameObject NotifyGo;
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+
+namespace Studio.BC
+{
+    public partial class BCExternalService : BCBaseService
+    {
+        private static BCExternalService _api;
+
+        public static BCExternalService Api
+        {
+            get
+            {
+                if (_api == null)
+                {
+                    _api = new BCExternalService();
+                }
+
+                return _api;
+            }
+        }
+
+        public override void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void LoginRaw(string ip, int port, string zone, int serverId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ChangeSecretKeys(Dictionary<string, object> data)
+        {
+            SecretKeys.Clear();
+            SecretKeys.Add("key1", Utils.Get<string>(data, "key1"));
+            SecretKeys.Add("key2", Utils.Get<string>(data, "key2"));
+            SecretKeys.Add("key3", Utils.Get<string>(data, "key3"));
+        }
+
+        public void SendRequest(string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(command, keyValuePairs);
+        }
+
+        public void SendRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(onComplete, command, keyValuePairs);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Studio.BC
+{
+    public partial class BCPKService : BCBaseService
+    {
+        private static BCPKService _api;
+
+        public static BCPKService Api
+        {
+            get
+            {
+                if (_api == null)
+                {
+                    _api = new BCPKService();
+                }
+
+                return _api;
+            }
+        }
+    }
+}

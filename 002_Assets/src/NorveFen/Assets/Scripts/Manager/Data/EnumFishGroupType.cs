@@ -1,0 +1,12 @@
+namespace Studio.BC
+{
+    public enum EnumFishGroupType
+    {
+        Normal,
+        BlackHole,
+        Bomb,
+        King,
+        Lighting,
+        Wheel
+    }
+}

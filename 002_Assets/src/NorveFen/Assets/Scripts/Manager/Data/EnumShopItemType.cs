@@ -1,0 +1,7 @@
+namespace Studio.BC
+{
+    public enum EnumShopItemType
+    {
+        skill_item
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class SkillHintData
+    {
+        public int id;
+
+        public SkillHintData Parse(Dictionary<string, object> data)
+        {
+            id = Utils.Get<int>(data, "id", true);
+            return this;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class SuiteDropRateData
+    {
+        public int SuiteDropRateId;
+        public List<ItemBaseData> ListItem = new List<ItemBaseData>();
+
+        public SuiteDropRateData(Dictionary<string, object> data)
+        {
+            Parse(data);
+        }
+
+        public void Parse(Dictionary<string, object> data)
+        {
+            SuiteDropRateId = Utils.Get<int>(data, "SuiteDropRateId", true);
+            ListItem = new List<ItemBaseData>();
+            var listItemList = Utils.Get<List<object>>(data, "ListItem");
+            if (listItemList != null)
+            {
+                foreach (var item in listItemList)
+                {
+                    ListItem.Add(new ItemBaseData(item as Dictionary<string, object>));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Studio
+{
+    public static partial class BaseLoader2
+    {
+        public static bool IsInternalResource;
+        public static bool HasStreamingAsset;
+        public static bool EncryptFileName;
+        public static bool IsCheckUpdate;
+    }
+}

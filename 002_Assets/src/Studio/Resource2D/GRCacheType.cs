@@ -1,0 +1,10 @@
+namespace Studio.Resource2D
+{
+    public enum GRCacheType
+    {
+        NoCache,
+        RamCache,
+        RamPersistent,
+        Disk
+    }
+}

@@ -1,0 +1,10 @@
+namespace Studio.Resource2D
+{
+    public enum GRIStatus
+    {
+        Free,
+        Error,
+        Complete,
+        TempRam
+    }
+}

@@ -1,0 +1,8 @@
+namespace Studio.Resource2D
+{
+    public enum GRPreloadType
+    {
+        None,
+        Preload
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Studio.Resource2D
+{
+    public partial class GRText : AGameResource
+    {
+        public string Text;
+        public Action<string> onComplete;
+
+        public override GRType type
+        {
+            get { return GRType.Text; }
+        }
+    }
+}

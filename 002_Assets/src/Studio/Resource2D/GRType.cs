@@ -1,0 +1,9 @@
+namespace Studio.Resource2D
+{
+    public enum GRType
+    {
+        Unknown,
+        Text,
+        Image
+    }
+}

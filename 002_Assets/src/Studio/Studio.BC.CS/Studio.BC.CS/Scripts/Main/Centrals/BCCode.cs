@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Studio.BC
+{
+    public partial class BCCode : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Studio.BC
+{
+    public enum EnumIngameSkillType
+    {
+        GUN_SKILL,
+        EFFECT_SKILL,
+        EFFECT_SKILL_CONTROLLER
+    }
+}

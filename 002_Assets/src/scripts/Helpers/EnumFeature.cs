@@ -1,0 +1,32 @@
+namespace Studio.BC
+{
+    public enum EnumFeature
+    {
+        None,
+        Inventory,
+        Quest,
+        Mail,
+        Friend,
+        Event,
+        LeaderBoard,
+        Weapon,
+        Charge,
+        Shop,
+        Setting,
+        Help,
+        Gift,
+        BanCa,
+        ThachDau,
+        MiniGame,
+        ShowUserInfo,
+        CardPuzzle,
+        FacebookFanpage,
+        EGT,
+        TreasureWheel,
+        UserInfoQuest,
+        UserInfo,
+        ChallengeContent,
+        ChallengeLeaderboard,
+        ChallengeReward
+    }
+}

@@ -1,0 +1,8 @@
+namespace Studio.BC
+{
+    public enum EQUIPMENT_TYPE
+    {
+        GUN = 1,
+        WING = 2
+    }
+}

@@ -1,0 +1,32 @@
+// The Player: does Unity's part for the game. Starts the stand-in server, builds the first scene, runs frames and reads commands.
+using System;
+using System.IO;
+using GameServer;
+
+namespace BCPlayer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var settings = new ServerSettings();
+            string script = null;
+            foreach (var arg in args)
+            {
+                if (arg == "--maintain") settings.Maintain = true;
+                else if (arg == "--force-update") settings.ForceUpdate = true;
+                else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
+                else script = arg;
+            }
+            string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");
+            using (var session = new Session(data, settings, Console.Out))
+            {
+                var input = script == null ? Console.In : new StreamReader(script);
+                string line;
+                while ((line = input.ReadLine()) != null)
+                    if (!session.Execute(line)) break;
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,203 @@
+// The Player's session: the stand-in server, the first scene "BCLoading" built as the scene would hold it, frames and commands.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using GameServer;
+using Studio.BC;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandIn;
+
+namespace BCPlayer
+{
+    public class Session : IDisposable
+    {
+        public const float FrameTime = 1f / 30f;
+        public readonly StandInServer Server;
+        readonly TextWriter output;
+
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null)
+        {
+            this.output = output ?? TextWriter.Null;
+            UnityStandIn.Player.Reset();
+            Application.persistentDataPath = dataPath;
+            Server = new StandInServer(settings);
+            Server.Start();
+            Application.LoadLevelHook = LoadScene;
+            LoadScene("BCLoading");
+        }
+
+        void LoadScene(string name)
+        {
+            if (name != "BCLoading") throw new ArgumentException("Only the first scene, BCLoading, is built: " + name);
+            SceneManager.LoadScene(name);
+            BuildFirstScene();
+        }
+
+        /// <summary>The "BCLoading" scene: a GameObject with GameActivator and its inspector values.</summary>
+        void BuildFirstScene()
+        {
+            var go = new GameObject("GameActivator");
+            go.SetActive(false);
+            go.AddComponent<RectTransform>();
+            var activator = go.AddComponent<GameActivator>();
+            activator.ConfigUrlType = EnumConfigType.Online;
+            activator.ServiceConfigLink = Server.ServiceConfigUrl;
+            activator.ServiceConfigLink_Release = Server.ServiceConfigUrl;
+            activator.ServiceConfigLink_Egt = Server.ServiceConfigUrl;
+            activator.ResourceConfigType = EnumResourceConfigType.Online;
+            activator.DefaultLanguage = EnumLanguageConfigType.vn;
+            activator.Resource = EnumResourceType.Local;
+            activator.IsShowChangeLanguage = true;
+            activator.IsShowSignUp = true;
+            activator.IsShowLoginFacebook = true;
+            activator.IsShowQuickPlay = true;
+            activator.IsShowIap = false;
+            activator.IsPreloadPrefabs = true;
+            Prefabs.Fill(go);
+            go.SetActive(true);
+        }
+
+        public void Frames(int count) { for (int i = 0; i < count; i++) UnityStandIn.Player.Step(FrameTime); }
+
+        /// <summary>Runs frames for the given seconds of game time, pausing a little between them so the servers can answer.</summary>
+        public void Wait(float seconds)
+        {
+            var frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime));
+            for (int i = 0; i < frames; i++)
+            {
+                Frames(1);
+                System.Threading.Thread.Sleep(2);
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds, up to the given seconds; frames run with real pauses so network answers arrive.</summary>
+        public bool WaitUntil(Func<bool> condition, float seconds = 10f)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (DateTime.UtcNow < end)
+            {
+                Frames(1);
+                if (condition()) return true;
+                System.Threading.Thread.Sleep(5);
+            }
+            return condition();
+        }
+
+        /// <summary>The active GameObject at PATH (root name, then child names), or null.</summary>
+        public GameObject Find(string path)
+        {
+            var parts = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (var root in UnityStandIn.Player.Roots.Where(r => r != null && r.name == parts[0] && r.activeInHierarchy))
+            {
+                var t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+
+        GameObject Require(string path)
+        {
+            var go = Find(path);
+            if (go == null) throw new ArgumentException("No active object at " + path);
+            return go;
+        }
+
+        public void Click(string path)
+        {
+            var button = Require(path).GetComponent<Button>();
+            if (button == null || !button.interactable) throw new ArgumentException("No interactable Button at " + path);
+            button.onClick.Invoke();
+            Frames(1);
+        }
+
+        public void Type(string path, string text)
+        {
+            var field = Require(path).GetComponent<InputField>();
+            if (field == null) throw new ArgumentException("No InputField at " + path);
+            field.text = text;
+            Frames(1);
+        }
+
+        public void Hold(float x, float y, float seconds)
+        {
+            InputState.MousePosition = new Vector3(x, y, 0f);
+            InputState.PressMouse(0);
+            Wait(seconds);
+            InputState.ReleaseMouse(0);
+            Frames(1);
+        }
+
+        public void Key(string name)
+        {
+            var key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+            InputState.PressKey(key);
+            Frames(1);
+            InputState.ReleaseKey(key);
+            Frames(1);
+        }
+
+        /// <summary>The screen as text: the active hierarchy, with each Text's text, each InputField's text and the buttons.</summary>
+        public string Dump(string path = null)
+        {
+            var sb = new StringBuilder();
+            var roots = path == null ? UnityStandIn.Player.Roots.Where(r => r != null && r.activeInHierarchy).ToList() : new[] { Require(path) }.ToList();
+            foreach (var r in roots) Dump(r.transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Dump(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            var text = t.GetComponent<Text>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.Append(": \"").Append(text.text).Append('"');
+            var input = t.GetComponent<InputField>();
+            if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
+            var button = t.GetComponent<Button>();
+            if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+            sb.AppendLine();
+            foreach (Transform child in t) Dump(child, depth + 1, sb);
+        }
+
+        /// <summary>Runs one command line; false on quit.</summary>
+        public bool Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+            var inv = CultureInfo.InvariantCulture;
+            try
+            {
+                switch (parts[0])
+                {
+                    case "frames": Frames(int.Parse(parts[1], inv)); break;
+                    case "wait": Wait(float.Parse(parts[1], inv)); break;
+                    case "click": Click(parts[1]); break;
+                    case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+                    case "tap": Hold(float.Parse(parts[1], inv), float.Parse(parts[2].Split(' ')[0], inv), 0f); break;
+                    case "hold":
+                        var rest = parts[2].Split(' ');
+                        Hold(float.Parse(parts[1], inv), float.Parse(rest[0], inv), float.Parse(rest[1], inv));
+                        break;
+                    case "key": Key(parts[1]); break;
+                    case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
+                    case "quit": return false;
+                    default: output.WriteLine("unknown command: " + parts[0]); break;
+                }
+            }
+            catch (ArgumentException e) { output.WriteLine(e.Message); }
+            foreach (var e in UnityStandIn.Player.Errors) output.WriteLine("exception: " + e.Message);
+            UnityStandIn.Player.Errors.Clear();
+            return true;
+        }
+
+        public void Dispose()
+        {
+            Application.LoadLevelHook = null;
+            Server.Dispose();
+        }
+    }
+}

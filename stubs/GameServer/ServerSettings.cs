@@ -1,0 +1,20 @@
+// Stand-in for the game's servers: the settings of one stand-in server process.
+namespace GameServer
+{
+    public enum ServiceConfigMode { Normal, Empty, ErrorCode, Down }
+
+    public class ServerSettings
+    {
+        /// <summary>Address the server binds to and names in its URLs: loopback.</summary>
+        public string Host = "127.0.0.1";
+        /// <summary>HTTP port; 0 takes a free one.</summary>
+        public int Port;
+        public ServiceConfigMode ServiceConfig = ServiceConfigMode.Normal;
+        public bool Maintain;
+        public string MaintainTitle = "Bảo trì";
+        public string MaintainMessage = "Máy chủ đang bảo trì, vui lòng quay lại sau.";
+        public bool ForceUpdate;
+        public string ForceUpdateMessage = "Đã có phiên bản mới, vui lòng cập nhật.";
+        public string ForceUpdateUrl = "https://example.invalid/update";
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine.Camera: maps screen to world by the stand-in's rule "one world unit is one screen pixel", the screen centre looking at the camera's position.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public sealed class Camera : Behaviour
+    {
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+
+        /// <summary>The first enabled camera tagged "MainCamera" in the scene, or null.</summary>
+        public static Camera main
+        {
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+        }
+
+        /// <summary>x,y in pixels (0,0 bottom left), z the distance along the camera's view; one pixel is one world unit.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            var local = new Vector3(position.x - Screen.width * 0.5f, position.y - Screen.height * 0.5f, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3(local.x + Screen.width * 0.5f, local.y + Screen.height * 0.5f, local.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            var s = WorldToScreenPoint(position);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
+
+        /// <summary>A ray from the screen point on the camera's plane, along the camera's view.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
+        }
+    }
+}

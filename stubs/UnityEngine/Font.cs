@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Font: a named font asset; nothing is drawn.
+namespace UnityEngine
+{
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public sealed class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+    }
+}
