@@ -184,6 +184,9 @@ namespace BCPlayer
                         break;
                     case "key": Key(parts[1]); break;
                     case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
+                    case "server":
+                        if (parts[1] == "down") Server.Stop(); else Server.Start();
+                        break;
                     case "quit": return false;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the settings of one stand-in server process.
 namespace GameServer
 {
-    public enum ServiceConfigMode { Normal, Empty, ErrorCode, Down }
+    public enum ServiceConfigMode { Normal, Empty, ErrorCode }
 
     public class ServerSettings
     {

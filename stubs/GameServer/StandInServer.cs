@@ -13,6 +13,7 @@ namespace GameServer
     public class StandInServer : IDisposable
     {
         public readonly ServerSettings Settings;
+        public readonly WebService Web = new WebService();
         HttpListener listener;
         Thread thread;
 
@@ -68,8 +69,8 @@ namespace GameServer
             int status = 200;
             string answer;
             if (path == "/service_config") answer = ServiceConfig(ctx.Request.QueryString["language"]);
+            else if (path == "/web") answer = Web.Handle(body);
             else { status = 404; answer = ""; }
-            if (answer == null) { ctx.Response.Abort(); return; }
             var bytes = Encoding.UTF8.GetBytes(answer);
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "application/json; charset=utf-8";
@@ -83,7 +84,6 @@ namespace GameServer
         {
             switch (Settings.ServiceConfig)
             {
-                case ServiceConfigMode.Down: return null;
                 case ServiceConfigMode.Empty: return "";
                 case ServiceConfigMode.ErrorCode: return JsonConvert.SerializeObject(new Dictionary<string, object> { { "code", 1 }, { "message", "config error" } });
             }

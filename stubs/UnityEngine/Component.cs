@@ -121,7 +121,10 @@ namespace UnityEngine
         {
             var m = Messages.Find(GetType(), methodName, value == null ? 0 : 1);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            var co = StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+            // As Unity does, a method that is not a coroutine is simply called.
+            var routine = m.Invoke(this, value == null ? null : new[] { value }) as IEnumerator;
+            if (routine == null) return null;
+            var co = StartCoroutine(routine);
             if (co != null) co.methodName = methodName;
             return co;
         }

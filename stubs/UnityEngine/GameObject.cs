@@ -76,12 +76,13 @@ namespace UnityEngine
             foreach (var child in transform.children.ToArray()) child.gameObject.Activate();
         }
 
+        /// <summary>OnDisable down the tree; children that were inactive themselves had nothing running.</summary>
         void Deactivate()
         {
-            if (!activeSelfValue) return;
             foreach (var c in components.ToArray())
-                if (c is Behaviour b && b.awakened && !b.isDestroyed) b.Sleep();
-            foreach (var child in transform.children.ToArray()) child.gameObject.Deactivate();
+                if (c is Behaviour b && b.running && !b.isDestroyed) b.Sleep();
+            foreach (var child in transform.children.ToArray())
+                if (child.gameObject.activeSelfValue) child.gameObject.Deactivate();
         }
 
         /// <summary>Called once a built or re-parented tree is in place: wakes what now runs.</summary>

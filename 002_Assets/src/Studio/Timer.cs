@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using UnityEngine;
 
 namespace Studio
 {
@@ -11,9 +13,21 @@ namespace Studio
             get { return _async ?? (_async = new Timer()); }
         }
 
+        /// <summary>Runs the action on the frame loop once delaySeconds of game time have passed.</summary>
         public void Call(Action action, float delaySeconds)
         {
-            throw new NotImplementedException();
+            if (action == null)
+                return;
+            CoroutineHost.Run(CallAfter(action, delaySeconds));
+        }
+
+        static IEnumerator CallAfter(Action action, float delaySeconds)
+        {
+            if (delaySeconds > 0f)
+                yield return new WaitForSeconds(delaySeconds);
+            else
+                yield return null;
+            action();
         }
     }
 }

@@ -133,7 +133,7 @@ namespace Studio
 
         public static string GetDeviceUniqueIdentifier()
         {
-            throw new NotImplementedException();
+            return SystemInfo.deviceUniqueIdentifier;
         }
 
         public static void ClearAllChild(Transform parent)

@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers: the request is built here; sending it over HTTP comes in a later step.
+// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers: real HTTP through HttpClient; completion is seen on the frame loop.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine.Networking
 {
@@ -79,8 +81,60 @@ namespace UnityEngine.Networking
             return requestHeaders.TryGetValue(name, out v) ? v : null;
         }
 
-        public UnityWebRequestAsyncOperation SendWebRequest() { throw new NotImplementedException(); }
-        public void Abort() { throw new NotImplementedException(); }
+        static readonly HttpClient client = new HttpClient();
+        CancellationTokenSource cancel;
+
+        /// <summary>Sends the request on another thread; the result and the operation's completion land at the start of a frame.</summary>
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            if (cancel != null) throw new InvalidOperationException("UnityWebRequest has already been sent.");
+            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            cancel = new CancellationTokenSource();
+            if (timeout > 0) cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
+            var message = new HttpRequestMessage(new HttpMethod(method), url);
+            if (uploadHandler != null && uploadHandler.data != null)
+            {
+                message.Content = new ByteArrayContent(uploadHandler.data);
+                message.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType ?? "application/octet-stream");
+            }
+            foreach (var h in requestHeaders)
+                if (!message.Headers.TryAddWithoutValidation(h.Key, h.Value) && message.Content != null)
+                    message.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            var token = cancel.Token;
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                Result r; string err = null; long code = 0; byte[] body = null;
+                try
+                {
+                    using (var response = await client.SendAsync(message, token))
+                    {
+                        code = (long)response.StatusCode;
+                        body = await response.Content.ReadAsByteArrayAsync(token);
+                        r = response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
+                        if (r != Result.Success) err = "HTTP/1.1 " + code + " " + response.ReasonPhrase;
+                    }
+                }
+                catch (OperationCanceledException) { r = Result.ConnectionError; err = timeout > 0 && !aborted ? "Request timeout" : "Request aborted"; }
+                catch (HttpRequestException e) { r = Result.ConnectionError; err = e.Message; }
+                catch (Exception e) when (e is InvalidOperationException || e is NotSupportedException || e is ArgumentException) { r = Result.ConnectionError; err = e.Message; }
+                UnityStandIn.Player.Post(() =>
+                {
+                    result = r; error = err; responseCode = code;
+                    if (downloadHandler != null) { downloadHandler.received = body; downloadHandler.isDone = true; }
+                    downloadProgress = uploadProgress = 1f;
+                    isDone = true;
+                    op.Complete();
+                });
+            });
+            return op;
+        }
+
+        bool aborted;
+        public void Abort()
+        {
+            aborted = true;
+            if (cancel != null) cancel.Cancel();
+        }
 
         public void Dispose()
         {

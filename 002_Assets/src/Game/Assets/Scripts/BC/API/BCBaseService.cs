@@ -16,12 +16,12 @@ namespace Studio.BC
 
         public void SendWebRequest(Action<Dictionary<string, object>> onSuccess, string command, params object[] keyValuePairs)
         {
-            throw new NotImplementedException();
+            BCWebService.Api.Send(command, keyValuePairs, onSuccess, null);
         }
 
         public void SendWebRequest(Action<Dictionary<string, object>> onSuccess, Action<Dictionary<string, object>> onError, string command, params object[] keyValuePairs)
         {
-            throw new NotImplementedException();
+            BCWebService.Api.Send(command, keyValuePairs, onSuccess, onError);
         }
 
         protected void SendServerRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)

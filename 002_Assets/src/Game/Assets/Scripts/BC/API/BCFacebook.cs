@@ -18,9 +18,12 @@ namespace Studio.BC
             }
         }
 
+        public bool IsInit { get; private set; }
+
+        /// <summary>The Facebook SDK is a sign-in service the stand-in does not rebuild: initialising it only marks it ready.</summary>
         public void Init()
         {
-            throw new NotImplementedException();
+            IsInit = true;
         }
 
         public void Login(Action<string, DateTime> onCompleteAction, string[] permissions)

@@ -12,9 +12,13 @@ namespace Studio.BC
 
         public Action<int> OnPingPongAction;
 
+        protected Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse;
+        protected Action<string, string> onDisconnect;
+
         public void RegisterDispatchEvent(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect)
         {
-            throw new NotImplementedException();
+            this.onServerResponse = onServerResponse;
+            this.onDisconnect = onDisconnect;
         }
 
         public void LogOut()

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Studio.BC
 {
@@ -16,34 +18,90 @@ namespace Studio.BC
         public Camera BattleCamera;
         public bool isLoadedIngameResource;
 
+        private const string MessageBoxPath = "Prefabs/Views/MessageBox";
+        private const string ConfirmBoxPath = "Prefabs/Views/ConfirmBox";
+        private const string LoadingViewName = "Loading";
+
+        // Open views of the stacking layers, the last opened on top: the back key closes the top one.
+        private readonly List<BaseView> _backViews = new List<BaseView>();
+
+        private void Awake()
+        {
+            Api = this;
+        }
+
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape) && _backViews.Count > 0)
+            {
+                _backViews[_backViews.Count - 1].OnBackFunction();
+            }
+        }
+
+        internal void AddBackView(BaseView view)
+        {
+            _backViews.Remove(view);
+            _backViews.Add(view);
+        }
+
+        internal void RemoveBackView(BaseView view)
+        {
+            _backViews.Remove(view);
+        }
+
         public static void ShowMessageBoxStatic(string message, Transform parent, Action onClose)
         {
-            throw new NotImplementedException();
+            GameObject prefab = Resources.Load<GameObject>(MessageBoxPath);
+            GameObject go = Instantiate(prefab, parent);
+            go.name = prefab.name;
+            go.transform.SetAsLastSibling();
+            go.GetComponent<BCMessageBox>().Init(message, onClose);
         }
 
         public static void LoadScenAddtive(string sceneName)
         {
-            throw new NotImplementedException();
+            AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+            operation.completed += (op) =>
+            {
+                GameObject prefab = Resources.Load<GameObject>("Prefabs/" + sceneName);
+                if (prefab == null)
+                {
+                    return;
+                }
+                GameObject root = Instantiate(prefab);
+                root.name = prefab.name;
+                DontDestroyOnLoad(root);
+                if (sceneName == "BC2D")
+                {
+                    Api.Main.Show("Login");
+                }
+            };
         }
 
         public void ShowLoading()
         {
-            throw new NotImplementedException();
+            System.Show(LoadingViewName);
         }
 
         public void HideLoading()
         {
-            throw new NotImplementedException();
+            System.Hide(LoadingViewName);
         }
 
         public void ShowMessageBox(string message, Action onClose = null)
         {
-            throw new NotImplementedException();
+            ShowMessageBoxStatic(message, System.transform, onClose);
         }
 
         public BCConfirmBox ShowConfirmBox(string message, Action onConfirm = null, Action onClose = null)
         {
-            throw new NotImplementedException();
+            GameObject prefab = Resources.Load<GameObject>(ConfirmBoxPath);
+            GameObject go = Instantiate(prefab, System.transform);
+            go.name = prefab.name;
+            go.transform.SetAsLastSibling();
+            BCConfirmBox confirmBox = go.GetComponent<BCConfirmBox>();
+            confirmBox.Init(message, onConfirm, onClose);
+            return confirmBox;
         }
 
         public void ShowBattle(bool isShow, Action<GameObject> onShowCompleted = null, string stateName = "Central")
@@ -63,7 +121,8 @@ namespace Studio.BC
 
         public void Reset()
         {
-            throw new NotImplementedException();
+            Popup.Hide(false, false);
+            PopupNotify.Hide(false, false);
         }
 
         public void ShowBroadcast(BroadcastInfo info)

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
@@ -7,34 +6,74 @@ namespace Studio.BC
     {
         public bool IsPreload;
 
+        private BCViewLayer _layer;
+
         protected virtual void Awake()
         {
-            throw new NotImplementedException();
+            _layer = GetComponentInParent<BCViewLayer>();
         }
 
         protected virtual void OnEnable()
         {
-            throw new NotImplementedException();
+            if (BCViewHelper.Api != null && !IsInMainLayer())
+            {
+                BCViewHelper.Api.AddBackView(this);
+            }
         }
 
         protected virtual void OnDisable()
         {
-            throw new NotImplementedException();
+            if (BCViewHelper.Api != null)
+            {
+                BCViewHelper.Api.RemoveBackView(this);
+            }
         }
 
         public virtual void OnBackFunction()
         {
-            throw new NotImplementedException();
+            Close();
         }
 
         public void Close(bool isAnimation = false, bool isDestroy = false)
         {
-            throw new NotImplementedException();
+            if (isDestroy)
+            {
+                Destroy(gameObject);
+                return;
+            }
+            BCViewLayer layer = GetLayer();
+            if (layer != null)
+            {
+                layer.Hide(gameObject.name);
+            }
+            if (gameObject.activeSelf)
+            {
+                gameObject.SetActive(false);
+            }
         }
 
         public void OnPreloadComplete()
         {
-            throw new NotImplementedException();
+            IsPreload = false;
+            if (BCViewHelper.Api != null)
+            {
+                BCViewHelper.Api.HideLoading();
+            }
+        }
+
+        private BCViewLayer GetLayer()
+        {
+            if (_layer == null)
+            {
+                _layer = GetComponentInParent<BCViewLayer>();
+            }
+            return _layer;
+        }
+
+        private bool IsInMainLayer()
+        {
+            BCViewLayer layer = GetLayer();
+            return layer != null && layer == BCViewHelper.Api.Main;
         }
     }
 }
