@@ -87,14 +87,26 @@ namespace BCPlayer
             return condition();
         }
 
-        /// <summary>The active GameObject at PATH (root name, then child names), or null.</summary>
+        /// <summary>The active GameObject at PATH (root name, then child names), or null. Where siblings share a name,
+        /// the last one is taken: it is drawn on top, so it is the one a user sees and clicks.</summary>
         public GameObject Find(string path)
         {
-            var parts = path.Trim('/').Split(new[] { '/' }, 2);
-            foreach (var root in UnityStandIn.Player.Roots.Where(r => r != null && r.name == parts[0] && r.activeInHierarchy))
+            var parts = path.Trim('/').Split('/');
+            var roots = UnityStandIn.Player.Roots.Where(r => r != null && r.name == parts[0] && r.activeInHierarchy).Select(r => r.transform);
+            foreach (var root in roots.Reverse())
             {
-                var t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                var t = root;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    Transform next = null;
+                    for (int c = t.childCount - 1; c >= 0 && next == null; c--)
+                    {
+                        var child = t.GetChild(c);
+                        if (child.name == parts[i] && child.gameObject.activeSelf) next = child;
+                    }
+                    t = next;
+                }
+                if (t != null) return t.gameObject;
             }
             return null;
         }

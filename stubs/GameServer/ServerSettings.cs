@@ -9,6 +9,8 @@ namespace GameServer
         public string Host = "127.0.0.1";
         /// <summary>HTTP port; 0 takes a free one.</summary>
         public int Port;
+        /// <summary>Socket (SmartFox) port; 0 takes a free one.</summary>
+        public int SocketPort;
         public ServiceConfigMode ServiceConfig = ServiceConfigMode.Normal;
         public bool Maintain;
         public string MaintainTitle = "Bảo trì";

@@ -13,7 +13,9 @@ namespace GameServer
     public class StandInServer : IDisposable
     {
         public readonly ServerSettings Settings;
-        public readonly WebService Web = new WebService();
+        public readonly GameState State = new GameState();
+        public readonly WebService Web;
+        public readonly SocketServer Socket;
         HttpListener listener;
         Thread thread;
 
@@ -21,6 +23,11 @@ namespace GameServer
         {
             Settings = settings ?? new ServerSettings();
             if (Settings.Port == 0) Settings.Port = FreePort(Settings.Host);
+            Socket = new SocketServer(Settings.Host, Settings.SocketPort);
+            Settings.SocketPort = Socket.Port;
+            Socket.Zones["BCGame"] = new GameZone(State);
+            Socket.Zones["BCChat"] = new ChatZone(State);
+            Web = new WebService(State, this);
         }
 
         public string BaseUrl { get { return "http://" + Settings.Host + ":" + Settings.Port; } }
@@ -42,6 +49,7 @@ namespace GameServer
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true, Name = "stand-in server" };
             thread.Start();
+            Socket.Start();
         }
 
         void Serve()
@@ -70,10 +78,11 @@ namespace GameServer
             string answer;
             if (path == "/service_config") answer = ServiceConfig(ctx.Request.QueryString["language"]);
             else if (path == "/web") answer = Web.Handle(body);
+            else if (path.StartsWith("/captcha/") && State.CaptchaText(path.Substring("/captcha/".Length)) != null) answer = State.CaptchaText(path.Substring("/captcha/".Length));
             else { status = 404; answer = ""; }
             var bytes = Encoding.UTF8.GetBytes(answer);
             ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/json; charset=utf-8";
+            ctx.Response.ContentType = path.StartsWith("/captcha/") ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
             ctx.Response.Close();
@@ -110,6 +119,12 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "limit_function", new object[]
+                    {
+                        new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },
+                        new Dictionary<string, object> { { "FunctionName", "NonBattle" }, { "Type", 1 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },
+                    }
+                },
             };
             return JsonConvert.SerializeObject(config);
         }
@@ -119,6 +134,7 @@ namespace GameServer
             var l = listener;
             listener = null;
             if (l != null) l.Close();
+            Socket.Stop();
         }
 
         public void Dispose() { Stop(); }

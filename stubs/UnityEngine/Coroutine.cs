@@ -96,7 +96,7 @@ namespace UnityEngine
         public abstract bool keepWaiting { get; }
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
+        public virtual void Reset() { throw new NotSupportedException(); }
     }
 
     public class WaitForSecondsRealtime : CustomYieldInstruction

@@ -5,7 +5,6 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Font() { }
-        public Font(string name) { this.name = name; }
+        public Font(string name = null) { this.name = name; }
     }
 }

@@ -116,9 +116,10 @@ namespace Studio
             return JsonConvert.SerializeObject(data, Formatting.Indented);
         }
 
+        /// <summary>The amount with thousands separators, e.g. 1,250,000.</summary>
         public static string ToMoneyFormat(this long value)
         {
-            throw new NotImplementedException();
+            return value.ToString("N0", CultureInfo.InvariantCulture);
         }
 
         public static string ToQuantityFormat(long value, bool isShort)

@@ -12,7 +12,9 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
-        public PointerEventData(EventSystem eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { currentEventSystem = eventSystem; }
+
+        public EventSystem currentEventSystem { get; private set; }
 
         public int pointerId { get; set; }
         public Vector2 position { get; set; }

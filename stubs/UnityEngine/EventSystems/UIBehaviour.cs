@@ -3,9 +3,11 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        /// <summary>Unity registers the graphic with its canvas here; the stand-in draws nothing, so there is nothing to register.</summary>
-        protected virtual void OnEnable() { }
-        /// <summary>Counterpart of OnEnable: nothing registered, nothing to remove.</summary>
-        protected virtual void OnDisable() { }
+        bool isEnabled;
+
+        /// <summary>Unity registers the graphic with its canvas here; the stand-in keeps whether it is active.</summary>
+        protected virtual void OnEnable() { isEnabled = true; }
+        protected virtual void OnDisable() { isEnabled = false; }
+        public virtual bool IsActive() { return isEnabled; }
     }
 }

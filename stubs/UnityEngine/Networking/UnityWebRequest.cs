@@ -45,7 +45,6 @@ namespace UnityEngine.Networking
 
         internal readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
 
-        public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)

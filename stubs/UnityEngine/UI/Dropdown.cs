@@ -13,8 +13,7 @@ namespace UnityEngine.UI
             [SerializeField] string m_Text;
             [SerializeField] Sprite m_Image;
 
-            public OptionData() { }
-            public OptionData(string text) { m_Text = text; }
+            public OptionData(string text = null) { m_Text = text; }
             public OptionData(Sprite image) { m_Image = image; }
             public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 

@@ -15,9 +15,15 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>Makes onClick the button's one click listener (set again on reuse).</summary>
         public static void AddClickListener(this Button button, string trackName, Action onClick)
         {
-            throw new NotImplementedException();
+            button.onClick.RemoveAllListeners();
+            button.onClick.AddListener(() =>
+            {
+                DebugX.Log("Click " + trackName + ": " + button.name);
+                onClick();
+            });
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Studio.BC
 {
@@ -29,14 +30,19 @@ namespace Studio.BC
         public float StartTimeClient;
         public long TimeServer;
 
+        /// <summary>Milliseconds between a server time stamp and the server's time now (estimated from GET_TIME_SERVER).</summary>
         public float GetLatency(long serverTime)
         {
-            throw new NotImplementedException();
+            long serverNow = TimeServer + (long)((Time.realtimeSinceStartup - StartTimeClient) * 1000f);
+            return Math.Max(0, serverNow - serverTime);
         }
 
         public void Logout()
         {
-            throw new NotImplementedException();
+            _accountInfo = null;
+            _player = null;
+            TimeServer = 0;
+            StartTimeClient = 0;
         }
     }
 }

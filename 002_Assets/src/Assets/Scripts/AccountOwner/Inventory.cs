@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Studio.BC
@@ -18,9 +17,20 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>UPDATE_INVENTORY: the changed items of "ListConsumable" with their new quantity; an item at 0 leaves the list.</summary>
         public void UpdateInventory(Dictionary<string, object> data)
         {
-            throw new NotImplementedException();
+            var items = Utils.Get<List<object>>(data, "ListConsumable");
+            if (items == null) return;
+            foreach (var item in items)
+            {
+                var changed = new ConsumableItemData(item as Dictionary<string, object>);
+                ListConsumable.RemoveAll(x => x.Id == changed.Id);
+                if (changed.Quantity > 0)
+                {
+                    ListConsumable.Add(changed);
+                }
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using Sfs2X.Entities.Data;
 
 namespace Studio.BC
 {
@@ -24,29 +26,87 @@ namespace Studio.BC
             BCWebService.Api.Send(command, keyValuePairs, onSuccess, onError);
         }
 
-        protected void SendServerRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
+        public void SendServerRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
         {
-            throw new NotImplementedException();
+            SFConnection.SendExtensionRequest(command, ToSFSObject(keyValuePairs), onComplete);
         }
 
-        protected void SendServerRequest(string command, params object[] keyValuePairs)
+        public void SendServerRequest(string command, params object[] keyValuePairs)
         {
-            throw new NotImplementedException();
+            SFConnection.SendExtensionRequest(command, ToSFSObject(keyValuePairs), null);
         }
 
         protected void LoginSmartFox(string ip, int port, string userName, string loginToken, int serverId, string zone, string language, string versionCode)
         {
-            throw new NotImplementedException();
+            ISFSObject loginParams = ToSFSObject(new object[] { "serverId", serverId, "language", language, "versionCode", versionCode });
+            SFConnection.Connect(ip, port, zone, userName, loginToken, loginParams, null);
         }
 
         public bool IsConnected()
         {
-            throw new NotImplementedException();
+            return SFConnection != null && SFConnection.IsConnected;
         }
 
         public void Disconnect()
         {
-            throw new NotImplementedException();
+            if (SFConnection != null)
+            {
+                SFConnection.Disconnect();
+            }
+        }
+
+        /// <summary>Key/value pairs as an SFSObject: dictionaries become SFSObjects, lists SFSArrays.</summary>
+        protected static ISFSObject ToSFSObject(object[] keyValuePairs)
+        {
+            ISFSObject data = SFSObject.NewInstance();
+            for (int i = 0; i + 1 < keyValuePairs.Length; i += 2)
+            {
+                PutValue(data, keyValuePairs[i].ToString(), keyValuePairs[i + 1]);
+            }
+            return data;
+        }
+
+        private static ISFSObject ToSFSObject(IDictionary dictionary)
+        {
+            ISFSObject data = SFSObject.NewInstance();
+            foreach (DictionaryEntry entry in dictionary)
+            {
+                PutValue(data, entry.Key.ToString(), entry.Value);
+            }
+            return data;
+        }
+
+        private static ISFSArray ToSFSArray(IEnumerable list)
+        {
+            ISFSArray array = SFSArray.NewInstance();
+            foreach (object value in list)
+            {
+                if (value == null) array.AddNull();
+                else if (value is bool) array.AddBool((bool)value);
+                else if (value is int || value is short || value is byte || value is Enum) array.AddInt(Convert.ToInt32(value));
+                else if (value is long) array.AddLong((long)value);
+                else if (value is float) array.AddFloat((float)value);
+                else if (value is double) array.AddDouble((double)value);
+                else if (value is string) array.AddUtfString((string)value);
+                else if (value is IDictionary) array.AddSFSObject(ToSFSObject((IDictionary)value));
+                else if (value is IEnumerable) array.AddSFSArray(ToSFSArray((IEnumerable)value));
+                else throw new ArgumentException("cannot send a " + value.GetType().Name);
+            }
+            return array;
+        }
+
+        private static void PutValue(ISFSObject data, string key, object value)
+        {
+            if (value == null) data.PutNull(key);
+            else if (value is bool) data.PutBool(key, (bool)value);
+            else if (value is int || value is short || value is byte || value is Enum) data.PutInt(key, Convert.ToInt32(value));
+            else if (value is long) data.PutLong(key, (long)value);
+            else if (value is float) data.PutFloat(key, (float)value);
+            else if (value is double) data.PutDouble(key, (double)value);
+            else if (value is string) data.PutUtfString(key, (string)value);
+            else if (value is IDictionary) data.PutSFSObject(key, ToSFSObject((IDictionary)value));
+            else if (value is IEnumerable) data.PutSFSArray(key, ToSFSArray((IEnumerable)value));
+            else throw new ArgumentException("cannot send " + key + " as a " + value.GetType().Name);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 
 namespace Studio.BC
@@ -20,9 +21,19 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>Connects to the chat server of the current game server and logs in with the web login token.</summary>
         public void Init()
         {
-            throw new NotImplementedException();
+            ExternalConnectionData chatServer = BCModel.Api.AccountInfo.CurrentServer.ChatServer;
+            if (string.IsNullOrEmpty(chatServer.ip))
+            {
+                DebugX.LogWarning("BCChatClient: the server names no chat server");
+                return;
+            }
+
+            ISFSObject loginParams = SFSObject.NewInstance();
+            loginParams.PutInt("serverId", chatServer.serverId);
+            Connect(chatServer.ip, chatServer.port, chatServer.zone, BCModel.Api.AccountInfo.BaseUserName, BCModel.Api.AccountInfo.LoginToken, loginParams, null);
         }
     }
 }

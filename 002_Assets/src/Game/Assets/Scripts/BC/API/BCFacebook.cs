@@ -1,4 +1,5 @@
 using System;
+using Facebook.Unity;
 
 namespace Studio.BC
 {
@@ -20,15 +21,57 @@ namespace Studio.BC
 
         public bool IsInit { get; private set; }
 
-        /// <summary>The Facebook SDK is a sign-in service the stand-in does not rebuild: initialising it only marks it ready.</summary>
         public void Init()
         {
-            IsInit = true;
+            if (FB.IsInitialized)
+            {
+                IsInit = true;
+                return;
+            }
+
+            FB.Init(() =>
+            {
+                IsInit = FB.IsInitialized;
+            });
         }
 
+        // Calls back with the access token and its expiry; an empty token when the login failed or was cancelled.
         public void Login(Action<string, DateTime> onCompleteAction, string[] permissions)
         {
-            throw new NotImplementedException();
+            if (!FB.IsInitialized)
+            {
+                FB.Init(() =>
+                {
+                    IsInit = FB.IsInitialized;
+                    LogIn(onCompleteAction, permissions);
+                });
+                return;
+            }
+
+            LogIn(onCompleteAction, permissions);
+        }
+
+        private void LogIn(Action<string, DateTime> onCompleteAction, string[] permissions)
+        {
+            FB.LogInWithReadPermissions(permissions, (ILoginResult result) =>
+            {
+                string token = string.Empty;
+                DateTime expired = DateTime.MinValue;
+                if (result == null || result.Cancelled || !string.IsNullOrEmpty(result.Error) || result.AccessToken == null)
+                {
+                    DebugX.Log("Facebook login failed: " + (result == null ? "no result" : (result.Cancelled ? "cancelled" : result.Error)));
+                }
+                else
+                {
+                    token = result.AccessToken.TokenString;
+                    expired = result.AccessToken.ExpirationTime;
+                }
+
+                if (onCompleteAction != null)
+                {
+                    onCompleteAction(token, expired);
+                }
+            });
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
+    /// <summary>The badges: every enabled BCNotifyInstance registers here, and gets the notify data of its type.</summary>
     public partial class BCNotifyController
     {
         static BCNotifyController _api;
@@ -12,9 +13,16 @@ namespace Studio.BC
             get { return _api ?? (_api = new BCNotifyController()); }
         }
 
+        readonly List<BCNotifyInstance> _instances = new List<BCNotifyInstance>();
+        readonly Dictionary<EnumNotifyType, BCNotifyData> _datas = new Dictionary<EnumNotifyType, BCNotifyData>();
+
+        /// <summary>Shows on every registered badge the notify data kept for its type.</summary>
         public void EnableAllNotify()
         {
-            throw new NotImplementedException();
+            foreach (var instance in _instances.ToArray())
+            {
+                Apply(instance);
+            }
         }
 
         public void Update(Dictionary<string, object> data)
@@ -24,12 +32,25 @@ namespace Studio.BC
 
         public void OnAddInstance(BCNotifyInstance instance)
         {
-            throw new NotImplementedException();
+            if (!_instances.Contains(instance))
+            {
+                _instances.Add(instance);
+            }
+            Apply(instance);
         }
 
         public void OnRemoveInstance(BCNotifyInstance instance)
         {
-            throw new NotImplementedException();
+            _instances.Remove(instance);
+        }
+
+        void Apply(BCNotifyInstance instance)
+        {
+            BCNotifyData data;
+            if (instance != null && _datas.TryGetValue(instance.Type, out data))
+            {
+                instance.SetData(data);
+            }
         }
     }
 }

@@ -4,13 +4,21 @@ namespace Studio.BC
 {
     public partial class BCTournamentController
     {
-        public static BCTournamentController Api;
+        static BCTournamentController _api;
+
+        public static BCTournamentController Api
+        {
+            get { return _api ?? (_api = new BCTournamentController()); }
+        }
+
+        // True from entering the tournament until leaving it.
+        bool _isInit;
 
         public BCTournamentViewController TournamentViewController;
 
         public bool IsInit()
         {
-            throw new NotImplementedException();
+            return _isInit;
         }
 
         public void Enter(Action onEntered)
@@ -20,7 +28,7 @@ namespace Studio.BC
 
         public void Leave()
         {
-            throw new NotImplementedException();
+            _isInit = false;
         }
 
         public void SetJoinTournament(int challengeId, int tournamentType)

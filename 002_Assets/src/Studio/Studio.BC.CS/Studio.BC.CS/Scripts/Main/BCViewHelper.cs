@@ -21,6 +21,9 @@ namespace Studio.BC
         private const string MessageBoxPath = "Prefabs/Views/MessageBox";
         private const string ConfirmBoxPath = "Prefabs/Views/ConfirmBox";
         private const string LoadingViewName = "Loading";
+        private const string IngameLoadingPath = "Prefabs/Views/IngameLoading";
+
+        private BCIngameLoading _ingameLoading;
 
         // Open views of the stacking layers, the last opened on top: the back key closes the top one.
         private readonly List<BaseView> _backViews = new List<BaseView>();
@@ -114,9 +117,19 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>Preloads the battle's resources behind the lobby once (BCIngameLoading, its loading screen kept hidden);
+        /// isLoadedIngameResource is set when done.</summary>
         public void IngameLoadingResource()
         {
-            throw new NotImplementedException();
+            if (isLoadedIngameResource || _ingameLoading != null)
+            {
+                return;
+            }
+            GameObject prefab = Resources.Load<GameObject>(IngameLoadingPath);
+            GameObject go = Instantiate(prefab, transform);
+            go.name = prefab.name;
+            _ingameLoading = go.GetComponent<BCIngameLoading>();
+            _ingameLoading.StartCoroutine(_ingameLoading.LoadResources());
         }
 
         public void Reset()

@@ -1,0 +1,401 @@
+// Stand-in for the game's servers: the shared state (accounts, players, inventory, captchas, online sessions) behind the web service and the game zone.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public int Uid;
+        public string UserName;
+        public string Password;
+        public string Nick;
+        public string Email = "";
+        public string Phone = "";
+        public string Cmnd = "";
+        public string Token;
+        public string DeviceId;
+        public string FacebookId;
+        public string Language = "vn";
+        public string LastTimeLogin = "";
+        public Player Player;
+    }
+
+    public class Player
+    {
+        public int PlayerId;
+        public string Nick;
+        public int Level = 1;
+        public long Exp;
+        public int Vip;
+        public long VipExp;
+        public long Gold;
+        public long Gem;
+        public long Medal;
+        public long Ticket;
+        public long Charm;
+        public int ActiveGun;
+        public int ActiveGunGroup;
+        public int ActiveWing;
+        public int AchievementTitleId;
+        public string Avatar;
+        public int AvatarBorder;
+        public readonly Dictionary<int, long> Wings = new Dictionary<int, long>();
+        /// <summary>Consumable item id → quantity.</summary>
+        public readonly Dictionary<int, int> Consumables = new Dictionary<int, int>();
+        public string Language = "vn";
+        public bool BroadcastReady;
+        public bool DailyWheelGift;
+        public string Key1, Key2, Key3;
+    }
+
+    public class GameState
+    {
+        public readonly object Sync = new object();
+        public readonly Catalogue Catalogue;
+        public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Captcha id → its text.</summary>
+        public readonly Dictionary<string, string> Captchas = new Dictionary<string, string>();
+        /// <summary>Device id → the push-notification ids it registered (notifyId, pushNotifyToken, uid).</summary>
+        public readonly Dictionary<string, Dictionary<string, object>> PushDevices = new Dictionary<string, Dictionary<string, object>>();
+        /// <summary>The game zone's logged-in sessions by user name.</summary>
+        readonly Dictionary<string, ClientSession> online = new Dictionary<string, ClientSession>(StringComparer.OrdinalIgnoreCase);
+        readonly Random random = new Random();
+        int nextUid = 1;
+        int nextPlayerId = 100001;
+        int nextCaptcha = 1;
+
+        public GameState(Catalogue catalogue = null)
+        {
+            Catalogue = catalogue ?? new Catalogue();
+            var a = AddAccount("player1", "123456", "Captain");
+            a.Email = "player1@example.com";
+            var p = CreatePlayer(a, a.Nick);
+            p.Level = 5; p.Exp = 1200; p.Gold = 50000; p.Gem = 120; p.Medal = 3; p.Ticket = 2;
+            p.Consumables[1] = 2;
+            var b = AddAccount("player2", "123456", "Sailor");
+            b.Email = "player2@example.com";
+            p = CreatePlayer(b, b.Nick);
+            p.Level = 12; p.Exp = 4000; p.Vip = 1; p.VipExp = 300; p.Gold = 250000; p.Gem = 800; p.Medal = 15; p.Ticket = 6; p.Charm = 40;
+        }
+
+        Account AddAccount(string userName, string password, string nick)
+        {
+            var account = new Account { Uid = nextUid++, UserName = userName, Password = password, Nick = nick };
+            Accounts[userName] = account;
+            return account;
+        }
+
+        string NewToken()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>Web LOGIN with user name and password; a new login token each time.</summary>
+        public Account Login(string userName, string password)
+        {
+            lock (Sync)
+            {
+                Account account;
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account)) throw new WebError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+                if (account.Password != password) throw new WebError(4, "ID_GUI_LOGIN_WRONG_PASSWORD");
+                account.Token = NewToken();
+                return account;
+            }
+        }
+
+        /// <summary>Web LOGIN as a guest: one account per device, reused next time.</summary>
+        public Account LoginDevice(string deviceId)
+        {
+            lock (Sync)
+            {
+                if (string.IsNullOrEmpty(deviceId)) throw new WebError(2, "ID_GUI_WEB_BAD_REQUEST");
+                Account account = null;
+                foreach (var a in Accounts.Values) if (a.DeviceId == deviceId && a.FacebookId == null && a.Password == null) account = a;
+                if (account == null)
+                {
+                    int uid = nextUid;
+                    account = AddAccount("guest" + uid, null, "Guest" + uid);
+                    account.DeviceId = deviceId;
+                }
+                account.Token = NewToken();
+                return account;
+            }
+        }
+
+        /// <summary>Web LOGIN with a token of the Facebook stand-in ("fbtoken-<userId>"; any other non-empty token names itself): a new account for a new id.</summary>
+        public Account LoginFacebook(string facebookToken)
+        {
+            lock (Sync)
+            {
+                if (string.IsNullOrEmpty(facebookToken)) throw new WebError(5, "ID_LOGIN_FACEBOOK_ERROR");
+                string facebookId = facebookToken.StartsWith("fbtoken-", StringComparison.Ordinal) ? facebookToken.Substring("fbtoken-".Length) : facebookToken;
+                Account account = null;
+                foreach (var a in Accounts.Values) if (a.FacebookId == facebookId) account = a;
+                if (account == null)
+                {
+                    int uid = nextUid;
+                    account = AddAccount("fb" + uid, null, "Fisher" + uid);
+                    account.FacebookId = facebookId;
+                }
+                account.Token = NewToken();
+                return account;
+            }
+        }
+
+        /// <summary>GET_CAPTCHA_INFO: a new captcha id and its text.</summary>
+        public string NewCaptcha()
+        {
+            lock (Sync)
+            {
+                string id = (nextCaptcha++).ToString();
+                Captchas[id] = random.Next(1000, 10000).ToString();
+                return id;
+            }
+        }
+
+        public string CaptchaText(string id)
+        {
+            lock (Sync)
+            {
+                string text;
+                return id != null && Captchas.TryGetValue(id, out text) ? text : null;
+            }
+        }
+
+        public Account Register(string userName, string password, string confirmPassword, string nick, string captchaId, string captcha)
+        {
+            lock (Sync)
+            {
+                if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password)) throw new WebError(6, "ID_GUI_LOGIN_EMPTY_FIELDS");
+                if (password != confirmPassword) throw new WebError(8, "ID_GUI_REGISTER_PASSWORD_NOT_MATCH");
+                if (Accounts.ContainsKey(userName)) throw new WebError(9, "ID_GUI_REGISTER_USER_EXISTS");
+                string text;
+                if (captchaId == null || !Captchas.TryGetValue(captchaId, out text) || text != captcha) throw new WebError(7, "ID_GUI_REGISTER_WRONG_CAPTCHA");
+                Captchas.Remove(captchaId);
+                return AddAccount(userName, password, string.IsNullOrEmpty(nick) ? userName : nick);
+            }
+        }
+
+        public Account ForgotPassword(string userName, string email)
+        {
+            lock (Sync)
+            {
+                Account account;
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || account.Password == null) throw new WebError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+                if (string.IsNullOrEmpty(email) || !string.Equals(account.Email, email, StringComparison.OrdinalIgnoreCase)) throw new WebError(10, "ID_GUI_FORGOT_PASSWORD_WRONG_EMAIL");
+                return account;
+            }
+        }
+
+        public Account FindByToken(string token)
+        {
+            lock (Sync)
+            {
+                if (string.IsNullOrEmpty(token)) return null;
+                foreach (var a in Accounts.Values) if (a.Token == token) return a;
+                return null;
+            }
+        }
+
+        public Account FindByPlayerId(int playerId)
+        {
+            lock (Sync)
+            {
+                foreach (var a in Accounts.Values) if (a.Player != null && a.Player.PlayerId == playerId) return a;
+                return null;
+            }
+        }
+
+        /// <summary>The game zone's login: the user name and the current web login token must match.</summary>
+        public Account ZoneLogin(string userName, string token)
+        {
+            lock (Sync)
+            {
+                Account account;
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || string.IsNullOrEmpty(token) || account.Token != token) throw new ZoneError("ID_GUI_LOGIN_TOKEN_INVALID");
+                return account;
+            }
+        }
+
+        /// <summary>CREATE_CHARACTER: a new player with the catalogue's defaults.</summary>
+        public Player CreatePlayer(Account account, string nick)
+        {
+            lock (Sync)
+            {
+                if (account.Player != null) return account.Player;
+                account.Player = new Player
+                {
+                    PlayerId = nextPlayerId++,
+                    Nick = string.IsNullOrEmpty(nick) ? account.Nick : nick,
+                    ActiveGun = Catalogue.DefaultGun,
+                    ActiveGunGroup = Catalogue.DefaultGunGroup,
+                    Avatar = Catalogue.DefaultAvatar,
+                    AvatarBorder = Catalogue.DefaultAvatarBorder,
+                    Gold = 10000,
+                    Language = account.Language,
+                };
+                NewSecretKeys(account.Player);
+                return account.Player;
+            }
+        }
+
+        void NewSecretKeys(Player p)
+        {
+            p.Key1 = Guid.NewGuid().ToString("N").Substring(0, 16);
+            p.Key2 = Guid.NewGuid().ToString("N").Substring(0, 16);
+            p.Key3 = Guid.NewGuid().ToString("N").Substring(0, 16);
+        }
+
+        /// <summary>Exp to reach the next level (stand-in rule: 1000 per level).</summary>
+        public static long LevelTotalExp(int level) { return 1000L * Math.Max(1, level); }
+
+        /// <summary>VIP exp to reach the next VIP level (stand-in rule: 1000 per VIP level).</summary>
+        public static long VipLevelTotalExp(int vip) { return 1000L * (vip + 1); }
+
+        public static long NowMs() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+
+        /// <summary>What PlayerInfo.Parse reads: time_server, playerBase (PlayerBaseInfo.Parse + key1..key3), inventory (Inventory.Parse).</summary>
+        public Dictionary<string, object> UserInfo(Account account)
+        {
+            lock (Sync)
+            {
+                var p = account.Player;
+                NewSecretKeys(p);
+                var playerBase = Resources(p);
+                playerBase["PlayerId"] = (long)p.PlayerId;
+                playerBase["Nick"] = p.Nick;
+                playerBase["Active_Gun"] = (long)p.ActiveGun;
+                playerBase["Active_GunGroup"] = (long)p.ActiveGunGroup;
+                playerBase["Active_Wing"] = (long)p.ActiveWing;
+                playerBase["AchievementTitleID"] = (long)p.AchievementTitleId;
+                playerBase["Avatar"] = p.Avatar;
+                playerBase["AvatarBorder"] = (long)p.AvatarBorder;
+                var wings = new Dictionary<string, object>();
+                foreach (var w in p.Wings) wings[w.Key.ToString()] = w.Value;
+                playerBase["WingActiveList"] = wings;
+                playerBase["key1"] = p.Key1;
+                playerBase["key2"] = p.Key2;
+                playerBase["key3"] = p.Key3;
+                return new Dictionary<string, object>
+                {
+                    { "time_server", NowMs() },
+                    { "playerBase", playerBase },
+                    { "inventory", Inventory(p) },
+                };
+            }
+        }
+
+        /// <summary>The resource keys of UPDATE_USER_RESOURCE (as BCGameController reads them), also part of playerBase.</summary>
+        static Dictionary<string, object> Resources(Player p)
+        {
+            return new Dictionary<string, object>
+            {
+                { "Gold", p.Gold },
+                { "gem", p.Gem },
+                { "medal", p.Medal },
+                { "ticket", p.Ticket },
+                { "charm", p.Charm },
+                { "Level", (long)p.Level },
+                { "Exp", p.Exp },
+                { "level_total_exp", LevelTotalExp(p.Level) },
+                { "vip_level", (long)p.Vip },
+                { "vip_exp", p.VipExp },
+                { "vip_level_total_exp", VipLevelTotalExp(p.Vip) },
+            };
+        }
+
+        /// <summary>What Inventory.Parse reads: ListConsumable, each item as the catalogue's consumable with the player's quantity.</summary>
+        Dictionary<string, object> Inventory(Player p)
+        {
+            var list = new List<object>();
+            var ids = new List<int>(p.Consumables.Keys);
+            ids.Sort();
+            foreach (var id in ids) list.Add(ConsumableItem(id, p.Consumables[id]));
+            return new Dictionary<string, object> { { "ListConsumable", list } };
+        }
+
+        Dictionary<string, object> ConsumableItem(int id, int quantity)
+        {
+            Newtonsoft.Json.Linq.JObject item;
+            var d = new Dictionary<string, object> { { "Id", (long)id }, { "quantity", (long)quantity } };
+            if (Catalogue.Consumables.TryGetValue(id, out item))
+            {
+                d["itemGroupType"] = (long)item["itemGroupType"];
+                d["shop_id"] = (long)item["shop_id"];
+                d["BaseID"] = (long)item["BaseID"];
+                d["Asset"] = (string)item["Asset"];
+                d["PriorityOrder"] = (long)item["PriorityOrder"];
+                d["SubType"] = (long)item["SubType"];
+            }
+            return d;
+        }
+
+        /// <summary>GET_EVENT_SUMMARY: listEvent with type, event_id, is_hide, isHaveGiftReceive for each event of the catalogue.</summary>
+        public Dictionary<string, object> EventSummary(Account account)
+        {
+            lock (Sync)
+            {
+                var list = new List<object>();
+                foreach (var e in Catalogue.Events)
+                {
+                    list.Add(new Dictionary<string, object>
+                    {
+                        { "type", (long)e.Key },
+                        { "event_id", (long)e.Value },
+                        { "is_hide", 0L },
+                        { "isHaveGiftReceive", account.Player != null && account.Player.DailyWheelGift ? 1L : 0L },
+                    });
+                }
+                return new Dictionary<string, object> { { "listEvent", list } };
+            }
+        }
+
+        public void SetOnline(string userName, ClientSession session)
+        {
+            lock (Sync) online[userName] = session;
+        }
+
+        public void SetOffline(string userName, ClientSession session)
+        {
+            lock (Sync)
+            {
+                ClientSession current;
+                if (online.TryGetValue(userName, out current) && current == session) online.Remove(userName);
+            }
+        }
+
+        public ClientSession Session(string userName)
+        {
+            lock (Sync)
+            {
+                ClientSession s;
+                return userName != null && online.TryGetValue(userName, out s) && s.Connected ? s : null;
+            }
+        }
+
+        /// <summary>Changes a player's gold and gems by the given deltas (not below 0) and pushes UPDATE_USER_RESOURCE to the player's session.</summary>
+        public void ChangeResources(string userName, long gold, long gem)
+        {
+            Dictionary<string, object> data;
+            lock (Sync)
+            {
+                Account account;
+                if (userName == null || !Accounts.TryGetValue(userName, out account) || account.Player == null) throw new ArgumentException("no player " + userName);
+                var p = account.Player;
+                p.Gold = Math.Max(0, p.Gold + gold);
+                p.Gem = Math.Max(0, p.Gem + gem);
+                data = Resources(p);
+            }
+            var session = Session(userName);
+            if (session != null) session.Push("UPDATE_USER_RESOURCE", data);
+        }
+
+        /// <summary>FORCE_APP KickUser: the client shows the message and logs out.</summary>
+        public void KickUser(string userName, string message)
+        {
+            var session = Session(userName);
+            if (session != null) session.Push("FORCE_APP", new Dictionary<string, object> { { "type", 0L }, { "message", message } });
+        }
+    }
+}

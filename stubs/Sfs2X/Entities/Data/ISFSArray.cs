@@ -1,0 +1,26 @@
+// Stand-in for the SmartFoxServer 2X client (Sfs2X): a typed list.
+namespace Sfs2X.Entities.Data
+{
+    public interface ISFSArray
+    {
+        int Size();
+        bool IsNull(int index);
+        void AddNull();
+        void AddBool(bool val);
+        void AddInt(int val);
+        void AddLong(long val);
+        void AddFloat(float val);
+        void AddDouble(double val);
+        void AddUtfString(string val);
+        void AddSFSObject(ISFSObject val);
+        void AddSFSArray(ISFSArray val);
+        bool GetBool(int index);
+        int GetInt(int index);
+        long GetLong(int index);
+        double GetDouble(int index);
+        string GetUtfString(int index);
+        ISFSObject GetSFSObject(int index);
+        ISFSArray GetSFSArray(int index);
+        string ToJson();
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the SmartFoxServer 2X client (Sfs2X): a user of the server.
+namespace Sfs2X.Entities
+{
+    public interface User
+    {
+        int Id { get; }
+        string Name { get; }
+    }
+}

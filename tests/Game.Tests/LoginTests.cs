@@ -1,0 +1,188 @@
+using System.IO;
+using Studio;
+using Studio.BC;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LoginTests
+    {
+        const string Login = "BC2D/Main/Login/";
+        const string Lobby = "BC2D/Main/Central/";
+
+        static BCPlayer.Session AtLogin(string dataPath = null)
+        {
+            var s = Play.Start(null, dataPath);
+            s.Until(() => s.Find(Login + "LoginButton") != null);
+            return s;
+        }
+
+        static void LogIn(BCPlayer.Session s, string user, string password)
+        {
+            s.Type(Login + "UserName", user);
+            s.Type(Login + "Password", password);
+            s.Click(Login + "LoginButton");
+        }
+
+        static string Text(BCPlayer.Session s, string path)
+        {
+            var go = s.Find(path);
+            return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        static void UntilMessage(BCPlayer.Session s, string text)
+        {
+            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == text);
+        }
+
+        static void UntilLobbyOf(BCPlayer.Session s, string nick)
+        {
+            s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == nick);
+        }
+
+        [Fact]
+        public void TwoAccountsInTurnEachSeeTheirOwnLobby()
+        {
+            using (var s = AtLogin())
+            {
+                LogIn(s, "player1", "123456");
+                UntilLobbyOf(s, "Captain");
+                Assert.Equal("5", Text(s, Lobby + "PlayerInfo/Level"));
+                Assert.Equal("50,000", Text(s, Lobby + "Charge/Gold/Value"));
+                Assert.Equal("120", Text(s, Lobby + "Charge/Diamond/Value"));
+
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find(Login + "LoginButton") != null);
+                LogIn(s, "player2", "123456");
+                UntilLobbyOf(s, "Sailor");
+                Assert.Equal("12", Text(s, Lobby + "PlayerInfo/Level"));
+                Assert.Equal("250,000", Text(s, Lobby + "Charge/Gold/Value"));
+                Assert.Equal("800", Text(s, Lobby + "Charge/Diamond/Value"));
+            }
+        }
+
+        [Fact]
+        public void AWrongPasswordShowsTheServersMessageAndAnEmptyFieldIsRefusedBeforeSending()
+        {
+            using (var s = AtLogin())
+            {
+                LogIn(s, "player1", "");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_LOGIN_EMPTY_FIELDS"));
+                s.Click("BC2D/System/MessageBox/OkButton");
+                LogIn(s, "player1", "wrong");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_LOGIN_WRONG_PASSWORD"));
+                Assert.Null(s.Find(Lobby));
+                Assert.Null(s.Server.State.Accounts["player1"].Token);
+            }
+        }
+
+        [Fact]
+        public void ANewAccountRegisteredWithItsCaptchaGoesThroughCharacterCreationToTheLobby()
+        {
+            using (var s = AtLogin())
+            {
+                const string Register = "BC2D/Popup/Register/";
+                s.Click(Login + "SignUpButton");
+                s.Until(() => !string.IsNullOrEmpty(Text(s, Register + "CaptchaText")));
+                s.Type(Register + "UserName", "newbie");
+                s.Type(Register + "NickName", "Newbie");
+                s.Type(Register + "Password", "abc123");
+                s.Type(Register + "ConfirmPassword", "abc123");
+                s.Type(Register + "Captcha", Text(s, Register + "CaptchaText"));
+                s.Click(Register + "RegisterButton");
+                s.Until(() => s.Find("BC2D/Popup/Register") == null);
+                s.Click(Login + "LoginButton");
+                UntilLobbyOf(s, "Newbie");
+                Assert.Equal("1", Text(s, Lobby + "PlayerInfo/Level"));
+            }
+        }
+
+        [Fact]
+        public void QuickPlayAndFacebookReachTheLobby()
+        {
+            using (var s = AtLogin())
+            {
+                s.Click(Login + "QuickPlayButton");
+                s.Until(() => s.Find(Lobby) != null && Text(s, Lobby + "PlayerInfo/Nick").StartsWith("Guest"));
+            }
+            using (var s = AtLogin())
+            {
+                s.Click(Login + "FacebookButton");
+                s.Until(() => s.Find(Lobby) != null && Text(s, Lobby + "PlayerInfo/Nick").StartsWith("Fisher"));
+            }
+        }
+
+        [Fact]
+        public void TheSavedLoginLogsInByItselfOnTheNextStartUntilLogout()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "bc-test-" + System.Guid.NewGuid().ToString("N"));
+            using (var s = AtLogin(data))
+            {
+                LogIn(s, "player1", "123456");
+                UntilLobbyOf(s, "Captain");
+            }
+            using (var s = Play.Start(null, data))
+            {
+                UntilLobbyOf(s, "Captain");
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find(Login + "LoginButton") != null);
+            }
+            using (var s = AtLogin(data))
+            {
+                s.Wait(2f);
+                Assert.Null(s.Find(Lobby));
+            }
+        }
+
+        [Fact]
+        public void ForgotPasswordSendsTheRequestAndShowsTheAnswer()
+        {
+            using (var s = AtLogin())
+            {
+                s.Click(Login + "ForgotPasswordButton");
+                s.Type("BC2D/Popup/ForgotPassword/UserName", "player1");
+                s.Type("BC2D/Popup/ForgotPassword/Email", "nobody@example.com");
+                s.Click("BC2D/Popup/ForgotPassword/SendButton");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_FORGOT_PASSWORD_WRONG_EMAIL"));
+                s.Type("BC2D/Popup/ForgotPassword/Email", "player1@example.com");
+                s.Click("BC2D/Popup/ForgotPassword/SendButton");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_FORGOT_PASSWORD_SENT"));
+            }
+        }
+
+        [Fact]
+        public void AGoldChangeOnTheServerUpdatesTheHeaderAndBars()
+        {
+            using (var s = AtLogin())
+            {
+                LogIn(s, "player1", "123456");
+                UntilLobbyOf(s, "Captain");
+                s.Server.State.ChangeResources("player1", 1000, 5);
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "51,000");
+                Assert.Equal("125", Text(s, Lobby + "Charge/Diamond/Value"));
+            }
+        }
+
+        [Fact]
+        public void ADroppedConnectionOrAKickShowsTheMessageThenTheLoginScreen()
+        {
+            using (var s = AtLogin())
+            {
+                LogIn(s, "player1", "123456");
+                UntilLobbyOf(s, "Captain");
+                s.Server.Socket.Drop("player1");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_CONNECTION_UNKNOWN"));
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Until(() => s.Find(Login + "LoginButton") != null);
+
+                LogIn(s, "player1", "123456");
+                UntilLobbyOf(s, "Captain");
+                s.Server.State.KickUser("player1", "Bye");
+                UntilMessage(s, "Bye");
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Until(() => s.Find(Login + "LoginButton") != null && s.Find(Lobby) == null);
+            }
+        }
+    }
+}
