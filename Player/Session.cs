@@ -196,9 +196,7 @@ namespace BCPlayer
                         break;
                     case "key": Key(parts[1]); break;
                     case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
-                    case "server":
-                        if (parts[1] == "down") Server.Stop(); else Server.Start();
-                        break;
+                    case "server": ServerCommand(parts[1], parts.Length > 2 ? parts[2] : ""); break;
                     case "quit": return false;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }
@@ -207,6 +205,25 @@ namespace BCPlayer
             foreach (var e in UnityStandIn.Player.Errors) output.WriteLine("exception: " + e.Message);
             UnityStandIn.Player.Errors.Clear();
             return true;
+        }
+
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player.</summary>
+        void ServerCommand(string verb, string args)
+        {
+            var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            switch (verb)
+            {
+                case "down": Server.Stop(); break;
+                case "up": Server.Start(); break;
+                case "gold":
+                    var amounts = a[1].Split(' ');
+                    Server.State.ChangeResources(a[0], long.Parse(amounts[0], CultureInfo.InvariantCulture), amounts.Length > 1 ? long.Parse(amounts[1], CultureInfo.InvariantCulture) : 0);
+                    break;
+                case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
+                case "drop": Server.Socket.Drop(a[0]); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER");
+            }
+            Frames(1);
         }
 
         public void Dispose()
