@@ -50,6 +50,42 @@ namespace Facebook.Unity
             }
         }
 
+        /// <summary>A Graph API call; the stand-in answers the one query the game makes, a user's picture, with a blank picture.</summary>
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null)
+        {
+            GraphResult result;
+            if (!IsInitialized)
+            {
+                result = new GraphResult(null, "FB.Init() has not been called");
+            }
+            else if (method != HttpMethod.GET || !query.Contains("/picture"))
+            {
+                result = new GraphResult(null, "The stand-in answers only picture queries: " + query);
+            }
+            else
+            {
+                result = new GraphResult(new Texture2D(50, 50) { name = query }, null);
+            }
+
+            if (callback != null)
+            {
+                callback(result);
+            }
+        }
+
+        private class GraphResult : IGraphResult
+        {
+            public GraphResult(Texture2D texture, string error)
+            {
+                Texture = texture;
+                Error = error;
+            }
+
+            public Texture2D Texture { get; private set; }
+            public string Error { get; private set; }
+            public bool Cancelled { get { return false; } }
+        }
+
         // The local test user's id: made once (15 digits, as Facebook ids look) and kept in the player's data folder.
         private static string LocalUserId()
         {

@@ -1,6 +1,15 @@
-// Stand-in for the Facebook Unity SDK's result interfaces (IResult, ILoginResult): the members BCFacebook reads.
+// Stand-in for the Facebook Unity SDK's result interfaces (IResult, ILoginResult, IGraphResult): the members the game reads.
+using UnityEngine;
+
 namespace Facebook.Unity
 {
+    public enum HttpMethod { GET, POST, DELETE }
+
+    public interface IGraphResult : IResult
+    {
+        Texture2D Texture { get; }
+    }
+
     public interface IResult
     {
         string Error { get; }

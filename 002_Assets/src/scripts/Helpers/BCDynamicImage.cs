@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Networking;
+using Facebook.Unity;
 using UnityEngine.UI;
 
 namespace Studio.BC
@@ -9,7 +9,7 @@ namespace Studio.BC
     /// <summary>An Image whose sprite is chosen at run time: art by name from Sprites/, or a Facebook user's picture.</summary>
     public partial class BCDynamicImage : MonoBehaviour
     {
-        const string FacebookPictureUrl = "https://graph.facebook.com/{0}/picture?type=large";
+        const string FacebookPictureQuery = "/{0}/picture?type=large";
 
         public EnumDynamicImageType Type { get; set; }
 
@@ -61,33 +61,15 @@ namespace Studio.BC
                 DebugX.LogWarning("BCDynamicImage: no facebook id for the avatar");
                 return;
             }
-            if (!gameObject.activeInHierarchy)
+            FB.API(string.Format(FacebookPictureQuery, facebookId), HttpMethod.GET, result =>
             {
-                DebugX.LogWarning("BCDynamicImage: inactive, facebook avatar " + facebookId + " not loaded");
-                return;
-            }
-            StopAllCoroutines();
-            StartCoroutine(LoadFacebookAvatar(facebookId));
-        }
-
-        IEnumerator LoadFacebookAvatar(string facebookId)
-        {
-            using (UnityWebRequest request = UnityWebRequest.Get(string.Format(FacebookPictureUrl, facebookId)))
-            {
-                yield return request.SendWebRequest();
-                if (request.result != UnityWebRequest.Result.Success)
+                if (!string.IsNullOrEmpty(result.Error) || result.Texture == null)
                 {
-                    DebugX.LogWarning("BCDynamicImage: facebook avatar " + facebookId + " failed: " + request.error);
-                    yield break;
+                    DebugX.LogWarning("BCDynamicImage: facebook avatar " + facebookId + " failed: " + result.Error);
+                    return;
                 }
-                Texture2D texture = new Texture2D(2, 2);
-                if (!texture.LoadImage(request.downloadHandler.data))
-                {
-                    DebugX.LogWarning("BCDynamicImage: facebook avatar " + facebookId + " is not an image");
-                    yield break;
-                }
-                Image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            }
+                Image.sprite = Sprite.Create(result.Texture, new Rect(0, 0, result.Texture.width, result.Texture.height), new Vector2(0.5f, 0.5f));
+            });
         }
     }
 }
