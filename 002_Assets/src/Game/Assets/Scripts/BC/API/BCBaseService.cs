@@ -26,6 +26,24 @@ namespace Studio.BC
             BCWebService.Api.Send(command, keyValuePairs, onSuccess, onError);
         }
 
+        public void ChangeSecretKeys(Dictionary<string, object> data)
+        {
+            SecretKeys.Clear();
+            SecretKeys.Add("key1", Utils.Get<string>(data, "key1"));
+            SecretKeys.Add("key2", Utils.Get<string>(data, "key2"));
+            SecretKeys.Add("key3", Utils.Get<string>(data, "key3"));
+        }
+
+        public void SendRequest(string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(command, keyValuePairs);
+        }
+
+        public void SendRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
+        {
+            SendServerRequest(onComplete, command, keyValuePairs);
+        }
+
         public void SendServerRequest(Action<Dictionary<string, object>> onComplete, string command, params object[] keyValuePairs)
         {
             SFConnection.SendExtensionRequest(command, ToSFSObject(keyValuePairs), onComplete);
