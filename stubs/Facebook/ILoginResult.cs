@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IGraphResult : IResult
     {

@@ -17,17 +17,7 @@ namespace GameServer
 
         public Dictionary<string, object> Request(ClientSession s, string cmd, Dictionary<string, object> data)
         {
-            throw new ZoneError("ID_GUI_UNKNOWN_COMMAND");
-        }
-
-        public void LoggedIn(ClientSession s)
-        {
-            // the chat zone pushes nothing after login
-        }
-
-        public void Left(ClientSession s)
-        {
-            // the chat zone keeps nothing per user
+            throw new ServerError("ID_GUI_UNKNOWN_COMMAND");
         }
     }
 }

@@ -38,13 +38,6 @@ namespace GameServer
             Send(new Dictionary<string, object> { { "t", "ext" }, { "cmd", cmd }, { "params", data ?? new Dictionary<string, object>() } });
         }
 
-        /// <summary>Tells the client why ({"t":"disconnect","reason":reason}) and closes the connection.</summary>
-        public void Kick(string reason)
-        {
-            Send(new Dictionary<string, object> { { "t", "disconnect" }, { "reason", reason } });
-            Close();
-        }
-
         internal void Send(Dictionary<string, object> message)
         {
             if (closed) return;

@@ -43,9 +43,6 @@ namespace GameServer
         public readonly Dictionary<int, long> Wings = new Dictionary<int, long>();
         /// <summary>Consumable item id → quantity.</summary>
         public readonly Dictionary<int, int> Consumables = new Dictionary<int, int>();
-        public string Language = "vn";
-        public bool BroadcastReady;
-        public bool DailyWheelGift;
         public string Key1, Key2, Key3;
     }
 
@@ -56,8 +53,6 @@ namespace GameServer
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Captcha id → its text.</summary>
         public readonly Dictionary<string, string> Captchas = new Dictionary<string, string>();
-        /// <summary>Device id → the push-notification ids it registered (notifyId, pushNotifyToken, uid).</summary>
-        public readonly Dictionary<string, Dictionary<string, object>> PushDevices = new Dictionary<string, Dictionary<string, object>>();
         /// <summary>The game zone's logged-in sessions by user name.</summary>
         readonly Dictionary<string, ClientSession> online = new Dictionary<string, ClientSession>(StringComparer.OrdinalIgnoreCase);
         readonly Random random = new Random();
@@ -97,8 +92,8 @@ namespace GameServer
             lock (Sync)
             {
                 Account account;
-                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account)) throw new WebError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
-                if (account.Password != password) throw new WebError(4, "ID_GUI_LOGIN_WRONG_PASSWORD");
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account)) throw new ServerError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+                if (account.Password != password) throw new ServerError(4, "ID_GUI_LOGIN_WRONG_PASSWORD");
                 account.Token = NewToken();
                 return account;
             }
@@ -109,7 +104,7 @@ namespace GameServer
         {
             lock (Sync)
             {
-                if (string.IsNullOrEmpty(deviceId)) throw new WebError(2, "ID_GUI_WEB_BAD_REQUEST");
+                if (string.IsNullOrEmpty(deviceId)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
                 Account account = null;
                 foreach (var a in Accounts.Values) if (a.DeviceId == deviceId && a.FacebookId == null && a.Password == null) account = a;
                 if (account == null)
@@ -128,7 +123,7 @@ namespace GameServer
         {
             lock (Sync)
             {
-                if (string.IsNullOrEmpty(facebookToken)) throw new WebError(5, "ID_LOGIN_FACEBOOK_ERROR");
+                if (string.IsNullOrEmpty(facebookToken)) throw new ServerError(5, "ID_LOGIN_FACEBOOK_ERROR");
                 string facebookId = facebookToken.StartsWith("fbtoken-", StringComparison.Ordinal) ? facebookToken.Substring("fbtoken-".Length) : facebookToken;
                 Account account = null;
                 foreach (var a in Accounts.Values) if (a.FacebookId == facebookId) account = a;
@@ -167,11 +162,11 @@ namespace GameServer
         {
             lock (Sync)
             {
-                if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password)) throw new WebError(6, "ID_GUI_LOGIN_EMPTY_FIELDS");
-                if (password != confirmPassword) throw new WebError(8, "ID_GUI_REGISTER_PASSWORD_NOT_MATCH");
-                if (Accounts.ContainsKey(userName)) throw new WebError(9, "ID_GUI_REGISTER_USER_EXISTS");
+                if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password)) throw new ServerError(6, "ID_GUI_LOGIN_EMPTY_FIELDS");
+                if (password != confirmPassword) throw new ServerError(8, "ID_GUI_REGISTER_PASSWORD_NOT_MATCH");
+                if (Accounts.ContainsKey(userName)) throw new ServerError(9, "ID_GUI_REGISTER_USER_EXISTS");
                 string text;
-                if (captchaId == null || !Captchas.TryGetValue(captchaId, out text) || text != captcha) throw new WebError(7, "ID_GUI_REGISTER_WRONG_CAPTCHA");
+                if (captchaId == null || !Captchas.TryGetValue(captchaId, out text) || text != captcha) throw new ServerError(7, "ID_GUI_REGISTER_WRONG_CAPTCHA");
                 Captchas.Remove(captchaId);
                 return AddAccount(userName, password, string.IsNullOrEmpty(nick) ? userName : nick);
             }
@@ -182,8 +177,8 @@ namespace GameServer
             lock (Sync)
             {
                 Account account;
-                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || account.Password == null) throw new WebError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
-                if (string.IsNullOrEmpty(email) || !string.Equals(account.Email, email, StringComparison.OrdinalIgnoreCase)) throw new WebError(10, "ID_GUI_FORGOT_PASSWORD_WRONG_EMAIL");
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || account.Password == null) throw new ServerError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+                if (string.IsNullOrEmpty(email) || !string.Equals(account.Email, email, StringComparison.OrdinalIgnoreCase)) throw new ServerError(10, "ID_GUI_FORGOT_PASSWORD_WRONG_EMAIL");
                 return account;
             }
         }
@@ -213,7 +208,7 @@ namespace GameServer
             lock (Sync)
             {
                 Account account;
-                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || string.IsNullOrEmpty(token) || account.Token != token) throw new ZoneError("ID_GUI_LOGIN_TOKEN_INVALID");
+                if (string.IsNullOrEmpty(userName) || !Accounts.TryGetValue(userName, out account) || string.IsNullOrEmpty(token) || account.Token != token) throw new ServerError("ID_GUI_LOGIN_TOKEN_INVALID");
                 return account;
             }
         }
@@ -233,7 +228,6 @@ namespace GameServer
                     Avatar = Catalogue.DefaultAvatar,
                     AvatarBorder = Catalogue.DefaultAvatarBorder,
                     Gold = 10000,
-                    Language = account.Language,
                 };
                 NewSecretKeys(account.Player);
                 return account.Player;
@@ -331,7 +325,7 @@ namespace GameServer
             return d;
         }
 
-        /// <summary>GET_EVENT_SUMMARY: listEvent with type, event_id, is_hide, isHaveGiftReceive for each event of the catalogue.</summary>
+        /// <summary>GET_EVENT_SUMMARY: listEvent with type, event_id and is_hide for each event of the catalogue (no gift to receive: the stand-in has no event rewards).</summary>
         public Dictionary<string, object> EventSummary(Account account)
         {
             lock (Sync)
@@ -344,7 +338,6 @@ namespace GameServer
                         { "type", (long)e.Key },
                         { "event_id", (long)e.Value },
                         { "is_hide", 0L },
-                        { "isHaveGiftReceive", account.Player != null && account.Player.DailyWheelGift ? 1L : 0L },
                     });
                 }
                 return new Dictionary<string, object> { { "listEvent", list } };

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-    public class GameZone : IZone
+    public class GameZone : ISessionZone
     {
         readonly GameState state;
 
@@ -22,7 +22,7 @@ namespace GameServer
         Account AccountOf(ClientSession s)
         {
             var account = s.State as Account;
-            if (account == null) throw new ZoneError("ID_GUI_LOGIN_TOKEN_INVALID");
+            if (account == null) throw new ServerError("ID_GUI_LOGIN_TOKEN_INVALID");
             return account;
         }
 
@@ -50,28 +50,23 @@ namespace GameServer
             {
                 case "CREATE_CHARACTER":
                     // no answer: the client's answer handler for CREATE_CHARACTER would ask again; the new player comes as GET_USER_INFO
-                    if (account.Player != null) throw new ZoneError(20, "ID_GUI_CHARACTER_EXISTS");
+                    if (account.Player != null) throw new ServerError(20, "ID_GUI_CHARACTER_EXISTS");
                     state.CreatePlayer(account, Str(data, "nick"));
                     s.Push("GET_USER_INFO", state.UserInfo(account));
                     return null;
                 case "GET_TIME_SERVER":
                     return new Dictionary<string, object> { { "time_server", GameState.NowMs() } };
                 case "BROADCAST_READY":
-                    lock (state.Sync) if (account.Player != null) account.Player.BroadcastReady = true;
                     return new Dictionary<string, object>();
                 case "LANGUAGE_CHANGE":
                     var language = Str(data, "language");
-                    if (string.IsNullOrEmpty(language)) throw new ZoneError(2, "ID_GUI_WEB_BAD_REQUEST");
-                    lock (state.Sync)
-                    {
-                        account.Language = language;
-                        if (account.Player != null) account.Player.Language = language;
-                    }
+                    if (string.IsNullOrEmpty(language)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
+                    lock (state.Sync) account.Language = language;
                     return new Dictionary<string, object> { { "language", language } };
                 case "GET_EVENT_SUMMARY":
                     return state.EventSummary(account);
             }
-            throw new ZoneError(1, "ID_GUI_UNKNOWN_COMMAND");
+            throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
         }
 
         public void Left(ClientSession s)
@@ -79,7 +74,6 @@ namespace GameServer
             var account = s.State as Account;
             if (account == null) return;
             state.SetOffline(account.UserName, s);
-            lock (state.Sync) if (account.Player != null) account.Player.BroadcastReady = false;
         }
     }
 }

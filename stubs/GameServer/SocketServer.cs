@@ -15,7 +15,7 @@ namespace GameServer
     public class SocketServer
     {
         public readonly string Host;
-        public int Port { get; private set; }
+        public readonly int Port;
         public readonly Dictionary<string, IZone> Zones = new Dictionary<string, IZone>();
         /// <summary>The lock every zone call runs under.</summary>
         public readonly object Sync = new object();
@@ -24,18 +24,11 @@ namespace GameServer
         TcpListener listener;
         int lastUserId;
 
-        /// <summary>Port 0 takes a free one now, kept for every later Start.</summary>
+        /// <summary>The port is kept for every later Start.</summary>
         public SocketServer(string host, int port)
         {
             Host = host;
             Port = port;
-            if (Port == 0)
-            {
-                var l = new TcpListener(IPAddress.Parse(host), 0);
-                l.Start();
-                Port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
-            }
         }
 
         public void Start()
@@ -54,14 +47,6 @@ namespace GameServer
             listener = null;
             if (l != null) l.Stop();
             foreach (var s in Snapshot(null)) s.Close();
-        }
-
-        /// <summary>Kicks every session logged in as userName: {"t":"disconnect","reason":reason}, then closes. Returns how many.</summary>
-        public int Kick(string userName, string reason)
-        {
-            var found = Snapshot(userName);
-            foreach (var s in found) s.Kick(reason);
-            return found.Count;
         }
 
         /// <summary>Closes every session logged in as userName without a disconnect message. Returns how many.</summary>
@@ -155,9 +140,9 @@ namespace GameServer
             try { extra = zone.Login(s, s.UserName, (string)message["pass"], JsonPlain.ToDictionary(message["params"])); }
             catch (Exception e)
             {
-                if (!(e is ZoneError)) Console.Error.WriteLine("stand-in socket server: " + zoneName + " login: " + e);
+                if (!(e is ServerError)) Console.Error.WriteLine("stand-in socket server: " + zoneName + " login: " + e);
                 Reset(s);
-                LoginError(s, e is ZoneError ? e.Message : "ID_GUI_SERVER_ERROR");
+                LoginError(s, e is ServerError ? e.Message : "ID_GUI_SERVER_ERROR");
                 return;
             }
             var answer = new Dictionary<string, object> { { "t", "login" }, { "ok", true }, { "user", s.UserName }, { "id", s.UserId }, { "zone", zoneName } };
@@ -165,7 +150,8 @@ namespace GameServer
                 foreach (var pair in extra)
                     if (!answer.ContainsKey(pair.Key)) answer[pair.Key] = pair.Value;
             s.Send(answer);
-            zone.LoggedIn(s);
+            var sessionZone = zone as ISessionZone;
+            if (sessionZone != null) sessionZone.LoggedIn(s);
         }
 
         static void LoginError(ClientSession s, string messageKey)
@@ -184,7 +170,7 @@ namespace GameServer
             else
             {
                 try { answer = zone.Request(s, cmd, data); }
-                catch (ZoneError e) { answer = new Dictionary<string, object> { { "ec", e.Code }, { "es", e.Message } }; }
+                catch (ServerError e) { answer = new Dictionary<string, object> { { "ec", e.Code }, { "es", e.Message } }; }
                 catch (Exception e)
                 {
                     Console.Error.WriteLine("stand-in socket server: " + s.Zone + " " + cmd + ": " + e);
@@ -200,9 +186,9 @@ namespace GameServer
         void Leave(ClientSession s)
         {
             IZone zone;
-            if (s.Zone != null && Zones.TryGetValue(s.Zone, out zone))
+            if (s.Zone != null && Zones.TryGetValue(s.Zone, out zone) && zone is ISessionZone)
             {
-                try { zone.Left(s); }
+                try { ((ISessionZone)zone).Left(s); }
                 catch (Exception e) { Console.Error.WriteLine("stand-in socket server: " + s.Zone + " left: " + e); }
             }
             Reset(s);

@@ -23,8 +23,8 @@ namespace GameServer
         {
             Settings = settings ?? new ServerSettings();
             if (Settings.Port == 0) Settings.Port = FreePort(Settings.Host);
+            if (Settings.SocketPort == 0) Settings.SocketPort = FreePort(Settings.Host);
             Socket = new SocketServer(Settings.Host, Settings.SocketPort);
-            Settings.SocketPort = Socket.Port;
             Socket.Zones["BCGame"] = new GameZone(State);
             Socket.Zones["BCChat"] = new ChatZone(State);
             Web = new WebService(State, this);

@@ -46,7 +46,7 @@ namespace GameServer
             {
                 lock (state.Sync) return JsonConvert.SerializeObject(new Dictionary<string, object> { { "code", 0 }, { "data", handler(data) } });
             }
-            catch (WebError e) { return Error(e.Code, e.Message); }
+            catch (ServerError e) { return Error(e.Code, e.Message); }
         }
 
         /// <summary>A refusal; "ec" repeats the code for the callers that read it (BCGameService.Register).</summary>
@@ -137,7 +137,7 @@ namespace GameServer
         object LoginGame(JObject data)
         {
             var account = state.FindByPlayerId(Int(data, "uid"));
-            if (account == null) throw new WebError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+            if (account == null) throw new ServerError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
             return new Dictionary<string, object> { { "uid", account.Player.PlayerId }, { "gameServerId", Int(data, "gameServerId") } };
         }
 
@@ -145,35 +145,26 @@ namespace GameServer
         object LanguageChange(JObject data)
         {
             var account = state.FindByToken(Str(data, "webServiceToken"));
-            if (account == null) throw new WebError(11, "ID_GUI_LOGIN_TOKEN_INVALID");
+            if (account == null) throw new ServerError(11, "ID_GUI_LOGIN_TOKEN_INVALID");
             var language = Str(data, "language");
             if (!string.IsNullOrEmpty(language)) account.Language = language;
             return new Dictionary<string, object> { { "code", 0 }, { "language", account.Language } };
         }
 
-        /// <summary>REGISTER_PUSH_NOTIFY: uid, notifyId, pushNotifyToken, deviceId are kept per device.</summary>
+        /// <summary>REGISTER_PUSH_NOTIFY: answers the registration (uid, notifyId, pushNotifyToken, deviceId); the stand-in sends no pushes.</summary>
         object RegisterPushNotify(JObject data)
         {
             var device = Str(data, "deviceId");
-            if (string.IsNullOrEmpty(device)) throw new WebError(2, "ID_GUI_WEB_BAD_REQUEST");
-            var entry = new Dictionary<string, object> { { "uid", Int(data, "uid") }, { "notifyId", Str(data, "notifyId") }, { "pushNotifyToken", Str(data, "pushNotifyToken") }, { "deviceId", device } };
-            lock (state.Sync) state.PushDevices[device] = entry;
-            return entry;
+            if (string.IsNullOrEmpty(device)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
+            return new Dictionary<string, object> { { "uid", Int(data, "uid") }, { "notifyId", Str(data, "notifyId") }, { "pushNotifyToken", Str(data, "pushNotifyToken") }, { "deviceId", device } };
         }
 
         object UpdateFirstOpen(JObject data)
         {
             var device = (string)data["deviceId"];
-            if (string.IsNullOrEmpty(device)) throw new WebError(2, "ID_GUI_WEB_BAD_REQUEST");
+            if (string.IsNullOrEmpty(device)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
             bool first = OpenedDevices.Add(device);
             return new Dictionary<string, object> { { "deviceId", device }, { "first_open", first ? 1 : 0 } };
         }
-    }
-
-    /// <summary>A refusal: its code and the localisation key of its message.</summary>
-    public class WebError : Exception
-    {
-        public readonly int Code;
-        public WebError(int code, string message) : base(message) { Code = code; }
     }
 }

@@ -1,8 +1,5 @@
-// Stand-in for LeanTween's LeanTweenType: the eases and loop kinds of a tween.
+// Stand-in for LeanTween's LeanTweenType: the eases of a tween.
 public enum LeanTweenType
 {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart,
-    easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc,
-    easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, easeSpring, easeShake,
-    punch, once, clamp, pingPong, animationCurve
+    linear, easeInBack, punch
 }

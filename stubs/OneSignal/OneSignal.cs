@@ -9,7 +9,6 @@ public static class OneSignal
 
     public enum OSInFocusDisplayOption
     {
-        None,
         InAppAlert,
         Notification
     }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace UiParticles
 {
-    public class UiParticles : MaskableGraphic
+    public class UiParticles : Graphic
     {
     }
 }

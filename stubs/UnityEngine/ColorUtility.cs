@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's ColorUtility: HTML colour strings parsed and written for real.
+// Stand-in for UnityEngine's ColorUtility: HTML colour strings parsed for real.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,19 +44,6 @@ namespace UnityEngine
             if (!uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out rgba)) return false;
             color = new Color32((byte)(rgba >> 24), (byte)(rgba >> 16), (byte)(rgba >> 8), (byte)rgba);
             return true;
-        }
-
-        public static string ToHtmlStringRGB(Color color)
-        {
-            Color32 c = color;
-            return c.r.ToString("X2", CultureInfo.InvariantCulture) + c.g.ToString("X2", CultureInfo.InvariantCulture)
-                + c.b.ToString("X2", CultureInfo.InvariantCulture);
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return ToHtmlStringRGB(color) + c.a.ToString("X2", CultureInfo.InvariantCulture);
         }
     }
 }

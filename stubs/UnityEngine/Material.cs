@@ -6,16 +6,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source)
-        {
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            color = source.color;
-            name = source.name;
-        }
 
-        public Shader shader { get; set; }
+        public Shader shader { get; private set; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 }

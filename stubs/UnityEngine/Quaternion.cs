@@ -1,12 +1,10 @@
 // Stand-in for UnityEngine's Quaternion: plain math, computed for real (Unity's ZXY Euler order).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Quaternion : IEquatable<Quaternion>, IFormattable
+    public struct Quaternion
     {
-        public const float kEpsilon = 0.000001F;
         private const double DegToRad = Math.PI / 180.0;
         private const double RadToDeg = 180.0 / Math.PI;
 
@@ -17,35 +15,7 @@ namespace UnityEngine
 
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
-
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
         // Rotation matrix (row-major, 3x3) of this quaternion, in double; exact for unnormalized input too.
         internal void ToMatrix(out double m00, out double m01, out double m02,
@@ -132,7 +102,6 @@ namespace UnityEngine
                 }
                 return new Vector3(WrapDegrees(ex), WrapDegrees(ey), WrapDegrees(ez));
             }
-            set { this = Euler(value); }
         }
 
         public static Quaternion Euler(float x, float y, float z)
@@ -160,16 +129,6 @@ namespace UnityEngine
             return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(half));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = normalized;
-            double qw = Math.Max(-1.0, Math.Min(1.0, (double)q.w));
-            angle = (float)(2.0 * Math.Acos(qw) * RadToDeg);
-            double s = Math.Sqrt(1.0 - qw * qw);
-            if (s < 1e-6) axis = new Vector3(1F, 0F, 0F);
-            else axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-        }
-
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -188,9 +147,6 @@ namespace UnityEngine
             double vx = fy * rz - fz * ry, vy = fz * rx - fx * rz, vz = fx * ry - fy * rx;
             return FromMatrix(rx, vx, fx, ry, vy, fy, rz, vz, fz);
         }
-
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
@@ -211,8 +167,6 @@ namespace UnityEngine
             return NormalizeD(cx, cy, cz, 1.0 + dot);
         }
 
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             float n = Dot(rotation, rotation);
@@ -221,65 +175,6 @@ namespace UnityEngine
         }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-        private static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1.0F);
-            return IsEqualUsingDot(dot) ? 0.0f : (float)(Math.Acos(dot) * 2.0 * RadToDeg);
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double sign = Dot(a, b) < 0F ? -1.0 : 1.0;
-            return NormalizeD(
-                a.x + (sign * b.x - a.x) * t,
-                a.y + (sign * b.y - a.y) * t,
-                a.z + (sign * b.z - a.z) * t,
-                a.w + (sign * b.w - a.w) * t);
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double ax = a.x, ay = a.y, az = a.z, aw = a.w;
-            double bx = b.x, by = b.y, bz = b.z, bw = b.w;
-            double na = Math.Sqrt(ax * ax + ay * ay + az * az + aw * aw);
-            double nb = Math.Sqrt(bx * bx + by * by + bz * bz + bw * bw);
-            if (na < 1e-12 || nb < 1e-12) return identity;
-            ax /= na; ay /= na; az /= na; aw /= na;
-            bx /= nb; by /= nb; bz /= nb; bw /= nb;
-            double cos = ax * bx + ay * by + az * bz + aw * bw;
-            if (cos < 0.0) { cos = -cos; bx = -bx; by = -by; bz = -bz; bw = -bw; }
-            double wa, wb;
-            if (cos > 0.9999995)
-            {
-                wa = 1.0 - t; wb = t;
-            }
-            else
-            {
-                double theta = Math.Acos(Math.Min(1.0, cos));
-                double sin = Math.Sin(theta);
-                wa = Math.Sin((1.0 - t) * theta) / sin;
-                wb = Math.Sin(t * theta) / sin;
-            }
-            return NormalizeD(wa * ax + wb * bx, wa * ay + wb * by, wa * az + wb * bz, wa * aw + wb * bw);
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0.0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1.0f, maxDegreesDelta / angle));
-        }
-
-        public static Quaternion Normalize(Quaternion q) { return NormalizeD(q.x, q.y, q.z, q.w); }
-        public void Normalize() { this = Normalize(this); }
-        public Quaternion normalized { get { return Normalize(this); } }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
@@ -299,24 +194,6 @@ namespace UnityEngine
                 (float)(m00 * px + m01 * py + m02 * pz),
                 (float)(m10 * px + m11 * py + m12 * pz),
                 (float)(m20 * px + m21 * py + m22 * pz));
-        }
-
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
-        public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-        public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
-        public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format)) format = "F5";
-            if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", "
-                + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
         }
     }
 }

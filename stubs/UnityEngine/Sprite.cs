@@ -1,17 +1,13 @@
-// Stand-in for UnityEngine.Sprite: a rectangle of a texture, with pivot; nothing is drawn.
+// Stand-in for UnityEngine.Sprite: a rectangle of a texture, named after it; nothing is drawn.
 namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : null };
+            return new Sprite { rect = rect, name = texture != null ? texture.name : null };
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SystemInfo: the machine's description; the device id is made once and kept under persistentDataPath.
+// Stand-in for UnityEngine.SystemInfo: the device id is made once and kept under persistentDataPath.
 using System;
 using System.IO;
 
@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class SystemInfo
     {
-        public const string unsupportedIdentifier = "n/a";
-
         /// <summary>A random id stored in persistentDataPath on first use, so it stays the same for that data folder.</summary>
         public static string deviceUniqueIdentifier
         {
@@ -21,9 +19,5 @@ namespace UnityEngine
                 return id;
             }
         }
-        public static string deviceModel { get { return "Stand-in"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
     }
 }

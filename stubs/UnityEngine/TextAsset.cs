@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset() : this(string.Empty) { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? string.Empty); }
         internal TextAsset(byte[] bytes) { data = bytes ?? new byte[0]; }
 
         public string text { get { return Encoding.UTF8.GetString(data); } }

@@ -7,13 +7,12 @@ namespace UnityEngine
     {
         const string Forbidden = "@&;:<>=?\"'/\\!#%+$,{}|^[]`";
 
-        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-        public static string EscapeURL(string s, Encoding e)
+        public static string EscapeURL(string s)
         {
             if (s == null) return null;
             if (s == string.Empty) return string.Empty;
             var sb = new StringBuilder();
-            foreach (byte b in e.GetBytes(s))
+            foreach (byte b in Encoding.UTF8.GetBytes(s))
             {
                 if (b == ' ') sb.Append('+');
                 else if (b < 32 || b > 126 || Forbidden.IndexOf((char)b) >= 0) sb.Append('%').Append(b.ToString("x2"));

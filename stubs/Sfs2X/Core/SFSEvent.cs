@@ -13,7 +13,5 @@ namespace Sfs2X.Core
         public static readonly string EXTENSION_RESPONSE = "extensionResponse";
 
         public SFSEvent(string type, IDictionary args) : base(type, args) { }
-
-        public SFSEvent(string type) : base(type, null) { }
     }
 }

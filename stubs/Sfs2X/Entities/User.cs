@@ -3,7 +3,5 @@ namespace Sfs2X.Entities
 {
     public interface User
     {
-        int Id { get; }
-        string Name { get; }
     }
 }

@@ -19,8 +19,6 @@ namespace Sfs2X.Requests
             this.parameters = parameters;
         }
 
-        public LoginRequest(string userName, string password, string zoneName) : this(userName, password, zoneName, null) { }
-
         internal override void Write(Utf8JsonWriter writer)
         {
             writer.WriteStartObject();

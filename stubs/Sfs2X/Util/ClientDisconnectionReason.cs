@@ -3,9 +3,6 @@ namespace Sfs2X.Util
 {
     public static class ClientDisconnectionReason
     {
-        public static readonly string IDLE = "idle";
-        public static readonly string KICK = "kick";
-        public static readonly string BAN = "ban";
         public static readonly string MANUAL = "manual";
         public static readonly string UNKNOWN = "unknown";
     }

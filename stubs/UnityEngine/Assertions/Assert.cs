@@ -1,23 +1,7 @@
-// Stand-in for UnityEngine.Assertions: Assert throws AssertionException when a condition fails (as with Assert.raiseExceptions).
-using System;
-
+// Stand-in for UnityEngine.Assertions: the first commit only imports the namespace and calls nothing of it.
 namespace UnityEngine.Assertions
 {
-    public class AssertionException : Exception
-    {
-        public AssertionException(string message, string userMessage) : base(userMessage == null ? message : message + "\n" + userMessage) { }
-    }
-
     public static class Assert
     {
-        public static void IsTrue(bool condition) { IsTrue(condition, null); }
-        public static void IsTrue(bool condition, string message) { if (!condition) throw new AssertionException("Value was False", message); }
-        public static void IsFalse(bool condition) { IsFalse(condition, null); }
-        public static void IsFalse(bool condition, string message) { if (condition) throw new AssertionException("Value was True", message); }
-        public static void IsNotNull(object value) { IsNotNull(value, null); }
-        public static void IsNotNull(object value, string message)
-        {
-            if (value == null || (value is Object o && o == null)) throw new AssertionException("Value was Null", message);
-        }
     }
 }

@@ -1,12 +1,7 @@
-// Stand-in for UnityEngine.Purchasing.Security: the namespace the code imports (no member of it is called yet); a validated receipt's shape.
-using System;
-
+// Stand-in for UnityEngine.Purchasing.Security: the first commit only imports the namespace and calls nothing of it.
 namespace UnityEngine.Purchasing.Security
 {
     public interface IPurchaseReceipt
     {
-        string productID { get; }
-        DateTime purchaseDate { get; }
-        string transactionID { get; }
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Purchasing: the namespace the code imports (no member of it is called yet); the kinds of product.
+// Stand-in for UnityEngine.Purchasing: the first commit only imports the namespace and calls nothing of it.
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType
+    {
+    }
 }

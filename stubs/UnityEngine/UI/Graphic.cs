@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic and MaskableGraphic: colour, material and raycast target of a UI element; nothing is drawn.
+// Stand-in for UnityEngine.UI.Graphic: colour, material and raycast target of a UI element; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -14,12 +14,5 @@ namespace UnityEngine.UI
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual Texture mainTexture { get { return m_Material != null ? m_Material.mainTexture : null; } }
-    }
-
-    public abstract class MaskableGraphic : Graphic
-    {
-        [SerializeField] bool m_Maskable = true;
-        public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
     }
 }

@@ -1,18 +1,8 @@
-// Stand-in for UnityEngine.UI.Mask and RectMask2D: whether children are clipped; nothing is drawn.
+// Stand-in for UnityEngine.UI.Mask: clips its children; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class Mask : UIBehaviour
-    {
-        [SerializeField] bool m_ShowMaskGraphic = true;
-        public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-    }
-
-    public class RectMask2D : UIBehaviour
-    {
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-    }
+    public class Mask : UIBehaviour { }
 }

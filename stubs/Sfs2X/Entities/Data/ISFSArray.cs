@@ -3,8 +3,6 @@ namespace Sfs2X.Entities.Data
 {
     public interface ISFSArray
     {
-        int Size();
-        bool IsNull(int index);
         void AddNull();
         void AddBool(bool val);
         void AddInt(int val);
@@ -14,13 +12,5 @@ namespace Sfs2X.Entities.Data
         void AddUtfString(string val);
         void AddSFSObject(ISFSObject val);
         void AddSFSArray(ISFSArray val);
-        bool GetBool(int index);
-        int GetInt(int index);
-        long GetLong(int index);
-        double GetDouble(int index);
-        string GetUtfString(int index);
-        ISFSObject GetSFSObject(int index);
-        ISFSArray GetSFSArray(int index);
-        string ToJson();
     }
 }

@@ -3,10 +3,6 @@ namespace Sfs2X.Entities.Data
 {
     public interface ISFSObject
     {
-        bool ContainsKey(string key);
-        string[] GetKeys();
-        int Size();
-        bool IsNull(string key);
         void PutNull(string key);
         void PutBool(string key, bool val);
         void PutInt(string key, int val);
@@ -14,16 +10,8 @@ namespace Sfs2X.Entities.Data
         void PutFloat(string key, float val);
         void PutDouble(string key, double val);
         void PutUtfString(string key, string val);
-        void PutIntArray(string key, int[] val);
         void PutSFSObject(string key, ISFSObject val);
         void PutSFSArray(string key, ISFSArray val);
-        bool GetBool(string key);
-        int GetInt(string key);
-        long GetLong(string key);
-        double GetDouble(string key);
-        string GetUtfString(string key);
-        ISFSObject GetSFSObject(string key);
-        ISFSArray GetSFSArray(string key);
         string ToJson();
     }
 }

@@ -54,11 +54,6 @@ namespace Sfs2X.Entities.Data
             }
         }
 
-        internal static SFSObject ParseObject(string json)
-        {
-            using (var document = JsonDocument.Parse(json)) return ReadObject(document.RootElement);
-        }
-
         internal static SFSObject ReadObject(JsonElement element)
         {
             var o = new SFSObject();

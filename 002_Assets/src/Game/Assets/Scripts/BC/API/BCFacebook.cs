@@ -19,20 +19,12 @@ namespace Studio.BC
             }
         }
 
-        public bool IsInit { get; private set; }
-
         public void Init()
         {
-            if (FB.IsInitialized)
+            if (!FB.IsInitialized)
             {
-                IsInit = true;
-                return;
+                FB.Init();
             }
-
-            FB.Init(() =>
-            {
-                IsInit = FB.IsInitialized;
-            });
         }
 
         // Calls back with the access token and its expiry; an empty token when the login failed or was cancelled.
@@ -40,11 +32,7 @@ namespace Studio.BC
         {
             if (!FB.IsInitialized)
             {
-                FB.Init(() =>
-                {
-                    IsInit = FB.IsInitialized;
-                    LogIn(onCompleteAction, permissions);
-                });
+                FB.Init(() => LogIn(onCompleteAction, permissions));
                 return;
             }
 

@@ -19,12 +19,8 @@ namespace Studio.BC
             BaseID = baseData.BaseID;
         }
 
-        public ItemData(Dictionary<string, object> data)
+        public ItemData(Dictionary<string, object> data) : this(new ItemBaseData(data))
         {
-            ItemType = (EnumItemType)Utils.Get<int>(data, "itemGroupType", true);
-            ShopId = Utils.Get<int>(data, "shop_id", true);
-            Quantity = Utils.Get<int>(data, "quantity", true);
-            BaseID = Utils.Get<int>(data, "BaseID", true);
             Id = Utils.Get<int>(data, "Id", true);
             Asset = Utils.Get<string>(data, "Asset", true);
         }

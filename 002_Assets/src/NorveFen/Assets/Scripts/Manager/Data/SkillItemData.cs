@@ -4,14 +4,12 @@ namespace Studio.BC
 {
     public partial class SkillItemData : ItemData
     {
-        public int Id;
         public string Asset_Skill;
         public bool IsEffectOnBoss;
         public bool IsEffectOnParadeFish;
 
         public SkillItemData(Dictionary<string, object> data) : base(data)
         {
-            Id = Utils.Get<int>(data, "Id", true);
             Asset_Skill = Utils.Get<string>(data, "Asset_Skill", true);
             IsEffectOnBoss = Utils.Get<bool>(data, "IsEffectOnBoss", true);
             IsEffectOnParadeFish = Utils.Get<bool>(data, "IsEffectOnParadeFish", true);

@@ -18,11 +18,6 @@ namespace Studio.BC
 
         public string Key { get; private set; }
 
-        public AudioSource Source
-        {
-            get { return _source; }
-        }
-
         /// <summary>Makes the hidden GameObject with the AudioSource (once) and returns this.</summary>
         public BCSound Init()
         {
