@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Object: names, instantiation, deferred destroy and Unity's "== null after destroy".
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     public class Object
     {
@@ -16,7 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objName; } set { objName = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return instanceId; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -33,25 +31,10 @@ namespace UnityEngine
 
         internal virtual Object CloneAsset() { return (Object)MemberwiseClone(); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Clone(original, null, true, position, rotation);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, true, position, rotation);
-        }
-        public static Object Instantiate(Object original) { return Clone(original, null, true, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
 
-        static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original, Transform parent, bool worldSpace)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -68,8 +51,6 @@ namespace UnityEngine
             foreach (var pair in map) GameObject.RemapReferences(pair.Key, pair.Value, map);
             if (parent != null) clone.transform.SetParent(parent, worldSpace);
             else GameObject.roots.Add(clone);
-            if (position.HasValue) clone.transform.position = position.Value;
-            if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             clone.OnPlaced();
             if (original is Component c) return map[c];
             return clone;
@@ -83,10 +64,7 @@ namespace UnityEngine
         }
         [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyImmediate(Object obj)
         {
             if (obj == null) return;
             obj.DestroyNow();
@@ -99,7 +77,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();
@@ -109,12 +86,6 @@ namespace UnityEngine
                 foreach (var c in go.components) if (c is T t && !c.isDestroyed) found.Add(t);
             }
             return found.ToArray();
-        }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var go in GameObject.AllActive())
-                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.isDestroyed) return c;
-            return null;
         }
     }
 }

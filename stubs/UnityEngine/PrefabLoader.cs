@@ -78,7 +78,7 @@ namespace UnityEngine
                 if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(p.PropertyType) && value.ValueKind == JsonValueKind.String)
                 {
                     var target = root.components.OfType<MonoBehaviour>().FirstOrDefault(m => Messages.Find(m.GetType(), value.GetString(), 0) != null);
-                    UnityStandIn.EventWiring.AddPersistentListener((UnityEngine.Events.UnityEventBase)p.GetValue(c), target, value.GetString());
+                    ((UnityEngine.Events.UnityEventBase)p.GetValue(c)).AddPersistentCall(target, value.GetString(), null);
                 }
                 else p.SetValue(c, Convert(value, p.PropertyType, go, root, name));
                 return;

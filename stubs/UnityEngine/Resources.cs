@@ -6,21 +6,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
-
     public static class Resources
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         static readonly string[] textExtensions = { ".json", ".txt", ".bytes" };
 
         /// <summary>The Resources folder: next to the program, as the build copies it.</summary>
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (string.IsNullOrEmpty(path)) return null;
@@ -52,14 +46,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var request = new ResourceRequest();
-            UnityStandIn.Player.Post(() => { request.asset = Load(path, type); request.Complete(); });
-            return request;
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             var dir = Path.Combine(Root, path);
@@ -67,8 +53,6 @@ namespace UnityEngine
             return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
                 .Select(n => Load<T>(Path.Combine(path, n))).Where(a => a != null).ToArray();
         }
-
-        public static void UnloadAsset(Object assetToUnload) { loaded.Remove(loaded.FirstOrDefault(p => p.Value == assetToUnload).Key ?? ""); }
 
         /// <summary>The stand-in holds no native memory: the operation is done at once.</summary>
         public static AsyncOperation UnloadUnusedAssets()

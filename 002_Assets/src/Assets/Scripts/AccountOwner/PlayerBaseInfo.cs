@@ -66,6 +66,10 @@ namespace Studio.BC
                     return Gold;
                 case EnumChargeUnit.Diamond:
                     return Gem;
+                case EnumChargeUnit.Ticket:
+                    return Ticket;
+                case EnumChargeUnit.Medal:
+                    return Medal;
                 default:
                     throw new ArgumentOutOfRangeException("unit", unit, null);
             }

@@ -4,6 +4,8 @@ namespace Studio.BC
     {
         None,
         Gold,
-        Diamond
+        Diamond,
+        Ticket,
+        Medal
     }
 }
