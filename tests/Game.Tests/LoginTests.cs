@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWrongPasswordShowsTheServersMessageAndAnEmptyFieldIsRefusedBeforeSending()
+        public void AWrongPasswordOrAnUnreachableServerShowsItsMessageAndAnEmptyFieldIsRefusedBeforeSending()
         {
             using (var s = AtLogin())
             {
@@ -74,6 +74,11 @@ namespace Game.Tests
                 UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_LOGIN_WRONG_PASSWORD"));
                 Assert.Null(s.Find(Lobby));
                 Assert.Null(s.Server.State.Accounts["player1"].Token);
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Server.Stop();
+                LogIn(s, "player1", "123456");
+                UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_WEB_CONNECTION_ERROR"));
+                Assert.Null(s.Find(Lobby));
             }
         }
 
