@@ -122,7 +122,9 @@ namespace BCPlayer
         {
             var button = Require(path).GetComponent<Button>();
             if (button == null || !button.interactable) throw new ArgumentException("No interactable Button at " + path);
-            button.onClick.Invoke();
+            // as Unity's event system does: a handler's exception is logged and the game goes on
+            try { button.onClick.Invoke(); }
+            catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
             Frames(1);
         }
 

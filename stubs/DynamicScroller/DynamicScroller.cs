@@ -1,4 +1,5 @@
-// Stand-in for the TTBT.DynamicScroller list library: a scrolling list that builds its cells through its delegate (cell creation comes later).
+// Stand-in for the TTBT.DynamicScroller list library: a list that asks its delegate for the count and builds every cell through it,
+// parenting each under the scroller (no recycling: every cell stays built until the next ReloadData).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,6 +9,9 @@ namespace TTBT.DynamicScroller
     public class DynamicScroller : MonoBehaviour
     {
         public IDynamicScrollerDelegate Delegate;
+        /// <summary>The data index the list was last jumped to, and whether the user may scroll it.</summary>
+        public int JumpedIndex;
+        public bool ScrollEnabled = true;
 
         readonly List<DynamicScrollerCellView> activeCells = new List<DynamicScrollerCellView>();
 
@@ -18,27 +22,46 @@ namespace TTBT.DynamicScroller
 
         public void ReloadData(bool keepPosition = false)
         {
-            throw new NotImplementedException();
+            foreach (var cell in activeCells)
+                if (cell != null) Destroy(cell.gameObject);
+            activeCells.Clear();
+            if (Delegate == null) return;
+            int count = Delegate.GetCellCount(this);
+            for (int i = 0; i < count; i++)
+            {
+                var cell = Delegate.GetCellView(this, i);
+                if (cell == null) continue;
+                cell.dataIndex = i;
+                cell.gameObject.SetActive(true);
+                activeCells.Add(cell);
+            }
+            if (!keepPosition) JumpedIndex = 0;
         }
 
+        /// <summary>A new cell cloned from the prefab, under the scroller, named after its index.</summary>
         public DynamicScrollerCellView GetCellView(DynamicScrollerCellView cellPrefab, int dataIndex)
         {
-            throw new NotImplementedException();
+            var cell = Instantiate(cellPrefab, transform);
+            cell.name = cellPrefab.name + "_" + dataIndex;
+            cell.dataIndex = dataIndex;
+            return cell;
         }
 
+        /// <summary>The built cell of that data index, or null.</summary>
         public DynamicScrollerCellView GetCellView(int dataIndex)
         {
-            throw new NotImplementedException();
+            return activeCells.Find(c => c != null && c.dataIndex == dataIndex);
         }
 
         public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0f, Action jumpComplete = null, float tweenTime = 0f)
         {
-            throw new NotImplementedException();
+            JumpedIndex = dataIndex;
+            if (jumpComplete != null) jumpComplete();
         }
 
         public void EnableScrollRect(bool enable)
         {
-            throw new NotImplementedException();
+            ScrollEnabled = enable;
         }
     }
 }

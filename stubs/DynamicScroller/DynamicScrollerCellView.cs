@@ -5,5 +5,7 @@ namespace TTBT.DynamicScroller
 {
     public class DynamicScrollerCellView : MonoBehaviour
     {
+        /// <summary>The index of the data this cell shows.</summary>
+        public int dataIndex;
     }
 }

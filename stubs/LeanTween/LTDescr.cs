@@ -1,5 +1,6 @@
 // Stand-in for LeanTween's LTDescr: one tween's description (its id, ease and callbacks), set up through chained setters.
 using System;
+using UnityEngine;
 
 public class LTDescr
 {
@@ -8,6 +9,10 @@ public class LTDescr
     public Action<float> onUpdateFloat;
     public Action<object> onUpdateObject;
     public Action onComplete;
+    internal GameObject gameObject;
+    internal bool hasGameObject;
+    internal float time, passed;
+    internal Action<float> apply;
 
     public LTDescr setEase(LeanTweenType easeType)
     {

@@ -121,6 +121,7 @@ namespace UnityStandIn
             destroys.Clear();
             lock (posted) posted.Clear();
             Errors.Clear();
+            LeanTween.Reset();
             Time.Reset();
             InputState.Reset();
             UnityEngine.SceneManagement.SceneManager.Reset();
