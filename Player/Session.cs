@@ -223,7 +223,9 @@ namespace BCPlayer
                     break;
                 case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
                 case "drop": Server.Socket.Drop(a[0]); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER");
+                case "challenge": Server.Challenge.SetState(int.Parse(a[0], CultureInfo.InvariantCulture), a.Length > 1 ? a[1] : ""); break;
+                case "tournament": Server.Challenge.StartTournament(int.Parse(a[0], CultureInfo.InvariantCulture), int.Parse(a[1], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE");
             }
             Frames(1);
         }

@@ -57,6 +57,8 @@ namespace GameServer
                 case "GET_TIME_SERVER":
                     return new Dictionary<string, object> { { "time_server", GameState.NowMs() } };
                 case "BROADCAST_READY":
+                case "JOINED_EXTEND_SERVER":
+                case "LEFT_EXTEND_SERVER":
                     return new Dictionary<string, object>();
                 case "LANGUAGE_CHANGE":
                     var language = Str(data, "language");

@@ -16,6 +16,7 @@ namespace GameServer
         public readonly GameState State = new GameState();
         public readonly WebService Web;
         public readonly SocketServer Socket;
+        public readonly ChallengeZone Challenge;
         HttpListener listener;
         Thread thread;
 
@@ -27,6 +28,7 @@ namespace GameServer
             Socket = new SocketServer(Settings.Host, Settings.SocketPort);
             Socket.Zones["BCGame"] = new GameZone(State);
             Socket.Zones["BCChat"] = new ChatZone(State);
+            Socket.Zones[ChallengeZone.Zone] = Challenge = new ChallengeZone(State);
             Web = new WebService(State, this);
         }
 

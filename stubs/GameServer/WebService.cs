@@ -29,6 +29,7 @@ namespace GameServer
                 { "LOGIN_GAME", LoginGame },
                 { "LANGUAGE_CHANGE", LanguageChange },
                 { "REGISTER_PUSH_NOTIFY", RegisterPushNotify },
+                { "GET_CHALLENGE_GAME_INFO", d => server.Challenge.GameInfo(d, server.Settings.Host, server.Socket.Port) },
             };
         }
 

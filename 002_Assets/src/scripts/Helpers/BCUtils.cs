@@ -10,9 +10,10 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>Seconds as HH:MM:SS.</summary>
         public static string GetTimeFormat(int seconds)
         {
-            throw new NotImplementedException();
+            return string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
         }
 
         /// <summary>Makes onClick the button's one click listener (set again on reuse).</summary>

@@ -17,6 +17,9 @@ namespace Studio.BC
         public List<ChallengeRewardData> rewards = new List<ChallengeRewardData>();
         public List<BuyMoreData> BuyMoreListData = new List<BuyMoreData>();
         public bool IsUpdatedLeaderboard;
+        public int State;
+        public bool IsRegister;
+        public int TotalPlayer;
 
         public ChallengeData(Dictionary<string, object> data)
         {

@@ -1,0 +1,113 @@
+using Studio;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ChallengeTests
+    {
+        const string Lobby = "BC2D/Main/Central/";
+        const string List = "BC2D/Popup/ChallengeView/Scroller/";
+        const string Detail = "BC2D/PopupNotify/ChallengeDetailView/";
+        const string Notice = "BC2D/PopupNotify/ChallengeNotifyView/";
+
+        static BCPlayer.Session InLobby()
+        {
+            var s = Play.Start();
+            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+            s.Type("BC2D/Main/Login/UserName", "player1");
+            s.Type("BC2D/Main/Login/Password", "123456");
+            s.Click("BC2D/Main/Login/LoginButton");
+            s.Until(() => s.Find(Lobby + "PlayerInfo/Nick") != null);
+            s.Wait(1.1f);
+            return s;
+        }
+
+        static void OpenList(BCPlayer.Session s)
+        {
+            s.Click(Lobby + "Buttons/ThachDau/Feature");
+            s.Click("BC2D/Popup/NonBattleView/Mode_2");
+            s.Until(() => s.Find(List + "prefabCell_1") != null);
+        }
+
+        static string Text(BCPlayer.Session s, string path)
+        {
+            var go = s.Find(path);
+            return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        static void UntilMessage(BCPlayer.Session s, string key)
+        {
+            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == LanguageManager.api.GetKey(key));
+            s.Click("BC2D/System/MessageBox/OkButton");
+        }
+
+        [Fact]
+        public void TheListShowsEachChallengeWithItsStateAndItsDetailHasThreeTabs()
+        {
+            using (var s = InLobby())
+            {
+                OpenList(s);
+                Assert.Equal(LanguageManager.api.GetKey("ID_GUI_CHALLENGE_STATE_0"), Text(s, List + "prefabCell_0/txtState"));
+                Assert.Equal("0", Text(s, List + "prefabCell_1/txtPlayer"));
+
+                s.Click(List + "prefabCell_0/DetailButton");
+                s.Until(() => Text(s, Detail + "Reward/Scroller/prefabCell_1/txtRank") == "2-10");
+                Assert.Equal("5000", Text(s, Detail + "Reward/Scroller/prefabCell_0/txtGold"));
+                Assert.Equal("1", Text(s, Detail + "Reward/Scroller/prefabCell_1/txtMedal"));
+                s.Click(Detail + "Tabs/Content");
+                Assert.Equal("00:03:00", Text(s, Detail + "Content/txtTime"));
+                Assert.Equal("1000", Text(s, Detail + "Content/txtGold"));
+                Assert.Null(s.Find(Detail + "Reward"));
+                s.Click(Detail + "Tabs/Leaderboard");
+                s.Until(() => s.Find(Detail + "NoLeaderBoardDataText") != null);
+                Assert.NotNull(s.Find(Detail + "Tabs/Leaderboard/Selected"));
+            }
+        }
+
+        [Fact]
+        public void RegisteringPaysTheFeeAndJoinsTheLeaderboardWhileAClosedChallengeOrAMissingFeeIsRefused()
+        {
+            using (var s = InLobby())
+            {
+                OpenList(s);
+                s.Click(List + "prefabCell_0/RegisterButton");
+                s.Until(() => s.Find(List + "prefabCell_0/EnterButton") != null);
+                Assert.Equal("1", Text(s, List + "prefabCell_0/txtPlayer"));
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "49,000");
+                s.Click(List + "prefabCell_0/DetailButton");
+                s.Click(Detail + "Tabs/Leaderboard");
+                s.Until(() => Text(s, Detail + "Leaderboard/Scroller/prefabCell_0/txtName") == "Captain");
+                s.Click(Detail + "CloseButton");
+
+                s.Execute("server gold player1 0 -120");
+                s.Click(List + "prefabCell_1/RegisterButton");
+                UntilMessage(s, "ID_GUI_CHALLENGE_NOT_ENOUGH_FEE");
+
+                s.Execute("server challenge 2 end");
+                s.Until(() => Text(s, List + "prefabCell_1/txtState") == LanguageManager.api.GetKey("ID_GUI_CHALLENGE_STATE_2"));
+                s.Click(List + "prefabCell_1/RegisterButton");
+                UntilMessage(s, "ID_GUI_CHALLENGE_CLOSED");
+                Assert.Empty(s.Server.Challenge.Challenges[2].Points);
+            }
+        }
+
+        [Fact]
+        public void AChallengeStartNoticeLeadsAnUnregisteredPlayerToTheListAndATournamentNoticeArrivesToo()
+        {
+            using (var s = InLobby())
+            {
+                s.Execute("server challenge 2 start");
+                s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_CHALLENGE_REGISTER_NOTIFY_DESC"));
+                Assert.Equal(LanguageManager.api.GetKey("ID_GUI_REGISTER_NOW"), Text(s, Notice + "EnterButton"));
+                s.Click(Notice + "EnterButton");
+                s.Until(() => Text(s, List + "prefabCell_1/txtState") == LanguageManager.api.GetKey("ID_GUI_CHALLENGE_STATE_1"));
+                Assert.Null(s.Find(Notice));
+
+                s.Execute("server tournament 1 2");
+                s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
+                Assert.Equal(LanguageManager.api.GetKey("ID_GUI_ENTER_NOW"), Text(s, Notice + "EnterButton"));
+            }
+        }
+    }
+}
