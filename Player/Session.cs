@@ -225,7 +225,8 @@ namespace BCPlayer
                 case "drop": Server.Socket.Drop(a[0]); break;
                 case "challenge": Server.Challenge.SetState(int.Parse(a[0], CultureInfo.InvariantCulture), a.Length > 1 ? a[1] : ""); break;
                 case "tournament": Server.Challenge.StartTournament(int.Parse(a[0], CultureInfo.InvariantCulture), int.Parse(a[1], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE");
+                case "pk": Server.Challenge.StartPK(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE|pk ID");
             }
             Frames(1);
         }

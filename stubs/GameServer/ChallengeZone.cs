@@ -1,5 +1,5 @@
 // Stand-in for the game's challenge server (zone "BCChallenge", named by the web GET_CHALLENGE_GAME_INFO): the challenges of
-// challenge_config.json with their state, registered players and battle points; and the lobby notices (challenge, tournament)
+// challenge_config.json with their state, registered players and battle points; and the lobby notices (challenge, tournament, PK)
 // that the server pushes to the players of the game zone when an event starts.
 using System;
 using System.Collections.Generic;
@@ -138,6 +138,12 @@ namespace GameServer
         {
             if (!Challenges.ContainsKey(id)) throw new ArgumentException("server tournament ID TYPE: no challenge " + id);
             PushToLobby("TOURNAMENT_NOTIFY_START", a => new Dictionary<string, object> { { "id", id }, { "type", type } });
+        }
+
+        /// <summary>The server starts the PK event ID: PK_EVENT_START to every player in the lobby.</summary>
+        public void StartPK(int id)
+        {
+            PushToLobby("PK_EVENT_START", a => new Dictionary<string, object> { { "id", id } });
         }
 
         void PushToLobby(string cmd, Func<Account, Dictionary<string, object>> data)

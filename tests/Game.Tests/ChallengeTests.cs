@@ -1,4 +1,5 @@
 using Studio;
+using Studio.BC;
 using UnityEngine.UI;
 using Xunit;
 
@@ -107,6 +108,19 @@ namespace Game.Tests
                 s.Execute("server tournament 1 2");
                 s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
                 Assert.Equal(LanguageManager.api.GetKey("ID_GUI_ENTER_NOW"), Text(s, Notice + "EnterButton"));
+            }
+        }
+
+        [Fact]
+        public void ThePKButtonShowsOnceAPKEventOfTheConfigStarts()
+        {
+            using (var s = InLobby())
+            {
+                s.Execute("server pk 9");
+                s.Until(() => BCPKController.Api.PKID == 9);
+                Assert.Null(s.Find(Lobby + "Buttons/PK"));
+                s.Execute("server pk 1");
+                s.Until(() => s.Find(Lobby + "Buttons/PK") != null);
             }
         }
     }

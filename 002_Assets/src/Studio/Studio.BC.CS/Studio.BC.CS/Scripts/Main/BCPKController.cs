@@ -1,18 +1,29 @@
-using System;
+using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCPKController
+    /// <summary>The PK event of the lobby (on the BC2D root, as BCViewHelper): PK_EVENT_START sets the event; the lobby's PK button shows while one runs.</summary>
+    public partial class BCPKController : MonoBehaviour
     {
         public static BCPKController Api;
+
+        private const int PKButtonIndex = 20;
 
         public BCCentralView CentralView { get; set; }
         public int PKID;
         public BCPKData CurrentPKData;
 
+        private void Awake()
+        {
+            Api = this;
+        }
+
         public void ShowPKButton()
         {
-            throw new NotImplementedException();
+            if (CentralView != null)
+            {
+                CentralView.ButtonControllers[PKButtonIndex].gameObject.SetActive(CurrentPKData != null);
+            }
         }
     }
 }
