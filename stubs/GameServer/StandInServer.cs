@@ -16,6 +16,7 @@ namespace GameServer
         public readonly GameState State = new GameState();
         public readonly WebService Web;
         public readonly SocketServer Socket;
+        public readonly AssetFiles Assets = new AssetFiles();
         HttpListener listener;
         Thread thread;
 
@@ -72,6 +73,7 @@ namespace GameServer
         void Handle(HttpListenerContext ctx)
         {
             string path = ctx.Request.Url.AbsolutePath.TrimEnd('/');
+            if (Assets.Serve(ctx, path)) return;
             string body;
             using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
             int status = 200;
@@ -119,6 +121,7 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "is_show_treasure_wheel", 1 },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

@@ -29,6 +29,7 @@ namespace GameServer
                 { "LOGIN_GAME", LoginGame },
                 { "LANGUAGE_CHANGE", LanguageChange },
                 { "REGISTER_PUSH_NOTIFY", RegisterPushNotify },
+                { "GET_MINI_GAME_INFO", data => MiniGames.Info(state, data) },
             };
         }
 

@@ -15,9 +15,9 @@ namespace UnityEngine
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        public static GameObject Load(string file, string name)
+        public static GameObject Load(string json, string name)
         {
-            using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
+            using (var doc = JsonDocument.Parse(json))
             {
                 var root = new GameObject(name, true);
                 Build(root, doc.RootElement, root);

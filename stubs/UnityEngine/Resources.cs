@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -28,17 +29,26 @@ namespace UnityEngine
         static Object LoadFile(string path, Type type)
         {
             var file = Path.Combine(Root, path);
+            var dir = Path.GetDirectoryName(file);
             string name = Path.GetFileName(path);
-            if ((type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
+            bool exists = Directory.Exists(dir) && Directory.EnumerateFiles(dir, name + ".*").Any();
+            return Build(name, type, ext => File.Exists(file + ext) ? File.ReadAllBytes(file + ext) : null, exists);
+        }
+
+        /// <summary>The asset NAME of the given type from its files (read gives the bytes of NAME + extension, or null), as Load builds it
+        /// from Resources/ and AssetBundle from a bundle; exists tells whether any file of that name is there.</summary>
+        internal static Object Build(string name, Type type, Func<string, byte[]> read, bool exists)
+        {
+            var prefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? read(".prefab") : null;
+            if (prefab != null)
             {
-                var go = PrefabLoader.Load(file + ".prefab", name);
+                var go = PrefabLoader.Load(Encoding.UTF8.GetString(prefab), name);
                 return type == typeof(Object) || type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
             }
             if (type == typeof(Object) || type == typeof(TextAsset))
                 foreach (var ext in textExtensions)
-                    if (File.Exists(file + ext)) return new TextAsset(File.ReadAllBytes(file + ext)) { name = name };
-            var dir = Path.GetDirectoryName(file);
-            if (!Directory.Exists(dir) || !Directory.EnumerateFiles(dir, Path.GetFileName(file) + ".*").Any()) return null;
+                    if (read(ext) is byte[] text) return new TextAsset(text) { name = name };
+            if (!exists) return null;
             if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
             if (type == typeof(AudioClip)) return new AudioClip { name = name };

@@ -89,7 +89,7 @@ public class BCNonStaticHelper :  MonoBehaviour
     }
     public void RegisterLeanTweenSeq(LTSeq lt, System.Action onCompleteAction = null)
     {
-       
+        lt.append(onCompleteAction);
     }
     
 }

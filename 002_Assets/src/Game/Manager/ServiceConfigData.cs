@@ -295,6 +295,11 @@ public class ServiceConfigData
             BCConfig.Api.EGTUrl = Utils.Get<string>(dicData, "errorKey_egt");
         }
 
+        if (dicData.ContainsKey("is_show_treasure_wheel"))
+        {
+            BCConfig.Api.isShowTreasureWheelButton = Utils.ToBool(Utils.Get<int>(dicData, "is_show_treasure_wheel"));
+        }
+
         return this;
     }
 
