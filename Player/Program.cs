@@ -11,15 +11,17 @@ namespace BCPlayer
         {
             var settings = new ServerSettings();
             string script = null;
+            var resource = Studio.BC.EnumResourceType.Local;
             foreach (var arg in args)
             {
                 if (arg == "--maintain") settings.Maintain = true;
                 else if (arg == "--force-update") settings.ForceUpdate = true;
                 else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
+                else if (arg.StartsWith("--resource=")) resource = (Studio.BC.EnumResourceType)Enum.Parse(typeof(Studio.BC.EnumResourceType), arg.Substring(11), true);
                 else script = arg;
             }
             string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");
-            using (var session = new Session(data, settings, Console.Out))
+            using (var session = new Session(data, settings, Console.Out, resource))
             {
                 var input = script == null ? Console.In : new StreamReader(script);
                 string line;

@@ -18,10 +18,12 @@ namespace BCPlayer
         public const float FrameTime = 1f / 30f;
         public readonly StandInServer Server;
         readonly TextWriter output;
+        readonly EnumResourceType resource;
 
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null)
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local)
         {
             this.output = output ?? TextWriter.Null;
+            this.resource = resource;
             UnityStandIn.Player.Reset();
             Application.persistentDataPath = dataPath;
             Server = new StandInServer(settings);
@@ -50,7 +52,7 @@ namespace BCPlayer
             activator.ServiceConfigLink_Egt = Server.ServiceConfigUrl;
             activator.ResourceConfigType = EnumResourceConfigType.Online;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
-            activator.Resource = EnumResourceType.Local;
+            activator.Resource = resource;
             activator.IsShowChangeLanguage = true;
             activator.IsShowSignUp = true;
             activator.IsShowLoginFacebook = true;
@@ -223,7 +225,8 @@ namespace BCPlayer
                     break;
                 case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
                 case "drop": Server.Socket.Drop(a[0]); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER");
+                case "bundle": Server.Assets.Publish(a[0], a.Length > 1 && a[1] == "broken"); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|bundle NAME [broken]");
             }
             Frames(1);
         }

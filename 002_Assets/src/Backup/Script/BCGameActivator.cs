@@ -254,6 +254,8 @@ namespace Studio.BC
         {
             DebugX.LogError("Init assetbundle resource..........");
             yield return StartCoroutine(InitAssetBundle(false));
+            if (BCResource.Api.AtlasUI == null)
+                yield break;
 
             DebugX.LogError("enter game..........");
             BCLoading bcLoading = this.gameObject.AddComponent<BCLoading>();
