@@ -201,6 +201,7 @@ namespace BCPlayer
                     case "key": Key(parts[1]); break;
                     case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
                     case "server": ServerCommand(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+                    case "dynamic": DynamicResourceExample.Run(Server.BaseUrl + "/resource", parts[1], parts[2], output); break;
                     case "quit": return false;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }

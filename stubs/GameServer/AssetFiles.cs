@@ -22,7 +22,7 @@ namespace GameServer
         readonly Dictionary<string, int> builds = new Dictionary<string, int>();
         /// <summary>Bundles whose downloads fail.</summary>
         public readonly HashSet<string> Broken = new HashSet<string>();
-        /// <summary>The bundles downloaded, in order.</summary>
+        /// <summary>The bundles and resources downloaded, in order.</summary>
         public readonly List<string> Downloads = new List<string>();
 
         public AssetFiles(string folder = null)
@@ -95,6 +95,7 @@ namespace GameServer
                     answer = Json(Directory.GetFiles(Folder, "*", SearchOption.AllDirectories).ToDictionary(f => Path.GetRelativePath(Folder, f).Replace('\\', '/'), f => Hash(File.ReadAllBytes(f))));
                 else if (path.StartsWith("/resource/"))
                 {
+                    Downloads.Add(path.Substring("/resource/".Length));
                     var file = Path.GetFullPath(Path.Combine(Folder, path.Substring("/resource/".Length)));
                     if (file.StartsWith(Path.GetFullPath(Folder)) && File.Exists(file)) answer = File.ReadAllBytes(file);
                     else status = 404;

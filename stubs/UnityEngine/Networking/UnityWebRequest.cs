@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers: real HTTP through HttpClient; completion is seen on the frame loop.
+// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers: real HTTP through HttpClient, local files by a file:// URL
+// or a path; completion is seen on the frame loop.
 using System;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 
@@ -63,8 +65,9 @@ namespace UnityEngine.Networking
             if (sent) throw new InvalidOperationException("UnityWebRequest has already been sent.");
             sent = true;
             var op = new UnityWebRequestAsyncOperation();
-            var message = new HttpRequestMessage(new HttpMethod(method), url);
-            if (uploadHandler != null && uploadHandler.data != null)
+            var file = url.StartsWith("file://") ? url.Substring(7) : Path.IsPathRooted(url) ? url : null;
+            var message = file != null ? null : new HttpRequestMessage(new HttpMethod(method), url);
+            if (message != null && uploadHandler != null && uploadHandler.data != null)
             {
                 message.Content = new ByteArrayContent(uploadHandler.data);
                 message.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType ?? "application/octet-stream");
@@ -74,7 +77,12 @@ namespace UnityEngine.Networking
                 Result r; string err = null; byte[] body = null;
                 try
                 {
-                    using (var response = await client.SendAsync(message))
+                    if (file != null)
+                    {
+                        body = File.ReadAllBytes(file);
+                        r = Result.Success;
+                    }
+                    else using (var response = await client.SendAsync(message))
                     {
                         body = await response.Content.ReadAsByteArrayAsync();
                         r = response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
@@ -82,6 +90,7 @@ namespace UnityEngine.Networking
                     }
                 }
                 catch (HttpRequestException e) { r = Result.ConnectionError; err = e.Message; }
+                catch (IOException) { r = Result.ConnectionError; err = "Cannot connect to destination host"; }
                 catch (Exception e) when (e is InvalidOperationException || e is NotSupportedException || e is ArgumentException) { r = Result.ConnectionError; err = e.Message; }
                 UnityStandIn.Player.Post(() =>
                 {

@@ -15,9 +15,12 @@ namespace Studio.Resource2D
             get { return GRType.Image; }
         }
 
+        /// <summary>The texture, a blank one of the image's name until its data is loaded into it.</summary>
         public Texture2D CreateTempTexture()
         {
-            throw new NotImplementedException();
+            if (Texture == null)
+                Texture = new Texture2D(2, 2) { name = id };
+            return Texture;
         }
     }
 }
