@@ -31,28 +31,27 @@ namespace Game.Tests
             return go == null ? null : go.GetComponent<Text>().text;
         }
 
+        /// <summary>Clicks the lobby button, waits for the popup's child to show the text, then closes the popup.</summary>
+        static void OpenAndClose(Session s, string button, string popup, string child, string text)
+        {
+            s.Click(Buttons + button + "/Feature");
+            s.Until(() => Text(s, "BC2D/Popup/" + popup + "/" + child) == text);
+            s.Click("BC2D/Popup/" + popup + "/CloseButton");
+            s.Until(() => s.Find("BC2D/Popup/" + popup) == null);
+        }
+
         [Fact]
         public void TheMiniGameModuleOpensItsPopupAndClosesIt()
         {
             using (var s = InLobby("player1"))
-            {
-                s.Click(Buttons + "MiniGame/Feature");
-                s.Until(() => Text(s, "BC2D/Popup/minigame/Title") == "minigame");
-                s.Click("BC2D/Popup/minigame/CloseButton");
-                s.Until(() => s.Find("BC2D/Popup/minigame") == null);
-            }
+                OpenAndClose(s, "MiniGame", "minigame", "Title", "minigame");
         }
 
         [Fact]
         public void TheTreasureWheelShowsThePlayersTickets()
         {
             using (var s = InLobby("player1"))
-            {
-                s.Click(Buttons + "TreasureWheel/Feature");
-                s.Until(() => Text(s, "BC2D/Popup/mgtreasurewheel/ticket") == "2");
-                s.Click("BC2D/Popup/mgtreasurewheel/CloseButton");
-                s.Until(() => s.Find("BC2D/Popup/mgtreasurewheel") == null);
-            }
+                OpenAndClose(s, "TreasureWheel", "mgtreasurewheel", "ticket", "2");
         }
 
         [Fact]
