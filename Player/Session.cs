@@ -18,10 +18,12 @@ namespace BCPlayer
         public const float FrameTime = 1f / 30f;
         public readonly StandInServer Server;
         readonly TextWriter output;
+        readonly EnumResourceType resource;
 
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null)
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local)
         {
             this.output = output ?? TextWriter.Null;
+            this.resource = resource;
             UnityStandIn.Player.Reset();
             Application.persistentDataPath = dataPath;
             Server = new StandInServer(settings);
@@ -50,7 +52,7 @@ namespace BCPlayer
             activator.ServiceConfigLink_Egt = Server.ServiceConfigUrl;
             activator.ResourceConfigType = EnumResourceConfigType.Online;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
-            activator.Resource = EnumResourceType.Local;
+            activator.Resource = resource;
             activator.IsShowChangeLanguage = true;
             activator.IsShowSignUp = true;
             activator.IsShowLoginFacebook = true;
@@ -199,6 +201,7 @@ namespace BCPlayer
                     case "key": Key(parts[1]); break;
                     case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
                     case "server": ServerCommand(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+                    case "dynamic": DynamicResourceExample.Run(Server.BaseUrl + "/resource", parts[1], parts[2], output); break;
                     case "quit": return false;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }
@@ -226,7 +229,8 @@ namespace BCPlayer
                 case "challenge": Server.Challenge.SetState(int.Parse(a[0], CultureInfo.InvariantCulture), a.Length > 1 ? a[1] : ""); break;
                 case "tournament": Server.Challenge.StartTournament(int.Parse(a[0], CultureInfo.InvariantCulture), int.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "pk": Server.Challenge.StartPK(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE|pk ID");
+                case "bundle": Server.Assets.Publish(a[0], a.Length > 1 && a[1] == "broken"); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

@@ -30,6 +30,7 @@ namespace GameServer
                 { "LANGUAGE_CHANGE", LanguageChange },
                 { "REGISTER_PUSH_NOTIFY", RegisterPushNotify },
                 { "GET_CHALLENGE_GAME_INFO", d => server.Challenge.GameInfo(d, server.Settings.Host, server.Socket.Port) },
+                { "GET_MINI_GAME_INFO", data => MiniGames.Info(state, data) },
             };
         }
 
