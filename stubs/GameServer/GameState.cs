@@ -19,6 +19,7 @@ namespace GameServer
         public string Language = "vn";
         public string LastTimeLogin = "";
         public Player Player;
+        public bool GotUpdateInfoGift;
     }
 
     public class Player
@@ -50,6 +51,7 @@ namespace GameServer
     {
         public readonly object Sync = new object();
         public readonly Catalogue Catalogue;
+        public readonly LobbyService Lobby;
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Captcha id → its text.</summary>
         public readonly Dictionary<string, string> Captchas = new Dictionary<string, string>();
@@ -63,6 +65,7 @@ namespace GameServer
         public GameState(Catalogue catalogue = null)
         {
             Catalogue = catalogue ?? new Catalogue();
+            Lobby = new LobbyService(this);
             var a = AddAccount("player1", "123456", "Captain");
             a.Email = "player1@example.com";
             var p = CreatePlayer(a, a.Nick);
@@ -281,7 +284,7 @@ namespace GameServer
         }
 
         /// <summary>The resource keys of UPDATE_USER_RESOURCE (as BCGameController reads them), also part of playerBase.</summary>
-        static Dictionary<string, object> Resources(Player p)
+        internal static Dictionary<string, object> Resources(Player p)
         {
             return new Dictionary<string, object>
             {
@@ -309,7 +312,7 @@ namespace GameServer
             return new Dictionary<string, object> { { "ListConsumable", list } };
         }
 
-        Dictionary<string, object> ConsumableItem(int id, int quantity)
+        internal Dictionary<string, object> ConsumableItem(int id, int quantity)
         {
             Newtonsoft.Json.Linq.JObject item;
             var d = new Dictionary<string, object> { { "Id", (long)id }, { "quantity", (long)quantity } };

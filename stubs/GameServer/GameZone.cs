@@ -66,6 +66,7 @@ namespace GameServer
                 case "GET_EVENT_SUMMARY":
                     return state.EventSummary(account);
             }
+            if (state.Lobby.Handles(cmd)) return state.Lobby.Request(account, cmd, data);
             throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
         }
 

@@ -119,6 +119,8 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "suiteIdGiftUpdateInfo", LobbyService.UpdateInfoSuite },
+                { "suiteIdGiftLinkAccount", LobbyService.LinkFacebookSuite },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

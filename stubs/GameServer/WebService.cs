@@ -30,6 +30,7 @@ namespace GameServer
                 { "LANGUAGE_CHANGE", LanguageChange },
                 { "REGISTER_PUSH_NOTIFY", RegisterPushNotify },
             };
+            foreach (var handler in state.Lobby.WebHandlers()) handlers.Add(handler.Key, handler.Value);
         }
 
         /// <summary>Answers {"code": 0, "data": {...}}, or {"code": n, "message": key} when the request is refused.</summary>
@@ -103,7 +104,7 @@ namespace GameServer
                     { "phone", account.Phone },
                     { "cmnd", account.Cmnd },
                     { "email", account.Email },
-                    { "isGetGiftUpdateInfo", 0 },
+                    { "isGetGiftUpdateInfo", account.GotUpdateInfoGift ? 1 : 0 },
                     { "countDownViewAd", 0 },
                     { "totalAdViewToday", 0 },
                     { "serverData", serverInfo },

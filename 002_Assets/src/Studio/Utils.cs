@@ -122,9 +122,12 @@ namespace Studio
             return value.ToString("N0", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The amount with thousands separators; isShort abbreviates it from a thousand up (1.5K, 2M, 3B).</summary>
         public static string ToQuantityFormat(long value, bool isShort)
         {
-            throw new NotImplementedException();
+            if (!isShort || value < 1000) return value.ToMoneyFormat();
+            int power = Math.Min(3, (int)Math.Floor(Math.Log10(value) / 3));
+            return (value / Math.Pow(1000, power)).ToString("0.#", CultureInfo.InvariantCulture) + "KMB"[power - 1];
         }
 
         public static string GetTimeFormatString(long seconds)

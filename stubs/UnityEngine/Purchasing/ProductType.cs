@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.Purchasing: the first commit only imports the namespace and calls nothing of it.
+// Stand-in for UnityEngine.Purchasing: the kinds of product.
 namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
+        Consumable
     }
 }

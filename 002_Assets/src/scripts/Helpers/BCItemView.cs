@@ -1,4 +1,3 @@
-using System;
 using UnityEngine.UI;
 
 namespace Studio.BC
@@ -9,20 +8,24 @@ namespace Studio.BC
         public Image Border;
         public bool IsAllowClick;
         public ItemData Data;
+        public Text Quantity;
 
         public void SetData(bool isShowQuantity, ItemData data, bool isShowBorder, bool isShowName, bool isShowEffect)
         {
-            throw new NotImplementedException();
+            Data = data;
+            Item.SetImage(data.Asset);
+            Border.gameObject.SetActive(isShowBorder);
+            Quantity.text = ((isShowQuantity ? ((long)data.Quantity).ToMoneyFormat() : "") + " " + (isShowName ? data.GetName() : "")).Trim();
         }
 
         public void SetData(string asset)
         {
-            throw new NotImplementedException();
+            Item.SetImage(asset);
         }
 
         public void SetItemQuantity(int quantity)
         {
-            throw new NotImplementedException();
+            Quantity.text = ((long)quantity).ToMoneyFormat();
         }
 
         public void ChangeItemImageType(EnumDynamicImageType type)

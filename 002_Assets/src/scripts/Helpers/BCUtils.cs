@@ -1,13 +1,31 @@
 using System;
+using System.Reflection;
 using UnityEngine.UI;
 
 namespace Studio.BC
 {
     public static partial class BCUtils
     {
+        /// <summary>A copy of the object and, field by field, of every object it holds.</summary>
         public static T DeepClone<T>(this T source)
         {
-            throw new NotImplementedException();
+            return (T)Clone(source);
+        }
+
+        private static object Clone(object source)
+        {
+            if (source == null || source is string || source.GetType().IsValueType) return source;
+            if (source is Array array)
+            {
+                var copyArray = (Array)array.Clone();
+                for (int i = 0; i < array.Length; i++) copyArray.SetValue(Clone(array.GetValue(i)), i);
+                return copyArray;
+            }
+            var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(source, null);
+            for (var type = source.GetType(); type != null; type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    field.SetValue(copy, Clone(field.GetValue(source)));
+            return copy;
         }
 
         public static string GetTimeFormat(int seconds)

@@ -2,6 +2,8 @@ namespace Studio.BC
 {
     public enum EnumMailItemStatus
     {
-        
+        New,
+        Read,
+        Received
     }
 }

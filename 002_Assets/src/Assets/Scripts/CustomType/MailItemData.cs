@@ -85,9 +85,9 @@ public class MailItemData
     {
         Id = Utils.Get<int>(data, "id");
         long tick = Utils.Get<long>(data, "date_expired");
-        ExpiredDate.AddTicks(tick);
+        _expiredDate = ExpiredDate.AddTicks(tick);
         tick = Utils.Get<long>(data, "date");
-        CreateDate.AddMilliseconds(tick);
+        _createDate = CreateDate.AddMilliseconds(tick);
 
         TitleLocId = Utils.Get<string>(data, "title_loc_id");
 

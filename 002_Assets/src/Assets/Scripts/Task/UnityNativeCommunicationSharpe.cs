@@ -1,7 +1,8 @@
-using System;
+using UnityEngine;
 
 namespace Studio.BC
 {
+    /// <summary>The bridge to the device: opens a store page.</summary>
     public partial class UnityNativeCommunicationSharpe
     {
         private static UnityNativeCommunicationSharpe _api;
@@ -20,7 +21,7 @@ namespace Studio.BC
 
         public void ShowStore(string url)
         {
-            throw new NotImplementedException();
+            Application.OpenURL(url);
         }
     }
 }

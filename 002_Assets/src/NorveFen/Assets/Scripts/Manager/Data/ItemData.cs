@@ -24,5 +24,18 @@ namespace Studio.BC
             Id = Utils.Get<int>(data, "Id", true);
             Asset = Utils.Get<string>(data, "Asset", true);
         }
+
+        /// <summary>The name: ID_GUI_ITEM_NAME_SKILL_{Id} for a skill, ID_GUI_ITEM_NAME_{Id} for a consumable, ID_GUI_ITEM_NAME_{ItemType} for a resource.</summary>
+        public string GetName()
+        {
+            string key = ItemType == EnumItemType.SkillItem ? "SKILL_" + Id : ItemType == EnumItemType.Consumable ? Id.ToString() : ItemType.ToString();
+            return LanguageManager.api.GetKey("ID_GUI_ITEM_NAME_" + key);
+        }
+
+        /// <summary>"quantity name", e.g. "1,000 Gold".</summary>
+        public string GetQuantityText()
+        {
+            return ((long)Quantity).ToMoneyFormat() + " " + GetName();
+        }
     }
 }

@@ -143,11 +143,6 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
-        public void ShowFlyText(string message, Color color, int fontSize, float duration, float distance)
-        {
-            throw new NotImplementedException();
-        }
-
         public Vector2 GetMainSize()
         {
             throw new NotImplementedException();

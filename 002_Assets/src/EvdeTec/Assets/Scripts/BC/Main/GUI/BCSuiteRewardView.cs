@@ -1,14 +1,17 @@
-using System;
 using System.Collections.Generic;
-using UnityEngine;
+using System.Linq;
+using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCSuiteRewardView : MonoBehaviour
+    /// <summary>The preview of a reward suite: its items, one per line.</summary>
+    public partial class BCSuiteRewardView : BaseView
     {
+        public Text Items;
+
         public void SetData(List<ItemData> items)
         {
-            throw new NotImplementedException();
+            Items.text = string.Join("\n", items.Select(x => x.GetQuantityText()));
         }
     }
 }

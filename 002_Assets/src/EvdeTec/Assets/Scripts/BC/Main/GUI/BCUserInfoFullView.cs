@@ -1,13 +1,27 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCUserInfoFullView : MonoBehaviour
+    /// <summary>The profile popup: the player's info tab (BCUserInfoView) and the quest tab (BCLifeQuestView).</summary>
+    public partial class BCUserInfoFullView : BaseView
     {
+        public BCUserInfoView UserInfo;
+        public BCLifeQuestView Quest;
+
         public void OpenFeature(EnumFeature feature)
         {
-            throw new NotImplementedException();
+            UserInfo.gameObject.SetActive(feature == EnumFeature.UserInfo);
+            Quest.gameObject.SetActive(feature == EnumFeature.UserInfoQuest);
+        }
+
+        public void OnClickUserInfoTab()
+        {
+            OpenFeature(EnumFeature.UserInfo);
+        }
+
+        public void OnClickQuestTab()
+        {
+            OpenFeature(EnumFeature.UserInfoQuest);
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Studio.BC
+{
+    public enum EnumFriendTab
+    {
+        Friends,
+        Requests,
+        Recommends
+    }
+}

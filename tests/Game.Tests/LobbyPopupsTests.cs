@@ -1,0 +1,139 @@
+using System.Linq;
+using Studio;
+using Studio.BC;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LobbyPopupsTests
+    {
+        const string Lobby = "BC2D/Main/Central/";
+        const string Popup = "BC2D/Popup/";
+        const string Notify = "BC2D/PopupNotify/";
+
+        static BCPlayer.Session InLobby(string user = "player1")
+        {
+            var s = Play.Start();
+            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+            LogIn(s, user);
+            return s;
+        }
+
+        static void LogIn(BCPlayer.Session s, string user)
+        {
+            s.Type("BC2D/Main/Login/UserName", user);
+            s.Type("BC2D/Main/Login/Password", "123456");
+            s.Click("BC2D/Main/Login/LoginButton");
+            s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == s.Server.State.Accounts[user].Player.Nick);
+            s.Wait(1f);
+        }
+
+        static string Text(BCPlayer.Session s, string path)
+        {
+            var go = s.Find(path);
+            return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        static string Key(string key, params string[] tokens)
+        {
+            return LanguageManager.api.GetKey(key, tokens);
+        }
+
+        static void Open(BCPlayer.Session s, string feature, string view)
+        {
+            s.Wait(1f);
+            s.Click(Lobby + "Buttons/" + feature + "/Feature");
+            s.Until(() => s.Find(view) != null);
+        }
+
+        static void UntilMessage(BCPlayer.Session s, string text)
+        {
+            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == text);
+        }
+
+        [Fact]
+        public void ALetterIsReadThenItsTwoRewardsAreReceived()
+        {
+            using (var s = InLobby())
+            {
+                const string Mail = Popup + "MailView/List/Mail_1/";
+                s.Click(Lobby + "Buttons/Mail/Feature");
+                s.Until(() => s.Find(Mail) != null);
+                Assert.Equal("5,000 " + Key("ID_GUI_ITEM_NAME_ResourcesGold") + ", 1 " + Key("ID_GUI_ITEM_NAME_2"), Text(s, Mail + "Rewards"));
+                s.Click(Mail + "ReadButton");
+                s.Until(() => Text(s, Mail + "Status") == Key("ID_GUI_MAIL_STATUS_Read"));
+                Assert.Equal(Key("ID_MAIL_DESC_WELCOME"), Text(s, Popup + "MailView/Desc"));
+                s.Click(Mail + "ReceiveButton");
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "55,000");
+                s.Until(() => BCModel.Api.Player.Inventory.ListConsumable.Any(x => x.Id == 2 && x.Quantity == 1));
+                Assert.False(s.Find(Mail + "ReceiveButton").GetComponent<Button>().interactable);
+            }
+        }
+
+        [Fact]
+        public void APushedLetterJoinsTheMailboxAndOnlyLettersWithoutPendingRewardsAreDeleted()
+        {
+            using (var s = InLobby())
+            {
+                s.Click(Lobby + "Buttons/Mail/Feature");
+                s.Until(() => s.Find(Popup + "MailView/List/Mail_1") != null);
+                s.Server.State.Lobby.SendMail("player1", 777);
+                s.Until(() => Text(s, Popup + "MailView/List/Mail_2/Rewards") == "777 " + Key("ID_GUI_ITEM_NAME_ResourcesGold"));
+                s.Click(Popup + "MailView/List/Mail_2/DeleteButton");
+                s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == Key("ID_GUI_MAIL_NOT_RECEIVED"));
+                s.Click(Popup + "MailView/ReceiveAllButton");
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "55,777");
+                s.Click(Popup + "MailView/DeleteAllButton");
+                s.Until(() => s.Find(Popup + "MailView/List/Mail_1") == null && s.Find(Popup + "MailView/List/Mail_2") == null);
+            }
+        }
+    
+        [Fact]
+        public void TheLeaderboardRanksTheServersPlayersByLevel()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "LeaderBoard", Popup + "LeaderboardView/List/Rank_2");
+                Assert.Equal(Key("ID_GUI_LEADERBOARD_ROW", "1", "Sailor", "12"), Text(s, Popup + "LeaderboardView/List/Rank_1"));
+                Assert.Equal(Key("ID_GUI_LEADERBOARD_ROW", "2", "Captain", "5"), Text(s, Popup + "LeaderboardView/List/Rank_2"));
+                Assert.Equal(Key("ID_GUI_LEADERBOARD_MY_RANK", "2"), Text(s, Popup + "LeaderboardView/MyRank"));
+            }
+        }
+
+        [Fact]
+        public void AFriendRequestIsAcceptedByTheOtherAccountThenAGiftIsSentAndReceived()
+        {
+            using (var s = InLobby())
+            {
+                const string List = Popup + "FriendView/List/";
+                Open(s, "Friend", Popup + "FriendView");
+                s.Click(Popup + "FriendView/RecommendTab");
+                s.Until(() => s.Find(List + "Friend_Sailor/SendRequest/btn") != null);
+                s.Click(List + "Friend_Sailor/SendRequest/btn");
+                s.Until(() => s.Find(List + "Friend_Sailor") == null);
+
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                LogIn(s, "player2");
+                Open(s, "Friend", Popup + "FriendView");
+                s.Click(Popup + "FriendView/RequestTab");
+                s.Until(() => s.Find(List + "Friend_Captain/AcceptRequest/btn") != null);
+                s.Click(List + "Friend_Captain/AcceptRequest/btn");
+                s.Click(Popup + "FriendView/FriendTab");
+                s.Until(() => s.Find(List + "Friend_Captain/SendGift/btn") != null);
+                s.Click(List + "Friend_Captain/SendGift/btn");
+                s.Until(() => Text(s, "BC2D/System/FlyText") == Key("ID_GUI_FRIEND_SEND_GIFT_MESSAGE", "1", Key("ID_GUI_ITEM_NAME_2"), "Captain"));
+                s.Until(() => !s.Find(List + "Friend_Captain/SendGift/btn").GetComponent<Button>().interactable);
+
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                LogIn(s, "player1");
+                Open(s, "Friend", List + "Friend_Sailor/ReceiveGift/btn");
+                s.Click(List + "Friend_Sailor/ReceiveGift/btn");
+                s.Until(() => Text(s, "BC2D/System/FlyText") == Key("ID_GUI_FRIEND_RECIEVE_GIFT_MESSAGE", "1", Key("ID_GUI_ITEM_NAME_2"), "Sailor"));
+                s.Until(() => BCModel.Api.Player.Inventory.ListConsumable.Any(x => x.Id == 2 && x.Quantity == 1));
+            }
+        }
+    }
+}
