@@ -11,6 +11,7 @@ namespace Game.Tests
         const string Lobby = "BC2D/Main/Central/";
         const string Popup = "BC2D/Popup/";
         const string Notify = "BC2D/PopupNotify/";
+        const string Profile = Popup + "UserInfoFullView/UserInfo/";
 
         static BCPlayer.Session InLobby(string user = "player1")
         {
@@ -120,6 +121,7 @@ namespace Game.Tests
                 s.Click(Popup + "FriendView/RequestTab");
                 s.Until(() => s.Find(List + "Friend_Captain/AcceptRequest/btn") != null);
                 s.Click(List + "Friend_Captain/AcceptRequest/btn");
+                s.Until(() => s.Find(List + "Friend_Captain") == null);
                 s.Click(Popup + "FriendView/FriendTab");
                 s.Until(() => s.Find(List + "Friend_Captain/SendGift/btn") != null);
                 s.Click(List + "Friend_Captain/SendGift/btn");
@@ -133,6 +135,107 @@ namespace Game.Tests
                 s.Click(List + "Friend_Sailor/ReceiveGift/btn");
                 s.Until(() => Text(s, "BC2D/System/FlyText") == Key("ID_GUI_FRIEND_RECIEVE_GIFT_MESSAGE", "1", Key("ID_GUI_ITEM_NAME_2"), "Sailor"));
                 s.Until(() => BCModel.Api.Player.Inventory.ListConsumable.Any(x => x.Id == 2 && x.Quantity == 1));
+            }
+        }
+    
+        [Fact]
+        public void ContactInfoIsUpdatedOnceSomethingIsTypedAndTheFirstUpdateIsRewarded()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Type(Profile + "inputEmail", "");
+                Assert.False(s.Find(Profile + "btnUpdate").GetComponent<Button>().interactable);
+                s.Type(Profile + "inputPhone", "0901234567");
+                s.Click(Profile + "btnUpdate");
+                UntilMessage(s, Key("ID_GUI_UPDATE_INFO_SUCCESS"));
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "51,000");
+                Assert.Equal("0901234567", s.Server.State.Accounts["player1"].Phone);
+                Assert.Null(s.Find(Profile + "UpdateReward"));
+            }
+        }
+
+        [Fact]
+        public void TheNickChangesWithTheChangeNickCard()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "btnEditNick");
+                s.Type(Notify + "ChangeNickView/Nick", "Bosun");
+                s.Click(Notify + "ChangeNickView/OKButton");
+                s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == "Bosun" && Text(s, Profile + "inputNick") == "Bosun");
+                Assert.Equal(1, s.Server.State.Accounts["player1"].Player.Consumables[1]);
+            }
+        }
+
+        [Fact]
+        public void ThePasswordChangesAndTheNextLoginNeedsTheNewOne()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "btnChangePass");
+                s.Type(Notify + "ChangePasswordView/Password", "123456");
+                s.Type(Notify + "ChangePasswordView/NewPassword", "abcdef");
+                s.Type(Notify + "ChangePasswordView/ConfirmPassword", "abcdef");
+                s.Click(Notify + "ChangePasswordView/OKButton");
+                UntilMessage(s, Key("ID_GUI_CHANGE_PASSWORD_SUCCESS"));
+                Assert.Equal("abcdef", s.Server.State.Accounts["player1"].Password);
+                Assert.Equal("abcdef", BCModel.Api.AccountInfo.BasePassword);
+            }
+        }
+
+        [Fact]
+        public void AGiftCodeGivesItsRewardOnce()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "GiftCodeButton");
+                s.Type(Notify + "GiftCodeView/Code", "bc2024");
+                s.Click(Notify + "GiftCodeView/OKButton");
+                UntilMessage(s, Key("ID_GUI_GIFT_CODE_SUCCESS"));
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "51,000");
+                s.Click(Profile + "GiftCodeButton");
+                s.Type(Notify + "GiftCodeView/Code", "BC2024");
+                s.Click(Notify + "GiftCodeView/OKButton");
+                UntilMessage(s, Key("ID_GUI_GIFT_CODE_USED"));
+            }
+        }
+
+        [Fact]
+        public void ThePickedAvatarBecomesThePlayersAvatar()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "ChangeAvatarButton");
+                s.Until(() => s.Find(Notify + "ChangeAvatarView/Scroller/PrefabItem_2/avatar_3") != null);
+                s.Click(Notify + "ChangeAvatarView/Scroller/PrefabItem_2/avatar_3");
+                s.Click(Notify + "ChangeAvatarView/OKButton");
+                s.Until(() => s.Find(Notify + "ChangeAvatarView") == null);
+                Assert.Equal("3", s.Server.State.Accounts["player1"].Player.Avatar);
+                Assert.Equal("3", BCModel.Api.Player.InfoBase.Avatar);
+            }
+        }
+
+        [Fact]
+        public void TheFacebookLifeQuestIsClaimedOnceTheAccountIsLinked()
+        {
+            using (var s = InLobby())
+            {
+                const string Button = Popup + "UserInfoFullView/Quest/Scroller/UserQuestCell_0/btnReceive_ID_GUI_QUEST_DESC_CONNECT_1_1";
+                Open(s, "Quest", Button);
+                Assert.False(s.Find(Button).GetComponent<Button>().interactable);
+                s.Click(Popup + "UserInfoFullView/UserInfoTab");
+                s.Click(Profile + "LinkFacebookTextButton");
+                UntilMessage(s, Key("ID_MESSAGE_SYNC_FB_SUCCESS"));
+                s.Click(Popup + "UserInfoFullView/QuestTab");
+                s.Until(() => s.Find(Button).GetComponent<Button>().interactable);
+                s.Click(Button);
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "56,000");
+                s.Until(() => Text(s, Popup + "UserInfoFullView/Quest/Scroller/UserQuestCell_0/txtReceive") == Key("ID_GUI_ALREADY_RECEIVE"));
             }
         }
     }

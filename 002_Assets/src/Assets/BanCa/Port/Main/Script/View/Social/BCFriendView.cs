@@ -34,6 +34,7 @@ namespace Studio.BC
 
         private void Load(EnumFriendTab tab)
         {
+            _tab = tab;
             Action<Dictionary<string, object>> onComplete = response =>
             {
                 var cells = new List<FriendCellData>();
