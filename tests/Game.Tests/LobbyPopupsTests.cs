@@ -238,5 +238,76 @@ namespace Game.Tests
                 s.Until(() => Text(s, Popup + "UserInfoFullView/Quest/Scroller/UserQuestCell_0/txtReceive") == Key("ID_GUI_ALREADY_RECEIVE"));
             }
         }
+    
+        [Fact]
+        public void TheVipPagesTurnBothWaysAndWrapAround()
+        {
+            using (var s = InLobby())
+            {
+                const string Vip = Notify + "VipInfoView/";
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "btnVip");
+                s.Until(() => Text(s, Vip + "txtVipN") == Key("ID_GUI_VIP_N", "0"));
+                Assert.Equal(Key("ID_GUI_VIP_REQUIRED", "100,000", "1"), Text(s, Vip + "txtRequired"));
+                s.Click(Vip + "btnNext");
+                Assert.Equal(Key("ID_GUI_VIP_N", "1"), Text(s, Vip + "txtVipN"));
+                Assert.Equal(Key("ID_GUI_VIP_DESC_1", "10"), Text(s, Vip + "txtVipDesc"));
+                s.Click(Vip + "btnNext");
+                Assert.Equal(Key("ID_GUI_VIP_N", "0"), Text(s, Vip + "txtVipN"));
+                s.Click(Vip + "btnPrevious");
+                Assert.Equal(Key("ID_GUI_VIP_N", "1"), Text(s, Vip + "txtVipN"));
+            }
+        }
+
+        [Fact]
+        public void ATopUpPackageIsRefusedUnpaid()
+        {
+            using (var s = InLobby())
+            {
+                Open(s, "Charge", Notify + "GemView/List/bc.gem.120");
+                Assert.Equal(Key("ID_GUI_IAP_PACKAGE_2", "120", "20,000"), Text(s, Notify + "GemView/List/bc.gem.120/Text"));
+                s.Click(Notify + "GemView/List/bc.gem.120");
+                UntilMessage(s, Key("ID_GUI_IAP_FAILED"));
+                Assert.Equal("120", Text(s, Lobby + "Charge/Diamond/Value"));
+            }
+        }
+
+        [Fact]
+        public void WithoutACardTheNickCardIsQuickBoughtWithGems()
+        {
+            using (var s = InLobby("player2"))
+            {
+                Open(s, "ShowUserInfo", Profile);
+                s.Click(Profile + "btnEditNick");
+                s.Until(() => Text(s, "BC2D/System/ConfirmBox/MessageText") == Key("ID_MESSAGE_BUY_ITEM_NOT_ENOUGH_1"));
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Type(Notify + "BuyItemView/Quantity", "2");
+                s.Click(Notify + "BuyItemView/OKButton");
+                s.Until(() => s.Find(Notify + "ChangeNickView") != null);
+                Assert.Equal("780", Text(s, Lobby + "Charge/Diamond/Value"));
+                Assert.Contains(BCModel.Api.Player.Inventory.ListConsumable, x => x.Id == 1 && x.Quantity == 2);
+            }
+        }
+
+        [Fact]
+        public void TheLanguageSwitchesToEnglishAndBackAfterARestart()
+        {
+            using (var s = InLobby())
+            {
+                foreach (var language in new[] { "en", "vn" })
+                {
+                    const string Languages = Popup + "ChangeLanguage/Scroller/";
+                    Open(s, "Setting", Popup + "SettingView/LanguageButton");
+                    s.Click(Popup + "SettingView/LanguageButton");
+                    s.Until(() => s.Find(Languages + "PrefabItem_1") != null);
+                    s.Click(Languages + (language == "vn" ? "PrefabItem_0" : "PrefabItem_1") + "/SelectButton");
+                    s.Click(Popup + "ChangeLanguage/ConfirmButton");
+                    s.Until(() => s.Find("BC2D/System/ConfirmBox/ConfirmButton") != null);
+                    s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                    s.Until(() => Text(s, Lobby + "Buttons/Mail/Label") == (language == "en" ? "Mail" : "Hộp thư"));
+                    Assert.Equal(language, s.Server.State.Accounts["player1"].Language);
+                }
+            }
+        }
     }
 }
