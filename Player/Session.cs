@@ -212,7 +212,7 @@ namespace BCPlayer
             return true;
         }
 
-        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player.</summary>
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player, send a letter with gold.</summary>
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -230,7 +230,8 @@ namespace BCPlayer
                 case "tournament": Server.Challenge.StartTournament(int.Parse(a[0], CultureInfo.InvariantCulture), int.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "pk": Server.Challenge.StartPK(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
                 case "bundle": Server.Assets.Publish(a[0], a.Length > 1 && a[1] == "broken"); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|mail USER GOLD|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

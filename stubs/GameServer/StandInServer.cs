@@ -124,6 +124,8 @@ namespace GameServer
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
                 { "is_show_treasure_wheel", 1 },
+                { "suiteIdGiftUpdateInfo", LobbyService.UpdateInfoSuite },
+                { "suiteIdGiftLinkAccount", LobbyService.LinkFacebookSuite },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

@@ -32,6 +32,7 @@ namespace GameServer
                 { "GET_CHALLENGE_GAME_INFO", d => server.Challenge.GameInfo(d, server.Settings.Host, server.Socket.Port) },
                 { "GET_MINI_GAME_INFO", data => MiniGames.Info(state, data) },
             };
+            foreach (var handler in state.Lobby.WebHandlers()) handlers.Add(handler.Key, handler.Value);
         }
 
         /// <summary>Answers {"code": 0, "data": {...}}, or {"code": n, "message": key} when the request is refused.</summary>
@@ -105,7 +106,7 @@ namespace GameServer
                     { "phone", account.Phone },
                     { "cmnd", account.Cmnd },
                     { "email", account.Email },
-                    { "isGetGiftUpdateInfo", 0 },
+                    { "isGetGiftUpdateInfo", account.GotUpdateInfoGift ? 1 : 0 },
                     { "countDownViewAd", 0 },
                     { "totalAdViewToday", 0 },
                     { "serverData", serverInfo },
