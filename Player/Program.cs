@@ -16,6 +16,7 @@ namespace BCPlayer
             {
                 if (arg == "--maintain") settings.Maintain = true;
                 else if (arg == "--force-update") settings.ForceUpdate = true;
+                else if (arg == "--web-pages") settings.WebPages = true;
                 else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
                 else if (arg.StartsWith("--resource=")) resource = (Studio.BC.EnumResourceType)Enum.Parse(typeof(Studio.BC.EnumResourceType), arg.Substring(11), true);
                 else script = arg;

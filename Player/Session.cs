@@ -209,6 +209,8 @@ namespace BCPlayer
             catch (ArgumentException e) { output.WriteLine(e.Message); }
             foreach (var e in UnityStandIn.Player.Errors) output.WriteLine("exception: " + e.Message);
             UnityStandIn.Player.Errors.Clear();
+            foreach (var url in Application.OpenedUrls) output.WriteLine("opened " + url);
+            Application.OpenedUrls.Clear();
             return true;
         }
 

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class LobbyService
+    public partial class LobbyService
     {
         /// <summary>suite_common ids: the contact-info and Facebook-link rewards (sent in the service config) and the welcome letter.</summary>
         public const int UpdateInfoSuite = 1, LinkFacebookSuite = 2, WelcomeSuite = 2;
@@ -36,10 +36,13 @@ namespace GameServer
                 { "RECEIVE_LIFE_QUEST_REWAWRD", ReceiveQuest },
                 { "OPEN_VIP_INFO", VipInfo },
                 { "BUY_SHOP_ITEM", BuyShopItem },
+                { "GET_LIST_ACHIEVEMENT", (a, d) => List(Config("achivement").Select(x => Achievement(a, (JObject)x))) },
+                { "RECEIVE_ACHIEVEMENT_REWAWRD", ReceiveAchievement },
+                { "CHANGE_ACHIEVEMENT_TITLE", ChangeAchievementTitle },
             };
             foreach (var cmd in new[] { "GET_ALL_MAIL", "MAIL_READ", "MAIL_READ_ALL", "MAIL_RECEIVE", "MAIL_RECEIVE_ALL", "MAIL_DELETE", "MAIL_DELETE_ALL" })
                 requests[cmd] = (a, d) => Mail(a, d, cmd);
-            foreach (var cmd in new[] { "FRIEND_GET_FRIEND_LIST", "FRIEND_GET_REQUEST_LIST", "FRIEND_GET_RECOMMEND_LIST", "FRIEND_SEND_REQUEST", "FRIEND_ACCEPT_REQUEST", "FRIEND_DENY_REQUEST", "FRIEND_SEND_GIFT", "FRIEND_RECEIVE_GIFT", "FRIEND_REMOVE" })
+            foreach (var cmd in new[] { "FRIEND_GET_FRIEND_LIST", "FRIEND_GET_REQUEST_LIST", "FRIEND_GET_RECOMMEND_LIST", "FRIEND_SEND_REQUEST", "FRIEND_ACCEPT_REQUEST", "FRIEND_DENY_REQUEST", "FRIEND_SEND_GIFT", "FRIEND_RECEIVE_GIFT", "FRIEND_REMOVE", "FRIEND_SEND_CHAT" })
                 requests[cmd] = (a, d) => Friend(a, d, cmd);
         }
 
@@ -84,7 +87,7 @@ namespace GameServer
             return suite == null ? new List<object>() : (List<object>)JsonPlain.ToPlain(suite["ListItem"]);
         }
 
-        PlayerLobby Lobby(Account a)
+        public PlayerLobby Lobby(Account a)
         {
             PlayerLobby lobby;
             if (!lobbies.TryGetValue(a.Player.PlayerId, out lobby))
@@ -263,6 +266,9 @@ namespace GameServer
                     allowed = me.Friends.Remove(id) && them.Friends.Remove(myId);
                     me.Gifts.Remove(id);
                     them.Gifts.Remove(myId);
+                    break;
+                case "FRIEND_SEND_CHAT":
+                    allowed = me.Friends.Contains(id);
                     break;
                 case "FRIEND_SEND_GIFT":
                     allowed = me.Friends.Contains(id) && them.Gifts.Add(myId);

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: a player's lobby state (mailbox, friends, friend requests and gifts, claimed life quests, used gift codes, skill items).
+// Stand-in for the game's servers: a player's lobby state (mailbox, friends, friend requests and gifts, claimed life quests and achievements, used gift codes, skill items).
 using System;
 using System.Collections.Generic;
 
@@ -27,6 +27,7 @@ namespace GameServer
         /// <summary>Friends whose gift waits to be received.</summary>
         public readonly HashSet<int> Gifts = new HashSet<int>();
         public readonly HashSet<int> ReceivedQuests = new HashSet<int>();
+        public readonly HashSet<int> ReceivedAchievements = new HashSet<int>();
         public readonly HashSet<string> UsedCodes = new HashSet<string>();
         /// <summary>Skill item shop id → quantity.</summary>
         public readonly Dictionary<int, long> Skills = new Dictionary<int, long>();

@@ -18,5 +18,7 @@ namespace GameServer
         public bool ForceUpdate;
         public string ForceUpdateMessage = "Đã có phiên bản mới, vui lòng cập nhật.";
         public string ForceUpdateUrl = "https://example.invalid/update";
+        /// <summary>Names the EGT store ("errorKey_egt") and the Facebook fanpage ("fb_fanpage"), both on this server, in the service config.</summary>
+        public bool WebPages;
     }
 }

@@ -133,6 +133,11 @@ namespace GameServer
                     }
                 },
             };
+            if (Settings.WebPages)
+            {
+                config["errorKey_egt"] = BaseUrl + "/egt";
+                config["fb_fanpage"] = BaseUrl + "/fanpage";
+            }
             return JsonConvert.SerializeObject(config);
         }
 

@@ -8,12 +8,12 @@ namespace Game.Tests
 {
     public class LobbyPopupsTests
     {
-        const string Lobby = "BC2D/Main/Central/";
-        const string Popup = "BC2D/Popup/";
+        internal const string Lobby = "BC2D/Main/Central/";
+        internal const string Popup = "BC2D/Popup/";
         const string Notify = "BC2D/PopupNotify/";
-        const string Profile = Popup + "UserInfoFullView/UserInfo/";
+        internal const string Profile = Popup + "UserInfoFullView/UserInfo/";
 
-        static BCPlayer.Session InLobby(string user = "player1")
+        internal static BCPlayer.Session InLobby(string user = "player1")
         {
             var s = Play.Start();
             s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
@@ -21,7 +21,7 @@ namespace Game.Tests
             return s;
         }
 
-        static void LogIn(BCPlayer.Session s, string user)
+        internal static void LogIn(BCPlayer.Session s, string user)
         {
             s.Type("BC2D/Main/Login/UserName", user);
             s.Type("BC2D/Main/Login/Password", "123456");
@@ -30,25 +30,25 @@ namespace Game.Tests
             s.Wait(1f);
         }
 
-        static string Text(BCPlayer.Session s, string path)
+        internal static string Text(BCPlayer.Session s, string path)
         {
             var go = s.Find(path);
             return go == null ? null : go.GetComponent<Text>().text;
         }
 
-        static string Key(string key, params string[] tokens)
+        internal static string Key(string key, params string[] tokens)
         {
             return LanguageManager.api.GetKey(key, tokens);
         }
 
-        static void Open(BCPlayer.Session s, string feature, string view)
+        internal static void Open(BCPlayer.Session s, string feature, string view)
         {
             s.Wait(1f);
             s.Click(Lobby + "Buttons/" + feature + "/Feature");
             s.Until(() => s.Find(view) != null);
         }
 
-        static void UntilMessage(BCPlayer.Session s, string text)
+        internal static void UntilMessage(BCPlayer.Session s, string text)
         {
             s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == text);
         }

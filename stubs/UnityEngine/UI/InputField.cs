@@ -17,6 +17,7 @@ namespace UnityEngine.UI
         public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
         public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } }
+        public int characterLimit { get; set; }
 
         public string text
         {
@@ -24,6 +25,7 @@ namespace UnityEngine.UI
             set
             {
                 value = value ?? string.Empty;
+                if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
                 if (m_Text == value) return;
                 m_Text = value;
                 if (m_Placeholder != null) m_Placeholder.enabled = value.Length == 0;

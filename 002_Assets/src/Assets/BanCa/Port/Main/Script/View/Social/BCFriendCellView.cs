@@ -8,12 +8,15 @@ namespace Studio.BC
     {
         public Text txtNick;
         public Text2 txtLevel;
+        public Button ChatButton;
 
         public void SetData(FriendCellData data, EnumFriendTab tab, BCFriendView view)
         {
             name = "Friend_" + data.Nick;
             txtNick.text = data.Nick;
             txtLevel.SetTokens(data.Level.ToString());
+            ChatButton.gameObject.SetActive(tab == EnumFriendTab.Friends);
+            BCUtils.AddClickListener(ChatButton, "Friend Chat", () => view.Chat.Open(data));
             foreach (var button in GetComponentsInChildren<BCFriendButtonView>(true))
             {
                 var action = button.Action;

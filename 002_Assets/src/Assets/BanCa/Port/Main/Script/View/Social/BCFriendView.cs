@@ -9,6 +9,7 @@ namespace Studio.BC
     {
         public Transform List;
         public BCFriendCellView CellPrefab;
+        public BCFriendChatView Chat;
 
         private EnumFriendTab _tab;
 
