@@ -209,7 +209,7 @@ namespace BCPlayer
             return true;
         }
 
-        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player.</summary>
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player, broadcast.</summary>
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -223,7 +223,8 @@ namespace BCPlayer
                     break;
                 case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
                 case "drop": Server.Socket.Drop(a[0]); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER");
+                case "broadcast": LobbyService.Broadcast(Server.State, a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|broadcast KEY [PARAMS]");
             }
             Frames(1);
         }

@@ -38,12 +38,13 @@ namespace TTBT.DynamicScroller
             if (!keepPosition) JumpedIndex = 0;
         }
 
-        /// <summary>A new cell cloned from the prefab, under the scroller, named after its index.</summary>
+        /// <summary>A new active cell cloned from the prefab, under the scroller, named after its index (awake before its caller sets it up).</summary>
         public DynamicScrollerCellView GetCellView(DynamicScrollerCellView cellPrefab, int dataIndex)
         {
             var cell = Instantiate(cellPrefab, transform);
             cell.name = cellPrefab.name + "_" + dataIndex;
             cell.dataIndex = dataIndex;
+            cell.gameObject.SetActive(true);
             return cell;
         }
 

@@ -43,6 +43,13 @@ namespace GameServer
         public readonly Dictionary<int, long> Wings = new Dictionary<int, long>();
         /// <summary>Consumable item id → quantity.</summary>
         public readonly Dictionary<int, int> Consumables = new Dictionary<int, int>();
+        /// <summary>Days logged in (the daily wheels each need some); quest "type_target" → quantity this week; weekly milestones received.</summary>
+        public int LoginDays = 1;
+        public readonly Dictionary<string, long> QuestProgress = new Dictionary<string, long>();
+        public readonly HashSet<int> EventReceived = new HashSet<int>();
+        /// <summary>The daily wheels' results (wheel → bonus id) until the spin; the day of the last spin.</summary>
+        public Dictionary<int, int> WheelResult;
+        public DateTime WheelDay;
         public string Key1, Key2, Key3;
     }
 
@@ -68,10 +75,14 @@ namespace GameServer
             var p = CreatePlayer(a, a.Nick);
             p.Level = 5; p.Exp = 1200; p.Gold = 50000; p.Gem = 120; p.Medal = 3; p.Ticket = 2;
             p.Consumables[1] = 2;
+            p.Consumables[85] = 5;
+            p.LoginDays = 7;
+            p.QuestProgress["1_0"] = 30;
             var b = AddAccount("player2", "123456", "Sailor");
             b.Email = "player2@example.com";
             p = CreatePlayer(b, b.Nick);
             p.Level = 12; p.Exp = 4000; p.Vip = 1; p.VipExp = 300; p.Gold = 250000; p.Gem = 800; p.Medal = 15; p.Ticket = 6; p.Charm = 40;
+            p.LoginDays = 3;
         }
 
         Account AddAccount(string userName, string password, string nick)
@@ -281,7 +292,7 @@ namespace GameServer
         }
 
         /// <summary>The resource keys of UPDATE_USER_RESOURCE (as BCGameController reads them), also part of playerBase.</summary>
-        static Dictionary<string, object> Resources(Player p)
+        internal static Dictionary<string, object> Resources(Player p)
         {
             return new Dictionary<string, object>
             {
@@ -309,7 +320,7 @@ namespace GameServer
             return new Dictionary<string, object> { { "ListConsumable", list } };
         }
 
-        Dictionary<string, object> ConsumableItem(int id, int quantity)
+        internal Dictionary<string, object> ConsumableItem(int id, int quantity)
         {
             Newtonsoft.Json.Linq.JObject item;
             var d = new Dictionary<string, object> { { "Id", (long)id }, { "quantity", (long)quantity } };
@@ -323,25 +334,6 @@ namespace GameServer
                 d["SubType"] = (long)item["SubType"];
             }
             return d;
-        }
-
-        /// <summary>GET_EVENT_SUMMARY: listEvent with type, event_id and is_hide for each event of the catalogue (no gift to receive: the stand-in has no event rewards).</summary>
-        public Dictionary<string, object> EventSummary(Account account)
-        {
-            lock (Sync)
-            {
-                var list = new List<object>();
-                foreach (var e in Catalogue.Events)
-                {
-                    list.Add(new Dictionary<string, object>
-                    {
-                        { "type", (long)e.Key },
-                        { "event_id", (long)e.Value },
-                        { "is_hide", 0L },
-                    });
-                }
-                return new Dictionary<string, object> { { "listEvent", list } };
-            }
         }
 
         public void SetOnline(string userName, ClientSession session)

@@ -7,10 +7,12 @@ namespace GameServer
     public class GameZone : ISessionZone
     {
         readonly GameState state;
+        readonly LobbyService lobby;
 
         public GameZone(GameState state)
         {
             this.state = state;
+            lobby = new LobbyService(state);
         }
 
         static string Str(Dictionary<string, object> data, string key)
@@ -56,15 +58,22 @@ namespace GameServer
                     return null;
                 case "GET_TIME_SERVER":
                     return new Dictionary<string, object> { { "time_server", GameState.NowMs() } };
-                case "BROADCAST_READY":
-                    return new Dictionary<string, object>();
                 case "LANGUAGE_CHANGE":
                     var language = Str(data, "language");
                     if (string.IsNullOrEmpty(language)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
                     lock (state.Sync) account.Language = language;
                     return new Dictionary<string, object> { { "language", language } };
                 case "GET_EVENT_SUMMARY":
-                    return state.EventSummary(account);
+                case "GET_EVENTS_DETAIL":
+                case "RECEIVE_REWARD_EVENT":
+                case "GET_EVENT_DAILY_WHEEL":
+                case "EVENT_DAILY_WHEEL_SPIN":
+                case "BUY_SHOP_ITEM":
+                case "USE_CONSUMABLE_ITEM":
+                case "CARD_PUZZLE_SHOW":
+                case "CARD_PUZZLE_USE":
+                case "BROADCAST_READY":
+                    return lobby.Request(s, account, cmd, data);
             }
             throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
         }

@@ -119,6 +119,9 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "show_event_tutorial", 1 },
+                { "isShowPuzzleCardButton", 1 },
+                { "maxGoldAds", 100000 },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

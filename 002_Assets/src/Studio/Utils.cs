@@ -30,7 +30,9 @@ namespace Studio
                 case JTokenType.Undefined:
                     return null;
                 default:
-                    return ((JValue)token).Value;
+                    // as SmartFox data carries them, a whole number that fits an int is an int (callers cast list items to int)
+                    object value = ((JValue)token).Value;
+                    return value is long l && l == (int)l ? (int)l : value;
             }
         }
 

@@ -289,6 +289,11 @@ public class ServiceConfigData
         {
             BCConfig.Api.IsShowEventTutorial = Utils.ToBool(Utils.Get<int>(dicData, "show_event_tutorial"));
         }
+
+        if (dicData.ContainsKey("isShowPuzzleCardButton"))
+        {
+            BCConfig.Api.isShowPuzzleCardButton = Utils.ToBool(Utils.Get<int>(dicData, "isShowPuzzleCardButton"));
+        }
         
         if (dicData.ContainsKey("errorKey_egt"))
         {

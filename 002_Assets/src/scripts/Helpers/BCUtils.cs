@@ -1,13 +1,15 @@
 using System;
+using System.Reflection;
 using UnityEngine.UI;
 
 namespace Studio.BC
 {
     public static partial class BCUtils
     {
+        /// <summary>A copy of the item data (its fields are numbers, enums and strings, so a field-by-field copy is a deep one).</summary>
         public static T DeepClone<T>(this T source)
         {
-            throw new NotImplementedException();
+            return (T)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(source, null);
         }
 
         public static string GetTimeFormat(int seconds)

@@ -1,6 +1,17 @@
+using System.Collections.Generic;
+
 namespace Studio.BC
 {
     public partial class BCNotifyData
     {
+        public EnumNotifyType Type;
+        public int Quantity;
+
+        public BCNotifyData Parse(Dictionary<string, object> data)
+        {
+            Type = Utils.Get<EnumNotifyType>(data, "type");
+            Quantity = Utils.Get<int>(data, "quantity");
+            return this;
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Studio.BC
@@ -25,9 +24,29 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>GET_ALL_NOTIFY_DATA: "items" of type and quantity; the badges of a type with a quantity light up, the others go out.</summary>
         public void Update(Dictionary<string, object> data)
         {
-            throw new NotImplementedException();
+            _datas.Clear();
+            foreach (Dictionary<string, object> item in Utils.Get<List<object>>(data, "items") ?? new List<object>())
+            {
+                var notify = new BCNotifyData().Parse(item);
+                if (notify.Quantity > 0)
+                {
+                    _datas[notify.Type] = notify;
+                }
+            }
+            foreach (var instance in _instances.ToArray())
+            {
+                if (_datas.ContainsKey(instance.Type))
+                {
+                    Apply(instance);
+                }
+                else
+                {
+                    instance.Reset();
+                }
+            }
         }
 
         public void OnAddInstance(BCNotifyInstance instance)

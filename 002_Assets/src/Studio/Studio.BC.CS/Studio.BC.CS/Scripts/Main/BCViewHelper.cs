@@ -22,8 +22,11 @@ namespace Studio.BC
         private const string ConfirmBoxPath = "Prefabs/Views/ConfirmBox";
         private const string LoadingViewName = "Loading";
         private const string IngameLoadingPath = "Prefabs/Views/IngameLoading";
+        private const string BroadcastPath = "Prefabs/Views/Broadcast";
+        private const string FlyTextPath = "Prefabs/Views/FlyText";
 
         private BCIngameLoading _ingameLoading;
+        private BCBroadcast _broadcast;
 
         // Open views of the stacking layers, the last opened on top: the back key closes the top one.
         private readonly List<BaseView> _backViews = new List<BaseView>();
@@ -138,14 +141,31 @@ namespace Studio.BC
             PopupNotify.Hide(false, false);
         }
 
+        /// <summary>The broadcast ticker on the System layer, made and started once, scrolls the message.</summary>
         public void ShowBroadcast(BroadcastInfo info)
         {
-            throw new NotImplementedException();
+            if (_broadcast == null)
+            {
+                _broadcast = Create(BroadcastPath).GetComponent<BCBroadcast>();
+                _broadcast.Init();
+            }
+            _broadcast.Show(info);
         }
 
+        /// <summary>A message on the System layer that rises by distance over duration, then goes.</summary>
         public void ShowFlyText(string message, Color color, int fontSize, float duration, float distance)
         {
-            throw new NotImplementedException();
+            GameObject go = Create(FlyTextPath);
+            go.GetComponent<BCFlyText>().SetData(message, color, fontSize);
+            LeanTween.move(go, go.transform.position + Vector3.up * distance, duration).setOnComplete(() => Destroy(go));
+        }
+
+        private GameObject Create(string path)
+        {
+            GameObject prefab = Resources.Load<GameObject>(path);
+            GameObject go = Instantiate(prefab, System.transform);
+            go.name = prefab.name;
+            return go;
         }
 
         public Vector2 GetMainSize()

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
@@ -6,10 +5,17 @@ namespace Studio.BC
     public partial class BCSpecialFishItemDeliveryView : MonoBehaviour
     {
         public float AppearTime;
+        public BCItemView ItemView;
 
+        /// <summary>Shows the item and flies it to targetPos in AppearTime (shrinking with isScale), then back to the pool.</summary>
         public void Init(ItemData item, Vector3 targetPos, bool isShowQuantity, bool isScale = false)
         {
-            throw new NotImplementedException();
+            ItemView.SetData(isShowQuantity, item, false, false, false);
+            LeanTween.move(gameObject, targetPos, AppearTime).setOnComplete(() => BCObjectPool.Api.PushEffect(name, gameObject));
+            if (isScale)
+            {
+                LeanTween.scale(gameObject, Vector3.zero, AppearTime);
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ namespace Studio.BC
 {
     public partial class BCEventTabView : MonoBehaviour
     {
+        public Text2 Title;
         public GameObject NotifyGo;
     }
 }

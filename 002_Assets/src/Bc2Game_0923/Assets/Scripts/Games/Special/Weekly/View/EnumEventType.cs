@@ -2,6 +2,8 @@ namespace Studio.BC
 {
     public enum EnumEventType
     {
-        WofReceiveGift
+        Tutorial = 0,
+        WofReceiveGift = 1,
+        Weekly = 31
     }
 }

@@ -1,0 +1,216 @@
+using System.Collections.Generic;
+using System.Linq;
+using Studio;
+using Studio.BC;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LobbyPopupsTests
+    {
+        const string Lobby = "BC2D/Main/Central/";
+        const string Weekly = "BC2D/Popup/EventView/WeeklyView/Scroller/";
+        const string Wheel = "BC2D/PopupNotify/DailyWheelView";
+        const string Puzzle = "BC2D/Popup/CardPuzzleView/";
+
+        static BCPlayer.Session InLobby(string user)
+        {
+            var s = Play.Start();
+            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+            LogIn(s, user);
+            s.Until(() => s.Find(Wheel) != null && s.Find(Weekly + "PrefabItem_2") != null);
+            return s;
+        }
+
+        /// <summary>Logs in and waits a second in the lobby, as its buttons take clicks only a second after they appear.</summary>
+        static void LogIn(BCPlayer.Session s, string user)
+        {
+            s.Type("BC2D/Main/Login/UserName", user);
+            s.Type("BC2D/Main/Login/Password", "123456");
+            s.Click("BC2D/Main/Login/LoginButton");
+            s.Until(() => s.Find(Lobby) != null);
+            s.Wait(1f);
+        }
+
+        static string Text(BCPlayer.Session s, string path)
+        {
+            var go = s.Find(path);
+            return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        static string Key(string key, params string[] tokens) { return LanguageManager.api.GetKey(key, tokens); }
+
+        static BCWeeklyEventItem Row(BCPlayer.Session s, int row) { return s.Find(Weekly + "PrefabItem_" + row).GetComponent<BCWeeklyEventItem>(); }
+
+        static void Claim(BCPlayer.Session s, int row) { s.Click(Weekly + "PrefabItem_" + row + "/" + Row(s, row).ReceiveButton.name); }
+
+        static Dictionary<string, object> Ask(BCPlayer.Session s, System.Action<System.Action<Dictionary<string, object>>> request)
+        {
+            Dictionary<string, object> answer = null;
+            request(a => answer = a);
+            s.Until(() => answer != null);
+            return answer;
+        }
+
+        static long Gold(string text) { return long.Parse(text.Replace(",", "")); }
+
+        /// <summary>The daily wheel popup once it has its results and has opened.</summary>
+        static DailyWheelView WheelReady(BCPlayer.Session s)
+        {
+            var view = s.Find(Wheel).GetComponent<DailyWheelView>();
+            s.Until(() => view.transform.localScale == Vector3.one);
+            return view;
+        }
+
+        /// <summary>Spins the wheels (with Skip, or each in turn) until the popup closes; returns the wheels' gold and the total it showed.</summary>
+        static long[] Spin(BCPlayer.Session s, DailyWheelView view, bool skip)
+        {
+            if (skip)
+            {
+                s.Click(Wheel + "/SkipButton");
+            }
+            for (int wheel = 1; !skip && wheel <= 3; wheel++)
+            {
+                s.Until(() => view.transform.GetChild(view.transform.childCount - 1).name == "Wheel" + wheel);
+                s.Click(Wheel + "/Wheel" + wheel + "/SpinButton");
+            }
+            s.Until(() => s.Find(Wheel) == null, 60f);
+            return new[] { Gold(view.WheelBonusTxt.GetComponent<Text>().text), Gold(view.TotalGoldTxt.GetComponent<Text>().text) };
+        }
+
+        [Fact]
+        public void TwoReachedWeeklyMilestonesAreClaimedAndAnUnreachedOneIsRefused()
+        {
+            using (var s = InLobby("player1"))
+            {
+                Assert.Equal(Key("ID_GUI_EVENT_WEEKLY_LOGIN_CATCH_FISH_ALL", "50", "30", "50"), Text(s, Weekly + "PrefabItem_2/EventDesc"));
+                Assert.False(Row(s, 2).ReceiveButton.interactable);
+                Claim(s, 0);
+                Claim(s, 1);
+                s.Until(() => Row(s, 1).ReceiveText.text == Key("ID_GUI_ALREADY_RECEIVE"));
+                Assert.Equal("56,000", Text(s, Lobby + "Charge/Gold/Value"));
+                Assert.Equal(1, s.Server.State.Accounts["player1"].Player.Consumables[2]);
+                Assert.Null(s.Find("BC2D/Popup/EventView/Weekly/NotifyGo"));
+
+                Assert.Equal("ID_GUI_EVENT_NOT_REACHED", Ask(s, cb => BCGameService.Api.ReceiveEventReward(31, 3, cb)).Get<string>("es"));
+                Assert.Equal("ID_GUI_ALREADY_RECEIVE", Ask(s, cb => BCGameService.Api.ReceiveEventReward(31, 1, cb)).Get<string>("es"));
+                s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == Key("ID_GUI_ALREADY_RECEIVE"));
+            }
+        }
+
+        [Fact]
+        public void TheDailyWheelsSpinInTurnOrWithSkipAndTheServerCreditsWhatTheyShowTimesTheVipBonus()
+        {
+            using (var s = InLobby("player1"))
+            {
+                var view = WheelReady(s);
+                Assert.Equal(3, s.Server.State.Accounts["player1"].Player.WheelResult.Count);
+                var gold = Spin(s, view, false);
+                Assert.Equal(gold[0], gold[1]);
+                Assert.Equal((50000 + gold[1]).ToMoneyFormat(), Text(s, Lobby + "Charge/Gold/Value"));
+
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                LogIn(s, "player2");
+                s.Click(Lobby + "Buttons/Event/Feature");
+                s.Until(() => s.Find(Wheel) != null);
+                view = WheelReady(s);
+                Assert.Equal(2, s.Server.State.Accounts["player2"].Player.WheelResult.Count);
+                gold = Spin(s, view, true);
+                Assert.Equal(1f, Time.timeScale);
+                Assert.Equal(gold[0] * 110 / 100, gold[1]);
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == (250000 + gold[1]).ToMoneyFormat());
+            }
+        }
+
+        [Fact]
+        public void PuzzlePiecesAreExchangedForACardAndTooFewAreRefused()
+        {
+            using (var s = InLobby("player1"))
+            {
+                s.Click(Lobby + "Buttons/CardPuzzle/Feature");
+                s.Until(() => Text(s, Puzzle + "CardPuzzleQuantityTxt") == "5");
+                s.Click(Puzzle + "Scroller/PrefabItem_1/UseButton");
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == Key("ID_GUI_CARD_PUZZLE_SUCCESS"));
+                Assert.Equal("1", Text(s, Puzzle + "CardPuzzleQuantityTxt"));
+                s.Click("BC2D/System/MessageBox/OkButton");
+
+                s.Click(Puzzle + "Scroller/PrefabItem_0/UseButton");
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == Key("ID_GUI_CARD_PUZZLE_NOT_ENOUGH"));
+                Assert.Equal("1", Text(s, Puzzle + "CardPuzzleQuantityTxt"));
+                Assert.Equal(1, s.Server.State.Accounts["player1"].Player.Consumables[85]);
+            }
+        }
+
+        [Fact]
+        public void TwoShopItemsAreBoughtAndAPuzzlePieceIsUsedFromTheInventory()
+        {
+            using (var s = InLobby("player1"))
+            {
+                s.Click(Lobby + "Buttons/Shop/Feature");
+                s.Click("BC2D/Popup/ShopView/Scroller/PrefabItem_2/ActionButton");
+                s.Click("BC2D/Popup/ShopView/Scroller/PrefabItem_3/ActionButton");
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "44,000");
+                Assert.Equal(2, s.Find("BC2D/System").GetComponentsInChildren<BCFlyText>().Length);
+                s.Click("BC2D/Popup/ShopView/CloseButton");
+
+                s.Click(Lobby + "Buttons/Inventory/Feature");
+                Assert.Equal("x3", Text(s, "BC2D/Popup/InventoryView/Scroller/PrefabItem_0/Quantity"));
+                Assert.Equal("x6", Text(s, "BC2D/Popup/InventoryView/Scroller/PrefabItem_1/Quantity"));
+                s.Click("BC2D/Popup/InventoryView/Scroller/PrefabItem_1/ActionButton");
+                s.Until(() => Text(s, Puzzle + "CardPuzzleQuantityTxt") == "6");
+            }
+        }
+
+        [Fact]
+        public void TheGiftButtonPlaysAnAdUnderTheGoldLimit()
+        {
+            using (var s = InLobby("player1"))
+            {
+                s.Click(Lobby + "Buttons/Gift/Feature");
+                Assert.NotNull(s.Find("Advertisement rewardedVideo"));
+                s.Until(() => Text(s, "BC2D/System/FlyText") == Key("ID_GUI_ADS_WATCHED"));
+                Assert.Null(s.Find("Advertisement rewardedVideo"));
+
+                s.Server.State.ChangeResources("player1", 50000, 0);
+                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "100,000");
+                s.Click(Lobby + "Buttons/Gift/Feature");
+                Assert.Equal(Key("ID_GUI_ADS_MAX_GOLD", "100,000"), Text(s, "BC2D/System/MessageBox/MessageText"));
+                Assert.Null(s.Find("Advertisement rewardedVideo"));
+            }
+        }
+
+        [Fact]
+        public void TwoServerBroadcastsScrollAcrossAndGo()
+        {
+            using (var s = InLobby("player1"))
+            {
+                s.Execute("server broadcast ID_GUI_BROADCAST_JACKPOT Sailor 500000");
+                s.Execute("server broadcast ID_GUI_BROADCAST_JACKPOT Captain 20000");
+                s.Until(() => s.Find("BC2D/System/Broadcast/BroadcastParent") != null && s.Find("BC2D/System/Broadcast/BroadcastParent").transform.childCount == 2);
+                var texts = s.Find("BC2D/System/Broadcast/BroadcastParent").GetComponentsInChildren<Text>().Select(t => t.text);
+                Assert.Equal(new[] { Key("ID_GUI_BROADCAST_JACKPOT", "Sailor", "500000"), Key("ID_GUI_BROADCAST_JACKPOT", "Captain", "20000") }, texts);
+                s.Until(() => s.Find("BC2D/System/Broadcast") == null, 30f);
+            }
+        }
+
+        [Fact]
+        public void TheEventAndCardPuzzleBadgesLightUpWhileThereIsSomethingToTake()
+        {
+            using (var s = InLobby("player1"))
+            {
+                s.Until(() => s.Find(Lobby + "Buttons/Event/Notify/BigNotification") != null && s.Find(Lobby + "Buttons/CardPuzzle/Notify/BigNotification") != null);
+                Assert.NotNull(s.Find("BC2D/Popup/EventView/Weekly/NotifyGo"));
+                Claim(s, 0);
+                Claim(s, 1);
+                Spin(s, WheelReady(s), true);
+                s.Until(() => s.Find(Lobby + "Buttons/Event/Notify/BigNotification") == null);
+                Assert.NotNull(s.Find(Lobby + "Buttons/CardPuzzle/Notify/BigNotification"));
+            }
+        }
+    }
+}
