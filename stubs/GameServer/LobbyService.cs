@@ -132,10 +132,7 @@ namespace GameServer
         {
             switch (type)
             {
-                case 2:
-                    foreach (var c in state.Catalogue.Consumables.Values)
-                        if ((int)c["shop_id"] == shopId) AddConsumable(p, (int)c["Id"], quantity);
-                    break;
+                case 2: AddConsumable(p, ConsumableId(shopId), quantity); break;
                 case 5: p.Gold += quantity; break;
                 case 6: p.Gem += quantity; break;
                 case 7: p.Ticket += quantity; break;
@@ -143,6 +140,12 @@ namespace GameServer
                 case 9: p.Charm += quantity; break;
                 default: throw new ServerError(4, "ID_GUI_SHOP_ITEM_UNAVAILABLE");
             }
+        }
+
+        int ConsumableId(int shopId)
+        {
+            foreach (var c in state.Catalogue.Consumables.Values) if ((int)c["shop_id"] == shopId) return (int)c["Id"];
+            throw new ServerError(4, "ID_GUI_SHOP_ITEM_UNAVAILABLE");
         }
 
         void AddConsumable(Player p, int id, int quantity)
@@ -219,9 +222,8 @@ namespace GameServer
 
         int Pieces(Player p, int shopId)
         {
-            int n = 0;
-            foreach (var c in state.Catalogue.Consumables.Values)
-                if ((int)c["shop_id"] == shopId) { int q; p.Consumables.TryGetValue((int)c["Id"], out q); n += q; }
+            int n;
+            p.Consumables.TryGetValue(ConsumableId(shopId), out n);
             return n;
         }
 
@@ -238,8 +240,7 @@ namespace GameServer
             var card = Find(Puzzle(shopId)["items"], "id", cardId);
             int require = (int)card["puzzle_require"];
             if (Pieces(p, shopId) < require) throw new ServerError(190, "ID_GUI_CARD_PUZZLE_NOT_ENOUGH");
-            foreach (var c in state.Catalogue.Consumables.Values)
-                if ((int)c["shop_id"] == shopId) AddConsumable(p, (int)c["Id"], -require);
+            AddConsumable(p, ConsumableId(shopId), -require);
             return new D { { "card_type", (int)card["card_type"] }, { "value", (int)card["value"] } };
         }
 
@@ -257,11 +258,12 @@ namespace GameServer
         public static void Broadcast(GameState state, string desc, string[] param)
         {
             var message = new D { { "desc", desc }, { "param", new List<object>(param) } };
-            foreach (var name in new List<string>(state.Accounts.Keys))
-            {
-                var s = state.Session(name);
-                if (s != null) s.Push("BROADCAST_MSG", message);
-            }
+            lock (state.Sync)
+                foreach (var name in state.Accounts.Keys)
+                {
+                    var s = state.Session(name);
+                    if (s != null) s.Push("BROADCAST_MSG", message);
+                }
         }
     }
 }

@@ -101,9 +101,7 @@ namespace Studio.BC
 
         public BCConfirmBox ShowConfirmBox(string message, Action onConfirm = null, Action onClose = null)
         {
-            GameObject prefab = Resources.Load<GameObject>(ConfirmBoxPath);
-            GameObject go = Instantiate(prefab, System.transform);
-            go.name = prefab.name;
+            GameObject go = Create(ConfirmBoxPath);
             go.transform.SetAsLastSibling();
             BCConfirmBox confirmBox = go.GetComponent<BCConfirmBox>();
             confirmBox.Init(message, onConfirm, onClose);
