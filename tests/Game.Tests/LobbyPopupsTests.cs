@@ -154,8 +154,8 @@ namespace Game.Tests
                 s.Click(Lobby + "Buttons/Shop/Feature");
                 s.Click("BC2D/Popup/ShopView/Scroller/PrefabItem_2/ActionButton");
                 s.Click("BC2D/Popup/ShopView/Scroller/PrefabItem_3/ActionButton");
-                s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "44,000");
-                Assert.Equal(2, s.Find("BC2D/System").GetComponentsInChildren<BCFlyText>().Length);
+                s.Until(() => s.Find("BC2D/System").GetComponentsInChildren<BCFlyText>().Length == 2);
+                Assert.Equal("44,000", Text(s, Lobby + "Charge/Gold/Value"));
                 s.Click("BC2D/Popup/ShopView/CloseButton");
 
                 s.Click(Lobby + "Buttons/Inventory/Feature");
