@@ -56,7 +56,6 @@ namespace GameServer
                     return null;
                 case "GET_TIME_SERVER":
                     return new Dictionary<string, object> { { "time_server", GameState.NowMs() } };
-                case "BROADCAST_READY":
                 case "JOINED_EXTEND_SERVER":
                 case "LEFT_EXTEND_SERVER":
                     return new Dictionary<string, object>();
@@ -65,8 +64,6 @@ namespace GameServer
                     if (string.IsNullOrEmpty(language)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
                     lock (state.Sync) account.Language = language;
                     return new Dictionary<string, object> { { "language", language } };
-                case "GET_EVENT_SUMMARY":
-                    return state.EventSummary(account);
             }
             if (state.Lobby.Handles(cmd)) return state.Lobby.Request(account, cmd, data);
             throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");

@@ -1,14 +1,14 @@
-// Stand-in for the game's servers: the lobby popups' requests (mail, leaderboard, friends, nick, avatar, life quests, VIP info, quick buy)
-// and the account's web commands (password, contact info, gift code, Facebook link), computed from the players' state and the game's config JSON.
+// Stand-in for the game's servers: the lobby popups' requests (mail, leaderboard, friends, nick, avatar, life quests, VIP info, shop and quick buy;
+// events, daily wheel, card puzzle and badges in LobbyServiceEvents.cs) and the account's web commands (password, contact info, gift code,
+// Facebook link), computed from the players' state and the game's config JSON.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class LobbyService
+    public partial class LobbyService
     {
         /// <summary>suite_common ids: the contact-info and Facebook-link rewards (sent in the service config) and the welcome letter.</summary>
         public const int UpdateInfoSuite = 1, LinkFacebookSuite = 2, WelcomeSuite = 2;
@@ -36,6 +36,15 @@ namespace GameServer
                 { "RECEIVE_LIFE_QUEST_REWAWRD", ReceiveQuest },
                 { "OPEN_VIP_INFO", VipInfo },
                 { "BUY_SHOP_ITEM", BuyShopItem },
+                { "GET_EVENT_SUMMARY", (a, d) => Summary(a.Player) },
+                { "GET_EVENTS_DETAIL", (a, d) => Detail(a.Player, Int(d, "type")) },
+                { "RECEIVE_REWARD_EVENT", (a, d) => ReceiveReward(a, Int(d, "type"), Int(d, "eventDetailId")) },
+                { "GET_EVENT_DAILY_WHEEL", (a, d) => DailyWheel(a.Player) },
+                { "EVENT_DAILY_WHEEL_SPIN", (a, d) => SpinWheel(a) },
+                { "USE_CONSUMABLE_ITEM", (a, d) => Use(a, Int(d, "id")) },
+                { "CARD_PUZZLE_SHOW", (a, d) => PuzzleShow(a.Player, Int(d, "shop_id")) },
+                { "CARD_PUZZLE_USE", (a, d) => PuzzleUse(a, Int(d, "shop_id"), Int(d, "id")) },
+                { "BROADCAST_READY", (a, d) => new Dictionary<string, object>() },
             };
             foreach (var cmd in new[] { "GET_ALL_MAIL", "MAIL_READ", "MAIL_READ_ALL", "MAIL_RECEIVE", "MAIL_RECEIVE_ALL", "MAIL_DELETE", "MAIL_DELETE_ALL" })
                 requests[cmd] = (a, d) => Mail(a, d, cmd);
@@ -45,9 +54,15 @@ namespace GameServer
 
         public bool Handles(string cmd) { return requests.ContainsKey(cmd); }
 
+        /// <summary>Answers a lobby command, after pushing what it changed and the badges (GET_ALL_NOTIFY_DATA).</summary>
         public Dictionary<string, object> Request(Account account, string cmd, Dictionary<string, object> data)
         {
-            lock (state.Sync) return requests[cmd](account, data);
+            lock (state.Sync)
+            {
+                var answer = requests[cmd](account, data);
+                Push(account, "GET_ALL_NOTIFY_DATA", Notify(account.Player));
+                return answer;
+            }
         }
 
         public Dictionary<string, Func<JObject, object>> WebHandlers()
@@ -72,10 +87,14 @@ namespace GameServer
             return new Dictionary<string, object> { { "items", items.ToList() } };
         }
 
-        JArray Config(string name)
+        static Dictionary<string, object> Item(int itemGroupType, long shopId, long quantity)
         {
-            var path = Path.Combine(state.Catalogue.Folder, name + ".json");
-            return File.Exists(path) ? (JArray)JObject.Parse(File.ReadAllText(path))["items"] : new JArray();
+            return new Dictionary<string, object> { { "itemGroupType", (long)itemGroupType }, { "shop_id", shopId }, { "quantity", quantity } };
+        }
+
+        JToken Config(string name)
+        {
+            return state.Catalogue.Read(name)["items"];
         }
 
         List<object> SuiteItems(int suiteId)
@@ -118,7 +137,7 @@ namespace GameServer
                         Lobby(a).Skills[shopId] = skills + quantity;
                         break;
                     case 2:
-                        var id = state.Catalogue.Consumables.Values.Where(c => (int)c["shop_id"] == shopId).Select(c => (int)c["Id"]).First();
+                        var id = ConsumableId(shopId);
                         int owned;
                         p.Consumables.TryGetValue(id, out owned);
                         p.Consumables[id] = owned + (int)quantity;
@@ -133,6 +152,21 @@ namespace GameServer
             }
             Push(a, "UPDATE_USER_RESOURCE", GameState.Resources(p));
             if (changed.Count > 0) Push(a, "UPDATE_INVENTORY", new Dictionary<string, object> { { "ListConsumable", changed } });
+        }
+
+        int ConsumableId(int shopId)
+        {
+            foreach (var c in state.Catalogue.Consumables.Values) if ((int)c["shop_id"] == shopId) return (int)c["Id"];
+            throw new ServerError(4, "ID_GUI_SHOP_ITEM_UNAVAILABLE");
+        }
+
+        /// <summary>Takes quantity of a consumable and pushes what is left.</summary>
+        void Take(Account a, int id, int quantity)
+        {
+            var p = a.Player;
+            p.Consumables[id] -= quantity;
+            Push(a, "UPDATE_INVENTORY", new Dictionary<string, object> { { "ListConsumable", new List<object> { state.ConsumableItem(id, p.Consumables[id]) } } });
+            if (p.Consumables[id] == 0) p.Consumables.Remove(id);
         }
 
         Mail NewMail(string title, string desc, List<object> items)
@@ -157,7 +191,7 @@ namespace GameServer
             {
                 Account a;
                 if (!state.Accounts.TryGetValue(userName, out a) || a.Player == null) throw new ArgumentException("no player " + userName);
-                var mail = NewMail("ID_MAIL_TITLE_GIFT", "ID_MAIL_DESC_GIFT", new List<object> { new Dictionary<string, object> { { "itemGroupType", 5L }, { "shop_id", 0L }, { "quantity", gold } } });
+                var mail = NewMail("ID_MAIL_TITLE_GIFT", "ID_MAIL_DESC_GIFT", new List<object> { Item(5, 0, gold) });
                 Lobby(a).Mails.Add(mail);
                 Push(a, "UPDATE_NEW_MAIL", new Dictionary<string, object> { { "mails", new List<object> { MailInfo(mail) } } });
             }
@@ -269,7 +303,7 @@ namespace GameServer
                     break;
                 case "FRIEND_RECEIVE_GIFT":
                     allowed = me.Gifts.Remove(id);
-                    if (allowed) Grant(a, new List<object> { new Dictionary<string, object> { { "itemGroupType", 2L }, { "shop_id", (long)state.Catalogue.Consumables[GiftConsumable]["shop_id"] }, { "quantity", 1L } } });
+                    if (allowed) Grant(a, new List<object> { Item(2, (long)state.Catalogue.Consumables[GiftConsumable]["shop_id"], 1) });
                     break;
             }
             if (!allowed) throw new ServerError(41, "ID_GUI_FRIEND_NOT_ALLOWED");
@@ -290,10 +324,8 @@ namespace GameServer
             var p = a.Player;
             var card = state.Catalogue.Consumables.Values.Where(c => (int)c["SubType"] == 0).Select(c => (int)c["Id"]).FirstOrDefault(id => p.Consumables.ContainsKey(id) && p.Consumables[id] > 0);
             if (card == 0) throw new ServerError(51, "ID_GUI_NO_CHANGE_NICK_CARD");
-            p.Consumables[card]--;
+            Take(a, card, 1);
             p.Nick = nick;
-            Push(a, "UPDATE_INVENTORY", new Dictionary<string, object> { { "ListConsumable", new List<object> { state.ConsumableItem(card, p.Consumables[card]) } } });
-            if (p.Consumables[card] == 0) p.Consumables.Remove(card);
             return new Dictionary<string, object> { { "nick", nick } };
         }
 
@@ -348,7 +380,7 @@ namespace GameServer
             if ((gems ? p.Gem : p.Gold) < cost) throw new ServerError(61, gems ? "ID_GUI_NOT_ENOUGH_GEM" : "ID_GUI_NOT_ENOUGH_GOLD");
             if (gems) p.Gem -= cost;
             else p.Gold -= cost;
-            Grant(a, new List<object> { new Dictionary<string, object> { { "itemGroupType", (long)item["ItemType"] }, { "shop_id", (long)item["ShopId"] }, { "quantity", (long)item["Quantity"] * quantity } } });
+            Grant(a, new List<object> { Item((int)item["ItemType"], (long)item["ShopId"], (long)item["Quantity"] * quantity) });
             return new Dictionary<string, object> { { "id", (int)item["Id"] }, { "quantity", quantity } };
         }
 
