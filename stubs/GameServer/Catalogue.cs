@@ -55,7 +55,7 @@ namespace GameServer
             }
         }
 
-        JObject Read(string name)
+        public JObject Read(string name)
         {
             var path = Path.Combine(Folder, name + ".json");
             return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : null;

@@ -126,6 +126,9 @@ namespace GameServer
                 { "is_show_treasure_wheel", 1 },
                 { "suiteIdGiftUpdateInfo", LobbyService.UpdateInfoSuite },
                 { "suiteIdGiftLinkAccount", LobbyService.LinkFacebookSuite },
+                { "show_event_tutorial", 1 },
+                { "isShowPuzzleCardButton", 1 },
+                { "maxGoldAds", 100000 },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

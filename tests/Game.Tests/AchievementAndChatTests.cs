@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.LobbyPopupsTests;
+using static Game.Tests.LobbySteps;
 
 namespace Game.Tests
 {

@@ -1,56 +1,22 @@
 using System.Linq;
-using Studio;
 using Studio.BC;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.LobbySteps;
 
 namespace Game.Tests
 {
     public class LobbyPopupsTests
     {
-        internal const string Lobby = "BC2D/Main/Central/";
         internal const string Popup = "BC2D/Popup/";
         const string Notify = "BC2D/PopupNotify/";
         internal const string Profile = Popup + "UserInfoFullView/UserInfo/";
-
-        internal static BCPlayer.Session InLobby(string user = "player1")
-        {
-            var s = Play.Start();
-            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
-            LogIn(s, user);
-            return s;
-        }
-
-        internal static void LogIn(BCPlayer.Session s, string user)
-        {
-            s.Type("BC2D/Main/Login/UserName", user);
-            s.Type("BC2D/Main/Login/Password", "123456");
-            s.Click("BC2D/Main/Login/LoginButton");
-            s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == s.Server.State.Accounts[user].Player.Nick);
-            s.Wait(1f);
-        }
-
-        internal static string Text(BCPlayer.Session s, string path)
-        {
-            var go = s.Find(path);
-            return go == null ? null : go.GetComponent<Text>().text;
-        }
-
-        internal static string Key(string key, params string[] tokens)
-        {
-            return LanguageManager.api.GetKey(key, tokens);
-        }
 
         internal static void Open(BCPlayer.Session s, string feature, string view)
         {
             s.Wait(1f);
             s.Click(Lobby + "Buttons/" + feature + "/Feature");
             s.Until(() => s.Find(view) != null);
-        }
-
-        internal static void UntilMessage(BCPlayer.Session s, string text)
-        {
-            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == text);
         }
 
         [Fact]
