@@ -214,7 +214,7 @@ namespace BCPlayer
             return true;
         }
 
-        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player, send a letter with gold, broadcast.</summary>
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player, send a letter with gold, broadcast, end a card puzzle.</summary>
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -234,7 +234,8 @@ namespace BCPlayer
                 case "bundle": Server.Assets.Publish(a[0], a.Length > 1 && a[1] == "broken"); break;
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|mail USER GOLD|broadcast KEY [PARAMS]|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

@@ -362,7 +362,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Changes a player's gold and gems by the given deltas (not below 0) and pushes UPDATE_USER_RESOURCE to the player's session.</summary>
+        /// <summary>Changes a player's gold and gems by the given deltas (not below 0) and pushes UPDATE_USER_RESOURCE to the player's session, and GEM_NOTIFY for gems credited.</summary>
         public void ChangeResources(string userName, long gold, long gem)
         {
             Dictionary<string, object> data;
@@ -377,6 +377,7 @@ namespace GameServer
             }
             var session = Session(userName);
             if (session != null) session.Push("UPDATE_USER_RESOURCE", data);
+            if (session != null && gem > 0) session.Push("GEM_NOTIFY", new Dictionary<string, object> { { "loc_id", "ID_GUI_GEM_NOTIFY" }, { "param", new List<object> { gem } } });
         }
 
         /// <summary>FORCE_APP KickUser: the client shows the message and logs out.</summary>

@@ -14,6 +14,8 @@ namespace GameServer
         /// <summary>EnumNotifyType: the badges of the Event and CardPuzzle buttons.</summary>
         const int EventNotify = 5, CardPuzzleNotify = 17;
         readonly Random random = new Random();
+        /// <summary>The card puzzles (by shop id) whose event the server has ended.</summary>
+        readonly HashSet<int> endedPuzzles = new HashSet<int>();
 
         JToken Event(int type)
         {
@@ -127,13 +129,27 @@ namespace GameServer
             foreach (var puzzle in Config("card_puzzle_config"))
             {
                 if ((int)puzzle["shop_id"] != (int)item["shop_id"]) continue;
-                Push(a, "CARD_PUZZLE_SHOW", PuzzleShow(a.Player, (int)item["shop_id"]));
+                D show;
+                try { show = PuzzleShow(a.Player, (int)item["shop_id"]); }
+                catch (ServerError e) { show = new D { { "ec", e.Code }, { "es", e.Message } }; }
+                Push(a, "CARD_PUZZLE_SHOW", show);
                 return new D();
             }
             throw new ServerError(4, "ID_GUI_ITEM_NOT_USED_HERE");
         }
 
-        JToken Puzzle(int shopId) { return Find(Config("card_puzzle_config"), "shop_id", shopId); }
+        /// <summary>A running card puzzle's config; 191 once its event has ended.</summary>
+        JToken Puzzle(int shopId)
+        {
+            if (endedPuzzles.Contains(shopId)) throw new ServerError(191, "ID_GUI_CARD_PUZZLE_OUTOFDATE");
+            return Find(Config("card_puzzle_config"), "shop_id", shopId);
+        }
+
+        /// <summary>What the server does by itself: ends a card puzzle's event.</summary>
+        public void EndPuzzle(int shopId)
+        {
+            lock (state.Sync) endedPuzzles.Add(shopId);
+        }
 
         int Pieces(Player p, int shopId)
         {
@@ -149,7 +165,7 @@ namespace GameServer
             return new D { { "shop_id", shopId }, { "quantity", Pieces(p, shopId) }, { "items", ids } };
         }
 
-        /// <summary>CARD_PUZZLE_USE: the card's pieces are taken; 190 when there are not enough.</summary>
+        /// <summary>CARD_PUZZLE_USE: the card's pieces are taken; 190 when there are not enough, 191 when the event has ended.</summary>
         D PuzzleUse(Account a, int shopId, int cardId)
         {
             var card = Find(Puzzle(shopId)["items"], "id", cardId);
@@ -159,13 +175,13 @@ namespace GameServer
             return new D { { "card_type", (int)card["card_type"] }, { "value", (int)card["value"] } };
         }
 
-        /// <summary>GET_ALL_NOTIFY_DATA: the Event badge counts the gifts to receive, the CardPuzzle badge the cards the pieces pay for.</summary>
+        /// <summary>GET_ALL_NOTIFY_DATA: the Event badge counts the gifts to receive, the CardPuzzle badge the cards the pieces pay for while the puzzle runs.</summary>
         D Notify(Player p)
         {
             int gifts = 0, cards = 0;
             foreach (var e in state.Catalogue.Events) gifts += Gifts(p, e.Key);
             foreach (var puzzle in Config("card_puzzle_config"))
-                foreach (var card in puzzle["items"]) if (Pieces(p, (int)puzzle["shop_id"]) >= (int)card["puzzle_require"]) cards++;
+                foreach (var card in puzzle["items"]) if (!endedPuzzles.Contains((int)puzzle["shop_id"]) && Pieces(p, (int)puzzle["shop_id"]) >= (int)card["puzzle_require"]) cards++;
             return new D { { "items", new List<object> { new D { { "type", EventNotify }, { "quantity", gifts } }, new D { { "type", CardPuzzleNotify }, { "quantity", cards } } } } };
         }
 

@@ -128,6 +128,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEndedCardPuzzleAnswersThatItExpiredAndHidesItsButton()
+        {
+            using (var s = InEvents())
+            {
+                s.Click(Lobby + "Buttons/CardPuzzle/Feature");
+                s.Until(() => Text(s, Puzzle + "CardPuzzleQuantityTxt") == "5");
+                s.Execute("server endpuzzle 85");
+                s.Click(Puzzle + "Scroller/PrefabItem_1/UseButton");
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                UntilMessage(s, Key("ID_GUI_CARD_PUZZLE_OUTOFDATE"));
+                Assert.Null(s.Find(Lobby + "Buttons/CardPuzzle"));
+                Assert.Equal(5, s.Server.State.Accounts["player1"].Player.Consumables[85]);
+            }
+        }
+
+        [Fact]
         public void TwoShopItemsAreBoughtAndAPuzzlePieceIsUsedFromTheInventory()
         {
             using (var s = InEvents())
@@ -177,6 +193,17 @@ namespace Game.Tests
                 var texts = s.Find("BC2D/System/Broadcast/BroadcastParent").GetComponentsInChildren<Text>().Select(t => t.text);
                 Assert.Equal(new[] { Key("ID_GUI_BROADCAST_JACKPOT", "Sailor", "500000"), Key("ID_GUI_BROADCAST_JACKPOT", "Captain", "20000") }, texts);
                 s.Until(() => s.Find("BC2D/System/Broadcast") == null, 30f);
+            }
+        }
+
+        [Fact]
+        public void GemsCreditedByTheServerComeWithAMessage()
+        {
+            using (var s = InLobby())
+            {
+                s.Execute("server gold player1 0 30");
+                UntilMessage(s, Key("ID_GUI_GEM_NOTIFY", "30"));
+                Assert.Equal("150", Text(s, Lobby + "Charge/Diamond/Value"));
             }
         }
 
