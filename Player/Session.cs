@@ -23,6 +23,7 @@ namespace BCPlayer
         {
             this.output = output ?? TextWriter.Null;
             UnityStandIn.Player.Reset();
+            UnityStandIn.Player.DefineLayer("Fish", 8);
             Application.persistentDataPath = dataPath;
             Server = new StandInServer(settings);
             Server.Start();
@@ -63,18 +64,18 @@ namespace BCPlayer
 
         public void Frames(int count) { for (int i = 0; i < count; i++) UnityStandIn.Player.Step(FrameTime); }
 
-        /// <summary>Runs frames for the given seconds of game time, pausing a little between them so the servers can answer.</summary>
+        /// <summary>Runs frames for the given seconds of game time, each taking a frame's time as in Unity, so that the game's clock keeps with the servers'.</summary>
         public void Wait(float seconds)
         {
             var frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime));
             for (int i = 0; i < frames; i++)
             {
                 Frames(1);
-                System.Threading.Thread.Sleep(2);
+                System.Threading.Thread.Sleep((int)(FrameTime * 1000));
             }
         }
 
-        /// <summary>Runs frames until the condition holds, up to the given seconds; frames run with real pauses so network answers arrive.</summary>
+        /// <summary>Runs frames until the condition holds, up to the given seconds; frames take a frame's time, as in Wait.</summary>
         public bool WaitUntil(Func<bool> condition, float seconds = 10f)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
@@ -82,7 +83,7 @@ namespace BCPlayer
             {
                 Frames(1);
                 if (condition()) return true;
-                System.Threading.Thread.Sleep(5);
+                System.Threading.Thread.Sleep((int)(FrameTime * 1000));
             }
             return condition();
         }
@@ -154,7 +155,7 @@ namespace BCPlayer
             Frames(1);
         }
 
-        /// <summary>The screen as text: the active hierarchy, with each Text's text, each InputField's text and the buttons.</summary>
+        /// <summary>The screen as text: the active hierarchy, with each Text's text, each InputField's text, the buttons and where each collider (a fish...) is on the screen.</summary>
         public string Dump(string path = null)
         {
             var sb = new StringBuilder();
@@ -173,6 +174,11 @@ namespace BCPlayer
             if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
             var button = t.GetComponent<Button>();
             if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+            if (t.GetComponent<Collider>() != null && Camera.main != null)
+            {
+                var p = Camera.main.WorldToScreenPoint(t.position);
+                sb.Append(" @").Append((int)p.x).Append(' ').Append((int)p.y);
+            }
             sb.AppendLine();
             foreach (Transform child in t) Dump(child, depth + 1, sb);
         }

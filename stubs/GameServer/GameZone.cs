@@ -65,6 +65,10 @@ namespace GameServer
                     return new Dictionary<string, object> { { "language", language } };
                 case "GET_EVENT_SUMMARY":
                     return state.EventSummary(account);
+                case "JOINED_EXTEND_SERVER":
+                case "LEFT_EXTEND_SERVER":
+                    // the client tells that it enters or leaves the battle server; no answer is read
+                    return null;
             }
             throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
         }

@@ -18,5 +18,11 @@ namespace GameServer
         public bool ForceUpdate;
         public string ForceUpdateMessage = "Đã có phiên bản mới, vui lòng cập nhật.";
         public string ForceUpdateUrl = "https://example.invalid/update";
+        /// <summary>The service config's afk_kick_seconds: how long a player may idle in battle.</summary>
+        public int AfkKickSeconds = 300;
+        /// <summary>Each battle table spawns fish this often, keeps a fish this long, and clears the table for a parade every ParadeEvery-th spawn (0: never).</summary>
+        public float FishSpawnSeconds = 3f;
+        public float FishLifeSeconds = 30f;
+        public int ParadeEvery = 10;
     }
 }

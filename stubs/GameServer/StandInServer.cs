@@ -16,6 +16,7 @@ namespace GameServer
         public readonly GameState State = new GameState();
         public readonly WebService Web;
         public readonly SocketServer Socket;
+        public readonly BattleZone Battle;
         HttpListener listener;
         Thread thread;
 
@@ -27,6 +28,7 @@ namespace GameServer
             Socket = new SocketServer(Settings.Host, Settings.SocketPort);
             Socket.Zones["BCGame"] = new GameZone(State);
             Socket.Zones["BCChat"] = new ChatZone(State);
+            Socket.Zones["BCBattle"] = Battle = new BattleZone(State, Settings, Socket.Sync);
             Web = new WebService(State, this);
         }
 
@@ -119,6 +121,7 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "afk_kick_seconds", Settings.AfkKickSeconds },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

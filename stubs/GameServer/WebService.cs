@@ -90,6 +90,7 @@ namespace GameServer
                     { "nick", account.Player != null ? account.Player.Nick : account.Nick },
                     { "lastTimeLogin", account.LastTimeLogin },
                     { "chat_config", new Dictionary<string, object> { { "ip", server.Settings.Host }, { "port", server.Socket.Port }, { "zone", "BCChat" } } },
+                    { "battle_config", new Dictionary<string, object> { { "ip", server.Settings.Host }, { "port", server.Socket.Port }, { "zone", "BCBattle" } } },
                 };
                 account.LastTimeLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 return new Dictionary<string, object>

@@ -11,6 +11,7 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white { get { return new Color(1F, 1F, 1F, 1F); } }
+        public static Color red { get { return new Color(1F, 0F, 0F, 1F); } }
 
         public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
     }

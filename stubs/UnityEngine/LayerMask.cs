@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.LayerMask: layer names to numbers (Unity's built-in layers plus those the host defines, UnityStandIn.Layers).
+// Stand-in for UnityEngine.LayerMask: layer names to numbers (Unity's built-in layers plus those the host defines, UnityStandIn.Player.DefineLayer).
 using System.Collections.Generic;
 
 namespace UnityEngine

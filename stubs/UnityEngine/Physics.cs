@@ -1,14 +1,38 @@
-// Stand-in for UnityEngine 3D physics: colliders with their sizes, Raycast results; the physics queries themselves come in a later step.
-using System;
+// Stand-in for UnityEngine 3D physics, seen flat on the screen: colliders with their sizes; each frame before the updates, trigger messages
+// (OnTriggerEnter, OnTriggerStay, OnTriggerExit) between colliders whose boxes overlap on x and y; Raycast along a ray into the screen.
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public class Collider : Component { }
+    public abstract class Collider : Component
+    {
+        /// <summary>The collider's local box: centre and size.</summary>
+        internal abstract Vector3 LocalCenter { get; }
+        internal abstract Vector3 LocalSize { get; }
+
+        /// <summary>The smallest and largest x and y of the box's corners in the world.</summary>
+        internal void Bounds(out Vector2 min, out Vector2 max)
+        {
+            min = new Vector2(float.MaxValue, float.MaxValue);
+            max = new Vector2(float.MinValue, float.MinValue);
+            var half = LocalSize / 2f;
+            for (int i = 0; i < 4; i++)
+            {
+                var p = transform.TransformPoint(LocalCenter + new Vector3(i % 2 == 0 ? -half.x : half.x, i < 2 ? -half.y : half.y, 0f));
+                min = new Vector2(System.Math.Min(min.x, p.x), System.Math.Min(min.y, p.y));
+                max = new Vector2(System.Math.Max(max.x, p.x), System.Math.Max(max.y, p.y));
+            }
+        }
+    }
 
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
+        internal override Vector3 LocalCenter { get { return center; } }
+        internal override Vector3 LocalSize { get { return size; } }
     }
 
     public class CapsuleCollider : Collider
@@ -18,6 +42,11 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         /// <summary>0, 1, 2: the X, Y or Z axis.</summary>
         public int direction { get; set; } = 1;
+        internal override Vector3 LocalCenter { get { return center; } }
+        internal override Vector3 LocalSize
+        {
+            get { return new Vector3(direction == 0 ? height : 2 * radius, direction == 1 ? height : 2 * radius, direction == 2 ? height : 2 * radius); }
+        }
     }
 
     public struct RaycastHit
@@ -27,9 +56,50 @@ namespace UnityEngine
 
     public static class Physics
     {
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        /// <summary>One physics step (UnityStandIn.Player.Step): the trigger messages of the colliders that overlap now, began to or stopped.</summary>
+        internal static void Step()
+        {
+            var all = Object.FindObjectsOfType<Collider>().OrderBy(c => RuntimeHelpers.GetHashCode(c)).ToArray();
+            var min = new Vector2[all.Length];
+            var max = new Vector2[all.Length];
+            for (int i = 0; i < all.Length; i++) all[i].Bounds(out min[i], out max[i]);
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                    if (all[i].gameObject != all[j].gameObject && min[i].x <= max[j].x && min[j].x <= max[i].x && min[i].y <= max[j].y && min[j].y <= max[i].y)
+                        now.Add((all[i], all[j]));
+            var before = touching;
+            touching = now;
+            foreach (var pair in now) Send(pair, before.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in before) if (!now.Contains(pair) && pair.Item1 != null && pair.Item2 != null) Send(pair, "OnTriggerExit");
+        }
+
+        static void Send((Collider, Collider) pair, string message)
+        {
+            foreach (var (to, other) in new[] { pair, (pair.Item2, pair.Item1) })
+                if (to != null && other != null && to.gameObject.Running)
+                    foreach (var b in to.GetComponents<MonoBehaviour>())
+                        if (b.enabled) Messages.Send(b, message, other);
+        }
+
+        /// <summary>The nearest collider on the layers of layerMask whose box holds the ray's origin on x and y, within maxDistance along z.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            throw new NotImplementedException();
+            hitInfo = default(RaycastHit);
+            float best = float.MaxValue;
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                Vector2 min, max;
+                c.Bounds(out min, out max);
+                float distance = c.transform.position.z - ray.origin.z;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || ray.origin.x < min.x || ray.origin.x > max.x || ray.origin.y < min.y || ray.origin.y > max.y
+                    || distance < 0f || distance > maxDistance || distance >= best) continue;
+                best = distance;
+                hitInfo.collider = c;
+            }
+            return hitInfo.collider != null;
         }
     }
 }

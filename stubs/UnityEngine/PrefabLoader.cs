@@ -1,5 +1,5 @@
 // Stand-in for Unity's prefab assets: builds a GameObject tree from a prefab file, the plainest form of a Unity prefab (JSON).
-// {"components": ["Studio.BC.DailyWheelView"], "fields": {...}, "children": [{"name": ..., ...}], "active": true}
+// {"components": ["Studio.BC.DailyWheelView"], "fields": {...}, "children": [{"name": ..., ...}], "active": true, "layer": "Fish"}
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,6 +31,7 @@ namespace UnityEngine
             if (node.TryGetProperty("components", out var comps))
                 foreach (var c in comps.EnumerateArray()) go.AddComponent(FindType(c.GetString()));
             if (node.TryGetProperty("active", out var active) && active.ValueKind == JsonValueKind.False) go.SetActive(false);
+            if (node.TryGetProperty("layer", out var layer)) go.layer = LayerMask.NameToLayer(layer.GetString());
             if (node.TryGetProperty("children", out var children))
                 foreach (var c in children.EnumerateArray()) Child(go, c.GetProperty("name").GetString(), c, root);
             if (node.TryGetProperty("fields", out var fields))

@@ -49,6 +49,7 @@ namespace UnityStandIn
                 lock (posted) { if (posted.Count == 0) break; a = posted.Dequeue(); }
                 Run(a);
             }
+            Physics.Step();
             BeforeUpdate?.Invoke();
             var running = behaviours.ToArray();
             foreach (var b in running)
@@ -126,6 +127,9 @@ namespace UnityStandIn
             InputState.Reset();
             UnityEngine.SceneManagement.SceneManager.Reset();
         }
+
+        /// <summary>Names one of the project's own layers, as Unity's tag manager holds them.</summary>
+        public static void DefineLayer(string name, int layer) { LayerMask.names[name] = layer; }
 
         /// <summary>The root GameObjects of the scene.</summary>
         public static IList<GameObject> Roots { get { return GameObject.roots.ToList(); } }

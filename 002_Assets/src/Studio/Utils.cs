@@ -139,7 +139,10 @@ namespace Studio
 
         public static void ClearAllChild(Transform parent)
         {
-            throw new NotImplementedException();
+            foreach (Transform child in parent)
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
         }
 
         public static void SetLayer(GameObject go, string layerName)

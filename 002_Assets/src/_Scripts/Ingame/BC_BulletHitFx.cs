@@ -29,6 +29,7 @@ namespace Studio.BC
             this._isCatchFish = false;
             this.StationID = stationID;
             this._gunRadius = gunRadius;
+            this._catchFishList = new List<BCFish>();
 
             if (this._gunRadius > 0)
             {
@@ -48,7 +49,6 @@ namespace Studio.BC
                     this.capsuleCollider.direction = 2;
                     this.capsuleCollider.radius = this._gunRadius;
                 }
-                this._catchFishList = new List<BCFish>();
             }
         }
         private void Update()

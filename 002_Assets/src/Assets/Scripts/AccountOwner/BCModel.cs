@@ -30,11 +30,11 @@ namespace Studio.BC
         public float StartTimeClient;
         public long TimeServer;
 
-        /// <summary>Milliseconds between a server time stamp and the server's time now (estimated from GET_TIME_SERVER).</summary>
+        /// <summary>Seconds between a server time stamp (ms) and the server's time now (estimated from GET_TIME_SERVER).</summary>
         public float GetLatency(long serverTime)
         {
             long serverNow = TimeServer + (long)((Time.realtimeSinceStartup - StartTimeClient) * 1000f);
-            return Math.Max(0, serverNow - serverTime);
+            return Math.Max(0, serverNow - serverTime) / 1000f;
         }
 
         public void Logout()

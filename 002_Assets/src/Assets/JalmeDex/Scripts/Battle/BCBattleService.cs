@@ -22,12 +22,15 @@ namespace Studio.BC
 
         public override void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null)
         {
-            throw new NotImplementedException();
+            BCBattleClient.Api.RegisterDispatchEvent(onServerResponse, onDisconnect);
+            SFConnection = BCBattleClient.Api;
+            ExternalConnectionData battleServer = BCModel.Api.AccountInfo.CurrentServer.BattleServer;
+            LoginSmartFox(battleServer.ip, battleServer.port, BCModel.Api.AccountInfo.BaseUserName, BCModel.Api.AccountInfo.LoginToken, battleServer.serverId, battleServer.zone, BCConfig.Api.M_Language, BCConfig.Api.M_VersionCode);
         }
 
         public void SendBroadcastReady(Action<Dictionary<string, object>> onComplete)
         {
-            throw new NotImplementedException();
+            SendRequest(onComplete, "BROADCAST_READY");
         }
 
         public void SendFishGameStart(Action<Dictionary<string, object>> onComplete, int fishID, int fishGameID, long currentGold)

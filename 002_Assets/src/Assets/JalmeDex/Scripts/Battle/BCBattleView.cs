@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
+    /// <summary>The battle screen: the four seats (view stations, mine at the bottom), the contents the fish, bullets, nets and effects go in, the lock-on marker and the bar's buttons.</summary>
     public partial class BCBattleView : MonoBehaviour
     {
         public BCBattleBackground BackGround;
@@ -19,85 +20,125 @@ namespace Studio.BC
         public Transform FishContent;
         public Transform TopPriorityContent;
         public bool IsFlipFish;
+        public GameObject SettingPanel;
+        /// <summary>Shown while lock-on is on; LockLine runs from my gun to the locked fish.</summary>
+        public GameObject LockMode;
+        public RectTransform LockLine;
+        /// <summary>Seconds one press of the lock button keeps lock-on.</summary>
+        public float LockTime = 30f;
+
+        private float _lockTimeLeft;
+
+        private void Update()
+        {
+            if (_lockTimeLeft > 0f)
+            {
+                _lockTimeLeft -= Time.deltaTime;
+                if (_lockTimeLeft <= 0f)
+                {
+                    BCBattleController.Api.CheckLockFish(false);
+                    BCBattleController.Api.IsAutoFire = false;
+                    UpdateUnLockFish();
+                    LockFishState();
+                }
+            }
+        }
 
         public void InitBattle()
         {
-            throw new NotImplementedException();
+            SetSettingPanelState(false);
+            LockFishState(false, false);
+            UpdateUnLockFish();
         }
 
         public void ResetBattleBoard()
         {
-            throw new NotImplementedException();
+            foreach (BCUserInDesk desk in UserInDeskList)
+            {
+                desk.Leave();
+            }
         }
 
         public void OnPreloadComplete()
         {
-            throw new NotImplementedException();
+            BCViewHelper.Api.HideLoading();
         }
 
+        /// <summary>The slow, ice and speed effects still running on the table.</summary>
         public void ResetEffectSkills(List<float> skillEffectTimeLeft)
         {
-            throw new NotImplementedException();
+            SkillController.Api.SlowSkillEffectTimeLeft = skillEffectTimeLeft[0];
+            SkillController.Api.IceSkillEffectTimeLeft = skillEffectTimeLeft[1];
+            SkillController.Api.SpeedSkillEffectTimeLeft = skillEffectTimeLeft[2];
         }
 
-        public void SetSettingPanelState(bool isShow)
+        public void SetSettingPanelState(bool isHide)
         {
-            throw new NotImplementedException();
+            SettingPanel.SetActive(!isHide);
         }
 
         public Vector3 GetGunPositon(int stationId)
         {
-            throw new NotImplementedException();
+            return UserInDeskList[stationId].Gun.transform.position;
         }
 
         public Vector3 GetBulletPosition(int stationId)
         {
-            throw new NotImplementedException();
+            return UserInDeskList[stationId].Gun.BulletPos();
         }
 
         public Vector3 GetPlayerAvatarPosition(int stationId)
         {
-            throw new NotImplementedException();
+            return UserInDeskList[stationId].AvatarImage.transform.position;
         }
 
         public void LockFishState()
         {
-            throw new NotImplementedException();
+            LockFishState(_lockTimeLeft > 0f, BCBattleController.Api.LockFishId > 0);
         }
 
         public void LockFishState(bool isShow, bool isLock)
         {
-            throw new NotImplementedException();
+            LockMode.SetActive(isShow);
+            if (!isShow)
+            {
+                _lockTimeLeft = 0f;
+            }
+            LockLine.gameObject.SetActive(isLock);
         }
 
         public void UpdateLockFish(Vector2 startPos, Vector2 targetPos, float angle)
         {
-            throw new NotImplementedException();
+            LockLine.gameObject.SetActive(true);
+            LockLine.position = (Vector3)(startPos + targetPos) / 2f;
+            LockLine.sizeDelta = new Vector2(LockLine.sizeDelta.x, (targetPos - startPos).magnitude);
+            LockLine.rotation = Quaternion.Euler(0, 0, angle - 90);
+            UserInDeskList[BCBattleController.Api.MySelfInfo.StationId].Gun.Rotation(angle);
         }
 
         public void UpdateUnLockFish()
         {
-            throw new NotImplementedException();
+            LockLine.gameObject.SetActive(false);
         }
 
         public float CheckLockFishCoolDown()
         {
-            throw new NotImplementedException();
+            return _lockTimeLeft;
         }
 
         public void MySelf(UserInDeskInfo userInDeskInfo)
         {
-            throw new NotImplementedException();
+            UserInDeskList[userInDeskInfo.StationId].Sit(userInDeskInfo, true);
         }
 
         public void UserCome(UserInDeskInfo userInDeskInfo)
         {
-            throw new NotImplementedException();
+            UserInDeskList[userInDeskInfo.StationId].Sit(userInDeskInfo, false);
         }
 
         public void UserLeft(int stationId)
         {
-            throw new NotImplementedException();
+            UserInDeskList[stationId].Leave();
         }
 
         public void UserLevelUpAddItem(List<int> suiteCommonIds)
@@ -105,14 +146,18 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>The energy skill runs on my seat only.</summary>
         public void SetActiveEnergySkill(int stationId)
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < UserInDeskList.Count; i++)
+            {
+                UserInDeskList[i].EnergyBar.SetActive(i == stationId);
+            }
         }
 
         public int GetStationIDBaseOnUserID(int userId)
         {
-            throw new NotImplementedException();
+            return UserInDeskList.FindIndex(x => x.UserInfo.UserId == userId);
         }
 
         public void SetSkillQuantity(EnumIngameSkillType skillType, int id, int quantity, int shopId)
@@ -162,37 +207,56 @@ namespace Studio.BC
 
         public void UserUpdateLevel(int stationId, int level)
         {
-            throw new NotImplementedException();
+            UserInDeskList[stationId].LevelText.text = level.ToString();
         }
 
         public void UserUpdateGoldCatchFish(int stationId, long goldReward, long totalGold)
         {
-            throw new NotImplementedException();
+            UserUpdateGold(stationId, totalGold);
         }
 
         public void UserUpdateGold(int stationId, long totalGold)
         {
-            throw new NotImplementedException();
+            UserInDeskList[stationId].GoldText.text = totalGold.ToMoneyFormat();
         }
 
         public BulletMultipleInfo GetBulletMultipleFromStationID(int stationId)
         {
-            throw new NotImplementedException();
+            return UserInDeskList[stationId].CurrentBulletMultiple;
         }
 
         public GunKindInfo GetGunKindFromStationID(int stationId)
         {
-            throw new NotImplementedException();
+            return BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(UserInDeskList[stationId].CurrentGunKindID);
         }
 
+        /// <summary>My shot: the gun turns and fires; a shot is not idling.</summary>
         public void UserShot(int stationId, float angle)
         {
-            throw new NotImplementedException();
+            Shoot(UserInDeskList[stationId], angle);
+            BCBattleController.Api.AFKKickTimer = 0f;
         }
 
+        /// <summary>Another player's shot, with their gun, bullet value and gold after it.</summary>
         public void UserShot(int stationId, float angle, int bulletMultiple, int gunID, long totalGold)
         {
-            throw new NotImplementedException();
+            BCUserInDesk desk = UserInDeskList[stationId];
+            if (gunID != desk.CurrentGunKindID)
+            {
+                desk.UpdateGunKindID(stationId, bulletMultiple, gunID);
+            }
+            else
+            {
+                desk.UpdateGunMultiple(bulletMultiple);
+            }
+            Shoot(desk, angle);
+            UserUpdateGold(stationId, totalGold);
+        }
+
+        private void Shoot(BCUserInDesk desk, float angle)
+        {
+            desk.Gun.Rotation(angle);
+            desk.Gun.PlayAnimShot();
         }
 
         public void ShowChangeWingView()
@@ -203,6 +267,44 @@ namespace Studio.BC
         public void ChangeActiveWing(int wingId)
         {
             throw new NotImplementedException();
+        }
+
+        public void OnBulletPlusClick()
+        {
+            ChangeMyBulletMultiple(1);
+        }
+
+        public void OnBulletMinusClick()
+        {
+            ChangeMyBulletMultiple(-1);
+        }
+
+        /// <summary>The next or previous bullet value of my gun; the next shot costs it.</summary>
+        private void ChangeMyBulletMultiple(int step)
+        {
+            int stationId = BCBattleController.Api.MySelfInfo.StationId;
+            List<BulletMultipleInfo> values = GetGunKindFromStationID(stationId).BulletMultiple;
+            int index = Math.Clamp(values.IndexOf(GetBulletMultipleFromStationID(stationId)) + step, 0, values.Count - 1);
+            UserInDeskList[stationId].UpdateGunMultiple(values[index].Money);
+        }
+
+        /// <summary>The lock button: lock-on for LockTime seconds (the next tap on a fish locks it and fires at it), or off again.</summary>
+        public void OnLockButtonClick()
+        {
+            bool isOn = _lockTimeLeft <= 0f;
+            BCBattleController.Api.CheckLockFish(isOn);
+            if (!isOn)
+            {
+                BCBattleController.Api.IsAutoFire = false;
+                UpdateUnLockFish();
+            }
+            _lockTimeLeft = isOn ? LockTime : 0f;
+            LockFishState();
+        }
+
+        public void OnQuitButtonClick()
+        {
+            BCConfig.Api.GameBattleData.QuitBattle(null);
         }
     }
 }

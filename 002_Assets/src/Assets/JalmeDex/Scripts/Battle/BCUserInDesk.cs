@@ -4,23 +4,55 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
+    /// <summary>One seat at the table: the player sitting there (none: hidden), their gold, level and gun with its bullet value.</summary>
     public partial class BCUserInDesk : MonoBehaviour
     {
-        public UserInDeskInfo UserInfo;
+        public UserInDeskInfo UserInfo = new UserInDeskInfo();
         public BCUserStationController UserStationController;
         public BCGun Gun;
+        public Text NickText;
+        public Text LevelText;
         public Text GoldText;
         public Text GemText;
         public Image AvatarImage;
         public Transform MedalPosition;
+        public GameObject EnergyBar;
         public bool IsShowTaskButton;
         public BulletMultipleInfo CurrentBulletMultiple;
         public int CurrentGunGroupID { get; set; }
         public int CurrentGunKindID { get; set; }
 
+        public void Sit(UserInDeskInfo info, bool isMine)
+        {
+            UserInfo = info;
+            gameObject.SetActive(true);
+            NickText.text = info.Nick;
+            LevelText.text = info.Level.ToString();
+            GoldText.text = info.Gold.ToMoneyFormat();
+            GemText.text = info.Gem.ToMoneyFormat();
+            GunKindInfo gunKind = SetGunKind(info.GunID, info.BulletMultiple);
+            Gun.Init(info.StationId, isMine, CurrentBulletMultiple, gunKind.Skins[0], this);
+            Gun.ChangeGunMultiple(CurrentBulletMultiple);
+        }
+
+        public void Leave()
+        {
+            UserInfo = new UserInDeskInfo();
+            gameObject.SetActive(false);
+        }
+
+        private GunKindInfo SetGunKind(int gunID, int bulletMultiple)
+        {
+            GunKindInfo gunKind = BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(gunID);
+            CurrentGunKindID = gunKind.ID;
+            CurrentGunGroupID = gunKind.GroupID;
+            CurrentBulletMultiple = gunKind.BulletMultiple.Find(x => x.Money == bulletMultiple) ?? gunKind.BulletMultiple[0];
+            return gunKind;
+        }
+
         public void OnHideTaskButtonClick()
         {
-            throw new NotImplementedException();
+            IsShowTaskButton = false;
         }
 
         public void ShowNotify(bool isShow)
@@ -30,17 +62,19 @@ namespace Studio.BC
 
         public void UpdateGem(long gem)
         {
-            throw new NotImplementedException();
+            GemText.text = gem.ToMoneyFormat();
         }
 
         public void UpdateGunMultiple(int money)
         {
-            throw new NotImplementedException();
+            SetGunKind(CurrentGunKindID, money);
+            Gun.ChangeGunMultiple(CurrentBulletMultiple);
         }
 
         public void UpdateGunKindID(int stationId, int bulletMultiple, int gunID)
         {
-            throw new NotImplementedException();
+            GunKindInfo gunKind = SetGunKind(gunID, bulletMultiple);
+            Gun.ChangeGunInBattle(stationId, CurrentBulletMultiple, gunKind.Skins[0]);
         }
 
         public void ShowChatMessage(int chatId)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
+    /// <summary>The senders and rules of the battle mode being played (normal battle, challenge...).</summary>
     public partial class BattleData
     {
         public bool isBuyMore;
@@ -17,7 +18,22 @@ namespace Studio.BC
 
         public void SetUpBattleData()
         {
-            throw new NotImplementedException();
+            switch (BCConfig.Api.GameState)
+            {
+                case GAME_STATE.BATTLE:
+                    BCBattleController battle = BCBattleController.Api;
+                    SendUserFire = battle.SendUserFire;
+                    SendCatchFish = battle.SendCatchFish;
+                    SendCatchSpecialFish = battle.SendCatchSpecialFish;
+                    SendChangeWing = battle.SendChangeWing;
+                    QuitBattle = battle.QuitBattle;
+                    NotEnoughMoneyAction = battle.ShowNotEnoughMoneyBox;
+                    isBuyMore = true;
+                    isUseAmmo = false;
+                    break;
+                default:
+                    throw new NotImplementedException();
+            }
         }
     }
 }

@@ -8,16 +8,28 @@ namespace Studio.BC
     {
         public static SkillController Api;
 
-        public bool IsReadyCastSkill;
+        public bool IsReadyCastSkill = true;
         public bool IsCastSkill;
         public int SkillId { get; set; }
         public float IceSkillEffectTimeLeft { get; set; }
         public float SlowSkillEffectTimeLeft { get; set; }
         public float SpeedSkillEffectTimeLeft { get; set; }
+        public GameObject SkillHint;
+        /// <summary>The energy of my gun skill, in percent.</summary>
+        public int Energy;
+        /// <summary>The effect skills running now: each catch names them.</summary>
+        public List<int> ActiveEffectSkills = new List<int>();
+
+        private void Awake()
+        {
+            Api = this;
+        }
 
         public void OnSkillCompleteAction(int skillId)
         {
-            throw new NotImplementedException();
+            SkillId = 0;
+            IsCastSkill = false;
+            IsReadyCastSkill = true;
         }
 
         public void SendFireSkill(float angle, float posX, float posY)
@@ -32,17 +44,17 @@ namespace Studio.BC
 
         public void DisableSkillHint()
         {
-            throw new NotImplementedException();
+            SkillHint.SetActive(false);
         }
 
         public void UpdateUserSkillEnergy(int energy)
         {
-            throw new NotImplementedException();
+            Energy = energy;
         }
 
         public List<object> SkillEffectList()
         {
-            throw new NotImplementedException();
+            return ActiveEffectSkills.ToListObject();
         }
 
         public void ActiveDemoSkill()

@@ -6,11 +6,23 @@ namespace Studio.BC
     {
         public int StationId { get; set; }
         public int UserId;
+        public string Nick;
+        public int Level;
+        public long Gold;
+        public long Gem;
+        public int GunID;
+        public int BulletMultiple;
 
         public UserInDeskInfo Parse(Dictionary<string, object> data)
         {
             StationId = Utils.Get<int>(data, "StationID");
             UserId = Utils.Get<int>(data, "UserID");
+            Nick = Utils.Get<string>(data, "Nick");
+            Level = Utils.Get<int>(data, "Level");
+            Gold = Utils.Get<long>(data, "Gold");
+            Gem = Utils.Get<long>(data, "gem");
+            GunID = Utils.Get<int>(data, "GunID");
+            BulletMultiple = Utils.Get<int>(data, "BulletMultiple");
             return this;
         }
     }

@@ -7,7 +7,7 @@ namespace Studio.BC
     {
         public void BackgroundFadeAway(bool isFade)
         {
-            throw new NotImplementedException();
+            gameObject.SetActive(!isFade);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Studio.BC
     {
         public void HideLeaderBoard()
         {
-            throw new NotImplementedException();
+            gameObject.SetActive(false);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Studio.BC
     {
         public void RoomQuestInit(int questId, int questTargetId, int currentQuantity, int maxQuantity, int bossId)
         {
-            throw new NotImplementedException();
+            gameObject.SetActive(questId > 0);
         }
 
         public void RoomQuestUpdate(int questId, int questTargetId, int currentQuantity, int maxQuantity, int reward)

@@ -10,12 +10,27 @@ namespace Studio.BC
 
         public void HideAllExtraSkills()
         {
-            throw new NotImplementedException();
+            foreach (Dictionary<int, BCItemSkillController> group in ItemSkillGroups.Values)
+            {
+                foreach (BCItemSkillController item in group.Values)
+                {
+                    item.HideExtraButton();
+                }
+            }
         }
 
         public void SetAllItemCardQuantities()
         {
-            throw new NotImplementedException();
+            Dictionary<int, BCItemSkillController> cards;
+            if (!ItemSkillGroups.TryGetValue(EnumIngameSkillType.EFFECT_SKILL, out cards))
+            {
+                return;
+            }
+            foreach (KeyValuePair<int, BCItemSkillController> card in cards)
+            {
+                ConsumableItemData item = BCModel.Api.Player.Inventory.ListConsumable.Find(x => x.ShopId == card.Key);
+                card.Value.SetSkillQuantity(EnumIngameSkillType.EFFECT_SKILL, card.Key, item != null ? item.Quantity : 0);
+            }
         }
 
         public void SetSkillIcon(EnumIngameSkillType skillType, int slot, int skillId)

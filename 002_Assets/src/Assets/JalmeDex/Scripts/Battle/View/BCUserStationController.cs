@@ -1,8 +1,8 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
+    /// <summary>The gun's parts at a seat: on the top stations the gun is turned over, its bullet value is kept upright.</summary>
     public partial class BCUserStationController : MonoBehaviour
     {
         public RectTransform GunRect;
@@ -11,7 +11,7 @@ namespace Studio.BC
 
         public void StationPosInit(int stationId)
         {
-            throw new NotImplementedException();
+            GunGoldTextRect.localEulerAngles = new Vector3(0, 0, stationId < 2 ? 0 : 180);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,9 +5,16 @@ namespace Studio.BC
 {
     public partial class ClearFishFX : MonoBehaviour
     {
+        /// <summary>The fish cleared off the table die under the fade.</summary>
         public void AddClearFishList(Dictionary<int, BCFish> clearFishList)
         {
-            throw new NotImplementedException();
+            foreach (BCFish fish in clearFishList.Values)
+            {
+                if (fish != null)
+                {
+                    fish.PlayDie();
+                }
+            }
         }
     }
 }

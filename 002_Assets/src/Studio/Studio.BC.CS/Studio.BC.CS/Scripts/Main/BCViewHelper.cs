@@ -107,9 +107,29 @@ namespace Studio.BC
             return confirmBox;
         }
 
+        /// <summary>Shows the battle screen in place of the main view stateName (the first time behind the battle preloading), or hides it and shows that view again.</summary>
         public void ShowBattle(bool isShow, Action<GameObject> onShowCompleted = null, string stateName = "Central")
         {
-            throw new NotImplementedException();
+            if (isShow && !isLoadedIngameResource)
+            {
+                IngameLoadingResource();
+                _ingameLoading.AfterLoadResourceAction = ShowBattle;
+                _ingameLoading.SetAfterLoadResourceParams(isShow, onShowCompleted, stateName);
+                _ingameLoading.ShowLoading();
+                return;
+            }
+            if (isShow)
+            {
+                BattleCanvasGo.SetActive(true);
+                Main.Hide(stateName);
+                Battle.Show("Battle", onShowCompleted);
+            }
+            else
+            {
+                Battle.Hide("Battle");
+                BattleCanvasGo.SetActive(false);
+                Main.Show(stateName, onShowCompleted);
+            }
         }
 
         public void ShowBattleDemo(bool isShow, Action<GameObject> onShowCompleted = null, string stateName = "Central")
@@ -150,7 +170,7 @@ namespace Studio.BC
 
         public Vector2 GetMainSize()
         {
-            throw new NotImplementedException();
+            return ((RectTransform)Main.transform).rect.size;
         }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Studio.BC
 {
+    /// <summary>A fish on its path: registered with the battle while it lives, flashes when hit, plays its death for DieTime seconds, then goes.</summary>
     public partial class BCFish : MonoBehaviour
     {
         protected const string SWIM_STATE = "swim";
@@ -20,50 +22,89 @@ namespace Studio.BC
         public bool IsPause;
         public FISH_STATE CurrentState;
         public float Speed;
+        public Image Body;
+        public float DieTime = 1f;
+
+        private float _hitTimeLeft;
+        private float _dieTimeLeft;
 
         protected virtual void Update()
         {
-            throw new NotImplementedException();
+            Hit();
+            if (CurrentState == FISH_STATE.DIE)
+            {
+                _dieTimeLeft -= Time.deltaTime;
+                if (_dieTimeLeft <= 0f)
+                {
+                    Destroy();
+                }
+            }
         }
 
+        /// <summary>Starts swimming and joins the battle's fish (FishId set before).</summary>
         public void Init(int fishKind, float speed, bool isFlip)
         {
-            throw new NotImplementedException();
+            FishKind = fishKind;
+            Speed = speed;
+            TopFlip(isFlip);
+            PlaySwim();
+            BCBattleController.Api.AddFish(this);
         }
 
+        /// <summary>The red flash of a hit fades after M_TimeFishHitEffect seconds.</summary>
         protected void Hit()
         {
-            throw new NotImplementedException();
+            if (_hitTimeLeft > 0f)
+            {
+                _hitTimeLeft -= Time.deltaTime;
+                Body.color = _hitTimeLeft > 0f ? Color.red : Color.white;
+            }
         }
 
+        /// <summary>The corners of the fish's collider on the screen (world units, the screen centre at 0).</summary>
         public List<Vector2> GetRect()
         {
-            throw new NotImplementedException();
+            BoxCollider box = GetComponent<BoxCollider>();
+            Vector3 half = box.size / 2f;
+            List<Vector2> corners = new List<Vector2>();
+            foreach (Vector3 corner in new[] { new Vector3(-half.x, -half.y), new Vector3(half.x, -half.y), new Vector3(half.x, half.y), new Vector3(-half.x, half.y) })
+            {
+                corners.Add(transform.TransformPoint(box.center + corner));
+            }
+            return corners;
         }
 
         public BCFishPath GetPathFish()
         {
-            throw new NotImplementedException();
+            return GetComponentInParent<BCFishPath>();
         }
 
         public virtual void PlaySwim()
         {
-            throw new NotImplementedException();
+            CurrentState = FISH_STATE.SWIM;
+            AnimatorFish.Play(SWIM_STATE);
         }
 
         public virtual void PlayDie()
         {
-            throw new NotImplementedException();
+            if (CurrentState == FISH_STATE.DIE)
+            {
+                return;
+            }
+            CurrentState = FISH_STATE.DIE;
+            _dieTimeLeft = DieTime;
+            AnimatorFish.Play(DEAD_STATE);
         }
 
         public virtual void PlayFun(string stateName)
         {
-            throw new NotImplementedException();
+            AnimatorFish.Play(stateName);
         }
 
         public void PlayBulletHit()
         {
-            throw new NotImplementedException();
+            _hitTimeLeft = BCConfig.Api.M_TimeFishHitEffect;
+            Body.color = Color.red;
         }
 
         public float GetTimeAnimation(string stateName)
@@ -71,9 +112,12 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>Turns the fish upside down or back.</summary>
         public void TopFlip(bool isFlip)
         {
-            throw new NotImplementedException();
+            Vector3 scale = transform.localScale;
+            scale.y = Mathf.Abs(scale.y) * (isFlip ? -1f : 1f);
+            transform.localScale = scale;
         }
 
         public void AddFishEffect(SkillItemData skillData)
@@ -81,9 +125,19 @@ namespace Studio.BC
             throw new NotImplementedException();
         }
 
+        /// <summary>Goes at the end of the frame; it leaves the battle's fish then (OnDestroy), not while they are being gone through.</summary>
         public virtual void Destroy()
         {
-            throw new NotImplementedException();
+            CurrentState = FISH_STATE.DISAPEAR;
+            UnityEngine.Object.Destroy(gameObject);
+        }
+
+        private void OnDestroy()
+        {
+            if (BCBattleController.Api != null)
+            {
+                BCBattleController.Api.RemoveFish(this);
+            }
         }
     }
 }

@@ -1,0 +1,239 @@
+// Stand-in for the game's battle server: the zone "BCBattle". QUICK_PLAY seats a player at a table of four; each table spawns fish on a
+// timer from the game's fish and path configs and pushes what happens at it to every seat. Plain rules: a shot costs its bullet value;
+// a fish is caught once the bullets spent on it reach its multiplier times the catching bullet's value, and pays that much.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class BattleZone : ISessionZone
+    {
+        readonly GameState state;
+        readonly ServerSettings settings;
+        /// <summary>The socket server's lock: the spawn timers take it as the requests do.</summary>
+        readonly object sync;
+        readonly List<BattleTable> tables = new List<BattleTable>();
+        readonly Random random = new Random();
+        /// <summary>Gun id → its bullet values (gun_config.json).</summary>
+        readonly Dictionary<int, List<int>> guns = new Dictionary<int, List<int>>();
+        /// <summary>The normal fish of fish_wiki.json; the paths of FishPathAnimationData.json for one fish and for a parade.</summary>
+        readonly List<JObject> fishKinds = new List<JObject>();
+        readonly List<KeyValuePair<string, JObject>> paths = new List<KeyValuePair<string, JObject>>(), parades = new List<KeyValuePair<string, JObject>>();
+
+        public BattleZone(GameState state, ServerSettings settings, object sync)
+        {
+            this.state = state;
+            this.settings = settings;
+            this.sync = sync;
+            string folder = state.Catalogue.Folder;
+            foreach (var gun in Read(folder, "gun_config")["Guns"])
+                guns[(int)gun["ID"]] = gun["BulletMultiple"].Select(b => (int)b["Money"]).ToList();
+            foreach (JObject fish in Read(folder, "fish_wiki")["items"])
+                if ((int)fish["GroupType"] == 0) fishKinds.Add(fish);
+            foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
+                ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
+        }
+
+        static JObject Read(string folder, string name)
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(folder, name + ".json")));
+        }
+
+        static int Int(Dictionary<string, object> data, string key)
+        {
+            object value;
+            return data.TryGetValue(key, out value) && value != null ? Convert.ToInt32(value) : 0;
+        }
+
+        public Dictionary<string, object> Login(ClientSession s, string user, string pass, Dictionary<string, object> loginParams)
+        {
+            var account = state.ZoneLogin(user, pass);
+            if (account.Player == null) throw new ServerError("ID_GUI_LOGIN_TOKEN_INVALID");
+            s.State = new BattleSeat { Account = account, Session = s };
+            return new Dictionary<string, object>();
+        }
+
+        /// <summary>GET_USER_INFO: the secret keys the battle service signs with.</summary>
+        public void LoggedIn(ClientSession s)
+        {
+            var p = ((BattleSeat)s.State).Account.Player;
+            s.Push("GET_USER_INFO", new Dictionary<string, object> { { "key1", p.Key1 }, { "key2", p.Key2 }, { "key3", p.Key3 } });
+        }
+
+        public Dictionary<string, object> Request(ClientSession s, string cmd, Dictionary<string, object> data)
+        {
+            var seat = (BattleSeat)s.State;
+            if (cmd == "QUICK_PLAY")
+            {
+                QuickPlay(seat);
+                return null;
+            }
+            if (seat.Table == null) throw new ServerError(2, "ID_GUI_BATTLE_NOT_IN_ROOM");
+            switch (cmd)
+            {
+                case "BROADCAST_READY": return new Dictionary<string, object>();
+                case "USER_FIRE": return Fire(seat, data);
+                case "USER_CATCH_FISH": return Catch(seat, data);
+                case "USER_QUIT_BATTLE":
+                    Leave(seat);
+                    return new Dictionary<string, object>();
+            }
+            throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
+        }
+
+        public void Left(ClientSession s)
+        {
+            var seat = s.State as BattleSeat;
+            if (seat != null) Leave(seat);
+        }
+
+        /// <summary>What a seat shows of its player (UserInDeskInfo), and what LOGIN_BATTLE tells the player of themself.</summary>
+        Dictionary<string, object> Desk(BattleSeat seat)
+        {
+            var p = seat.Account.Player;
+            List<int> values;
+            return new Dictionary<string, object>
+            {
+                { "StationID", seat.Station }, { "UserID", p.PlayerId }, { "Nick", p.Nick }, { "Level", p.Level }, { "Exp", p.Exp },
+                { "Gold", p.Gold }, { "gem", p.Gem }, { "GunID", seat.GunId },
+                { "BulletMultiple", guns.TryGetValue(seat.GunId, out values) ? values[0] : 0 },
+            };
+        }
+
+        /// <summary>Seats the player at the first table with a free seat (a new table when none has one): LOGIN_BATTLE and ROOM_INFO to them, USER_JOIN to the others.</summary>
+        void QuickPlay(BattleSeat seat)
+        {
+            if (seat.Table != null) throw new ServerError(3, "ID_GUI_BATTLE_ALREADY_IN_ROOM");
+            var table = tables.Find(t => t.FreeStation() >= 0);
+            if (table == null) tables.Add(table = new BattleTable());
+            seat.Table = table;
+            seat.Station = table.FreeStation();
+            seat.GunId = seat.Account.Player.ActiveGun;
+            table.Seats[seat.Station] = seat;
+            var me = Desk(seat);
+            me["energy"] = 0;
+            seat.Session.Push("LOGIN_BATTLE", me);
+            var others = table.Seats.Where(x => x != null && x != seat).Select(x => (object)Desk(x)).ToList();
+            seat.Session.Push("ROOM_INFO", new Dictionary<string, object> { { "UserInfoInDesk", others }, { "nTSP", 0 }, { "NextBossKind", 0 } });
+            table.Push("USER_JOIN", Desk(seat), seat);
+            if (table.SpawnTimer == null)
+                table.SpawnTimer = new Timer(_ => { lock (sync) Spawn(table); }, null, 0, (int)(settings.FishSpawnSeconds * 1000));
+        }
+
+        /// <summary>USER_FIRE: the bullet's value is charged and the shot shown to the others; a value the gun has not, or more than the gold, is refused (the gold as it is).</summary>
+        Dictionary<string, object> Fire(BattleSeat seat, Dictionary<string, object> data)
+        {
+            var p = seat.Account.Player;
+            int value = Int(data, "BulletMultiple"), gunId = Int(data, "GunID");
+            List<int> values;
+            if (!guns.TryGetValue(gunId, out values) || !values.Contains(value) || p.Gold < value)
+                return new Dictionary<string, object> { { "StationID", seat.Station }, { "Gold", p.Gold } };
+            p.Gold -= value;
+            seat.GunId = gunId;
+            seat.Bullets.Add(value);
+            if (seat.Bullets.Count > 100) seat.Bullets.RemoveAt(0);
+            var answer = new Dictionary<string, object>
+            {
+                { "StationID", seat.Station }, { "Gold", p.Gold }, { "BulletMultiple", value }, { "GunID", gunId },
+                { "Angle", data.ContainsKey("Angle") ? data["Angle"] : 0 }, { "LockedFishID", Int(data, "LockedFishID") },
+            };
+            seat.Table.Push("USER_FIRE", answer, seat);
+            return answer;
+        }
+
+        /// <summary>USER_CATCH_FISH: spends one fired bullet of that value on the fish hit; pays, and shows the others, each fish caught.</summary>
+        Dictionary<string, object> Catch(BattleSeat seat, Dictionary<string, object> data)
+        {
+            int value = Int(data, "BulletMultiple");
+            if (!seat.Bullets.Remove(value)) return null;
+            var p = seat.Account.Player;
+            var caught = new List<object>();
+            var ids = data.ContainsKey("ListFish") ? data["ListFish"] as List<object> : null;
+            foreach (var id in ids ?? new List<object>())
+            {
+                BattleFish fish;
+                if (!seat.Table.Fish.TryGetValue(Convert.ToInt32(id), out fish)) continue;
+                fish.Spent += value;
+                long reward = (long)fish.Multiple * value;
+                if (fish.Spent < reward) continue;
+                seat.Table.Fish.Remove(fish.Id);
+                p.Gold += reward;
+                p.Exp += fish.Multiple;
+                caught.Add(new Dictionary<string, object> { { "FishID", fish.Id }, { "GoldReward", reward } });
+            }
+            while (p.Exp >= GameState.LevelTotalExp(p.Level))
+            {
+                p.Exp -= GameState.LevelTotalExp(p.Level);
+                p.Level++;
+            }
+            var answer = new Dictionary<string, object>
+            {
+                { "StationID", seat.Station }, { "GunID", seat.GunId }, { "TotalGold", p.Gold }, { "Level", p.Level }, { "Exp", p.Exp }, { "catched_fish", caught },
+            };
+            if (caught.Count > 0) seat.Table.Push("USER_CATCH_FISH", answer, seat);
+            return answer;
+        }
+
+        /// <summary>The seat is freed (USER_LEFT to the others) and the lobby hears the player's gold; an empty table stops and goes.</summary>
+        void Leave(BattleSeat seat)
+        {
+            var table = seat.Table;
+            if (table == null) return;
+            table.Seats[seat.Station] = null;
+            seat.Table = null;
+            seat.Bullets.Clear();
+            table.Push("USER_LEFT", new Dictionary<string, object> { { "StationID", seat.Station } });
+            state.ChangeResources(seat.Account.UserName, 0, 0);
+            if (table.Seats.All(x => x == null))
+            {
+                table.SpawnTimer.Dispose();
+                tables.Remove(table);
+            }
+        }
+
+        /// <summary>Every FishSpawnSeconds: one fish on a one-fish path, kinds and paths in turn; every ParadeEvery-th time the table is cleared for a parade.</summary>
+        void Spawn(BattleTable table)
+        {
+            if (!tables.Contains(table)) return;
+            long now = GameState.NowMs();
+            foreach (var gone in table.Fish.Values.Where(f => f.Until < now).ToList()) table.Fish.Remove(gone.Id);
+            table.Spawns++;
+            var kind = fishKinds[table.Spawns % fishKinds.Count];
+            if (settings.ParadeEvery > 0 && table.Spawns % settings.ParadeEvery == 0 && parades.Count > 0)
+            {
+                table.Fish.Clear();
+                table.Push("CLEAR_FISH", new Dictionary<string, object>());
+                var parade = parades[table.Spawns / settings.ParadeEvery % parades.Count];
+                var list = new List<object>();
+                for (int i = 0; i < (int)parade.Value["FishNum"]; i++)
+                    list.Add(new Dictionary<string, object> { { "FishID", NewFish(table, kind, now).Id }, { "FishKind", (int)kind["FishKind"] }, { "SpecialKind", 0 } });
+                table.Push("SPAWN_PARADE_FISH", new Dictionary<string, object> { { "PathKind", int.Parse(parade.Key) }, { "BirthTime", 0 }, { "ListFish", list }, { "time_server", now } });
+                return;
+            }
+            var path = paths[table.Spawns % paths.Count];
+            var fish = new Dictionary<string, object>
+            {
+                { "FishID", NewFish(table, kind, now).Id }, { "FishKind", (int)kind["FishKind"] }, { "PathKind", int.Parse(path.Key) },
+                { "PosX", (float)path.Value["PosX"] }, { "PosY", (float)path.Value["PosY"] }, { "PosZ", (float)path.Value["PosZ"] }, { "ItemID", 0 },
+            };
+            table.Push("SPAWN_FISH", new Dictionary<string, object> { { "ListFish", new List<object> { fish } }, { "time_server", now }, { "separation", 0 } });
+        }
+
+        BattleFish NewFish(BattleTable table, JObject kind, long now)
+        {
+            var fish = new BattleFish
+            {
+                Id = table.NextFishId++,
+                Kind = (int)kind["FishKind"],
+                Multiple = random.Next((int)kind["MultipleMin"], (int)kind["MultipleMax"] + 1),
+                Until = now + (long)(settings.FishLifeSeconds * 1000),
+            };
+            table.Fish[fish.Id] = fish;
+            return fish;
+        }
+    }
+}
