@@ -1,7 +1,9 @@
 using System.Linq;
 using BCPlayer;
 using GameServer;
+using Studio;
 using Studio.BC;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,6 +33,53 @@ namespace Game.Tests
         {
             var go = s.Find(path);
             return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        static long Gold(Session s, string desk = MyDesk)
+        {
+            return long.Parse(Text(s, desk + "GoldText").Replace(",", ""));
+        }
+
+        /// <summary>A swimming fish of that kind in the middle of the screen, or null.</summary>
+        static BCFish OnScreen(int kind)
+        {
+            return BCBattleController.Api.FishManager.Values.FirstOrDefault(f => f.FishKind == kind && f.CurrentState == FISH_STATE.SWIM && Mathf.Abs(f.transform.position.x) < 450);
+        }
+
+        /// <summary>One tap where the fish will be when the bullet gets there; returns my gold once the shot is paid, and waits for the bullet to end.</summary>
+        static long ShootAt(Session s, BCFish fish)
+        {
+            Vector3 from = fish.transform.position;
+            s.Frames(1);
+            Vector3 at = fish.transform.position;
+            Vector3 gun = BCBattleController.Api.BattleView.GetBulletPosition(0);
+            at += (at - from) / Session.FrameTime * ((at - gun).magnitude / BCConfig.Api.M_BulletSpeed);
+            Vector3 screen = Camera.main.WorldToScreenPoint(at);
+            s.Hold(screen.x, screen.y, 0f);
+            s.Wait(0.1f);
+            long gold = Gold(s);
+            s.Until(() => s.Find(View + "BulletContent").transform.childCount == 0, 3);
+            s.Wait(0.1f);
+            return gold;
+        }
+
+        [Fact]
+        public void ShootingCatchesFishOfTwoKindsAndMyGoldRisesByWhatTheServerPaid()
+        {
+            using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
+            {
+                foreach (int kind in new[] { 1, 2 })
+                {
+                    BCFish fish = null;
+                    s.Until(() => (fish = OnScreen(kind)) != null);
+                    long before = 0;
+                    while (fish.CurrentState == FISH_STATE.SWIM) before = ShootAt(s, fish);
+                    long paid = BCCache.Api.DataConfig.FishWiki[kind].MultipleMin * 10L;
+                    Assert.Equal(before + paid, Gold(s));
+                    Assert.Contains(s.Find(View + "EffectContent").GetComponentsInChildren<Text>(), t => t.text == "+" + paid);
+                }
+                Assert.Equal(s.Server.State.Accounts["player1"].Player.Gold, Gold(s));
+            }
         }
 
         [Fact]

@@ -1,13 +1,14 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class MedalFX : MonoBehaviour
+    public partial class MedalFX : BCGoldFX
     {
+        /// <summary>The medal of a big catch, in the middle of where it is put, kept shareTime seconds more.</summary>
         public void InitMedal(long goldReward, int fishKind, Vector3 targetPos, float shareTime)
         {
-            throw new NotImplementedException();
+            transform.localPosition = Vector3.zero;
+            Show(goldReward, transform.position, targetPos, false, "+", shareTime);
         }
     }
 }

@@ -1,13 +1,12 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBigFishFX : MonoBehaviour
+    public partial class BCBigFishFX : BCGoldFX
     {
         public void Init(long goldReward, Vector3 fishPos, Vector3 targetPos, bool isMoveToTarget = true, string prefix = "")
         {
-            throw new NotImplementedException();
+            Show(goldReward, fishPos, targetPos, isMoveToTarget, prefix);
         }
     }
 }

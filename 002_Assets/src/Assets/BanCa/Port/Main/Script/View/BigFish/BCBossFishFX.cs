@@ -1,13 +1,12 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBossFishFX : MonoBehaviour
+    public partial class BCBossFishFX : BCGoldFX
     {
         public void Init(long goldReward, Vector3 fishPos, Vector3 targetPos, bool isMoveToTarget)
         {
-            throw new NotImplementedException();
+            Show(goldReward, fishPos, targetPos, isMoveToTarget, "+");
         }
     }
 }

@@ -1,13 +1,12 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCGoldFishFX : MonoBehaviour
+    public partial class BCGoldFishFX : BCGoldFX
     {
         public void Init(long goldReward, Vector3 fishPos, Vector3 targetPos)
         {
-            throw new NotImplementedException();
+            Show(goldReward, fishPos, targetPos, true, "+");
         }
     }
 }

@@ -1,13 +1,12 @@
-using System;
 using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSmallFishFX : MonoBehaviour
+    public partial class BCSmallFishFX : BCGoldFX
     {
         public void Init(GameObject goldEffect, long goldReward, Vector3 fishPos, Vector3 targetPos)
         {
-            throw new NotImplementedException();
+            Show(goldReward, fishPos, targetPos, true, "+");
         }
     }
 }
