@@ -12,36 +12,41 @@ namespace UnityEngine
         internal abstract Vector3 LocalCenter { get; }
         internal abstract Vector3 LocalSize { get; }
 
-        /// <summary>The smallest and largest x and y of the box's corners in the world.</summary>
-        internal void Bounds(out Vector2 min, out Vector2 max)
+        /// <summary>The smallest and largest x, y and z of the box's corners in the world.</summary>
+        internal void Bounds(out Vector3 min, out Vector3 max)
         {
-            min = new Vector2(float.MaxValue, float.MaxValue);
-            max = new Vector2(float.MinValue, float.MinValue);
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
             var half = LocalSize / 2f;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 8; i++)
             {
-                var p = transform.TransformPoint(LocalCenter + new Vector3(i % 2 == 0 ? -half.x : half.x, i < 2 ? -half.y : half.y, 0f));
-                min = new Vector2(System.Math.Min(min.x, p.x), System.Math.Min(min.y, p.y));
-                max = new Vector2(System.Math.Max(max.x, p.x), System.Math.Max(max.y, p.y));
+                var p = transform.TransformPoint(LocalCenter + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z));
+                min = new Vector3(System.Math.Min(min.x, p.x), System.Math.Min(min.y, p.y), System.Math.Min(min.z, p.z));
+                max = new Vector3(System.Math.Max(max.x, p.x), System.Math.Max(max.y, p.y), System.Math.Max(max.z, p.z));
             }
         }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
+        [SerializeField] Vector3 m_Center;
+        [SerializeField] Vector3 m_Size = Vector3.one;
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public Vector3 size { get { return m_Size; } set { m_Size = value; } }
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { return size; } }
     }
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
+        [SerializeField] Vector3 m_Center;
+        [SerializeField] float m_Radius = 0.5f, m_Height = 2f;
+        [SerializeField] int m_Direction = 1;
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public float radius { get { return m_Radius; } set { m_Radius = value; } }
+        public float height { get { return m_Height; } set { m_Height = value; } }
         /// <summary>0, 1, 2: the X, Y or Z axis.</summary>
-        public int direction { get; set; } = 1;
+        public int direction { get { return m_Direction; } set { m_Direction = value; } }
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize
         {
@@ -62,8 +67,8 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = Object.FindObjectsOfType<Collider>().OrderBy(c => RuntimeHelpers.GetHashCode(c)).ToArray();
-            var min = new Vector2[all.Length];
-            var max = new Vector2[all.Length];
+            var min = new Vector3[all.Length];
+            var max = new Vector3[all.Length];
             for (int i = 0; i < all.Length; i++) all[i].Bounds(out min[i], out max[i]);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
@@ -84,18 +89,19 @@ namespace UnityEngine
                         if (b.enabled) Messages.Send(b, message, other);
         }
 
-        /// <summary>The nearest collider on the layers of layerMask whose box holds the ray's origin on x and y, within maxDistance along z.</summary>
+        /// <summary>The nearest collider on the layers of layerMask whose box holds the ray's origin on x and y and lies within maxDistance ahead on z
+        /// (the ray looks into the screen).</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default(RaycastHit);
             float best = float.MaxValue;
             foreach (var c in Object.FindObjectsOfType<Collider>())
             {
-                Vector2 min, max;
+                Vector3 min, max;
                 c.Bounds(out min, out max);
-                float distance = c.transform.position.z - ray.origin.z;
+                float distance = System.Math.Max(0f, min.z - ray.origin.z);
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || ray.origin.x < min.x || ray.origin.x > max.x || ray.origin.y < min.y || ray.origin.y > max.y
-                    || distance < 0f || distance > maxDistance || distance >= best) continue;
+                    || max.z < ray.origin.z || distance > maxDistance || distance >= best) continue;
                 best = distance;
                 hitInfo.collider = c;
             }

@@ -83,6 +83,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBulletValueStepsThroughTheGunsValuesAndTheNextShotCostsIt()
+        {
+            using (var s = Enter("player1"))
+            {
+                const string value = MyDesk + "Gun/gun_1/root/body/Number/Text";
+                s.Click(View + "BulletPlus");
+                Assert.Equal("20", Text(s, value));
+                s.Click(View + "BulletPlus");
+                s.Click(View + "BulletPlus");
+                Assert.Equal("50", Text(s, value));
+                s.Click(View + "BulletMinus");
+                Assert.Equal("20", Text(s, value));
+                s.Wait(BCConfig.Api.M_BulletDelay);
+                s.Hold(320, 700, 0f);
+                s.Until(() => Gold(s) == 50000 - 20);
+                Assert.Equal(50000 - 20, s.Server.State.Accounts["player1"].Player.Gold);
+            }
+        }
+
+        [Fact]
+        public void LockingOntoAFishFiresAtItOnItsOwnUntilItIsCaught()
+        {
+            using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
+            {
+                s.Click(View + "Lock");
+                Assert.NotNull(s.Find(View + "LockMode"));
+                BCFish fish = null;
+                s.Until(() => (fish = OnScreen(2)) != null);
+                Vector3 screen = Camera.main.WorldToScreenPoint(fish.transform.position);
+                s.Hold(screen.x, screen.y, 0f);
+                Assert.Equal(fish.FishId, BCBattleController.Api.LockFishId);
+                Assert.NotNull(s.Find(View + "LockLine"));
+                s.Until(() => fish.CurrentState == FISH_STATE.DIE, 8);
+                Assert.Equal(0, BCBattleController.Api.LockFishId);
+                Assert.True(BCBattleController.Api.IsAutoFire);
+                Assert.Null(s.Find(View + "LockLine"));
+            }
+        }
+
+        [Fact]
         public void EnteringARoomShowsMySeatAndFishSwimInThenAParadeAfterTheTableIsCleared()
         {
             using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 3 }))
