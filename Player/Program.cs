@@ -16,6 +16,7 @@ namespace BCPlayer
                 if (arg == "--maintain") settings.Maintain = true;
                 else if (arg == "--force-update") settings.ForceUpdate = true;
                 else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
+                else if (arg.StartsWith("--afk=")) settings.AfkKickSeconds = int.Parse(arg.Substring(6));
                 else script = arg;
             }
             string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");

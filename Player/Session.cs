@@ -215,7 +215,8 @@ namespace BCPlayer
             return true;
         }
 
-        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player.</summary>
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick a player (from the battle table
+        /// when at one), drop a player's connections (to one zone, e.g. BCBattle).</summary>
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -227,9 +228,11 @@ namespace BCPlayer
                     var amounts = a[1].Split(' ');
                     Server.State.ChangeResources(a[0], long.Parse(amounts[0], CultureInfo.InvariantCulture), amounts.Length > 1 ? long.Parse(amounts[1], CultureInfo.InvariantCulture) : 0);
                     break;
-                case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
-                case "drop": Server.Socket.Drop(a[0]); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER");
+                case "kick":
+                    if (!Server.Battle.Kick(a[0], a.Length > 1 ? a[1] : "")) Server.State.KickUser(a[0], a.Length > 1 ? a[1] : "");
+                    break;
+                case "drop": Server.Socket.Drop(a[0], a.Length > 1 ? a[1] : null); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]");
             }
             Frames(1);
         }

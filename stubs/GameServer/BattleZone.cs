@@ -195,6 +195,18 @@ namespace GameServer
             }
         }
 
+        /// <summary>BATTLE_NOTIFY KickUser to the player at a table (the client leaves the table and logs out); false when they sit at none.</summary>
+        public bool Kick(string userName, string message)
+        {
+            lock (sync)
+            {
+                var seat = tables.SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.Account.UserName == userName);
+                if (seat == null) return false;
+                seat.Session.Push("BATTLE_NOTIFY", new Dictionary<string, object> { { "type", 0 }, { "message", message } });
+                return true;
+            }
+        }
+
         /// <summary>Every FishSpawnSeconds: one fish on a one-fish path, kinds and paths in turn; every ParadeEvery-th time the table is cleared for a parade.</summary>
         void Spawn(BattleTable table)
         {

@@ -49,10 +49,10 @@ namespace GameServer
             foreach (var s in Snapshot(null)) s.Close();
         }
 
-        /// <summary>Closes every session logged in as userName without a disconnect message. Returns how many.</summary>
-        public int Drop(string userName)
+        /// <summary>Closes every session logged in as userName (to that zone only, if given) without a disconnect message. Returns how many.</summary>
+        public int Drop(string userName, string zone = null)
         {
-            var found = Snapshot(userName);
+            var found = Snapshot(userName).FindAll(s => zone == null || s.Zone == zone);
             foreach (var s in found) s.Close();
             return found.Count;
         }

@@ -95,8 +95,7 @@ namespace Game.Tests
                 Assert.Equal("50", Text(s, value));
                 s.Click(View + "BulletMinus");
                 Assert.Equal("20", Text(s, value));
-                s.Wait(BCConfig.Api.M_BulletDelay);
-                s.Hold(320, 700, 0f);
+                ShootUp(s);
                 s.Until(() => Gold(s) == 50000 - 20);
                 Assert.Equal(50000 - 20, s.Server.State.Accounts["player1"].Player.Gold);
             }
@@ -119,6 +118,78 @@ namespace Game.Tests
                 Assert.Equal(0, BCBattleController.Api.LockFishId);
                 Assert.True(BCBattleController.Api.IsAutoFire);
                 Assert.Null(s.Find(View + "LockLine"));
+            }
+        }
+
+        /// <summary>One shot straight up from my gun, once the gun may fire again.</summary>
+        static void ShootUp(Session s)
+        {
+            s.Wait(BCConfig.Api.M_BulletDelay);
+            s.Hold(320, 700, 0f);
+        }
+
+        static void ShowsMessage(Session s, string key)
+        {
+            s.Until(() => s.Find("BC2D/Main/Central") != null && s.Find("BC2D/System").GetComponentsInChildren<Text>().Any(t => t.text == LanguageManager.api.GetKey(key)));
+        }
+
+        [Fact]
+        public void QuittingFreesMySeatAndTheLobbyShowsMyGoldAfterTheShots()
+        {
+            using (var s = Enter("player1"))
+            {
+                ShootUp(s);
+                s.Until(() => Gold(s) == 50000 - 10);
+                s.Click(View + "Quit");
+                s.Until(() => Text(s, "BC2D/Main/Central/Charge/Gold/Value") == "49,990");
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+                Assert.Null(BCBattleController.Api);
+            }
+        }
+
+        [Fact]
+        public void IdlingPastTheServiceConfigsAfkTimeSendsMeToTheLobbyWithItsMessage()
+        {
+            using (var s = Enter("player1", new ServerSettings { AfkKickSeconds = 1 }))
+            {
+                ShowsMessage(s, "ID_GUI_SYSTEM_IDLE_TIMEOUT");
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+            }
+        }
+
+        [Fact]
+        public void ADroppedBattleConnectionShowsItsMessageInTheLobbyAndAKickLogsOut()
+        {
+            using (var s = Enter("player1"))
+            {
+                s.Server.Socket.Drop("player1", "BCBattle");
+                ShowsMessage(s, "ID_GUI_CONNECTION_UNKNOWN");
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+                s.Wait(1.1f);
+                s.Click("BC2D/Main/Central/Buttons/BanCa/Feature");
+                s.Until(() => s.Find(MyDesk + "GoldText") != null);
+                Assert.True(s.Server.Battle.Kick("player1", "bye"));
+                s.Until(() => s.Find("BC2D/System/ConfirmBox") != null);
+                Assert.Equal("bye", Text(s, "BC2D/System/ConfirmBox/MessageText"));
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+            }
+        }
+
+        [Fact]
+        public void OutOfGoldAShotShowsTheNotEnoughMoneyBoxAndConfirmingLeavesForTheTopUp()
+        {
+            using (var s = Enter("player1"))
+            {
+                s.Server.State.ChangeResources("player1", -49995, 0);
+                s.Until(() => Gold(s) == 5);
+                ShootUp(s);
+                s.Until(() => s.Find("BC2D/System/ConfirmBox") != null);
+                Assert.Equal(LanguageManager.api.GetKey("ID_GUI_BATTLE_NOT_ENOUGH_MONEY"), Text(s, "BC2D/System/ConfirmBox/MessageText"));
+                Assert.Equal(5, s.Server.State.Accounts["player1"].Player.Gold);
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Until(() => s.Find("BC2D/Main/Central") != null);
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
             }
         }
 

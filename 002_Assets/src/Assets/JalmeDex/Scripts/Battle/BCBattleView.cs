@@ -44,6 +44,12 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>Leaving the battle empties the seats.</summary>
+        private void OnDisable()
+        {
+            ResetBattleBoard();
+        }
+
         public void InitBattle()
         {
             SetSettingPanelState(false);
