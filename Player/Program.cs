@@ -10,17 +10,18 @@ namespace BCPlayer
         public static int Main(string[] args)
         {
             var settings = new ServerSettings();
-            string script = null;
+            string script = null, serverUrl = null;
             foreach (var arg in args)
             {
                 if (arg == "--maintain") settings.Maintain = true;
                 else if (arg == "--force-update") settings.ForceUpdate = true;
                 else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
                 else if (arg.StartsWith("--afk=")) settings.AfkKickSeconds = int.Parse(arg.Substring(6));
+                else if (arg.StartsWith("--server=")) serverUrl = arg.Substring(9);
                 else script = arg;
             }
             string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");
-            using (var session = new Session(data, settings, Console.Out))
+            using (var session = new Session(data, settings, Console.Out, serverUrl))
             {
                 var input = script == null ? Console.In : new StreamReader(script);
                 string line;

@@ -18,15 +18,21 @@ namespace BCPlayer
         public const float FrameTime = 1f / 30f;
         public readonly StandInServer Server;
         readonly TextWriter output;
+        readonly string serverUrl;
 
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null)
+        /// <summary>With serverUrl (the service config URL of a stand-in server already running) the session starts no server of its own.</summary>
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, string serverUrl = null)
         {
             this.output = output ?? TextWriter.Null;
             UnityStandIn.Player.Reset();
             UnityStandIn.Player.DefineLayer("Fish", 8);
             Application.persistentDataPath = dataPath;
-            Server = new StandInServer(settings);
-            Server.Start();
+            if (serverUrl == null)
+            {
+                Server = new StandInServer(settings);
+                Server.Start();
+            }
+            this.serverUrl = serverUrl ?? Server.ServiceConfigUrl;
             Application.LoadLevelHook = LoadScene;
             LoadScene("BCLoading");
         }
@@ -46,9 +52,9 @@ namespace BCPlayer
             go.AddComponent<RectTransform>();
             var activator = go.AddComponent<GameActivator>();
             activator.ConfigUrlType = EnumConfigType.Online;
-            activator.ServiceConfigLink = Server.ServiceConfigUrl;
-            activator.ServiceConfigLink_Release = Server.ServiceConfigUrl;
-            activator.ServiceConfigLink_Egt = Server.ServiceConfigUrl;
+            activator.ServiceConfigLink = serverUrl;
+            activator.ServiceConfigLink_Release = serverUrl;
+            activator.ServiceConfigLink_Egt = serverUrl;
             activator.ResourceConfigType = EnumResourceConfigType.Online;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
             activator.Resource = EnumResourceType.Local;
@@ -220,6 +226,7 @@ namespace BCPlayer
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (Server == null) throw new ArgumentException("the server runs in another process");
             switch (verb)
             {
                 case "down": Server.Stop(); break;
@@ -240,7 +247,7 @@ namespace BCPlayer
         public void Dispose()
         {
             Application.LoadLevelHook = null;
-            Server.Dispose();
+            if (Server != null) Server.Dispose();
         }
     }
 }

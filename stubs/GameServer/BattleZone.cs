@@ -36,6 +36,22 @@ namespace GameServer
                 if ((int)fish["GroupType"] == 0) fishKinds.Add(fish);
             foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
+            state.ResourcesChanged += OthersSeeResources;
+        }
+
+        /// <summary>UPDATE_OTHER_USER_RESOURCE: the others at the player's table see their gems.</summary>
+        void OthersSeeResources(string userName)
+        {
+            lock (sync)
+            {
+                var seat = Seat(userName);
+                if (seat != null) seat.Table.Push("UPDATE_OTHER_USER_RESOURCE", new Dictionary<string, object> { { "UserID", seat.Account.Player.PlayerId }, { "gem", seat.Account.Player.Gem } }, seat);
+            }
+        }
+
+        BattleSeat Seat(string userName)
+        {
+            return tables.SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.Account.UserName == userName);
         }
 
         static JObject Read(string folder, string name)
@@ -200,7 +216,7 @@ namespace GameServer
         {
             lock (sync)
             {
-                var seat = tables.SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.Account.UserName == userName);
+                var seat = Seat(userName);
                 if (seat == null) return false;
                 seat.Session.Push("BATTLE_NOTIFY", new Dictionary<string, object> { { "type", 0 }, { "message", message } });
                 return true;

@@ -367,6 +367,9 @@ namespace GameServer
             }
         }
 
+        /// <summary>Told the user name after a player's resources changed.</summary>
+        public event Action<string> ResourcesChanged;
+
         /// <summary>Changes a player's gold and gems by the given deltas (not below 0) and pushes UPDATE_USER_RESOURCE to the player's session.</summary>
         public void ChangeResources(string userName, long gold, long gem)
         {
@@ -382,6 +385,7 @@ namespace GameServer
             }
             var session = Session(userName);
             if (session != null) session.Push("UPDATE_USER_RESOURCE", data);
+            if (ResourcesChanged != null) ResourcesChanged(userName);
         }
 
         /// <summary>FORCE_APP KickUser: the client shows the message and logs out.</summary>

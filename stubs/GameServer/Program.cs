@@ -1,5 +1,7 @@
-// Stand-in game server's small Main: serves on loopback until Enter is pressed.
+// Stand-in game server's small Main: serves on loopback (HTTP on the port given, 0 or none: a free one) until Enter is pressed, or for good
+// when it has no input, so that Players started with --server share it.
 using System;
+using System.Threading;
 
 namespace GameServer
 {
@@ -13,7 +15,7 @@ namespace GameServer
             {
                 server.Start();
                 Console.WriteLine("service config: " + server.ServiceConfigUrl);
-                Console.ReadLine();
+                if (Console.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
             }
         }
     }

@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using BCPlayer;
 using GameServer;
@@ -190,6 +193,40 @@ namespace Game.Tests
                 s.Click("BC2D/System/ConfirmBox/ConfirmButton");
                 s.Until(() => s.Find("BC2D/Main/Central") != null);
                 Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+            }
+        }
+
+        [Fact]
+        public void ASecondPlayerAtMyTableShowsTheirSeatShotsAndCatchesThenLeaves()
+        {
+            using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
+            {
+                const string theirDesk = View + "Desk1/";
+                var player = new ProcessStartInfo("dotnet", "\"" + typeof(Session).Assembly.Location + "\" --server=" + s.Server.ServiceConfigUrl)
+                {
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    UseShellExecute = false,
+                };
+                player.Environment["BC_DATA"] = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
+                using (var second = Process.Start(player))
+                {
+                    second.OutputDataReceived += (sender, e) => Console.WriteLine(e.Data);
+                    second.BeginOutputReadLine();
+                    second.StandardInput.Write("wait 8\ntype BC2D/Main/Login/UserName player2\ntype BC2D/Main/Login/Password 123456\n"
+                        + "click BC2D/Main/Login/LoginButton\nwait 3\nclick BC2D/Main/Central/Buttons/BanCa/Feature\nwait 2\nhold 640 360 15\n"
+                        + "click BC2D/BattleCanvasGo/Battle/Battle/Quit\nwait 1\nquit\n");
+                    s.Until(() => Text(s, theirDesk + "NickText") == "Sailor", 40);
+                    Assert.Equal("250,000", Text(s, theirDesk + "GoldText"));
+                    s.Server.State.ChangeResources("player2", 0, 5);
+                    s.Until(() => Text(s, theirDesk + "GemText") == "805");
+                    s.Until(() => Gold(s, theirDesk) < 250000, 20);
+                    long last = Gold(s, theirDesk);
+                    s.Until(() => { long now = Gold(s, theirDesk), before = last; last = now; return now > before; }, 20);
+                    s.Until(() => s.Find(theirDesk) == null, 30);
+                    Assert.Equal(50000, Gold(s));
+                    Assert.True(second.WaitForExit(10000));
+                }
             }
         }
 
