@@ -10,7 +10,7 @@ namespace BCPlayer
         public static int Main(string[] args)
         {
             var settings = new ServerSettings();
-            string script = null;
+            string script = null, serverUrl = null;
             var resource = Studio.BC.EnumResourceType.Local;
             foreach (var arg in args)
             {
@@ -19,10 +19,12 @@ namespace BCPlayer
                 else if (arg == "--web-pages") settings.WebPages = true;
                 else if (arg.StartsWith("--config=")) settings.ServiceConfig = (ServiceConfigMode)Enum.Parse(typeof(ServiceConfigMode), arg.Substring(9), true);
                 else if (arg.StartsWith("--resource=")) resource = (Studio.BC.EnumResourceType)Enum.Parse(typeof(Studio.BC.EnumResourceType), arg.Substring(11), true);
+                else if (arg.StartsWith("--afk=")) settings.AfkKickSeconds = int.Parse(arg.Substring(6));
+                else if (arg.StartsWith("--server=")) serverUrl = arg.Substring(9);
                 else script = arg;
             }
             string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");
-            using (var session = new Session(data, settings, Console.Out, resource))
+            using (var session = new Session(data, settings, Console.Out, resource, serverUrl))
             {
                 var input = script == null ? Console.In : new StreamReader(script);
                 string line;

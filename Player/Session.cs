@@ -19,15 +19,22 @@ namespace BCPlayer
         public readonly StandInServer Server;
         readonly TextWriter output;
         readonly EnumResourceType resource;
+        readonly string serverUrl;
 
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local)
+        /// <summary>With serverUrl (the service config URL of a stand-in server already running) the session starts no server of its own.</summary>
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local, string serverUrl = null)
         {
             this.output = output ?? TextWriter.Null;
             this.resource = resource;
             UnityStandIn.Player.Reset();
+            UnityStandIn.Player.DefineLayer("Fish", 8);
             Application.persistentDataPath = dataPath;
-            Server = new StandInServer(settings);
-            Server.Start();
+            if (serverUrl == null)
+            {
+                Server = new StandInServer(settings);
+                Server.Start();
+            }
+            this.serverUrl = serverUrl ?? Server.ServiceConfigUrl;
             Application.LoadLevelHook = LoadScene;
             LoadScene("BCLoading");
         }
@@ -47,9 +54,9 @@ namespace BCPlayer
             go.AddComponent<RectTransform>();
             var activator = go.AddComponent<GameActivator>();
             activator.ConfigUrlType = EnumConfigType.Online;
-            activator.ServiceConfigLink = Server.ServiceConfigUrl;
-            activator.ServiceConfigLink_Release = Server.ServiceConfigUrl;
-            activator.ServiceConfigLink_Egt = Server.ServiceConfigUrl;
+            activator.ServiceConfigLink = serverUrl;
+            activator.ServiceConfigLink_Release = serverUrl;
+            activator.ServiceConfigLink_Egt = serverUrl;
             activator.ResourceConfigType = EnumResourceConfigType.Online;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
             activator.Resource = resource;
@@ -65,18 +72,18 @@ namespace BCPlayer
 
         public void Frames(int count) { for (int i = 0; i < count; i++) UnityStandIn.Player.Step(FrameTime); }
 
-        /// <summary>Runs frames for the given seconds of game time, pausing a little between them so the servers can answer.</summary>
+        /// <summary>Runs frames for the given seconds of game time, each taking a frame's time as in Unity, so that the game's clock keeps with the servers'.</summary>
         public void Wait(float seconds)
         {
             var frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime));
             for (int i = 0; i < frames; i++)
             {
                 Frames(1);
-                System.Threading.Thread.Sleep(2);
+                System.Threading.Thread.Sleep((int)(FrameTime * 1000));
             }
         }
 
-        /// <summary>Runs frames until the condition holds, up to the given seconds; frames run with real pauses so network answers arrive.</summary>
+        /// <summary>Runs frames until the condition holds, up to the given seconds; frames take a frame's time, as in Wait.</summary>
         public bool WaitUntil(Func<bool> condition, float seconds = 10f)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
@@ -84,7 +91,7 @@ namespace BCPlayer
             {
                 Frames(1);
                 if (condition()) return true;
-                System.Threading.Thread.Sleep(5);
+                System.Threading.Thread.Sleep((int)(FrameTime * 1000));
             }
             return condition();
         }
@@ -156,7 +163,7 @@ namespace BCPlayer
             Frames(1);
         }
 
-        /// <summary>The screen as text: the active hierarchy, with each Text's text, each InputField's text and the buttons.</summary>
+        /// <summary>The screen as text: the active hierarchy, with each Text's text, each InputField's text, the buttons and where each collider (a fish...) is on the screen.</summary>
         public string Dump(string path = null)
         {
             var sb = new StringBuilder();
@@ -175,6 +182,11 @@ namespace BCPlayer
             if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
             var button = t.GetComponent<Button>();
             if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+            if (t.GetComponent<Collider>() != null && Camera.main != null)
+            {
+                var p = Camera.main.WorldToScreenPoint(t.position);
+                sb.Append(" @").Append((int)p.x).Append(' ').Append((int)p.y);
+            }
             sb.AppendLine();
             foreach (Transform child in t) Dump(child, depth + 1, sb);
         }
@@ -201,7 +213,7 @@ namespace BCPlayer
                     case "key": Key(parts[1]); break;
                     case "dump": output.Write(Dump(parts.Length > 1 ? line.Trim().Substring(5) : null)); break;
                     case "server": ServerCommand(parts[1], parts.Length > 2 ? parts[2] : ""); break;
-                    case "dynamic": DynamicResourceExample.Run(Server.BaseUrl + "/resource", parts[1], parts[2], output); break;
+                    case "dynamic": DynamicResourceExample.Run(new Uri(new Uri(serverUrl), "resource").ToString(), parts[1], parts[2], output); break;
                     case "quit": return false;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }
@@ -214,10 +226,12 @@ namespace BCPlayer
             return true;
         }
 
-        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick or drop a player, send a letter with gold, broadcast, end a card puzzle.</summary>
+        /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick a player (from the battle table
+        /// when at one) or drop a player's connections (to one zone, e.g. BCBattle), send a letter with gold, broadcast, end a card puzzle.</summary>
         void ServerCommand(string verb, string args)
         {
             var a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (Server == null) throw new ArgumentException("the server runs in another process");
             switch (verb)
             {
                 case "down": Server.Stop(); break;
@@ -226,8 +240,10 @@ namespace BCPlayer
                     var amounts = a[1].Split(' ');
                     Server.State.ChangeResources(a[0], long.Parse(amounts[0], CultureInfo.InvariantCulture), amounts.Length > 1 ? long.Parse(amounts[1], CultureInfo.InvariantCulture) : 0);
                     break;
-                case "kick": Server.State.KickUser(a[0], a.Length > 1 ? a[1] : ""); break;
-                case "drop": Server.Socket.Drop(a[0]); break;
+                case "kick":
+                    if (!Server.Battle.Kick(a[0], a.Length > 1 ? a[1] : "")) Server.State.KickUser(a[0], a.Length > 1 ? a[1] : "");
+                    break;
+                case "drop": Server.Socket.Drop(a[0], a.Length > 1 ? a[1] : null); break;
                 case "challenge": Server.Challenge.SetState(int.Parse(a[0], CultureInfo.InvariantCulture), a.Length > 1 ? a[1] : ""); break;
                 case "tournament": Server.Challenge.StartTournament(int.Parse(a[0], CultureInfo.InvariantCulture), int.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "pk": Server.Challenge.StartPK(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
@@ -235,7 +251,7 @@ namespace BCPlayer
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
                 case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }
@@ -243,7 +259,7 @@ namespace BCPlayer
         public void Dispose()
         {
             Application.LoadLevelHook = null;
-            Server.Dispose();
+            if (Server != null) Server.Dispose();
         }
     }
 }

@@ -362,6 +362,9 @@ namespace GameServer
             }
         }
 
+        /// <summary>Told the user name after a player's resources changed.</summary>
+        public event Action<string> ResourcesChanged;
+
         /// <summary>Changes a player's gold and gems by the given deltas (not below 0) and pushes UPDATE_USER_RESOURCE to the player's session, and GEM_NOTIFY for gems credited.</summary>
         public void ChangeResources(string userName, long gold, long gem)
         {
@@ -378,6 +381,7 @@ namespace GameServer
             var session = Session(userName);
             if (session != null) session.Push("UPDATE_USER_RESOURCE", data);
             if (session != null && gem > 0) session.Push("GEM_NOTIFY", new Dictionary<string, object> { { "loc_id", "ID_GUI_GEM_NOTIFY" }, { "param", new List<object> { gem } } });
+            if (ResourcesChanged != null) ResourcesChanged(userName);
         }
 
         /// <summary>FORCE_APP KickUser: the client shows the message and logs out.</summary>

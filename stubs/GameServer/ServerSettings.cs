@@ -20,5 +20,11 @@ namespace GameServer
         public string ForceUpdateUrl = "https://example.invalid/update";
         /// <summary>Names the EGT store ("errorKey_egt") and the Facebook fanpage ("fb_fanpage"), both on this server, in the service config.</summary>
         public bool WebPages;
+        /// <summary>The service config's afk_kick_seconds: how long a player may idle in battle.</summary>
+        public int AfkKickSeconds = 300;
+        /// <summary>Each battle table spawns fish this often, keeps a fish this long, and clears the table for a parade every ParadeEvery-th spawn (0: never).</summary>
+        public float FishSpawnSeconds = 3f;
+        public float FishLifeSeconds = 30f;
+        public int ParadeEvery = 10;
     }
 }

@@ -18,6 +18,7 @@ namespace GameServer
         public readonly SocketServer Socket;
         public readonly ChallengeZone Challenge;
         public readonly AssetFiles Assets = new AssetFiles();
+        public readonly BattleZone Battle;
         HttpListener listener;
         Thread thread;
 
@@ -30,6 +31,7 @@ namespace GameServer
             Socket.Zones["BCGame"] = new GameZone(State);
             Socket.Zones["BCChat"] = new ChatZone(State);
             Socket.Zones[ChallengeZone.Zone] = Challenge = new ChallengeZone(State);
+            Socket.Zones["BCBattle"] = Battle = new BattleZone(State, Settings, Socket.Sync);
             Web = new WebService(State, this);
         }
 
@@ -129,6 +131,7 @@ namespace GameServer
                 { "show_event_tutorial", 1 },
                 { "isShowPuzzleCardButton", 1 },
                 { "maxGoldAds", 100000 },
+                { "afk_kick_seconds", Settings.AfkKickSeconds },
                 { "limit_function", new object[]
                     {
                         new Dictionary<string, object> { { "FunctionName", "MiniGame" }, { "Type", 0 }, { "LevelUnlock", 1 }, { "hiddenType", 1 } },

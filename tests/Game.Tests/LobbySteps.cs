@@ -8,9 +8,9 @@ namespace Game.Tests
     {
         public const string Lobby = "BC2D/Main/Central/";
 
-        public static BCPlayer.Session InLobby(string user = "player1")
+        public static BCPlayer.Session InLobby(string user = "player1", GameServer.ServerSettings settings = null)
         {
-            var s = Play.Start();
+            var s = Play.Start(settings);
             s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
             LogIn(s, user);
             return s;
