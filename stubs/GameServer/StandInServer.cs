@@ -125,6 +125,7 @@ namespace GameServer
                 { "request_time_out", 30 },
                 { "max_inventory_chosen_quantity", 99 },
                 { "gId", 1 },
+                { "one_signal_notification_app_id", "bc" },
                 { "is_show_treasure_wheel", 1 },
                 { "suiteIdGiftUpdateInfo", LobbyService.UpdateInfoSuite },
                 { "suiteIdGiftLinkAccount", LobbyService.LinkFacebookSuite },

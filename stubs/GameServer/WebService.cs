@@ -14,6 +14,8 @@ namespace GameServer
 
         /// <summary>Devices that reported their first open.</summary>
         public readonly HashSet<string> OpenedDevices = new HashSet<string>();
+        /// <summary>Push registrations: device id → push token.</summary>
+        public readonly Dictionary<string, string> PushTokens = new Dictionary<string, string>();
 
         public WebService(GameState state, StandInServer server)
         {
@@ -155,11 +157,12 @@ namespace GameServer
             return new Dictionary<string, object> { { "code", 0 }, { "language", account.Language } };
         }
 
-        /// <summary>REGISTER_PUSH_NOTIFY: answers the registration (uid, notifyId, pushNotifyToken, deviceId); the stand-in sends no pushes.</summary>
+        /// <summary>REGISTER_PUSH_NOTIFY: keeps the device's push token and answers the registration (uid, notifyId, pushNotifyToken, deviceId); the stand-in sends no pushes.</summary>
         object RegisterPushNotify(JObject data)
         {
             var device = Str(data, "deviceId");
-            if (string.IsNullOrEmpty(device)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
+            if (string.IsNullOrEmpty(device) || string.IsNullOrEmpty(Str(data, "pushNotifyToken"))) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
+            PushTokens[device] = Str(data, "pushNotifyToken");
             return new Dictionary<string, object> { { "uid", Int(data, "uid") }, { "notifyId", Str(data, "notifyId") }, { "pushNotifyToken", Str(data, "pushNotifyToken") }, { "deviceId", device } };
         }
 

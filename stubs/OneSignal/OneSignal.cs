@@ -1,4 +1,4 @@
-// Stand-in for the OneSignal Unity SDK (v2 API): the init builder and the ids callback, no push service behind it.
+// Stand-in for the OneSignal Unity SDK (v2 API): the init builder and the ids callback (ids derived from the app and the device), no push service behind it.
 using System;
 
 public static class OneSignal
@@ -51,8 +51,11 @@ public static class OneSignal
         return new UnityBuilder { appID = appID };
     }
 
+    /// <summary>Once the builder is initialised, hands on this device's push ids: the player id derived from the app and the device, the token from the player id.</summary>
     public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
     {
-        throw new NotImplementedException();
+        if (builder == null) return;
+        string playerId = builder.appID + "-" + UnityEngine.SystemInfo.deviceUniqueIdentifier;
+        inIdsAvailableDelegate(playerId, "pushtoken-" + playerId);
     }
 }
