@@ -11,6 +11,8 @@ namespace GameServer
         public BattleTable Table;
         public int Station;
         public int GunId;
+        /// <summary>The gold the seat shoots with and is paid in: the player's own.</summary>
+        public virtual long Gold { get { return Account.Player.Gold; } set { Account.Player.Gold = value; } }
         /// <summary>The values of the bullets fired and not yet spent on a catch, oldest first.</summary>
         public readonly List<int> Bullets = new List<int>();
     }

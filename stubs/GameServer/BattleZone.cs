@@ -108,14 +108,14 @@ namespace GameServer
         }
 
         /// <summary>What a seat shows of its player (UserInDeskInfo), and what LOGIN_BATTLE tells the player of themself.</summary>
-        Dictionary<string, object> Desk(BattleSeat seat)
+        internal Dictionary<string, object> Desk(BattleSeat seat)
         {
             var p = seat.Account.Player;
             List<int> values;
             return new Dictionary<string, object>
             {
                 { "StationID", seat.Station }, { "UserID", p.PlayerId }, { "Nick", p.Nick }, { "Level", p.Level }, { "Exp", p.Exp },
-                { "Gold", p.Gold }, { "gem", p.Gem }, { "GunID", seat.GunId },
+                { "Gold", seat.Gold }, { "gem", p.Gem }, { "GunID", seat.GunId },
                 { "BulletMultiple", guns.TryGetValue(seat.GunId, out values) ? values[0] : 0 },
             };
         }
@@ -124,37 +124,43 @@ namespace GameServer
         void QuickPlay(BattleSeat seat)
         {
             if (seat.Table != null) throw new ServerError(3, "ID_GUI_BATTLE_ALREADY_IN_ROOM");
+            var table = Sit(seat);
+            var me = Desk(seat);
+            me["energy"] = 0;
+            seat.Session.Push("LOGIN_BATTLE", me);
+            var others = table.Seats.Where(x => x != null && x != seat).Select(x => (object)Desk(x)).ToList();
+            seat.Session.Push("ROOM_INFO", new Dictionary<string, object> { { "UserInfoInDesk", others }, { "nTSP", 0 }, { "NextBossKind", 0 } });
+        }
+
+        /// <summary>Takes the first free seat of the tables (a new table, spawning fish, when none has one); USER_JOIN to the others there.</summary>
+        internal BattleTable Sit(BattleSeat seat)
+        {
             var table = tables.Find(t => t.FreeStation() >= 0);
             if (table == null) tables.Add(table = new BattleTable());
             seat.Table = table;
             seat.Station = table.FreeStation();
             seat.GunId = seat.Account.Player.ActiveGun;
             table.Seats[seat.Station] = seat;
-            var me = Desk(seat);
-            me["energy"] = 0;
-            seat.Session.Push("LOGIN_BATTLE", me);
-            var others = table.Seats.Where(x => x != null && x != seat).Select(x => (object)Desk(x)).ToList();
-            seat.Session.Push("ROOM_INFO", new Dictionary<string, object> { { "UserInfoInDesk", others }, { "nTSP", 0 }, { "NextBossKind", 0 } });
             table.Push("USER_JOIN", Desk(seat), seat);
             if (table.SpawnTimer == null)
                 table.SpawnTimer = new Timer(_ => { lock (sync) Spawn(table); }, null, 0, (int)(settings.FishSpawnSeconds * 1000));
+            return table;
         }
 
         /// <summary>USER_FIRE: the bullet's value is charged and the shot shown to the others; a value the gun has not, or more than the gold, is refused (the gold as it is).</summary>
-        Dictionary<string, object> Fire(BattleSeat seat, Dictionary<string, object> data)
+        internal Dictionary<string, object> Fire(BattleSeat seat, Dictionary<string, object> data)
         {
-            var p = seat.Account.Player;
             int value = Int(data, "BulletMultiple"), gunId = Int(data, "GunID");
             List<int> values;
-            if (!guns.TryGetValue(gunId, out values) || !values.Contains(value) || p.Gold < value)
-                return new Dictionary<string, object> { { "StationID", seat.Station }, { "Gold", p.Gold } };
-            p.Gold -= value;
+            if (!guns.TryGetValue(gunId, out values) || !values.Contains(value) || seat.Gold < value)
+                return new Dictionary<string, object> { { "StationID", seat.Station }, { "Gold", seat.Gold } };
+            seat.Gold -= value;
             seat.GunId = gunId;
             seat.Bullets.Add(value);
             if (seat.Bullets.Count > 100) seat.Bullets.RemoveAt(0);
             var answer = new Dictionary<string, object>
             {
-                { "StationID", seat.Station }, { "Gold", p.Gold }, { "BulletMultiple", value }, { "GunID", gunId },
+                { "StationID", seat.Station }, { "Gold", seat.Gold }, { "BulletMultiple", value }, { "GunID", gunId },
                 { "Angle", data.ContainsKey("Angle") ? data["Angle"] : 0 }, { "LockedFishID", Int(data, "LockedFishID") },
             };
             seat.Table.Push("USER_FIRE", answer, seat);
@@ -162,7 +168,7 @@ namespace GameServer
         }
 
         /// <summary>USER_CATCH_FISH: spends one fired bullet of that value on the fish hit; pays, and shows the others, each fish caught.</summary>
-        Dictionary<string, object> Catch(BattleSeat seat, Dictionary<string, object> data)
+        internal Dictionary<string, object> Catch(BattleSeat seat, Dictionary<string, object> data)
         {
             int value = Int(data, "BulletMultiple");
             if (!seat.Bullets.Remove(value)) return null;
@@ -177,7 +183,7 @@ namespace GameServer
                 long reward = (long)fish.Multiple * value;
                 if (fish.Spent < reward) continue;
                 seat.Table.Fish.Remove(fish.Id);
-                p.Gold += reward;
+                seat.Gold += reward;
                 p.Exp += fish.Multiple;
                 caught.Add(new Dictionary<string, object> { { "FishID", fish.Id }, { "GoldReward", reward } });
             }
@@ -188,14 +194,14 @@ namespace GameServer
             }
             var answer = new Dictionary<string, object>
             {
-                { "StationID", seat.Station }, { "GunID", seat.GunId }, { "TotalGold", p.Gold }, { "Level", p.Level }, { "Exp", p.Exp }, { "catched_fish", caught },
+                { "StationID", seat.Station }, { "GunID", seat.GunId }, { "TotalGold", seat.Gold }, { "Level", p.Level }, { "Exp", p.Exp }, { "catched_fish", caught },
             };
             if (caught.Count > 0) seat.Table.Push("USER_CATCH_FISH", answer, seat);
             return answer;
         }
 
         /// <summary>The seat is freed (USER_LEFT to the others) and the lobby hears the player's gold; an empty table stops and goes.</summary>
-        void Leave(BattleSeat seat)
+        internal void Leave(BattleSeat seat)
         {
             var table = seat.Table;
             if (table == null) return;

@@ -1,6 +1,6 @@
 // Stand-in for the game's challenge server (zone "BCChallenge", named by the web GET_CHALLENGE_GAME_INFO): the challenges of
 // challenge_config.json with their state, registered players and battle points; and the lobby notices (challenge, tournament, PK)
-// that the server pushes to the players of the game zone when an event starts.
+// that the server pushes to the players of the game zone when an event starts. The challenge battle is in ChallengeBattle.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,9 +17,17 @@ namespace GameServer
         public int State = Open;
         /// <summary>The registered players and their battle points, in order of registration.</summary>
         public readonly Dictionary<Account, long> Points = new Dictionary<Account, long>();
+        /// <summary>0 for a challenge; for a tournament run of it, its type (the Pos of tournament_config.json).</summary>
+        public int Type;
+        /// <summary>By player: how often entered, how many quick buys bought.</summary>
+        public readonly Dictionary<Account, int> Joins = new Dictionary<Account, int>(), Bought = new Dictionary<Account, int>();
+        /// <summary>Once started: the tables of its battle, and when (server ms) it ends.</summary>
+        public BattleZone Rooms;
+        public long Ends;
+        public System.Threading.Timer EndTimer;
     }
 
-    public class ChallengeZone : ISessionZone
+    public partial class ChallengeZone : ISessionZone
     {
         public const string Zone = "BCChallenge";
         readonly GameState state;
@@ -27,13 +35,19 @@ namespace GameServer
         /// <summary>The players connected to this zone: they see the list change.</summary>
         readonly Dictionary<Account, ClientSession> lobby = new Dictionary<Account, ClientSession>();
 
-        public ChallengeZone(GameState state)
+        public ChallengeZone(GameState state, ServerSettings settings, object sync)
         {
             this.state = state;
+            this.settings = settings;
+            this.sync = sync;
             var path = Path.Combine(state.Catalogue.Folder, "challenge_config.json");
             if (File.Exists(path))
                 foreach (JObject item in JObject.Parse(File.ReadAllText(path))["items"])
                     Challenges[(int)item["Id"]] = new Challenge { Id = (int)item["Id"], Data = item };
+            path = Path.Combine(state.Catalogue.Folder, "tournament_config.json");
+            if (File.Exists(path))
+                foreach (JObject item in JObject.Parse(File.ReadAllText(path))["items"])
+                    tournamentBuys[(int)item["Pos"]] = item["BuyMoreListData"];
         }
 
         /// <summary>Web GET_CHALLENGE_GAME_INFO (uid: the account): serverData, where this zone is.</summary>
@@ -59,7 +73,12 @@ namespace GameServer
 
         public void Left(ClientSession s)
         {
-            lock (state.Sync) lobby.Remove((Account)s.State);
+            ChallengeSeat seat;
+            lock (state.Sync)
+            {
+                lobby.Remove((Account)s.State);
+                if (seats.TryGetValue((Account)s.State, out seat) && seat.Session == s) Stand(seat);
+            }
         }
 
         public Dictionary<string, object> Request(ClientSession s, string cmd, Dictionary<string, object> data)
@@ -72,6 +91,14 @@ namespace GameServer
                     case "GET_LIST_CHALLENGE": return List(account);
                     case "CHALLENGE_REGISTER": return Register(account, Find(data));
                     case "CHALLENGE_GET_LEADERBOARD": return Leaderboard(Find(data));
+                    case "CHALLENGE_ENTER": return Enter(s, Find(data));
+                    case "TOURNAMENT_ENTER": return Enter(s, Tournament(data));
+                    case "CHALLENGE_USER_FIRE": return Seat(account).Challenge.Rooms.Fire(Seat(account), data);
+                    case "CHALLENGE_USER_CATCH_FISH": return Catch(Seat(account), data);
+                    case "CHALLENGE_QUICK_BUY": return QuickBuy(Seat(account));
+                    case "CHALLENGE_USER_QUIT_BATTLE":
+                        if (seats.ContainsKey(account)) Stand(seats[account]);
+                        return new Dictionary<string, object>();
                 }
             }
             throw new ServerError(1, "ID_GUI_UNKNOWN_COMMAND");
@@ -111,7 +138,7 @@ namespace GameServer
         /// <summary>items: the registered players by battle points (the first registered first among equals), with rank and playerBase.</summary>
         Dictionary<string, object> Leaderboard(Challenge c)
         {
-            var items = c.Points.OrderByDescending(e => e.Value).Select((e, i) => (object)new Dictionary<string, object>
+            var items = Ranking(c).Select((e, i) => (object)new Dictionary<string, object>
             {
                 { "rank", i + 1 }, { "battle_point", e.Value },
                 { "playerBase", new Dictionary<string, object> { { "PlayerId", e.Key.Player.PlayerId }, { "Nick", e.Key.Player.Nick }, { "vip_level", e.Key.Player.Vip }, { "Avatar", e.Key.Player.Avatar }, { "AvatarBorder", e.Key.Player.AvatarBorder } } },
@@ -119,24 +146,37 @@ namespace GameServer
             return new Dictionary<string, object> { { "id", c.Id }, { "items", items } };
         }
 
-        /// <summary>The server starts (start) or closes (end) a challenge: the players in this zone get the new list, and on start every
-        /// player in the lobby gets CHALLENGE_NOTIFY_START with whether they are registered.</summary>
+        /// <summary>The server starts (start) or closes (end) a challenge: its battle starts or ends, the players in this zone and not in a battle get
+        /// the new list, and on start every player in the lobby gets CHALLENGE_NOTIFY_START with whether they are registered.</summary>
         public void SetState(int id, string change)
         {
             Challenge c;
             if (!Challenges.TryGetValue(id, out c) || (change != "start" && change != "end")) throw new ArgumentException("server challenge ID start|end");
+            Change(c, change);
+        }
+
+        void Change(Challenge c, string change)
+        {
+            lock (sync)
             lock (state.Sync)
             {
-                c.State = change == "start" ? Challenge.Started : Challenge.Closed;
-                foreach (var player in lobby) player.Value.Push("GET_LIST_CHALLENGE", new Dictionary<string, object>(List(player.Key)) { { "ec", 0 } });
-                if (c.State == Challenge.Started) PushToLobby("CHALLENGE_NOTIFY_START", a => new Dictionary<string, object> { { "id", id }, { "is_register", c.Points.ContainsKey(a) ? 1 : 0 } });
+                var playing = seats.Keys.ToList();
+                if (change == "start") Start(c); else End(c);
+                if (c.Type > 0) return;
+                foreach (var player in lobby)
+                    if (!playing.Contains(player.Key)) player.Value.Push("GET_LIST_CHALLENGE", new Dictionary<string, object>(List(player.Key)) { { "ec", 0 } });
+                if (c.State == Challenge.Started) PushToLobby("CHALLENGE_NOTIFY_START", a => new Dictionary<string, object> { { "id", c.Id }, { "is_register", c.Points.ContainsKey(a) ? 1 : 0 } });
             }
         }
 
-        /// <summary>The server starts a tournament of that challenge id and type: TOURNAMENT_NOTIFY_START to every player in the lobby.</summary>
+        /// <summary>The server starts a tournament of that challenge id and type (a run of that challenge with the quick buys of that type):
+        /// TOURNAMENT_NOTIFY_START to every player in the lobby.</summary>
         public void StartTournament(int id, int type)
         {
-            if (!Challenges.ContainsKey(id)) throw new ArgumentException("server tournament ID TYPE: no challenge " + id);
+            if (!Challenges.ContainsKey(id) || !tournamentBuys.ContainsKey(type)) throw new ArgumentException("server tournament ID TYPE: no challenge " + id + " or type " + type);
+            var tournament = new Challenge { Id = id, Type = type, Data = Challenges[id].Data };
+            lock (sync) tournaments.Add(tournament);
+            Change(tournament, "start");
             PushToLobby("TOURNAMENT_NOTIFY_START", a => new Dictionary<string, object> { { "id", id }, { "type", type } });
         }
 

@@ -26,5 +26,8 @@ namespace GameServer
         public float FishSpawnSeconds = 3f;
         public float FishLifeSeconds = 30f;
         public int ParadeEvery = 10;
+        /// <summary>A challenge's battle lasts this long (0: its BattleDuration in challenge_config.json); each entry starts with this battle gold.</summary>
+        public int ChallengeSeconds;
+        public long ChallengeGold = 1000;
     }
 }

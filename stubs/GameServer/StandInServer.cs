@@ -30,7 +30,7 @@ namespace GameServer
             Socket = new SocketServer(Settings.Host, Settings.SocketPort);
             Socket.Zones["BCGame"] = new GameZone(State);
             Socket.Zones["BCChat"] = new ChatZone(State);
-            Socket.Zones[ChallengeZone.Zone] = Challenge = new ChallengeZone(State);
+            Socket.Zones[ChallengeZone.Zone] = Challenge = new ChallengeZone(State, Settings, Socket.Sync);
             Socket.Zones["BCBattle"] = Battle = new BattleZone(State, Settings, Socket.Sync);
             Web = new WebService(State, this);
         }

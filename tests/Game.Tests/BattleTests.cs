@@ -33,13 +33,13 @@ namespace Game.Tests
         }
 
         /// <summary>A swimming fish of that kind in the middle of the screen, or null.</summary>
-        static BCFish OnScreen(int kind)
+        internal static BCFish OnScreen(int kind)
         {
             return BCBattleController.Api.FishManager.Values.FirstOrDefault(f => f.FishKind == kind && f.CurrentState == FISH_STATE.SWIM && Mathf.Abs(f.transform.position.x) < 450);
         }
 
         /// <summary>One tap where the fish will be when the bullet gets there; returns my gold once the shot is paid, and waits for the bullet to end.</summary>
-        static long ShootAt(Session s, BCFish fish)
+        internal static long ShootAt(Session s, BCFish fish)
         {
             Vector3 from = fish.transform.position;
             s.Frames(1);
@@ -114,7 +114,7 @@ namespace Game.Tests
         }
 
         /// <summary>One shot straight up from my gun, once the gun may fire again.</summary>
-        static void ShootUp(Session s)
+        internal static void ShootUp(Session s)
         {
             s.Wait(BCConfig.Api.M_BulletDelay);
             s.Hold(320, 700, 0f);

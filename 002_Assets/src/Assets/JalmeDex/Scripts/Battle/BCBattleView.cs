@@ -26,6 +26,12 @@ namespace Studio.BC
         public RectTransform LockLine;
         /// <summary>Seconds one press of the lock button keeps lock-on.</summary>
         public float LockTime = 30f;
+        /// <summary>Shown in a challenge or tournament: my battle points, rank, the number of players and the time left.</summary>
+        public GameObject ChallengeInfo;
+        public UnityEngine.UI.Text BattlePointText;
+        public UnityEngine.UI.Text RankText;
+        public UnityEngine.UI.Text TotalPlayerText;
+        public TimeLeftController TimeLeft;
 
         private float _lockTimeLeft;
 
@@ -53,6 +59,7 @@ namespace Studio.BC
         public void InitBattle()
         {
             SetSettingPanelState(false);
+            ChallengeInfo.SetActive(BCConfig.Api.NonBattleGameState());
             LockFishState(false, false);
             UpdateUnLockFish();
         }
@@ -173,7 +180,7 @@ namespace Studio.BC
 
         public void ChangeChallengeBattlePoint(long battlePoint)
         {
-            throw new NotImplementedException();
+            BattlePointText.text = battlePoint.ToMoneyFormat();
         }
 
         public void ChangeTournamentClassText(string text)
@@ -183,17 +190,17 @@ namespace Studio.BC
 
         public void ChangeChallengeTotalPlayer(int totalPlayer)
         {
-            throw new NotImplementedException();
+            TotalPlayerText.text = totalPlayer.ToString();
         }
 
         public void ChangeChallengeRank(int rank)
         {
-            throw new NotImplementedException();
+            RankText.text = rank.ToString();
         }
 
         public void InitChallengeTimeLeft(long timeLeft)
         {
-            throw new NotImplementedException();
+            TimeLeft.InitTimeLeft(timeLeft);
         }
 
         public void ShowJackpot(int remainTime)

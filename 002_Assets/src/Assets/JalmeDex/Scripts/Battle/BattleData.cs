@@ -31,6 +31,18 @@ namespace Studio.BC
                     isBuyMore = true;
                     isUseAmmo = false;
                     break;
+                case GAME_STATE.CHALLENGE:
+                case GAME_STATE.TOURNAMENT:
+                    BCChallengeController challenge = BCChallengeController.Api;
+                    SendUserFire = challenge.SendFire;
+                    SendCatchFish = challenge.SendCatchFish;
+                    SendCatchSpecialFish = challenge.SendCatchSpecialFish;
+                    SendChangeWing = challenge.SendChangeWing;
+                    QuitBattle = BCConfig.Api.ChallengeGameState() ? (Action<Action>)challenge.QuitBattleChallenge : BCTournamentController.Api.QuitBattleTournament;
+                    NotEnoughMoneyAction = BCBattleController.Api.ShowQuickBuy;
+                    isBuyMore = true;
+                    isUseAmmo = false;
+                    break;
                 default:
                     throw new NotImplementedException();
             }

@@ -2,6 +2,8 @@ using System;
 
 namespace Studio.BC
 {
+    /// <summary>The tournament session: a tournament is a run of a challenge (its id) in a class (its type, the Pos of tournament_config) on the
+    /// challenge server, reached through BCChallengeController's connection, which also plays its battle; its quick buys are those of its type.</summary>
     public partial class BCTournamentController
     {
         static BCTournamentController _api;
@@ -13,6 +15,8 @@ namespace Studio.BC
 
         // True from entering the tournament until leaving it.
         bool _isInit;
+        int _challengeId;
+        int _tournamentType;
 
         public BCTournamentViewController TournamentViewController;
 
@@ -23,37 +27,51 @@ namespace Studio.BC
 
         public void Enter(Action onEntered)
         {
-            throw new NotImplementedException();
+            BCChallengeController.Api.Enter(() =>
+            {
+                _isInit = true;
+                BCConfig.Api.LobbyState = GAME_STATE.TOURNAMENT;
+                onEntered();
+            });
         }
 
         public void Leave()
         {
             _isInit = false;
+            BCChallengeController.Api.Leave();
         }
 
         public void SetJoinTournament(int challengeId, int tournamentType)
         {
-            throw new NotImplementedException();
+            _challengeId = challengeId;
+            _tournamentType = tournamentType;
         }
 
         public void CmdEnterTournament(int challengeId, int tournamentType)
         {
-            throw new NotImplementedException();
+            SetJoinTournament(challengeId, tournamentType);
+            BCConfig.Api.GameState = GAME_STATE.TOURNAMENT;
+            BCViewHelper.Api.ShowBattle(true, (go) =>
+            {
+                BCExternalService.Api.SendRequest("TOURNAMENT_ENTER", "id", challengeId, "type", tournamentType);
+            });
         }
 
         public void CmdQuickBuy()
         {
-            throw new NotImplementedException();
+            BCExternalService.Api.SendRequest("CHALLENGE_QUICK_BUY", "id", _challengeId);
         }
 
+        /// <summary>Leaves the tournament's battle for the lobby, still in the tournament; onQuit follows the server's answer.</summary>
         public void QuitBattleTournament(Action onQuit = null)
         {
-            throw new NotImplementedException();
+            BCChallengeController.Api.OnQuitComplete = onQuit;
+            BCExternalService.Api.SendRequest("CHALLENGE_USER_QUIT_BATTLE");
         }
 
         public int GetTournamentType()
         {
-            throw new NotImplementedException();
+            return _tournamentType;
         }
     }
 }

@@ -1,0 +1,131 @@
+using BCPlayer;
+using GameServer;
+using Studio;
+using Studio.BC;
+using Xunit;
+using static Game.Tests.BattleTests;
+using static Game.Tests.LobbySteps;
+
+namespace Game.Tests
+{
+    public class ChallengeBattleTests
+    {
+        const string Notice = "BC2D/PopupNotify/ChallengeNotifyView/";
+        const string Info = View + "Challenge/";
+        const string Gold = View + "Desk0/GoldText";
+        const string QuickBuy = "BC2D/Popup/ChallengeQuickBuyView/";
+
+        /// <summary>player1, registered for the challenge, enters it from its start notice.</summary>
+        static Session Entered(int id, ServerSettings settings, string rival = null)
+        {
+            var s = InLobby("player1", settings);
+            var points = s.Server.Challenge.Challenges[id].Points;
+            if (rival != null) points[s.Server.State.Accounts[rival]] = 15;
+            points[s.Server.State.Accounts["player1"]] = 0;
+            s.Execute("server challenge " + id + " start");
+            s.Until(() => Text(s, Notice + "DescText") == Key("ID_MESSAGE_CHALLENGE_NOTIFY_DESC"));
+            s.Click(Notice + "EnterButton");
+            s.Until(() => !string.IsNullOrEmpty(Text(s, Info + "Rank")));
+            return s;
+        }
+
+        static void RunOutOfGold(Session s)
+        {
+            ShootUp(s);
+            s.Until(() => Text(s, Gold) == "0");
+            ShootUp(s);
+            s.Until(() => s.Find(QuickBuy) != null);
+        }
+
+        [Fact]
+        public void EnteredFromTheStartNoticeMyCatchesCountAsBattlePointsAndLiftMyRank()
+        {
+            using (var s = Entered(1, new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }, "player2"))
+            {
+                Assert.Equal("2", Text(s, Info + "Rank"));
+                Assert.Equal("2", Text(s, Info + "TotalPlayer"));
+                Assert.Equal("0", Text(s, Info + "BattlePoint"));
+                Assert.Equal("1,000", Text(s, Gold));
+                string timeLeft = Text(s, Info + "TimeLeft/TimeLeftText");
+                Assert.StartsWith("00:03:0", timeLeft);
+                BCFish fish = null;
+                s.Until(() => (fish = OnScreen(1)) != null);
+                while (fish.CurrentState == FISH_STATE.SWIM) ShootAt(s, fish);
+                s.Until(() => Text(s, Info + "BattlePoint") == "20");
+                Assert.Equal("1", Text(s, Info + "Rank"));
+                Assert.True(string.CompareOrdinal(Text(s, Info + "TimeLeft/TimeLeftText"), timeLeft) < 0);
+                Assert.Equal(50000, s.Server.State.Accounts["player1"].Player.Gold);
+            }
+        }
+
+        [Fact]
+        public void OutOfBattleGoldAQuickBuyAddsItsGoldOnceThenAfterQuittingToTheListAndComingBackNoneIsLeft()
+        {
+            using (var s = Entered(2, new ServerSettings { ChallengeGold = 10 }))
+            {
+                RunOutOfGold(s);
+                Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_BUY_GOLD_LEFT", "1"), Text(s, QuickBuy + "BuyMoreText"));
+                Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_GOLD_RECEIVE", "1000"), Text(s, QuickBuy + "GoldReceiveText"));
+                s.Click(QuickBuy + "PurchaseButton");
+                s.Until(() => Text(s, Gold) == "1,000");
+                Assert.Equal(120 - 10, s.Server.State.Accounts["player1"].Player.Gem);
+
+                s.Click(View + "Quit");
+                s.Until(() => s.Find("BC2D/Popup/ChallengeView/Scroller/prefabCell_1/EnterButton") != null);
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+                s.Click("BC2D/Popup/ChallengeView/Scroller/prefabCell_1/EnterButton");
+                s.Until(() => Text(s, Gold) == "10");
+                RunOutOfGold(s);
+                Assert.Equal(Key("ID_GUI_OUT_OF_QUICK_BUY_NUMBER"), Text(s, QuickBuy + "BuyMoreText"));
+                Assert.Null(s.Find(QuickBuy + "PurchaseButton"));
+            }
+        }
+
+        [Fact]
+        public void WhenTheChallengeTimeRunsOutTheResultShowsMyPointsAndRankAndAcceptingLeavesTheChallengeServer()
+        {
+            using (var s = Entered(1, new ServerSettings { ChallengeSeconds = 2 }))
+            {
+                const string end = "BC2D/PopupNotify/EndChallengeView/";
+                s.Until(() => Text(s, end + "EndChallengeText") == string.Format(Key("ID_GUI_CHALLENGE_END"), "0", "1"));
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+                Assert.Null(s.Find("BC2D/Popup/ChallengeView"));
+                s.Click(end + "AcceptButton");
+                Assert.Null(s.Find(end));
+                Assert.NotNull(s.Find(Lobby));
+                s.Until(() => !BCExternalService.Api.IsConnected());
+            }
+        }
+
+        [Fact]
+        public void ADroppedChallengeConnectionShowsItsMessageInTheLobby()
+        {
+            using (var s = Entered(1, null))
+            {
+                s.Server.Socket.Drop("player1", ChallengeZone.Zone);
+                UntilMessage(s, Key("ID_GUI_CONNECTION_UNKNOWN"));
+                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+                Assert.NotNull(s.Find(Lobby));
+            }
+        }
+
+        [Fact]
+        public void ATournamentNoticeEntersItsBattleWhereAQuickBuyIsOneOfItsType()
+        {
+            using (var s = InLobby("player1", new ServerSettings { ChallengeGold = 10 }))
+            {
+                s.Execute("server tournament 1 2");
+                s.Until(() => Text(s, Notice + "DescText") == Key("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
+                s.Click(Notice + "EnterButton");
+                s.Until(() => Text(s, Info + "TotalPlayer") == "1");
+                Assert.True(BCConfig.Api.TournamentGameState());
+                RunOutOfGold(s);
+                Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_BUY_GOLD_LEFT", "1"), Text(s, QuickBuy + "BuyMoreText"));
+                s.Click(QuickBuy + "PurchaseButton");
+                s.Until(() => Text(s, Gold) == "1,000");
+                Assert.Equal(120 - 10, s.Server.State.Accounts["player1"].Player.Gem);
+                BCTournamentController.Api.Leave();
+            }
+        }
+    }
+}
