@@ -58,24 +58,33 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Leaves the battle by the button, back to the challenge list, and enters the challenge again from it.</summary>
+        static void BackFromTheList(Session s, string leave)
+        {
+            const string enter = "BC2D/Popup/ChallengeView/Scroller/prefabCell_1/EnterButton";
+            s.Click(leave);
+            s.Until(() => s.Find(enter) != null);
+            Assert.Null(s.Find("BC2D/BattleCanvasGo"));
+            s.Click(enter);
+            s.Until(() => Text(s, Gold) == "10");
+            Assert.Null(s.Find("BC2D/Popup/ChallengeView"));
+            RunOutOfGold(s);
+        }
+
         [Fact]
-        public void OutOfBattleGoldAQuickBuyAddsItsGoldOnceThenAfterQuittingToTheListAndComingBackNoneIsLeft()
+        public void OutOfBattleGoldClosingTheQuickBuyQuitsToTheListABuyAddsItsGoldOnceAndComingBackNoneIsLeft()
         {
             using (var s = Entered(2, new ServerSettings { ChallengeGold = 10 }))
             {
                 RunOutOfGold(s);
+                BackFromTheList(s, QuickBuy + "CloseButton");
                 Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_BUY_GOLD_LEFT", "1"), Text(s, QuickBuy + "BuyMoreText"));
                 Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_GOLD_RECEIVE", "1000"), Text(s, QuickBuy + "GoldReceiveText"));
                 s.Click(QuickBuy + "PurchaseButton");
                 s.Until(() => Text(s, Gold) == "1,000");
                 Assert.Equal(120 - 10, s.Server.State.Accounts["player1"].Player.Gem);
 
-                s.Click(View + "Quit");
-                s.Until(() => s.Find("BC2D/Popup/ChallengeView/Scroller/prefabCell_1/EnterButton") != null);
-                Assert.Null(s.Find("BC2D/BattleCanvasGo"));
-                s.Click("BC2D/Popup/ChallengeView/Scroller/prefabCell_1/EnterButton");
-                s.Until(() => Text(s, Gold) == "10");
-                RunOutOfGold(s);
+                BackFromTheList(s, View + "Quit");
                 Assert.Equal(Key("ID_GUI_OUT_OF_QUICK_BUY_NUMBER"), Text(s, QuickBuy + "BuyMoreText"));
                 Assert.Null(s.Find(QuickBuy + "PurchaseButton"));
             }

@@ -2174,7 +2174,7 @@ namespace Studio.BC
                 popup.InitQuickBuy(buyMoreListData, isUseAmmo, () => {
                     if (MySelfInfo.Gold < gunKindInfo.BulletMultiple[0].Money)
                     {
-                        QuitBattle();
+                        BCConfig.Api.GameBattleData.QuitBattle(null);
                     }
                 });
             });

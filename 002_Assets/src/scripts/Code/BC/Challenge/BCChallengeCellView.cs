@@ -49,6 +49,7 @@ namespace Studio.BC
 
         private void OnClickEnter()
         {
+            BCViewHelper.Api.Reset();
             BCChallengeController.Api.CmdEnterChallenge(_data);
         }
     }
