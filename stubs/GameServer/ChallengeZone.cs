@@ -53,8 +53,25 @@ namespace GameServer
         /// <summary>Web GET_CHALLENGE_GAME_INFO (uid: the account): serverData, where this zone is.</summary>
         public object GameInfo(JObject data, string host, int port)
         {
-            if (!state.Accounts.Values.Any(a => a.Uid == (int?)data["uid"] && a.Player != null)) throw new ServerError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+            CheckPlayer(data);
             return new Dictionary<string, object> { { "serverData", new Dictionary<string, object> { { "ip", host }, { "port", port }, { "zone", Zone } } } };
+        }
+
+        void CheckPlayer(JObject data)
+        {
+            if (!state.Accounts.Values.Any(a => a.Uid == (int?)data["uid"] && a.Player != null)) throw new ServerError(3, "ID_GUI_LOGIN_USER_NOT_FOUND");
+        }
+
+        /// <summary>Web GET_TOURNAMENT_INFO (uid: the account): items, each class of tournament_config.json (type) with the state and players of its last run (Open before any).</summary>
+        public object TournamentInfo(JObject data)
+        {
+            CheckPlayer(data);
+            var items = tournamentBuys.Keys.Select(type =>
+            {
+                var run = tournaments.LastOrDefault(t => t.Type == type);
+                return (object)new Dictionary<string, object> { { "type", type }, { "state", run == null ? Challenge.Open : run.State }, { "total_player", run == null ? 0 : run.Points.Count } };
+            }).ToList();
+            return new Dictionary<string, object> { { "items", items } };
         }
 
         public Dictionary<string, object> Login(ClientSession s, string user, string pass, Dictionary<string, object> loginParams)
@@ -175,7 +192,7 @@ namespace GameServer
         {
             if (!Challenges.ContainsKey(id) || !tournamentBuys.ContainsKey(type)) throw new ArgumentException("server tournament ID TYPE: no challenge " + id + " or type " + type);
             var tournament = new Challenge { Id = id, Type = type, Data = Challenges[id].Data };
-            lock (sync) tournaments.Add(tournament);
+            lock (sync) lock (state.Sync) tournaments.Add(tournament);
             Change(tournament, "start");
             PushToLobby("TOURNAMENT_NOTIFY_START", a => new Dictionary<string, object> { { "id", id }, { "type", type } });
         }

@@ -33,6 +33,7 @@ namespace GameServer
                 { "REGISTER_PUSH_NOTIFY", RegisterPushNotify },
                 { "GET_CHALLENGE_GAME_INFO", d => server.Challenge.GameInfo(d, server.Settings.Host, server.Socket.Port) },
                 { "GET_MINI_GAME_INFO", data => MiniGames.Info(state, data) },
+                { "GET_TOURNAMENT_INFO", d => server.Challenge.TournamentInfo(d) },
             };
             foreach (var handler in state.Lobby.WebHandlers()) handlers.Add(handler.Key, handler.Value);
         }

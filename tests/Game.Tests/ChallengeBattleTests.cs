@@ -136,5 +136,26 @@ namespace Game.Tests
                 BCTournamentController.Api.Leave();
             }
         }
+
+        [Fact]
+        public void TheTournamentViewShowsEachClassAndOnceJoinedItsButtonShowsJoinedWhenATournamentStarts()
+        {
+            const string view = "BC2D/Popup/TournamentView/";
+            using (var s = InLobby("player1", null))
+            {
+                s.Execute("server tournament 1 1");
+                s.Click(Lobby + "Buttons/ThachDau/Feature");
+                s.Click("BC2D/Popup/NonBattleView/Mode_3");
+                s.Until(() => !string.IsNullOrEmpty(Text(s, view + "InfoText")));
+                Assert.Equal(Key("ID_GUI_TOURNAMENT_CLASS", "1", Key("ID_GUI_CHALLENGE_STATE_1"), "0") + "\n"
+                    + Key("ID_GUI_TOURNAMENT_CLASS", "2", Key("ID_GUI_CHALLENGE_STATE_0"), "0"), Text(s, view + "InfoText"));
+                s.Click(view + "JoinButton");
+                s.Until(() => BCConfig.Api.TournamentGameState());
+                Assert.Equal(Key("ID_GUI_TOURNAMENT_JOIN"), Text(s, view + "JoinButton"));
+                s.Execute("server tournament 1 2");
+                s.Until(() => Text(s, view + "JoinButton") == Key("ID_GUI_TOURNAMENT_JOINED"));
+                BCTournamentController.Api.Leave();
+            }
+        }
     }
 }

@@ -43,6 +43,10 @@ namespace Studio.BC
                     });
                 }, true);
             }
+            else if (mode == GAME_STATE.TOURNAMENT)
+            {
+                BCViewHelper.Api.Popup.Show("TournamentView");
+            }
         }
 
         public void OnClickClose()
