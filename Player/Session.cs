@@ -28,6 +28,7 @@ namespace BCPlayer
             this.resource = resource;
             UnityStandIn.Player.Reset();
             UnityStandIn.Player.DefineLayer("Fish", 8);
+            UnityStandIn.Player.DefineLayer("FishLobby", 9);
             Application.persistentDataPath = dataPath;
             if (serverUrl == null)
             {
@@ -251,7 +252,11 @@ namespace BCPlayer
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
                 case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "rent":
+                    var r = a[1].Split(' ');
+                    Server.State.Lobby.Rent(a[0], r[0] == "gun" ? 1 : 2, int.Parse(r[1], CultureInfo.InvariantCulture), int.Parse(r[2], CultureInfo.InvariantCulture));
+                    break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|rent USER gun|wing ID SECONDS|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

@@ -37,6 +37,7 @@ namespace GameServer
             foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
             state.ResourcesChanged += OthersSeeResources;
+            state.Lobby.Gift = Gift;
         }
 
         /// <summary>UPDATE_OTHER_USER_RESOURCE: the others at the player's table see their gems.</summary>
@@ -94,6 +95,9 @@ namespace GameServer
                 case "BROADCAST_READY": return new Dictionary<string, object>();
                 case "USER_FIRE": return Fire(seat, data);
                 case "USER_CATCH_FISH": return Catch(seat, data);
+                case "USER_CHAT": return Chat(seat, data);
+                case "CHANGE_WING": return ChangeWing(seat, data);
+                case "CHANGE_GUN_INGAME": return ChangeGun(seat, data);
                 case "USER_QUIT_BATTLE":
                     Leave(seat);
                     return new Dictionary<string, object>();
@@ -115,7 +119,7 @@ namespace GameServer
             return new Dictionary<string, object>
             {
                 { "StationID", seat.Station }, { "UserID", p.PlayerId }, { "Nick", p.Nick }, { "Level", p.Level }, { "Exp", p.Exp },
-                { "Gold", p.Gold }, { "gem", p.Gem }, { "GunID", seat.GunId },
+                { "Gold", p.Gold }, { "gem", p.Gem }, { "GunID", seat.GunId }, { "WingID", p.ActiveWing },
                 { "BulletMultiple", guns.TryGetValue(seat.GunId, out values) ? values[0] : 0 },
             };
         }
@@ -228,6 +232,7 @@ namespace GameServer
         {
             if (!tables.Contains(table)) return;
             long now = GameState.NowMs();
+            Expire(table);
             foreach (var gone in table.Fish.Values.Where(f => f.Until < now).ToList()) table.Fish.Remove(gone.Id);
             table.Spawns++;
             var kind = fishKinds[table.Spawns % fishKinds.Count];

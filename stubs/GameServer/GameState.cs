@@ -42,6 +42,8 @@ namespace GameServer
         public string Avatar;
         public int AvatarBorder;
         public readonly Dictionary<int, long> Wings = new Dictionary<int, long>();
+        /// <summary>Guns owned (as Wings): id → when the rent runs out (ms), 0 for good.</summary>
+        public readonly Dictionary<int, long> Guns = new Dictionary<int, long>();
         /// <summary>Consumable item id → quantity.</summary>
         public readonly Dictionary<int, int> Consumables = new Dictionary<int, int>();
         /// <summary>Days logged in (the daily wheels each need some); quest "type_target" → quantity this week; weekly milestones received.</summary>
@@ -243,6 +245,7 @@ namespace GameServer
                     AvatarBorder = Catalogue.DefaultAvatarBorder,
                     Gold = 10000,
                 };
+                account.Player.Guns[Catalogue.DefaultGun] = 0;
                 NewSecretKeys(account.Player);
                 return account.Player;
             }
@@ -279,9 +282,8 @@ namespace GameServer
                 playerBase["AchievementTitleID"] = (long)p.AchievementTitleId;
                 playerBase["Avatar"] = p.Avatar;
                 playerBase["AvatarBorder"] = (long)p.AvatarBorder;
-                var wings = new Dictionary<string, object>();
-                foreach (var w in p.Wings) wings[w.Key.ToString()] = w.Value;
-                playerBase["WingActiveList"] = wings;
+                playerBase["WingActiveList"] = LobbyService.ExpValues(p.Wings);
+                playerBase["GunActiveList"] = LobbyService.ExpValues(p.Guns);
                 playerBase["key1"] = p.Key1;
                 playerBase["key2"] = p.Key2;
                 playerBase["key3"] = p.Key3;

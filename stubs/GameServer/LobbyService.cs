@@ -53,6 +53,7 @@ namespace GameServer
                 requests[cmd] = (a, d) => Mail(a, d, cmd);
             foreach (var cmd in new[] { "FRIEND_GET_FRIEND_LIST", "FRIEND_GET_REQUEST_LIST", "FRIEND_GET_RECOMMEND_LIST", "FRIEND_SEND_REQUEST", "FRIEND_ACCEPT_REQUEST", "FRIEND_DENY_REQUEST", "FRIEND_SEND_GIFT", "FRIEND_RECEIVE_GIFT", "FRIEND_REMOVE", "FRIEND_SEND_CHAT" })
                 requests[cmd] = (a, d) => Friend(a, d, cmd);
+            SkinRequests();
         }
 
         public bool Handles(string cmd) { return requests.ContainsKey(cmd); }
@@ -382,10 +383,7 @@ namespace GameServer
             if (item == null || quantity < 1 || (bool)item["IsHidden"]) throw new ServerError(60, "ID_GUI_SHOP_ITEM_NOT_FOUND");
             var p = a.Player;
             long cost = (long)item["Cost"] * quantity;
-            bool gems = (int)item["Currency"] == 2;
-            if ((gems ? p.Gem : p.Gold) < cost) throw new ServerError(61, gems ? "ID_GUI_NOT_ENOUGH_GEM" : "ID_GUI_NOT_ENOUGH_GOLD");
-            if (gems) p.Gem -= cost;
-            else p.Gold -= cost;
+            Pay(p, cost, (int)item["Currency"] == 2);
             Grant(a, new List<object> { Item((int)item["ItemType"], (long)item["ShopId"], (long)item["Quantity"] * quantity) });
             return new Dictionary<string, object> { { "id", (int)item["Id"] }, { "quantity", quantity } };
         }

@@ -191,20 +191,8 @@ namespace Game.Tests
             using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
             {
                 const string theirDesk = View + "Desk1/";
-                var player = new ProcessStartInfo("dotnet", "\"" + typeof(Session).Assembly.Location + "\" --server=" + s.Server.ServiceConfigUrl)
+                using (var second = BattleSocialTests.SecondPlayer(s, "hold 640 360 15\nclick " + View + "Quit\nwait 1\n"))
                 {
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                    UseShellExecute = false,
-                };
-                player.Environment["BC_DATA"] = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
-                using (var second = Process.Start(player))
-                {
-                    second.OutputDataReceived += (sender, e) => Console.WriteLine(e.Data);
-                    second.BeginOutputReadLine();
-                    second.StandardInput.Write("wait 8\ntype BC2D/Main/Login/UserName player2\ntype BC2D/Main/Login/Password 123456\n"
-                        + "click BC2D/Main/Login/LoginButton\nwait 3\nclick BC2D/Main/Central/Buttons/BanCa/Feature\nwait 2\nhold 640 360 15\n"
-                        + "click BC2D/BattleCanvasGo/Battle/Battle/Quit\nwait 1\nquit\n");
                     s.Until(() => Text(s, theirDesk + "NickText") == "Sailor", 40);
                     Assert.Equal("250,000", Text(s, theirDesk + "GoldText"));
                     s.Server.State.ChangeResources("player2", 0, 5);

@@ -132,9 +132,10 @@ namespace Studio
             return (value / Math.Pow(1000, power)).ToString("0.#", CultureInfo.InvariantCulture) + "KMB"[power - 1];
         }
 
+        /// <summary>Seconds as HH:MM:SS.</summary>
         public static string GetTimeFormatString(long seconds)
         {
-            throw new NotImplementedException();
+            return Studio.BC.BCUtils.GetTimeFormat((int)seconds);
         }
 
         public static string GetDeviceUniqueIdentifier()
@@ -150,9 +151,14 @@ namespace Studio
             }
         }
 
+        /// <summary>Puts the object and all below it on the layer.</summary>
         public static void SetLayer(GameObject go, string layerName)
         {
-            throw new NotImplementedException();
+            int layer = LayerMask.NameToLayer(layerName);
+            foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+            {
+                t.gameObject.layer = layer;
+            }
         }
 
         public static class SimpleEncryptDecrypt

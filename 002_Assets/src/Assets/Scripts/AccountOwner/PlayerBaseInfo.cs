@@ -25,6 +25,8 @@ namespace Studio.BC
         public string Avatar;
         public int AvatarBorder;
         public Dictionary<int, long> WingActiveList = new Dictionary<int, long>();
+        /// <summary>The guns owned (as WingActiveList): id → when the rent runs out (Unix seconds), 0 for good.</summary>
+        public Dictionary<int, long> GunActiveList = new Dictionary<int, long>();
 
         public void Parse(Dictionary<string, object> data)
         {
@@ -47,15 +49,34 @@ namespace Studio.BC
             AchievementTitleID = Utils.Get<int>(data, "AchievementTitleID", true);
             Avatar = Utils.Get<string>(data, "Avatar", true);
             AvatarBorder = Utils.Get<int>(data, "AvatarBorder", true);
-            WingActiveList = new Dictionary<int, long>();
-            var wings = Utils.Get<Dictionary<string, object>>(data, "WingActiveList");
-            if (wings != null)
+            WingActiveList = ParseExpValues(Utils.Get<Dictionary<string, object>>(data, "WingActiveList"));
+            GunActiveList = ParseExpValues(Utils.Get<Dictionary<string, object>>(data, "GunActiveList"));
+        }
+
+        /// <summary>id → seconds left (0: for good) as id → when it runs out.</summary>
+        private static Dictionary<int, long> ParseExpValues(Dictionary<string, object> expValues)
+        {
+            var owned = new Dictionary<int, long>();
+            if (expValues != null)
             {
-                foreach (var wing in wings)
+                foreach (var item in expValues)
                 {
-                    WingActiveList[wing.Key.ToInt()] = Utils.Get<long>(wings, wing.Key, true);
+                    owned[item.Key.ToInt()] = ExpiryTime(Utils.Get<long>(expValues, item.Key, true));
                 }
             }
+            return owned;
+        }
+
+        private static long ExpiryTime(long expValue)
+        {
+            return expValue > 0 ? DateTimeOffset.UtcNow.ToUnixTimeSeconds() + expValue : 0;
+        }
+
+        /// <summary>Seconds until the gun or wing runs out; 0 when it is owned for good.</summary>
+        public int ExpValueLeft(EQUIPMENT_TYPE type, int id)
+        {
+            long expiry = (type == EQUIPMENT_TYPE.GUN ? GunActiveList : WingActiveList)[id];
+            return expiry > 0 ? (int)Math.Max(1, expiry - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) : 0;
         }
 
         public long GetCurencyFromType(EnumChargeUnit unit)
@@ -75,9 +96,11 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>A gun or wing bought, rented or renewed: "id", "type" (EQUIPMENT_TYPE), "exp_value" (seconds left, 0: for good).</summary>
         public void UpdateExpValueEquiment(Dictionary<string, object> data)
         {
-            throw new NotImplementedException();
+            var owned = (EQUIPMENT_TYPE)Utils.Get<int>(data, "type") == EQUIPMENT_TYPE.GUN ? GunActiveList : WingActiveList;
+            owned[Utils.Get<int>(data, "id")] = ExpiryTime(Utils.Get<long>(data, "exp_value"));
         }
     }
 }

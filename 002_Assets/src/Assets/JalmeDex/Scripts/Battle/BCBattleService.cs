@@ -50,7 +50,7 @@ namespace Studio.BC
 
         public void SendChangeGunIngame(Action<Dictionary<string, object>> onComplete, int gunID)
         {
-            throw new NotImplementedException();
+            SendRequest(onComplete, "CHANGE_GUN_INGAME", "GunID", gunID);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Studio.BC
 {
@@ -27,7 +28,11 @@ namespace Studio.BC
         /// <summary>Seconds one press of the lock button keeps lock-on.</summary>
         public float LockTime = 30f;
 
+        public GameObject ChatPanel;
+        public Button ChatMessage;
+
         private float _lockTimeLeft;
+        private BCChangeWingView _changeWingView;
 
         private void Update()
         {
@@ -267,12 +272,52 @@ namespace Studio.BC
 
         public void ShowChangeWingView()
         {
-            throw new NotImplementedException();
+            BCViewHelper.Api.Popup.Show("ChangeWingView", go => _changeWingView = go.GetComponent<BCChangeWingView>());
         }
 
+        /// <summary>My wing changed: the wing list, if open, marks it.</summary>
         public void ChangeActiveWing(int wingId)
         {
-            throw new NotImplementedException();
+            if (_changeWingView != null && _changeWingView.isActiveAndEnabled)
+            {
+                _changeWingView.ChangeActiveWing(wingId);
+            }
+        }
+
+        /// <summary>Opens or closes the preset chat messages (chat_config), each a copy of ChatMessage; picking one sends it to the table.</summary>
+        public void OnChatButtonClick()
+        {
+            ChatPanel.SetActive(!ChatPanel.activeSelf);
+            Utils.ClearAllChild(ChatPanel.transform);
+            foreach (ChatInfo chat in BCCache.Api.DataConfig.ChatInfos)
+            {
+                int chatId = chat.Id;
+                Button message = Instantiate(ChatMessage, ChatPanel.transform);
+                message.name = "Chat_" + chatId;
+                message.gameObject.SetActive(true);
+                message.GetComponentInChildren<Text>().text = LanguageManager.api.GetKey(chat.LocId);
+                message.AddClickListener("Chat", () => BCBattleController.Api.SendChat(data => ChatPanel.SetActive(false), chatId));
+            }
+        }
+
+        public void OnSkinButtonClick()
+        {
+            BCViewHelper.Api.Popup.Show("ChangeSkinIngameView");
+        }
+
+        public void OnFishWikiButtonClick()
+        {
+            BCViewHelper.Api.PopupNotify.Show("FishWikiView");
+        }
+
+        public void OnFishWikiNewButtonClick()
+        {
+            BCViewHelper.Api.PopupNotify.Show("FishWikiView_new");
+        }
+
+        public void OnFishRateButtonClick()
+        {
+            BCViewHelper.Api.Popup.Show("FishRateView");
         }
 
         public void OnBulletPlusClick()

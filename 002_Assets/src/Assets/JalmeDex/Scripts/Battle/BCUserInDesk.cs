@@ -21,6 +21,26 @@ namespace Studio.BC
         public BulletMultipleInfo CurrentBulletMultiple;
         public int CurrentGunGroupID { get; set; }
         public int CurrentGunKindID { get; set; }
+        /// <summary>Opens my own info or, at another seat, that player's.</summary>
+        public Button AvatarButton;
+        /// <summary>A chat message shows for ChatTime seconds.</summary>
+        public Text ChatText;
+        public float ChatTime = 3f;
+
+        private void Awake()
+        {
+            AvatarButton.AddClickListener(GetType().Name, () =>
+            {
+                if (UserInfo.StationId == BCBattleController.Api.MySelfInfo.StationId)
+                {
+                    BCBattleController.Api.ShowUserInfo();
+                }
+                else
+                {
+                    BCBattleController.Api.ShowOtherUserInfo(UserInfo.StationId, UserInfo.UserId);
+                }
+            });
+        }
 
         public void Sit(UserInDeskInfo info, bool isMine)
         {
@@ -33,6 +53,7 @@ namespace Studio.BC
             GunKindInfo gunKind = SetGunKind(info.GunID, info.BulletMultiple);
             Gun.Init(info.StationId, isMine, CurrentBulletMultiple, gunKind.Skins[0], this);
             Gun.ChangeGunMultiple(CurrentBulletMultiple);
+            ChangeUserWing(info.WingID);
         }
 
         public void Leave()
@@ -79,12 +100,24 @@ namespace Studio.BC
 
         public void ShowChatMessage(int chatId)
         {
-            throw new NotImplementedException();
+            ChatText.text = LanguageManager.api.GetKey(BCCache.Api.DataConfig.ChatInfos.Find(x => x.Id == chatId).LocId);
+            CancelInvoke("HideChatMessage");
+            Invoke("HideChatMessage", ChatTime);
         }
 
+        private void HideChatMessage()
+        {
+            ChatText.text = string.Empty;
+        }
+
+        /// <summary>The wing behind the gun; 0: none.</summary>
         public void ChangeUserWing(int wingId)
         {
-            throw new NotImplementedException();
+            Utils.ClearAllChild(Gun.WingContainer);
+            if (wingId > 0)
+            {
+                BCCache.Api.GetPrefabWingAsync("wing_" + wingId, prefab => Instantiate(prefab, Gun.WingContainer).name = prefab.name);
+            }
         }
 
         public void ChangeAvatar(string avatarId)

@@ -12,6 +12,7 @@ namespace Studio.BC
         public long Gem;
         public int GunID;
         public int BulletMultiple;
+        public int WingID;
 
         public UserInDeskInfo Parse(Dictionary<string, object> data)
         {
@@ -23,6 +24,7 @@ namespace Studio.BC
             Gem = Utils.Get<long>(data, "gem");
             GunID = Utils.Get<int>(data, "GunID");
             BulletMultiple = Utils.Get<int>(data, "BulletMultiple");
+            WingID = Utils.Get<int>(data, "WingID");
             return this;
         }
     }

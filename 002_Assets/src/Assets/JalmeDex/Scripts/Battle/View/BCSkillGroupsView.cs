@@ -35,7 +35,11 @@ namespace Studio.BC
 
         public void SetSkillIcon(EnumIngameSkillType skillType, int slot, int skillId)
         {
-            throw new NotImplementedException();
+            Dictionary<int, BCItemSkillController> group;
+            if (ItemSkillGroups.TryGetValue(skillType, out group) && group.ContainsKey(slot))
+            {
+                group[slot].ChangeGunSkillIcon(skillId);
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Studio.BC
 {
@@ -62,9 +63,10 @@ namespace Studio.BC
             return Wings.TryGetValue(wingID, out wing) ? wing : null;
         }
 
+        /// <summary>The gun every player has: the cheapest, then the lowest id.</summary>
         public GunKindInfo GetGunBaseDefault()
         {
-            throw new NotImplementedException();
+            return Guns.Values.OrderBy(x => x.Cost).ThenBy(x => x.ID).FirstOrDefault();
         }
     }
 }

@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using BCPlayer;
+using GameServer;
+using Xunit;
+using static Game.Tests.BattleTests;
+using static Game.Tests.LobbySteps;
+
+namespace Game.Tests
+{
+    public class BattleSocialTests
+    {
+        /// <summary>A second Player, in its own process and data folder, on the session's server, running the script (its output shown).</summary>
+        public static Process SecondPlayer(Session s, string script)
+        {
+            var player = new ProcessStartInfo("dotnet", "\"" + typeof(Session).Assembly.Location + "\" --server=" + s.Server.ServiceConfigUrl)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            player.Environment["BC_DATA"] = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
+            var second = Process.Start(player);
+            second.OutputDataReceived += (sender, e) => Console.WriteLine(e.Data);
+            second.BeginOutputReadLine();
+            second.StandardInput.Write("wait 8\ntype BC2D/Main/Login/UserName player2\ntype BC2D/Main/Login/Password 123456\n"
+                + "click BC2D/Main/Login/LoginButton\nwait 3\nclick BC2D/Main/Central/Buttons/BanCa/Feature\nwait 2\n" + script + "quit\n");
+            return second;
+        }
+
+        [Fact]
+        public void AtATableWeChatSendGiftsAndOpenTheOtherPlayersInfo()
+        {
+            using (var s = Enter("player1"))
+            {
+                const string theirDesk = View + "Desk1/";
+                var sailor = s.Server.State.Accounts["player2"].Player;
+                sailor.Consumables[2] = 1;
+                using (var second = SecondPlayer(s, "click " + View + "Chat\nclick " + View + "ChatPanel/Chat_1\nclick " + View + "Desk0/AvatarButton\nwait 1\n"
+                    + "click BC2D/Popup/OtherUserInfo/GiftList/Gift_2\nwait 8\n"))
+                {
+                    s.Until(() => Text(s, theirDesk + "ChatText") == Key("ID_GUI_CHAT_1"), 40);
+                    s.Until(() => Text(s, View + "TopPriorityContent/GiftItemUserVisible/ItemName") == Key("ID_GUI_ITEM_NAME_2"));
+                    s.Click(theirDesk + "AvatarButton");
+                    s.Until(() => Text(s, "BC2D/Popup/OtherUserInfo/NickText") == "Sailor");
+                    Assert.Equal("250,000", Text(s, "BC2D/Popup/OtherUserInfo/GoldText"));
+                    s.Click("BC2D/Popup/OtherUserInfo/GiftList/Gift_85");
+                    s.Until(() => s.Find("BC2D/Popup/OtherUserInfo") == null);
+                    Assert.Equal(1, sailor.Consumables[85]);
+                    Assert.Equal(1, s.Server.State.Accounts["player1"].Player.Consumables[2]);
+                    s.Click(View + "Chat");
+                    s.Click(View + "ChatPanel/Chat_2");
+                    s.Until(() => Text(s, View + "Desk0/ChatText") == Key("ID_GUI_CHAT_2"));
+                    Assert.True(second.WaitForExit(20000));
+                }
+            }
+        }
+    }
+}
