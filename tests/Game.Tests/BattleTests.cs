@@ -114,7 +114,7 @@ namespace Game.Tests
         }
 
         /// <summary>One shot straight up from my gun, once the gun may fire again.</summary>
-        static void ShootUp(Session s)
+        public static void ShootUp(Session s)
         {
             s.Wait(BCConfig.Api.M_BulletDelay);
             s.Hold(320, 700, 0f);

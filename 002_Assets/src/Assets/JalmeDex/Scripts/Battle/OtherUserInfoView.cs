@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    /// <summary>Another player at the table: nick, level, VIP and gold, and my consumables to send them as a gift (each a copy of GiftButton).</summary>
+    /// <summary>Another player at the table: nick, level, VIP and gold, and my consumables to send them as a gift (each a copy of GiftButton; a refusal shows as every server error does).</summary>
     public partial class OtherUserInfoView : MonoBehaviour
     {
         public Text NickText;
@@ -35,10 +35,6 @@ namespace Studio.BC
                     if (Utils.Get<int>(data, "ec") == 0)
                     {
                         Close();
-                    }
-                    else
-                    {
-                        BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey(Utils.Get<string>(data, "es")));
                     }
                 }, userID, itemId));
             }

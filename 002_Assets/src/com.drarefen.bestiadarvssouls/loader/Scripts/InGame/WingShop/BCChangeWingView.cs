@@ -96,7 +96,7 @@ namespace Studio.BC
         public void ChangeActiveWing(int id)
         {
             var cell = Scroller.GetCellView(ActiveWing - 1) as BCChangeWingCellView;
-            cell.ActiveWing(false);
+            if (cell != null) cell.ActiveWing(false);
             ActiveWing = id;
 
             selectedIndex = Items.FindIndex(x => x.ID == ActiveWing);
