@@ -12,6 +12,7 @@ namespace BCPlayer
             var settings = new ServerSettings();
             string script = null, serverUrl = null;
             var resource = Studio.BC.EnumResourceType.Local;
+            var resourceConfig = Studio.BC.EnumResourceConfigType.Online;
             foreach (var arg in args)
             {
                 if (arg == "--maintain") settings.Maintain = true;
@@ -21,10 +22,11 @@ namespace BCPlayer
                 else if (arg.StartsWith("--resource=")) resource = (Studio.BC.EnumResourceType)Enum.Parse(typeof(Studio.BC.EnumResourceType), arg.Substring(11), true);
                 else if (arg.StartsWith("--afk=")) settings.AfkKickSeconds = int.Parse(arg.Substring(6));
                 else if (arg.StartsWith("--server=")) serverUrl = arg.Substring(9);
+                else if (arg.StartsWith("--resource-config=")) resourceConfig = (Studio.BC.EnumResourceConfigType)Enum.Parse(typeof(Studio.BC.EnumResourceConfigType), arg.Substring(18), true);
                 else script = arg;
             }
             string data = Environment.GetEnvironmentVariable("BC_DATA") ?? Path.Combine(Path.GetTempPath(), "bc-player");
-            using (var session = new Session(data, settings, Console.Out, resource, serverUrl))
+            using (var session = new Session(data, settings, Console.Out, resource, serverUrl, resourceConfig))
             {
                 var input = script == null ? Console.In : new StreamReader(script);
                 string line;

@@ -20,12 +20,15 @@ namespace BCPlayer
         readonly TextWriter output;
         readonly EnumResourceType resource;
         readonly string serverUrl;
+        readonly EnumResourceConfigType resourceConfig;
 
         /// <summary>With serverUrl (the service config URL of a stand-in server already running) the session starts no server of its own.</summary>
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local, string serverUrl = null)
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local, string serverUrl = null,
+            EnumResourceConfigType resourceConfig = EnumResourceConfigType.Online)
         {
             this.output = output ?? TextWriter.Null;
             this.resource = resource;
+            this.resourceConfig = resourceConfig;
             UnityStandIn.Player.Reset();
             UnityStandIn.Player.DefineLayer("Fish", 8);
             UnityStandIn.Player.DefineLayer("FishLobby", 9);
@@ -58,7 +61,7 @@ namespace BCPlayer
             activator.ServiceConfigLink = serverUrl;
             activator.ServiceConfigLink_Release = serverUrl;
             activator.ServiceConfigLink_Egt = serverUrl;
-            activator.ResourceConfigType = EnumResourceConfigType.Online;
+            activator.ResourceConfigType = resourceConfig;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
             activator.Resource = resource;
             activator.IsShowChangeLanguage = true;
@@ -138,11 +141,14 @@ namespace BCPlayer
             Frames(1);
         }
 
+        /// <summary>Types into an InputField, or picks the option of a Dropdown.</summary>
         public void Type(string path, string text)
         {
             var field = Require(path).GetComponent<InputField>();
-            if (field == null) throw new ArgumentException("No InputField at " + path);
-            field.text = text;
+            var dropdown = Require(path).GetComponent<Dropdown>();
+            if (field != null) field.text = text;
+            else if (dropdown != null && dropdown.options.Exists(o => o.text == text)) dropdown.value = dropdown.options.FindIndex(o => o.text == text);
+            else throw new ArgumentException("No InputField, or Dropdown with that option, at " + path);
             Frames(1);
         }
 

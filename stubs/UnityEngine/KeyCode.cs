@@ -3,6 +3,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        Escape = 27
+        Escape = 27,
+        F2 = 283
     }
 }

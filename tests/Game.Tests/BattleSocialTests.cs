@@ -52,6 +52,8 @@ namespace Game.Tests
                     s.Click(View + "Chat");
                     s.Click(View + "ChatPanel/Chat_2");
                     s.Until(() => Text(s, View + "Desk0/ChatText") == Key("ID_GUI_CHAT_2"));
+                    s.Click(View + "Desk0/AvatarButton");
+                    s.Until(() => s.Find("BC2D/Popup/UserInfoFullView/UserInfo") != null);
                     Assert.True(second.WaitForExit(20000));
                 }
             }

@@ -20,7 +20,7 @@ namespace UnityEngine.UI
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
 
         public List<OptionData> options { get { return m_Options; } }
-        public int value { get { return m_Value; } }
+        public int value { get { return m_Value; } set { m_Value = value; } }
 
         public void AddOptions(List<string> options)
         {

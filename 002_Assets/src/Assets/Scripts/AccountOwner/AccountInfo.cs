@@ -52,6 +52,7 @@ namespace Studio.BC
 
             switch (BCConfig.Api.ResourceConfigType)
             {
+                case EnumResourceConfigType.Local:
                 case EnumResourceConfigType.Dev:
                     serverData = Utils.Get<Dictionary<string, object>>(data, "serverData");
                     break;

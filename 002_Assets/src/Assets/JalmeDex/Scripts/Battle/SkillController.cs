@@ -20,7 +20,8 @@ namespace Studio.BC
         /// <summary>The effect skills running now: each catch names them.</summary>
         public List<int> ActiveEffectSkills = new List<int>();
 
-        private void Awake()
+        /// <summary>The battle's and the demo battle's screens each have one: the one shown is Api.</summary>
+        private void OnEnable()
         {
             Api = this;
         }
@@ -59,7 +60,7 @@ namespace Studio.BC
 
         public void ActiveDemoSkill()
         {
-            throw new NotImplementedException();
+            DemoBattleController.Api.FireSkill();
         }
 
         public void ActiveGunSkill(int skillId)

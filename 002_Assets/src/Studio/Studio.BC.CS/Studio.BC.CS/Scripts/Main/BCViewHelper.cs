@@ -133,9 +133,20 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>Shows the demo battle (no server) in place of the main view stateName, or hides it and shows that view again.</summary>
         public void ShowBattleDemo(bool isShow, Action<GameObject> onShowCompleted = null, string stateName = "Central")
         {
-            throw new NotImplementedException();
+            BattleCanvasGo.SetActive(isShow);
+            if (isShow)
+            {
+                Main.Hide(stateName);
+                Battle.Show("BattleDemo", onShowCompleted);
+            }
+            else
+            {
+                Battle.Hide("BattleDemo");
+                Main.Show(stateName, onShowCompleted);
+            }
         }
 
         /// <summary>Preloads the battle's resources behind the lobby once (BCIngameLoading, its loading screen kept hidden);
