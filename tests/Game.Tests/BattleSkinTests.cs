@@ -44,7 +44,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingAGunIsRefusedWithoutEnoughGemsThenTakesItsPriceAndUnlocksIt()
+        public void BuyingAGunIsRefusedWithoutEnoughGemsThenTakesItsPriceAndUnlocksItAsDoesAWing()
         {
             using (var s = Enter("player2"))
             {
@@ -68,6 +68,12 @@ namespace Game.Tests
                 s.Click("BC2D/PopupNotify/EquipmentUnlockSuccess/GUN_2");
                 s.Until(() => s.Find("BC2D/PopupNotify/EquipmentUnlockSuccess") == null);
                 Assert.Equal(2, me.ActiveGun);
+                s.Click(Guns + "WingScroller/PrefabWing_0/LockObject");
+                s.Click("BC2D/PopupNotify/BuySkinItemConfirm/PurchaseButton");
+                s.Until(() => Text(s, "BC2D/PopupNotify/EquipmentUnlockSuccess/GunNameText") == Key("ID_ITEM_WING_NAME_1"));
+                Assert.Equal(400, me.Gem);
+                s.Click("BC2D/PopupNotify/EquipmentUnlockSuccess/WING_1");
+                s.Until(() => s.Find(Desk + "WingContainer/wing_1") != null && me.ActiveWing == 1);
             }
         }
 

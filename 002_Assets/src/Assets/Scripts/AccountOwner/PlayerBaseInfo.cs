@@ -72,10 +72,10 @@ namespace Studio.BC
             return expValue > 0 ? DateTimeOffset.UtcNow.ToUnixTimeSeconds() + expValue : 0;
         }
 
-        /// <summary>Seconds until the gun or wing runs out; 0 when it is owned for good.</summary>
-        public int ExpValueLeft(EQUIPMENT_TYPE type, int id)
+        /// <summary>Seconds until the gun runs out; 0 when it is owned for good.</summary>
+        public int GunExpValueLeft(int gunId)
         {
-            long expiry = (type == EQUIPMENT_TYPE.GUN ? GunActiveList : WingActiveList)[id];
+            long expiry = GunActiveList[gunId];
             return expiry > 0 ? (int)Math.Max(1, expiry - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) : 0;
         }
 
