@@ -20,14 +20,18 @@ namespace BCPlayer
         readonly TextWriter output;
         readonly EnumResourceType resource;
         readonly string serverUrl;
+        readonly EnumResourceConfigType resourceConfig;
 
         /// <summary>With serverUrl (the service config URL of a stand-in server already running) the session starts no server of its own.</summary>
-        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local, string serverUrl = null)
+        public Session(string dataPath, ServerSettings settings = null, TextWriter output = null, EnumResourceType resource = EnumResourceType.Local, string serverUrl = null,
+            EnumResourceConfigType resourceConfig = EnumResourceConfigType.Online)
         {
             this.output = output ?? TextWriter.Null;
             this.resource = resource;
+            this.resourceConfig = resourceConfig;
             UnityStandIn.Player.Reset();
             UnityStandIn.Player.DefineLayer("Fish", 8);
+            UnityStandIn.Player.DefineLayer("FishLobby", 9);
             Application.persistentDataPath = dataPath;
             if (serverUrl == null)
             {
@@ -57,7 +61,7 @@ namespace BCPlayer
             activator.ServiceConfigLink = serverUrl;
             activator.ServiceConfigLink_Release = serverUrl;
             activator.ServiceConfigLink_Egt = serverUrl;
-            activator.ResourceConfigType = EnumResourceConfigType.Online;
+            activator.ResourceConfigType = resourceConfig;
             activator.DefaultLanguage = EnumLanguageConfigType.vn;
             activator.Resource = resource;
             activator.IsShowChangeLanguage = true;
@@ -137,11 +141,14 @@ namespace BCPlayer
             Frames(1);
         }
 
+        /// <summary>Types into an InputField, or picks the option of a Dropdown.</summary>
         public void Type(string path, string text)
         {
             var field = Require(path).GetComponent<InputField>();
-            if (field == null) throw new ArgumentException("No InputField at " + path);
-            field.text = text;
+            var dropdown = Require(path).GetComponent<Dropdown>();
+            if (field != null) field.text = text;
+            else if (dropdown != null && dropdown.options.Exists(o => o.text == text)) dropdown.value = dropdown.options.FindIndex(o => o.text == text);
+            else throw new ArgumentException("No InputField, or Dropdown with that option, at " + path);
             Frames(1);
         }
 
@@ -251,7 +258,11 @@ namespace BCPlayer
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
                 case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "rent":
+                    var r = a[1].Split(' ');
+                    Server.State.Lobby.Rent(a[0], r[0] == "gun" ? 1 : 2, int.Parse(r[1], CultureInfo.InvariantCulture), int.Parse(r[2], CultureInfo.InvariantCulture));
+                    break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|rent USER gun|wing ID SECONDS|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }
