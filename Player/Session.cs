@@ -251,7 +251,15 @@ namespace BCPlayer
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
                 case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "fish":
+                    var fish = a[1].Split(' ');
+                    if (!Server.Battle.SpawnFish(a[0], int.Parse(fish[0], CultureInfo.InvariantCulture), fish.Length > 2 ? int.Parse(fish[2], CultureInfo.InvariantCulture) : 0, fish.Length > 1 && fish[1] == "game")) throw new ArgumentException(a[0] + " sits at no table");
+                    break;
+                case "boss":
+                    if (!Server.Battle.SpawnBoss(a[0], int.Parse(a[1], CultureInfo.InvariantCulture))) throw new ArgumentException(a[0] + " sits at no table");
+                    break;
+                case "jackpot": Server.Battle.RaiseJackpot(long.Parse(a[0], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|fish USER KIND [game|item SHOP_ID]|boss USER KIND|jackpot GOLD|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public class BattleSeat
+    public partial class BattleSeat
     {
         public Account Account;
         public ClientSession Session;
@@ -15,7 +15,7 @@ namespace GameServer
         public readonly List<int> Bullets = new List<int>();
     }
 
-    public class BattleFish
+    public partial class BattleFish
     {
         public int Id;
         public int Kind;
@@ -26,7 +26,7 @@ namespace GameServer
         public long Until;
     }
 
-    public class BattleTable
+    public partial class BattleTable
     {
         public readonly BattleSeat[] Seats = new BattleSeat[4];
         public readonly Dictionary<int, BattleFish> Fish = new Dictionary<int, BattleFish>();

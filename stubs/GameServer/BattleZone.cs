@@ -33,7 +33,7 @@ namespace GameServer
             foreach (var gun in Read(folder, "gun_config")["Guns"])
                 guns[(int)gun["ID"]] = gun["BulletMultiple"].Select(b => (int)b["Money"]).ToList();
             foreach (JObject fish in Read(folder, "fish_wiki")["items"])
-                if ((int)fish["GroupType"] == 0) fishKinds.Add(fish);
+                if ((int)fish["GroupType"] == 0 && (int)fish["FishKind"] < BossKinds) fishKinds.Add(fish);
             foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
             state.ResourcesChanged += OthersSeeResources;
@@ -49,7 +49,7 @@ namespace GameServer
             }
         }
 
-        BattleSeat Seat(string userName)
+        public BattleSeat Seat(string userName)
         {
             return tables.SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.Account.UserName == userName);
         }
@@ -94,6 +94,13 @@ namespace GameServer
                 case "BROADCAST_READY": return new Dictionary<string, object>();
                 case "USER_FIRE": return Fire(seat, data);
                 case "USER_CATCH_FISH": return Catch(seat, data);
+                case "USER_CATCH_SPECIAL_FISH": return CatchSpecial(seat, data);
+                case "FISH_GAME_START": return FishGameStart(seat, data);
+                case "FISH_GAME_PLAY": return FishGamePlay(seat, data);
+                case "FISH_GAME_QUIT": return FishGameQuit(seat);
+                case "USER_FIRE_SKILL": return FireSkill(seat, data);
+                case "USE_SKILL_CATCH_FISH": return SkillCatch(seat, data);
+                case "LUCKY_MATCH_SPIN": return LuckyMatchSpin(seat, Int(data, "ID"));
                 case "USER_QUIT_BATTLE":
                     Leave(seat);
                     return new Dictionary<string, object>();
@@ -134,7 +141,8 @@ namespace GameServer
             me["energy"] = 0;
             seat.Session.Push("LOGIN_BATTLE", me);
             var others = table.Seats.Where(x => x != null && x != seat).Select(x => (object)Desk(x)).ToList();
-            seat.Session.Push("ROOM_INFO", new Dictionary<string, object> { { "UserInfoInDesk", others }, { "nTSP", 0 }, { "NextBossKind", 0 } });
+            seat.Session.Push("ROOM_INFO", RoomInfo(table, others));
+            seat.Session.Push("BATTLE_USER_QUEST", UserQuests(seat));
             table.Push("USER_JOIN", Desk(seat), seat);
             if (table.SpawnTimer == null)
                 table.SpawnTimer = new Timer(_ => { lock (sync) Spawn(table); }, null, 0, (int)(settings.FishSpawnSeconds * 1000));
@@ -166,7 +174,6 @@ namespace GameServer
         {
             int value = Int(data, "BulletMultiple");
             if (!seat.Bullets.Remove(value)) return null;
-            var p = seat.Account.Player;
             var caught = new List<object>();
             var ids = data.ContainsKey("ListFish") ? data["ListFish"] as List<object> : null;
             foreach (var id in ids ?? new List<object>())
@@ -175,23 +182,34 @@ namespace GameServer
                 if (!seat.Table.Fish.TryGetValue(Convert.ToInt32(id), out fish)) continue;
                 fish.Spent += value;
                 long reward = (long)fish.Multiple * value;
-                if (fish.Spent < reward) continue;
-                seat.Table.Fish.Remove(fish.Id);
-                p.Gold += reward;
-                p.Exp += fish.Multiple;
-                caught.Add(new Dictionary<string, object> { { "FishID", fish.Id }, { "GoldReward", reward } });
+                if (fish.Spent < reward) Hit(fish, data, caught);
+                else Caught(seat, fish, reward, caught);
             }
+            return Paid(seat, caught, "USER_CATCH_FISH");
+        }
+
+        /// <summary>The player's level from their exp (a level gained is paid); the answer of a catch, shown to the others when it caught fish.</summary>
+        Dictionary<string, object> Paid(BattleSeat seat, List<object> caught, string cmd)
+        {
+            var p = seat.Account.Player;
+            int level = p.Level;
             while (p.Exp >= GameState.LevelTotalExp(p.Level))
             {
                 p.Exp -= GameState.LevelTotalExp(p.Level);
                 p.Level++;
             }
+            var levelUp = p.Level > level ? LevelUp(seat, level) : null;
             var answer = new Dictionary<string, object>
             {
                 { "StationID", seat.Station }, { "GunID", seat.GunId }, { "TotalGold", p.Gold }, { "Level", p.Level }, { "Exp", p.Exp }, { "catched_fish", caught },
+                { "energy", seat.Energy }, { "ec", 0 },
             };
-            if (caught.Count > 0) seat.Table.Push("USER_CATCH_FISH", answer, seat);
-            return answer;
+            if (caught.Count > 0) seat.Table.Push(cmd, answer, seat);
+            if (levelUp == null) return answer;
+            // the level-up reward follows the catch
+            seat.Session.Push(cmd, answer);
+            seat.Session.Push("LEVEL_UP_REWARD", levelUp);
+            return null;
         }
 
         /// <summary>The seat is freed (USER_LEFT to the others) and the lobby hears the player's gold; an empty table stops and goes.</summary>
@@ -229,6 +247,7 @@ namespace GameServer
             if (!tables.Contains(table)) return;
             long now = GameState.NowMs();
             foreach (var gone in table.Fish.Values.Where(f => f.Until < now).ToList()) table.Fish.Remove(gone.Id);
+            BossTimer(table, now);
             table.Spawns++;
             var kind = fishKinds[table.Spawns % fishKinds.Count];
             if (settings.ParadeEvery > 0 && table.Spawns % settings.ParadeEvery == 0 && parades.Count > 0)
@@ -242,11 +261,18 @@ namespace GameServer
                 table.Push("SPAWN_PARADE_FISH", new Dictionary<string, object> { { "PathKind", int.Parse(parade.Key) }, { "BirthTime", 0 }, { "ListFish", list }, { "time_server", now } });
                 return;
             }
+            PushFish(table, NewFish(table, kind, now), now);
+        }
+
+        /// <summary>SPAWN_FISH: the fish on the next one-fish path, with the item it carries and its fish game (SpecialKind: the game's id + 1).</summary>
+        void PushFish(BattleTable table, BattleFish born, long now)
+        {
             var path = paths[table.Spawns % paths.Count];
             var fish = new Dictionary<string, object>
             {
-                { "FishID", NewFish(table, kind, now).Id }, { "FishKind", (int)kind["FishKind"] }, { "PathKind", int.Parse(path.Key) },
-                { "PosX", (float)path.Value["PosX"] }, { "PosY", (float)path.Value["PosY"] }, { "PosZ", (float)path.Value["PosZ"] }, { "ItemID", 0 },
+                { "FishID", born.Id }, { "FishKind", born.Kind }, { "PathKind", int.Parse(path.Key) },
+                { "PosX", (float)path.Value["PosX"] }, { "PosY", (float)path.Value["PosY"] }, { "PosZ", (float)path.Value["PosZ"] }, { "ItemID", born.ItemShopId },
+                { "SpecialKind", born.HasGame ? 1 : 0 },
             };
             table.Push("SPAWN_FISH", new Dictionary<string, object> { { "ListFish", new List<object> { fish } }, { "time_server", now }, { "separation", 0 } });
         }

@@ -86,6 +86,7 @@ namespace GameServer
             p = CreatePlayer(b, b.Nick);
             p.Level = 12; p.Exp = 4000; p.Vip = 1; p.VipExp = 300; p.Gold = 250000; p.Gem = 800; p.Medal = 15; p.Ticket = 6; p.Charm = 40;
             p.LoginDays = 3;
+            p.Consumables[102] = 3;
         }
 
         Account AddAccount(string userName, string password, string nick)

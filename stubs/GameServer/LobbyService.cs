@@ -90,7 +90,7 @@ namespace GameServer
             return new Dictionary<string, object> { { "items", items.ToList() } };
         }
 
-        static Dictionary<string, object> Item(int itemGroupType, long shopId, long quantity)
+        internal static Dictionary<string, object> Item(int itemGroupType, long shopId, long quantity)
         {
             return new Dictionary<string, object> { { "itemGroupType", (long)itemGroupType }, { "shop_id", shopId }, { "quantity", quantity } };
         }
@@ -100,7 +100,7 @@ namespace GameServer
             return state.Catalogue.Read(name)["items"];
         }
 
-        List<object> SuiteItems(int suiteId)
+        internal List<object> SuiteItems(int suiteId)
         {
             var suite = Config("suite_common").FirstOrDefault(s => (int)s["SuiteCommonId"] == suiteId);
             return suite == null ? new List<object>() : (List<object>)JsonPlain.ToPlain(suite["ListItem"]);
@@ -124,7 +124,7 @@ namespace GameServer
         }
 
         /// <summary>Gives the items ({itemGroupType, shop_id, quantity}) and pushes the new resources and the changed inventory items.</summary>
-        void Grant(Account a, IEnumerable<object> items)
+        internal void Grant(Account a, IEnumerable<object> items)
         {
             var p = a.Player;
             var changed = new List<object>();
@@ -157,14 +157,14 @@ namespace GameServer
             if (changed.Count > 0) Push(a, "UPDATE_INVENTORY", new Dictionary<string, object> { { "ListConsumable", changed } });
         }
 
-        int ConsumableId(int shopId)
+        internal int ConsumableId(int shopId)
         {
             foreach (var c in state.Catalogue.Consumables.Values) if ((int)c["shop_id"] == shopId) return (int)c["Id"];
             throw new ServerError(4, "ID_GUI_SHOP_ITEM_UNAVAILABLE");
         }
 
         /// <summary>Takes quantity of a consumable and pushes what is left.</summary>
-        void Take(Account a, int id, int quantity)
+        internal void Take(Account a, int id, int quantity)
         {
             var p = a.Player;
             p.Consumables[id] -= quantity;

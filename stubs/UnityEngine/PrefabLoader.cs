@@ -1,5 +1,6 @@
 // Stand-in for Unity's prefab assets: builds a GameObject tree from a prefab file, the plainest form of a Unity prefab (JSON).
-// {"components": ["Studio.BC.DailyWheelView"], "fields": {...}, "children": [{"name": ..., ...}], "active": true, "layer": "Fish"}
+// {"components": ["Studio.BC.DailyWheelView"], "fields": {...}, "children": [{"name": ..., ...}], "active": true, "layer": "Fish"}; a Button's
+// "onClick": "Method" or "Method argument" calls the nearest component up the tree that has the method.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +15,8 @@ namespace UnityEngine
     internal static class PrefabLoader
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        /// <summary>Fields a prefab file sets to null: they stay unset, as the editor leaves them.</summary>
+        internal static readonly HashSet<(Component, FieldInfo)> Unset = new HashSet<(Component, FieldInfo)>();
 
         public static GameObject Load(string json, string name)
         {
@@ -73,13 +76,16 @@ namespace UnityEngine
             foreach (var c in go.components)
             {
                 var f = FindField(c.GetType(), name);
+                if (f != null && value.ValueKind == JsonValueKind.Null) Unset.Add((c, f));
                 if (f != null) { f.SetValue(c, Convert(value, f.FieldType, go, root, name)); return; }
                 var p = c.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
                 if (p == null || !p.CanWrite) continue;
                 if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(p.PropertyType) && value.ValueKind == JsonValueKind.String)
                 {
-                    var target = root.components.OfType<MonoBehaviour>().FirstOrDefault(m => Messages.Find(m.GetType(), value.GetString(), 0) != null);
-                    ((UnityEngine.Events.UnityEventBase)p.GetValue(c)).AddPersistentCall(target, value.GetString(), null);
+                    // "Method" or "Method argument": a method of the nearest component up the tree that has it
+                    var call = value.GetString().Split(' ');
+                    var target = go.GetComponentsInParent<MonoBehaviour>(true).FirstOrDefault(m => Messages.Find(m.GetType(), call[0], call.Length - 1) != null);
+                    ((UnityEngine.Events.UnityEventBase)p.GetValue(c)).AddPersistentCall(target, call[0], call.Length > 1 ? call[1] : null);
                 }
                 else p.SetValue(c, Convert(value, p.PropertyType, go, root, name));
                 return;
@@ -165,6 +171,7 @@ namespace UnityStandIn
                 if (c is Transform) continue;
                 foreach (var f in SerializedFields.Fields(c.GetType()))
                 {
+                    if (PrefabLoader.Unset.Contains((c, f))) continue;
                     var value = f.GetValue(c);
                     var t = f.FieldType;
                     if (t == typeof(string)) { if (value == null) f.SetValue(c, ""); continue; }

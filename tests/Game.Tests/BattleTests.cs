@@ -27,19 +27,19 @@ namespace Game.Tests
             return s;
         }
 
-        static long Gold(Session s, string desk = MyDesk)
+        internal static long Gold(Session s, string desk = MyDesk)
         {
             return long.Parse(Text(s, desk + "GoldText").Replace(",", ""));
         }
 
         /// <summary>A swimming fish of that kind in the middle of the screen, or null.</summary>
-        static BCFish OnScreen(int kind)
+        internal static BCFish OnScreen(int kind)
         {
             return BCBattleController.Api.FishManager.Values.FirstOrDefault(f => f.FishKind == kind && f.CurrentState == FISH_STATE.SWIM && Mathf.Abs(f.transform.position.x) < 450);
         }
 
         /// <summary>One tap where the fish will be when the bullet gets there; returns my gold once the shot is paid, and waits for the bullet to end.</summary>
-        static long ShootAt(Session s, BCFish fish)
+        internal static long ShootAt(Session s, BCFish fish)
         {
             Vector3 from = fish.transform.position;
             s.Frames(1);

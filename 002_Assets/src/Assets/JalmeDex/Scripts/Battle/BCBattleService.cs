@@ -35,17 +35,17 @@ namespace Studio.BC
 
         public void SendFishGameStart(Action<Dictionary<string, object>> onComplete, int fishID, int fishGameID, long currentGold)
         {
-            throw new NotImplementedException();
+            SendRequest(onComplete, "FISH_GAME_START", "FishID", fishID, "fish_game_id", fishGameID, "current_gold", currentGold);
         }
 
         public void SendFishGamePlay(Action<Dictionary<string, object>> onComplete, int oneTwoThreeID, long currentGold)
         {
-            throw new NotImplementedException();
+            SendRequest(onComplete, "FISH_GAME_PLAY", "one_two_three_id", oneTwoThreeID, "current_gold", currentGold);
         }
 
         public void SendFishGameQuit(Action<Dictionary<string, object>> onComplete, long currentGold)
         {
-            throw new NotImplementedException();
+            SendRequest(onComplete, "FISH_GAME_QUIT", "current_gold", currentGold);
         }
 
         public void SendChangeGunIngame(Action<Dictionary<string, object>> onComplete, int gunID)

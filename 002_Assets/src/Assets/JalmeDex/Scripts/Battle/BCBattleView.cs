@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Studio.BC
 {
@@ -26,11 +28,21 @@ namespace Studio.BC
         public RectTransform LockLine;
         /// <summary>Seconds one press of the lock button keeps lock-on.</summary>
         public float LockTime = 30f;
+        /// <summary>The jackpot boss's banner: the jackpot and the seconds the boss stays.</summary>
+        public GameObject Jackpot;
+        public Text JackpotPriceText;
+        public Text JackpotTimeText;
 
         private float _lockTimeLeft;
+        private float _jackpotTimeLeft;
 
         private void Update()
         {
+            if (_jackpotTimeLeft > 0f)
+            {
+                _jackpotTimeLeft -= Time.deltaTime;
+                JackpotTimeText.text = Math.Ceiling(Math.Max(0f, _jackpotTimeLeft)).ToString();
+            }
             if (_lockTimeLeft > 0f)
             {
                 _lockTimeLeft -= Time.deltaTime;
@@ -147,9 +159,10 @@ namespace Studio.BC
             UserInDeskList[stationId].Leave();
         }
 
+        /// <summary>The rewards of the levels I gained.</summary>
         public void UserLevelUpAddItem(List<int> suiteCommonIds)
         {
-            throw new NotImplementedException();
+            BCViewHelper.Api.PopupNotify.Show("SuiteRewardItemView", go => go.GetComponent<BCSuiteRewardView>().SetData(suiteCommonIds.SelectMany(BCCache.Api.DataConfig.GetSuiteCommonRewards).ToList()));
         }
 
         /// <summary>The energy skill runs on my seat only.</summary>
@@ -168,7 +181,7 @@ namespace Studio.BC
 
         public void SetSkillQuantity(EnumIngameSkillType skillType, int id, int quantity, int shopId)
         {
-            throw new NotImplementedException();
+            SkillGroupsView.ItemSkillGroups[skillType][id].SetSkillQuantity(skillType, id, quantity);
         }
 
         public void ChangeChallengeBattlePoint(long battlePoint)
@@ -198,17 +211,19 @@ namespace Studio.BC
 
         public void ShowJackpot(int remainTime)
         {
-            throw new NotImplementedException();
+            _jackpotTimeLeft = remainTime;
+            Jackpot.SetActive(true);
         }
 
         public void HideJackpot()
         {
-            throw new NotImplementedException();
+            _jackpotTimeLeft = 0f;
+            Jackpot.SetActive(false);
         }
 
         public void UpdateJackpotPrice(long jackpotPrice)
         {
-            throw new NotImplementedException();
+            JackpotPriceText.text = jackpotPrice.ToMoneyFormat();
         }
 
         public void UserUpdateLevel(int stationId, int level)

@@ -17,6 +17,7 @@ namespace Studio.BC
         public Image AvatarImage;
         public Transform MedalPosition;
         public GameObject EnergyBar;
+        public GameObject Notify;
         public bool IsShowTaskButton;
         public BulletMultipleInfo CurrentBulletMultiple;
         public int CurrentGunGroupID { get; set; }
@@ -55,9 +56,10 @@ namespace Studio.BC
             IsShowTaskButton = false;
         }
 
+        /// <summary>The mark that a lucky match quest of mine is done.</summary>
         public void ShowNotify(bool isShow)
         {
-            throw new NotImplementedException();
+            Notify.SetActive(isShow);
         }
 
         public void UpdateGem(long gem)

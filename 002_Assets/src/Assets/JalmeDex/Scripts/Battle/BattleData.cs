@@ -15,6 +15,8 @@ namespace Studio.BC
         public Action<int> SendChangeWing;
         public Action<Action> QuitBattle;
         public Action<GunKindInfo, bool, List<BuyMoreData>> NotEnoughMoneyAction;
+        public Action<float, float, float, int, int> UserFireSkill;
+        public Action<int, int, List<int>> SendSkillCatchFish;
 
         public void SetUpBattleData()
         {
@@ -28,6 +30,8 @@ namespace Studio.BC
                     SendChangeWing = battle.SendChangeWing;
                     QuitBattle = battle.QuitBattle;
                     NotEnoughMoneyAction = battle.ShowNotEnoughMoneyBox;
+                    UserFireSkill = battle.UserFireSkill;
+                    SendSkillCatchFish = battle.SendSkillCatchFish;
                     isBuyMore = true;
                     isUseAmmo = false;
                     break;

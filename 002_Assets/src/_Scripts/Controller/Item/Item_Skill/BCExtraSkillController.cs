@@ -6,9 +6,17 @@ namespace Studio.BC
 {
     public partial class BCExtraSkillController : MonoBehaviour
     {
+        /// <summary>A button of the bar's kind for each extra skill, by id.</summary>
         public Dictionary<int, BCItemSkillController> SetData(List<IngameSkillData> listSkillItems)
         {
-            throw new NotImplementedException();
+            Dictionary<int, BCItemSkillController> items = new Dictionary<int, BCItemSkillController>();
+            foreach (IngameSkillData data in listSkillItems)
+            {
+                BCItemSkillController item = Instantiate(GetComponentInParent<BCSkillGroupsView>().SkillButton, transform).GetComponent<BCItemSkillController>();
+                item.SetData(data);
+                items.Add(data.ID, item);
+            }
+            return items;
         }
     }
 }

@@ -7,6 +7,44 @@ namespace Studio.BC
     public partial class BCSkillGroupsView : MonoBehaviour
     {
         public Dictionary<EnumIngameSkillType, Dictionary<int, BCItemSkillController>> ItemSkillGroups = new Dictionary<EnumIngameSkillType, Dictionary<int, BCItemSkillController>>();
+        public GameObject SkillButton;
+
+        /// <summary>The bar: one button for each skill of the in-game skill data (InGameSkillData), the extra skills under their container.</summary>
+        private void Start()
+        {
+            foreach (IngameSkillData data in BCCache.Api.DataConfig.IngameSkillData.Values)
+            {
+                BCItemSkillController item = Instantiate(SkillButton, transform).GetComponent<BCItemSkillController>();
+                Add(data.SkillType, data.ID, item);
+                item.SetData(data, extras =>
+                {
+                    foreach (KeyValuePair<int, BCItemSkillController> extra in extras)
+                    {
+                        Add(extra.Value.Data().SkillType, extra.Key, extra.Value);
+                    }
+                });
+            }
+        }
+
+        private void Add(EnumIngameSkillType skillType, int id, BCItemSkillController item)
+        {
+            if (!ItemSkillGroups.ContainsKey(skillType))
+            {
+                ItemSkillGroups.Add(skillType, new Dictionary<int, BCItemSkillController>());
+            }
+            ItemSkillGroups[skillType][id] = item;
+        }
+
+        /// <summary>Cards won or spent outside the battle's answers (UPDATE_INVENTORY) show on the bar.</summary>
+        private void OnEnable()
+        {
+            BCGameController.Api.OnUpdateInventory += SetAllItemCardQuantities;
+        }
+
+        private void OnDisable()
+        {
+            BCGameController.Api.OnUpdateInventory -= SetAllItemCardQuantities;
+        }
 
         public void HideAllExtraSkills()
         {
@@ -35,7 +73,7 @@ namespace Studio.BC
 
         public void SetSkillIcon(EnumIngameSkillType skillType, int slot, int skillId)
         {
-            throw new NotImplementedException();
+            ItemSkillGroups[skillType][slot].ChangeGunSkillIcon(skillId);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Studio.BC
                 foreach(Dictionary<string, object> questData in listQuest)
                 {
                     UserQuestData data = new UserQuestData().Parse(questData);
-                    DictQuest.Add(data.GroupID, data);
+                    DictQuest[data.GroupID] = data;
                 }
             }
             //New Quest

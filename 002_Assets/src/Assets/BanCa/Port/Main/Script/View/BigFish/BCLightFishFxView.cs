@@ -5,9 +5,16 @@ namespace Studio.BC
 {
     public partial class BCLightFishFxView : MonoBehaviour
     {
+        public float ShowTime = 0.3f;
+
+        /// <summary>A bolt from one fish to the other for ShowTime seconds.</summary>
         public void Init(GameObject fromFish, GameObject toFish)
         {
-            throw new NotImplementedException();
+            Vector3 from = fromFish.transform.position, to = toFish.transform.position;
+            transform.position = (from + to) / 2f;
+            transform.localScale = new Vector3((to - from).magnitude, 1f, 1f);
+            transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg);
+            StartCoroutine(BCObjectPool.Api.DelayPushEffect(ShowTime, name, gameObject));
         }
     }
 }

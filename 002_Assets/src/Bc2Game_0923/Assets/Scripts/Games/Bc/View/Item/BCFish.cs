@@ -24,13 +24,21 @@ namespace Studio.BC
         public float Speed;
         public Image Body;
         public float DieTime = 1f;
+        /// <summary>How long a boss swims on its own animation.</summary>
+        public float SwimTime = 30f;
 
         private float _hitTimeLeft;
         private float _dieTimeLeft;
+        private float _effectTimeLeft;
+        private float _speed;
 
         protected virtual void Update()
         {
             Hit();
+            if (_effectTimeLeft > 0f && (_effectTimeLeft -= Time.deltaTime) <= 0f)
+            {
+                Speed = _speed;
+            }
             if (CurrentState == FISH_STATE.DIE)
             {
                 _dieTimeLeft -= Time.deltaTime;
@@ -109,7 +117,7 @@ namespace Studio.BC
 
         public float GetTimeAnimation(string stateName)
         {
-            throw new NotImplementedException();
+            return stateName == DEAD_STATE ? DieTime : SwimTime;
         }
 
         /// <summary>Turns the fish upside down or back.</summary>
@@ -120,9 +128,15 @@ namespace Studio.BC
             transform.localScale = scale;
         }
 
+        /// <summary>A skill's effect for its Duration: the fish swims at FishSpeed times its speed (slow, ice: 0, speed).</summary>
         public void AddFishEffect(SkillItemData skillData)
         {
-            throw new NotImplementedException();
+            if (_effectTimeLeft <= 0f)
+            {
+                _speed = Speed;
+            }
+            _effectTimeLeft = skillData.Duration;
+            Speed = _speed * skillData.FishSpeed;
         }
 
         /// <summary>Goes at the end of the frame; it leaves the battle's fish then (OnDestroy), not while they are being gone through.</summary>

@@ -35,9 +35,11 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>The boss swims in from the side of the screen its path starts on.</summary>
         public void InitBossFish(string pathKind, BossFishInfo bossFishInfo, FishPathChild pathChild, bool hasFlipView, bool isFlipFish)
         {
-            throw new NotImplementedException();
+            Begin(PATH_KIND.BOSS, transform.position.x < 0f ? 1 : -1);
+            AddFish(bossFishInfo.FishKind, bossFishInfo.BirthTime, 0, (fish, wiki) => ((BCBFish)fish).Init(bossFishInfo, wiki.Speed, false));
         }
 
         private void Begin(PATH_KIND pathKind, int direction)
@@ -48,10 +50,20 @@ namespace Studio.BC
             BCBattleController.Api.AddPathFish(this);
         }
 
-        /// <summary>The fish of its kind, the index-th in the row, birthTime seconds along.</summary>
         private void AddFish(FishInfo fishInfo, bool isFlipFish, float birthTime, int index)
         {
-            FishWikiData wiki = BCCache.Api.DataConfig.FishWiki[fishInfo.FishKind];
+            AddFish(fishInfo.FishKind, birthTime, index, (fish, wiki) =>
+            {
+                fish.FishId = fishInfo.FishId;
+                fish.Init(fishInfo.FishKind, wiki.Speed, isFlipFish);
+                CarryItem(fish, fishInfo);
+            });
+        }
+
+        /// <summary>A fish of the kind, the index-th in the row, birthTime seconds along, started by init.</summary>
+        private void AddFish(int fishKind, float birthTime, int index, Action<BCFish, FishWikiData> init)
+        {
+            FishWikiData wiki = BCCache.Api.DataConfig.FishWiki[fishKind];
             BCCache.Api.GetFishPrefabAsync(wiki.Asset3D, prefab =>
             {
                 if (prefab == null || this == null)
@@ -60,10 +72,23 @@ namespace Studio.BC
                 }
                 BCFish fish = Instantiate(prefab, transform).GetComponent<BCFish>();
                 fish.transform.localPosition = new Vector3(_direction * (Speed * wiki.Speed * birthTime - index * Spacing), 0f);
-                fish.FishId = fishInfo.FishId;
-                fish.Init(fishInfo.FishKind, wiki.Speed, isFlipFish);
+                init(fish, wiki);
                 _fish.Add(fish);
             });
+        }
+
+        /// <summary>A fish that carries an item (ItemId: a consumable's shop id) or a fish game (SpecialKind: the game's id + 1) shows it.</summary>
+        private static void CarryItem(BCFish fish, FishInfo fishInfo)
+        {
+            fish.HasItem = fishInfo.ItemId > 0;
+            fish.HasFishGame = fishInfo.SpecialKind > 0;
+            if (fish.HasItem || fish.HasFishGame)
+            {
+                BCSpecialFishItemView item = new GameObject("Item").AddComponent<BCSpecialFishItemView>();
+                item.transform.SetParent(fish.transform, false);
+                item.FishGameId = (FishGameType)(fishInfo.SpecialKind - 1);
+                item.itemData = fish.HasItem ? BCCache.Api.DataConfig.ListConsumable[fishInfo.ItemId] : null;
+            }
         }
 
         private void Update()

@@ -1,0 +1,184 @@
+using System.Linq;
+using BCPlayer;
+using GameServer;
+using Studio.BC;
+using Xunit;
+using static Game.Tests.BattleTests;
+using static Game.Tests.LobbySteps;
+
+namespace Game.Tests
+{
+    public class BattleIITests
+    {
+        /// <summary>A fish a second, or (quiet) one fish only: the server verbs bring the others.</summary>
+        static ServerSettings Fish(bool quiet = false)
+        {
+            return new ServerSettings { FishSpawnSeconds = quiet ? 100 : 1, ParadeEvery = 0, BossEverySeconds = 0 };
+        }
+
+        /// <summary>Shoots the fish until it dies; the shots it took.</summary>
+        static int Kill(Session s, BCFish fish)
+        {
+            int shots = 0;
+            for (; fish.CurrentState == FISH_STATE.SWIM; shots++) ShootAt(s, fish);
+            return shots;
+        }
+
+        /// <summary>A fish of that kind the server sends to my table, once it swims on the screen.</summary>
+        static BCFish Spawn(Session s, int kind, bool game = false, string user = "player1")
+        {
+            Assert.True(s.Server.Battle.SpawnFish(user, kind, 0, game));
+            BCFish fish = null;
+            s.Until(() => (fish = OnScreen(kind)) != null);
+            return fish;
+        }
+
+        static void GoldIsTheServers(Session s, string user = "player1")
+        {
+            s.Until(() => Gold(s) == s.Server.State.Accounts[user].Player.Gold);
+        }
+
+        [Fact]
+        public void ABombFishAndABlackHoleFishTakeTheFishAroundThemAndPayMe()
+        {
+            using (var s = Enter("player1", Fish()))
+            {
+                foreach (int kind in new[] { 3, 4 })
+                {
+                    s.Until(() => BCBattleController.Api.FishManager.Values.Count(f => f.FishKind < 3 && BCBattleController.Api.CheckOverlapFish(f.GetRect())) >= 2);
+                    var special = Spawn(s, kind);
+                    var table = s.Server.Battle.Seat("player1").Table;
+                    var around = BCBattleController.Api.FishManager.Values.Where(f => f.FishKind < 3 && BCBattleController.Api.CheckOverlapFish(f.GetRect())).Select(f => f.FishId).ToList();
+                    Kill(s, special);
+                    s.Until(() => around.Count(id => !table.Fish.ContainsKey(id)) >= (kind == 3 ? around.Count : 1));
+                    GoldIsTheServers(s);
+                }
+            }
+        }
+
+        [Fact]
+        public void AOneTwoThreeGameWonIsTakenAndOneLostLosesTheFishsGold()
+        {
+            const string game = "BC2D/Popup/OneTwoThreeView/";
+            var hands = new[] { "ScissorsButton", "HammerButton", "BagButton" };
+            using (var s = Enter("player1", Fish(true)))
+            {
+                var player = s.Server.State.Accounts["player1"].Player;
+                foreach (bool win in new[] { true, false })
+                {
+                    Kill(s, Spawn(s, 1, true));
+                    s.Until(() => s.Find(game + "QuitButton") != null);
+                    long gold = player.Gold;
+                    var played = s.Server.Battle.Seat("player1").Game;
+                    long prize = played.Prize;
+                    s.Click(game + hands[win ? played.Hand % 3 : (played.Hand + 1) % 3]);
+                    if (win)
+                    {
+                        s.Until(() => s.Find(game + "QuitButton").GetComponent<UnityEngine.UI.Button>().interactable, 8);
+                        Assert.Equal(prize, played.Gold);
+                        s.Click(game + "QuitButton");
+                    }
+                    s.Until(() => s.Find(game) == null, 8);
+                    Assert.Equal(gold + (win ? prize : 0), player.Gold);
+                    GoldIsTheServers(s);
+                }
+            }
+        }
+
+        [Fact]
+        public void ABossAndTheJackpotBossPayTheirCatcher()
+        {
+            using (var s = Enter("player1", Fish(true)))
+            {
+                var player = s.Server.State.Accounts["player1"].Player;
+                s.Server.Battle.RaiseJackpot(500);
+                foreach (int kind in new[] { 101, 105 })
+                {
+                    Assert.True(s.Server.Battle.SpawnBoss("player1", kind));
+                    s.Until(() => s.Find(View + "EffectContent/BossAppearFX2") != null);
+                    if (kind == 105) Assert.Equal("500", Text(s, View + "Jackpot/Price"));
+                    BCFish boss = null;
+                    s.Until(() => (boss = OnScreen(kind)) != null);
+                    long reward = BCCache.Api.DataConfig.FishWiki[kind].MultipleMin * 10L + (kind == 105 ? 500 : 0);
+                    long gold = player.Gold;
+                    int shots = Kill(s, boss);
+                    GoldIsTheServers(s);
+                    Assert.Equal(gold - shots * 10 + reward, player.Gold);
+                }
+                Assert.Null(s.Find(View + "Jackpot"));
+            }
+        }
+
+        [Fact]
+        public void TheGunSkillAndTheIceCardEachCostOneAndTheIceStopsTheFishMyBulletsHit()
+        {
+            const string bar = View + "SkillGroupsView/", ice = bar + "Skill_Container/ExtraSkillController/Skill_102/";
+            using (var s = Enter("player2", Fish(true)))
+            {
+                var account = s.Server.State.Accounts["player2"];
+                s.Server.State.Lobby.Lobby(account).Skills[1] = 2;
+                var fish = Spawn(s, 2, false, "player2");
+                s.Click(bar + "Skill_Gun");
+                var at = UnityEngine.Camera.main.WorldToScreenPoint(fish.transform.position);
+                s.Hold(at.x, at.y, 0f);
+                s.Until(() => fish.CurrentState == FISH_STATE.DIE);
+                Assert.Equal("x1", Text(s, bar + "Skill_Gun/SkillQuantityText"));
+                Assert.Equal(1, s.Server.State.Lobby.Lobby(account).Skills[1]);
+                s.Click(bar + "Skill_Container");
+                s.Click(ice);
+                s.Until(() => Text(s, ice + "SkillQuantityText") == "x2");
+                Assert.Equal(2, account.Player.Consumables[102]);
+                fish = Spawn(s, 2, false, "player2");
+                ShootAt(s, fish);
+                s.Until(() => fish.Speed == 0f);
+                GoldIsTheServers(s, "player2");
+            }
+        }
+
+        [Fact]
+        public void CatchingTheRoomQuestsFishPaysItsRewardAndTheNextQuestComes()
+        {
+            var settings = Fish(true);
+            settings.RoomQuestFish = 1;
+            using (var s = Enter("player1", settings))
+            {
+                var player = s.Server.State.Accounts["player1"].Player;
+                var table = s.Server.Battle.Seat("player1").Table;
+                var quest = table.RoomQuest;
+                s.Until(() => Text(s, View + "RoomQuest/ProgressText") == Key("ID_GUI_FISH_NAME_" + quest.Target) + " 0/1");
+                long gold = player.Gold;
+                int shots = Kill(s, Spawn(s, quest.Target));
+                s.Until(() => Text(s, View + "RoomQuest/RewardText") == "+1,000");
+                Assert.Equal(Key("ID_GUI_FISH_NAME_" + table.RoomQuest.Target) + " 0/1", Text(s, View + "RoomQuest/ProgressText"));
+                GoldIsTheServers(s);
+                Assert.Equal(gold - shots * 10 + BCCache.Api.DataConfig.FishWiki[quest.Target].MultipleMin * 10 + 1000, player.Gold);
+            }
+        }
+
+        [Fact]
+        public void ALuckyMatchQuestDoneIsSpunForOneOfItsCardsAndTheNextQuestComes()
+        {
+            const string board = "BC2D/Popup/UserQuestView/";
+            var settings = Fish(true);
+            settings.UserQuestFish = 1;
+            using (var s = Enter("player1", settings))
+            {
+                var seat = s.Server.Battle.Seat("player1");
+                var bronze = seat.Quests[1];
+                Kill(s, Spawn(s, bronze.Target));
+                s.Until(() => s.Find(View + "Desk0/Notify") != null);
+                s.Click(View + "UserQuest");
+                Assert.Equal("1/1", Text(s, board + "ProgressText"));
+                s.Click(board + "OpenButton");
+                s.Wait(2.1f);
+                s.Click(board + "BoardObject/1");
+                s.Until(() => s.Find(board + "ID_GUI_CONFIRM") != null);
+                Assert.NotSame(bronze, seat.Quests[1]);
+                Assert.NotNull(s.Find(board + "BoardObject/1/Card").GetComponent<BCItemView>().Data);
+                s.Click(board + "ID_GUI_CONFIRM");
+                Assert.Equal("0/1", Text(s, board + "ProgressText"));
+                Assert.Equal(seat.Quests[1].Id, BCBattleController.Api.BattleView.UserQuest.DictQuest[1].QuestID);
+            }
+        }
+    }
+}
