@@ -262,7 +262,15 @@ namespace BCPlayer
                     var r = a[1].Split(' ');
                     Server.State.Lobby.Rent(a[0], r[0] == "gun" ? 1 : 2, int.Parse(r[1], CultureInfo.InvariantCulture), int.Parse(r[2], CultureInfo.InvariantCulture));
                     break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|rent USER gun|wing ID SECONDS|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                case "fish":
+                    var fish = a[1].Split(' ');
+                    if (!Server.Battle.SpawnFish(a[0], int.Parse(fish[0], CultureInfo.InvariantCulture), fish.Length > 2 ? int.Parse(fish[2], CultureInfo.InvariantCulture) : 0, fish.Length > 1 && fish[1] == "game")) throw new ArgumentException(a[0] + " sits at no table");
+                    break;
+                case "boss":
+                    if (!Server.Battle.SpawnBoss(a[0], int.Parse(a[1], CultureInfo.InvariantCulture))) throw new ArgumentException(a[0] + " sits at no table");
+                    break;
+                case "jackpot": Server.Battle.RaiseJackpot(long.Parse(a[0], CultureInfo.InvariantCulture)); break;
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|rent USER gun|wing ID SECONDS|fish USER KIND [game|item SHOP_ID]|boss USER KIND|jackpot GOLD|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

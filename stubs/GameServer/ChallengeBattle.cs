@@ -112,16 +112,15 @@ namespace GameServer
             return null;
         }
 
-        /// <summary>CHALLENGE_USER_CATCH_FISH: the battle zone's catch. What it pays adds to the battle points (CHALLENGE_UPDATE_RESOURCE), and every
-        /// player in the battle gets their new standing (CHALLENGE_BATTLE_INFO).</summary>
-        Dictionary<string, object> Catch(ChallengeSeat seat, Dictionary<string, object> data)
+        /// <summary>CHALLENGE_USER_CATCH_FISH, CHALLENGE_USER_CATCH_SPECIAL_FISH, CHALLENGE_USE_SKILL_CATCH_FISH: the battle zone's catch. What it pays
+        /// adds to the battle points (CHALLENGE_UPDATE_RESOURCE), and every player in the battle gets their new standing (CHALLENGE_BATTLE_INFO).</summary>
+        Dictionary<string, object> Catch(ChallengeSeat seat, Func<BattleZone, BattleSeat, Dictionary<string, object>> catching)
         {
             var c = seat.Challenge;
-            var answer = c.Rooms.Catch(seat, data);
-            if (answer == null) return null;
-            long paid = ((List<object>)answer["catched_fish"]).Sum(f => (long)((Dictionary<string, object>)f)["GoldReward"]);
-            if (paid == 0) return answer;
-            c.Points[seat.Account] += paid;
+            long gold = seat.BattleGold;
+            var answer = catching(c.Rooms, seat);
+            if (seat.BattleGold == gold) return answer;
+            c.Points[seat.Account] += seat.BattleGold - gold;
             seat.Session.Push("CHALLENGE_UPDATE_RESOURCE", new Dictionary<string, object> { { "battle_point", c.Points[seat.Account] } });
             foreach (var other in seats.Values.Where(x => x.Challenge == c))
                 other.Session.Push("CHALLENGE_BATTLE_INFO", Standing(c, other.Account));

@@ -111,7 +111,10 @@ namespace GameServer
                     case "CHALLENGE_ENTER": return Enter(s, Find(data));
                     case "TOURNAMENT_ENTER": return Enter(s, Tournament(data));
                     case "CHALLENGE_USER_FIRE": return Seat(account).Challenge.Rooms.Fire(Seat(account), data);
-                    case "CHALLENGE_USER_CATCH_FISH": return Catch(Seat(account), data);
+                    case "CHALLENGE_USER_CATCH_FISH": return Catch(Seat(account), (rooms, seat) => rooms.Catch(seat, data));
+                    case "CHALLENGE_USER_CATCH_SPECIAL_FISH": return Catch(Seat(account), (rooms, seat) => rooms.CatchSpecial(seat, data));
+                    case "CHALLENGE_USE_SKILL_CATCH_FISH": return Catch(Seat(account), (rooms, seat) => rooms.SkillCatch(seat, data));
+                    case "CHALLENGE_USER_FIRE_SKILL": return Seat(account).Challenge.Rooms.FireSkill(Seat(account), data);
                     case "CHALLENGE_QUICK_BUY": return QuickBuy(Seat(account));
                     case "CHALLENGE_USER_QUIT_BATTLE":
                         if (seats.ContainsKey(account)) Stand(seats[account]);

@@ -27,7 +27,7 @@ namespace Game.Tests
             return s;
         }
 
-        static long Gold(Session s, string desk = MyDesk)
+        internal static long Gold(Session s, string desk = MyDesk)
         {
             return long.Parse(Text(s, desk + "GoldText").Replace(",", ""));
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using BCPlayer;
 using GameServer;
 using Studio;
@@ -55,6 +56,31 @@ namespace Game.Tests
                 Assert.Equal("1", Text(s, Info + "Rank"));
                 Assert.True(string.CompareOrdinal(Text(s, Info + "TimeLeft/TimeLeftText"), timeLeft) < 0);
                 Assert.Equal(50000, s.Server.State.Accounts["player1"].Player.Gold);
+            }
+        }
+
+        [Fact]
+        public void InAChallengeABombFishTakesTheFishAroundItForBattleGoldAndBattlePoints()
+        {
+            using (var s = Entered(1, new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
+            {
+                var c = s.Server.Challenge.Challenges[1];
+                var seat = (ChallengeSeat)c.Rooms.Seat("player1");
+                var battle = BCBattleController.Api;
+                s.Until(() => battle.FishManager.Values.Count(f => f.FishKind < 3 && battle.CheckOverlapFish(f.GetRect())) >= 2);
+                Assert.True(c.Rooms.SpawnFish("player1", 3, 0, false));
+                BCFish bomb = null;
+                s.Until(() => (bomb = OnScreen(3)) != null);
+                var around = battle.FishManager.Values.Where(f => f.FishKind < 3 && battle.CheckOverlapFish(f.GetRect())).Select(f => f.FishId).ToList();
+                int shots = 0;
+                for (; bomb.CurrentState == FISH_STATE.SWIM; shots++) ShootAt(s, bomb);
+                s.Until(() => around.All(id => !seat.Table.Fish.ContainsKey(id)));
+                long points = c.Points[seat.Account];
+                s.Until(() => Text(s, Info + "BattlePoint") == points.ToMoneyFormat());
+                Assert.True(points > 3 * 10);
+                Assert.Equal(1000 - shots * 10 + points, seat.BattleGold);
+                Assert.Equal(seat.BattleGold.ToMoneyFormat(), Text(s, Gold));
+                Assert.Equal(50000, seat.Account.Player.Gold);
             }
         }
 

@@ -42,17 +42,18 @@ namespace Game.Tests
         {
             using (var s = Enter("player1"))
             {
+                var shown = BCCache.Api.DataConfig.FishWiki.Values.Where(f => f.ShowInWiki).ToList();
                 s.Click(View + "FishWiki");
-                s.Until(() => Text(s, Wiki + "txtOrder") == "1/3");
+                s.Until(() => Text(s, Wiki + "txtOrder") == "1/" + shown.Count);
                 Assert.Equal(Key("ID_GUI_FISH_NAME_1"), Text(s, Wiki + "txtName"));
                 Assert.Equal(LayerMask.NameToLayer("FishLobby"), s.Find(Wiki + "fishContainer/1").layer);
                 s.Click(Wiki + "btnNext");
-                s.Until(() => Text(s, Wiki + "txtOrder") == "2/3" && s.Find(Wiki + "fishContainer/2") != null);
+                s.Until(() => Text(s, Wiki + "txtOrder") == "2/" + shown.Count && s.Find(Wiki + "fishContainer/2") != null);
                 Assert.Equal(Key("ID_GUI_FISH_WIKI_MULTIPLE", "5", "5"), Text(s, Wiki + "txtGold"));
                 s.Click(Wiki + "btnPrevious");
                 s.Until(() => s.Find(Wiki + "fishContainer/1") != null);
                 s.Click(Wiki + "btnPrevious");
-                s.Until(() => Text(s, Wiki + "txtOrder") == "3/3");
+                s.Until(() => Text(s, Wiki + "txtOrder") == shown.Max(f => f.Order) + "/" + shown.Count);
                 s.Click(Wiki + "CloseButton");
                 Assert.Null(s.Find(Wiki));
                 s.Click(View + "FishRate");

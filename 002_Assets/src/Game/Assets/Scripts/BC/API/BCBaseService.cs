@@ -5,16 +5,13 @@ using Sfs2X.Entities.Data;
 
 namespace Studio.BC
 {
-    public partial class BCBaseService
+    public abstract partial class BCBaseService
     {
         protected BCSmartFoxClient SFConnection;
 
         protected Dictionary<string, string> SecretKeys = new Dictionary<string, string>();
 
-        public virtual void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null)
-        {
-            throw new NotImplementedException();
-        }
+        public abstract void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null);
 
         public void SendWebRequest(Action<Dictionary<string, object>> onSuccess, string command, params object[] keyValuePairs)
         {
