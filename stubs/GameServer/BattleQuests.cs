@@ -1,5 +1,5 @@
 // Stand-in for the game's battle server: the quests of a battle. The room quest: the table catches RoomQuestFish fish of one kind (the normal
-// kinds in turn), then each seat is paid RoomQuestReward and the next quest starts. The lucky match: a player has a quest per rank (1 bronze
+// kinds in turn), then the player who caught the last is paid RoomQuestReward and the next quest starts. The lucky match: a player has a quest per rank (1 bronze
 // to 3 gold), rank * UserQuestFish fish of one kind; a quest done is spun (LUCKY_MATCH_SPIN) for one reward of suite_drop_rate 3, and the
 // next quest of its rank starts. Each level gained pays suite_common 1.
 using System.Collections.Generic;
@@ -48,9 +48,10 @@ namespace GameServer
             return table.RoomQuest ?? (table.RoomQuest = NewQuest(0, settings.RoomQuestFish));
         }
 
-        /// <summary>ROOM_QUEST: the progress of the table's quest; done, with the reward each seat is paid, then the next quest.</summary>
-        void RoomQuestCatch(BattleTable table, int kind)
+        /// <summary>ROOM_QUEST: the progress of the table's quest; done, with the reward its finisher is paid, then the next quest.</summary>
+        void RoomQuestCatch(BattleSeat seat, int kind)
         {
+            var table = seat.Table;
             var quest = RoomQuest(table);
             if (quest.Target != kind) return;
             quest.Count++;
@@ -58,7 +59,7 @@ namespace GameServer
             if (quest.Count >= quest.Need)
             {
                 data["reward"] = settings.RoomQuestReward;
-                foreach (var seat in table.Seats.Where(x => x != null)) state.ChangeResources(seat.Account.UserName, settings.RoomQuestReward, 0);
+                state.ChangeResources(seat.Account.UserName, settings.RoomQuestReward, 0);
                 table.RoomQuest = NewQuest(0, settings.RoomQuestFish);
             }
             table.Push("ROOM_QUEST", data);

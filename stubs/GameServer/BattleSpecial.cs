@@ -92,7 +92,7 @@ namespace GameServer
             long week;
             p.QuestProgress.TryGetValue("1_0", out week);
             p.QuestProgress["1_0"] = week + 1;
-            RoomQuestCatch(seat.Table, fish.Kind);
+            RoomQuestCatch(seat, fish.Kind);
             UserQuestCatch(seat, fish.Kind);
             if (fish.Kind >= BossKinds)
             {
@@ -267,6 +267,7 @@ namespace GameServer
                 var fish = NewFish(seat.Table, Wiki(kind), now);
                 fish.ItemShopId = itemShopId;
                 fish.HasGame = game;
+                seat.Table.Spawns++;
                 PushFish(seat.Table, fish, now);
                 return true;
             }

@@ -27,10 +27,10 @@ namespace GameServer
         public float FishLifeSeconds = 30f;
         public int ParadeEvery = 10;
         /// <summary>Every CardDropEvery-th fish a player catches drops an effect card; a boss comes every BossEverySeconds (0: only by the server verb);
-        /// the room quest asks for RoomQuestFish fish and pays each seat RoomQuestReward; a lucky match quest of rank N asks for N * UserQuestFish fish.</summary>
+        /// the room quest asks for RoomQuestFish fish and pays its finisher RoomQuestReward; a lucky match quest of rank N asks for N * UserQuestFish fish.</summary>
         public int CardDropEvery = 10;
         public int BossEverySeconds = 300;
-        public int RoomQuestFish = 10;
+        public int RoomQuestFish = 5;
         public long RoomQuestReward = 1000;
         public int UserQuestFish = 5;
     }

@@ -95,8 +95,7 @@ namespace Game.Tests
                 foreach (int kind in new[] { 101, 105 })
                 {
                     Assert.True(s.Server.Battle.SpawnBoss("player1", kind));
-                    s.Until(() => s.Find(View + "EffectContent/BossAppearFX2") != null);
-                    if (kind == 105) Assert.Equal("500", Text(s, View + "Jackpot/Price"));
+                    s.Until(() => s.Find(View + "EffectContent/BossAppearFX2") != null && (kind == 101 || Text(s, View + "Jackpot/Price") == "500"));
                     BCFish boss = null;
                     s.Until(() => (boss = OnScreen(kind)) != null);
                     long reward = BCCache.Api.DataConfig.FishWiki[kind].MultipleMin * 10L + (kind == 105 ? 500 : 0);
