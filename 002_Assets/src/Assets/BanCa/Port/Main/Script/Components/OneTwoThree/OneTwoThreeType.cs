@@ -1,9 +1,0 @@
-namespace Studio.BC
-{
-    public enum OneTwoThreeType
-    {
-        KEO = 1,
-        BUA = 2,
-        BAO = 3
-    }
-}
