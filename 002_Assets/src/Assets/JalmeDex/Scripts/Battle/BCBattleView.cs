@@ -33,6 +33,7 @@ namespace Studio.BC
         public UnityEngine.UI.Text BattlePointText;
         public UnityEngine.UI.Text RankText;
         public UnityEngine.UI.Text TotalPlayerText;
+        public UnityEngine.UI.Text TournamentClassText;
         public TimeLeftController TimeLeft;
 
         public GameObject ChatPanel;
@@ -202,7 +203,7 @@ namespace Studio.BC
 
         public void ChangeTournamentClassText(string text)
         {
-            throw new NotImplementedException();
+            TournamentClassText.text = text;
         }
 
         public void ChangeChallengeTotalPlayer(int totalPlayer)

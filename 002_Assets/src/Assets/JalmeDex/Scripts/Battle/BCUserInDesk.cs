@@ -122,9 +122,11 @@ namespace Studio.BC
             }
         }
 
+        /// <summary>The seat shows the avatar of the config picked.</summary>
         public void ChangeAvatar(string avatarId)
         {
-            throw new NotImplementedException();
+            Asset2dData avatar = BCCache.Api.DataConfig.Asset2d[EnumDynamicImageType.Avatar].Find(x => x.Id == avatarId);
+            AvatarImage.sprite = avatar != null ? Resources.Load<Sprite>("Sprites/" + avatar.Asset) : null;
         }
     }
 }

@@ -11,9 +11,16 @@ namespace Studio.BC
 
         protected Dictionary<string, string> SecretKeys = new Dictionary<string, string>();
 
+        /// <summary>A service with a connection of its own (a challenge's, a PK's server): its client is made once and hands it the server's messages.</summary>
         public virtual void Init(Action<string, Dictionary<string, object>, Action<Dictionary<string, object>>> onServerResponse, Action<string, string> onDisconnect, Action<string, Dictionary<string, object>> onWebResponse = null, Action<string, Dictionary<string, object>> onWebserviceError = null)
         {
-            throw new NotImplementedException();
+            if (SFConnection == null)
+            {
+                UnityEngine.GameObject go = new UnityEngine.GameObject("_" + GetType().Name);
+                SFConnection = go.AddComponent<BCSmartFoxClient>();
+                UnityEngine.Object.DontDestroyOnLoad(go);
+            }
+            SFConnection.RegisterDispatchEvent(onServerResponse, onDisconnect);
         }
 
         public void SendWebRequest(Action<Dictionary<string, object>> onSuccess, string command, params object[] keyValuePairs)
