@@ -258,6 +258,7 @@ namespace BCPlayer
                 case "mail": Server.State.Lobby.SendMail(a[0], long.Parse(a[1], CultureInfo.InvariantCulture)); break;
                 case "broadcast": Server.State.Lobby.Broadcast(a[0], a.Length > 1 ? a[1].Split(' ') : new string[0]); break;
                 case "endpuzzle": Server.State.Lobby.EndPuzzle(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
+                case "endevent": Server.State.Lobby.EndEvent(int.Parse(a[0], CultureInfo.InvariantCulture)); break;
                 case "rent":
                     var r = a[1].Split(' ');
                     Server.State.Lobby.Rent(a[0], r[0] == "gun" ? 1 : 2, int.Parse(r[1], CultureInfo.InvariantCulture), int.Parse(r[2], CultureInfo.InvariantCulture));
@@ -270,7 +271,7 @@ namespace BCPlayer
                     if (!Server.Battle.SpawnBoss(a[0], int.Parse(a[1], CultureInfo.InvariantCulture))) throw new ArgumentException(a[0] + " sits at no table");
                     break;
                 case "jackpot": Server.Battle.RaiseJackpot(long.Parse(a[0], CultureInfo.InvariantCulture)); break;
-                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|rent USER gun|wing ID SECONDS|fish USER KIND [game|item SHOP_ID]|boss USER KIND|jackpot GOLD|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
+                default: throw new ArgumentException("server down|up|gold USER GOLD [GEMS]|kick USER MESSAGE|drop USER [ZONE]|mail USER GOLD|broadcast KEY [PARAMS]|endpuzzle SHOP_ID|endevent TYPE|rent USER gun|wing ID SECONDS|fish USER KIND [game|item SHOP_ID]|boss USER KIND|jackpot GOLD|challenge ID start|end|tournament ID TYPE|pk ID|bundle NAME [broken]");
             }
             Frames(1);
         }

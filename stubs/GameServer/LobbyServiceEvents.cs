@@ -151,6 +151,12 @@ namespace GameServer
             lock (state.Sync) endedPuzzles.Add(shopId);
         }
 
+        /// <summary>What the server does by itself: ends an event of the catalogue (by its type); none left, the lobby hears that none is happening.</summary>
+        public void EndEvent(int type)
+        {
+            lock (state.Sync) state.Catalogue.Events.RemoveAll(e => e.Key == type);
+        }
+
         int Pieces(Player p, int shopId)
         {
             int n;

@@ -133,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ADroppedChallengeConnectionShowsItsMessageInTheLobby()
+        public void ADroppedChallengeConnectionShowsItsMessageInTheLobbyAndATournamentNoticeThenEntersItsBattle()
         {
             using (var s = Entered(1, null))
             {
@@ -141,6 +141,13 @@ namespace Game.Tests
                 UntilMessage(s, Key("ID_GUI_CONNECTION_UNKNOWN"));
                 Assert.Null(s.Find("BC2D/BattleCanvasGo"));
                 Assert.NotNull(s.Find(Lobby));
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Execute("server tournament 1 2");
+                s.Until(() => Text(s, Notice + "DescText") == Key("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
+                s.Click(Notice + "EnterButton");
+                s.Until(() => Text(s, Info + "TotalPlayer") == "1");
+                Assert.True(BCConfig.Api.TournamentGameState());
+                BCTournamentController.Api.Leave();
             }
         }
 

@@ -144,6 +144,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithEveryEventEndedTheLobbySaysThatNoneIsHappeningAndShowsOnlyTheTutorial()
+        {
+            using (var s = Play.Start())
+            {
+                s.Execute("server endevent 1");
+                s.Execute("server endevent 31");
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                LogIn(s, "player1");
+                UntilMessage(s, Key("event.is.not.happening"));
+                Assert.NotNull(s.Find("BC2D/Popup/EventView/TutorialView"));
+                Assert.Null(s.Find("BC2D/Popup/EventView/WeeklyView"));
+            }
+        }
+
+        [Fact]
         public void TwoShopItemsAreBoughtAndAPuzzlePieceIsUsedFromTheInventory()
         {
             using (var s = InEvents())

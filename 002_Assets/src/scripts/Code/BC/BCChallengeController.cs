@@ -226,6 +226,7 @@ namespace Studio.BC
             if (BCBattleController.Api != null)
             {
                 BCViewHelper.Api.ShowBattle(false);
+                BCBattleController.Api = null;
                 BCViewHelper.Api.Main.Show("Central");
             }
             BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey("ID_GUI_CONNECTION_"+reason.ToUpper()), Leave);
