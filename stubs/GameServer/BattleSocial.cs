@@ -37,8 +37,8 @@ namespace GameServer
             return new Dictionary<string, object> { { "GunID", seat.GunId }, { "energy", 0 } };
         }
 
-        /// <summary>USER_SEND_GIFT (game zone): one consumable goes to a player at the giver's table; the table sees it fly (SEND_GIFT_EFFECT).</summary>
-        Dictionary<string, object> Gift(Account giver, Dictionary<string, object> data)
+        /// <summary>USER_SEND_GIFT (game zone, to the fishing rooms' zone): one consumable goes to a player at the giver's table; the table sees it fly (SEND_GIFT_EFFECT).</summary>
+        internal Dictionary<string, object> Gift(Account giver, Dictionary<string, object> data)
         {
             var seat = Seat(giver.UserName);
             var taker = seat == null ? null : seat.Table.Seats.FirstOrDefault(x => x != null && x != seat && x.Account.Player.PlayerId == Int(data, "UserID"));

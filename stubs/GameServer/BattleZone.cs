@@ -37,7 +37,6 @@ namespace GameServer
             foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
             state.ResourcesChanged += OthersSeeResources;
-            state.Lobby.Gift = Gift;
         }
 
         /// <summary>UPDATE_OTHER_USER_RESOURCE: the others at the player's table see their gems.</summary>

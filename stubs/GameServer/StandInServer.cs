@@ -32,6 +32,7 @@ namespace GameServer
             Socket.Zones["BCChat"] = new ChatZone(State);
             Socket.Zones[ChallengeZone.Zone] = Challenge = new ChallengeZone(State, Settings, Socket.Sync);
             Socket.Zones["BCBattle"] = Battle = new BattleZone(State, Settings, Socket.Sync);
+            State.Lobby.Gift = Battle.Gift;
             Web = new WebService(State, this);
         }
 

@@ -37,6 +37,8 @@ namespace Game.Tests
                 const string theirDesk = View + "Desk1/";
                 var sailor = s.Server.State.Accounts["player2"].Player;
                 sailor.Consumables[2] = 1;
+                // a challenge's battle, started meanwhile, plays at tables of its own
+                s.Execute("server challenge 1 start");
                 using (var second = SecondPlayer(s, "click " + View + "Chat\nclick " + View + "ChatPanel/Chat_1\nclick " + View + "Desk0/AvatarButton\nwait 1\n"
                     + "click BC2D/Popup/OtherUserInfo/GiftList/Gift_2\nwait 8\n"))
                 {
