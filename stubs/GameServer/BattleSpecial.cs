@@ -53,24 +53,13 @@ namespace GameServer
     {
         /// <summary>Fish kinds from BossKinds on are bosses; JackpotBoss brings the jackpot. Group types of fish_wiki.json.</summary>
         const int BossKinds = 100, JackpotBoss = 105, BlackHole = 1, Wheel = 5;
-        Dictionary<int, JObject> wiki, effects;
-        long jackpot;
-
         /// <summary>The fish of fish_wiki.json by kind, and its special fish effects by id.</summary>
-        Dictionary<int, JObject> Wikis()
-        {
-            if (wiki == null)
-            {
-                var config = Read(state.Catalogue.Folder, "fish_wiki");
-                wiki = config["items"].ToDictionary(f => (int)f["FishKind"], f => (JObject)f);
-                effects = config["fish_special_effect_info"].ToDictionary(e => (int)e["EffectId"], e => (JObject)e);
-            }
-            return wiki;
-        }
+        readonly Dictionary<int, JObject> wiki, effects;
+        long jackpot;
 
         JObject Wiki(int kind)
         {
-            return Wikis()[kind];
+            return wiki[kind];
         }
 
         /// <summary>One reward of a suite of suite_drop_rate.json, drawn at random.</summary>
@@ -221,23 +210,24 @@ namespace GameServer
             seat.Table.Push(cmd, new Dictionary<string, object> { { "GoldReward", reward }, { "UserID", p.PlayerId }, { "BossID", boss.Id }, { "StationID", seat.Station }, { "TotalGold", seat.Gold } });
         }
 
-        List<int> Bosses()
+        /// <summary>The kind of the table's next boss: the bosses of fish_wiki.json in turn.</summary>
+        int NextBossKind(BattleTable table)
         {
-            return Wikis().Keys.Where(k => k >= BossKinds).OrderBy(k => k).ToList();
+            var bosses = wiki.Keys.Where(k => k >= BossKinds).OrderBy(k => k).ToList();
+            return bosses[table.Bosses % bosses.Count];
         }
 
         /// <summary>When the table's next boss comes (nTSP, seconds) and its kind.</summary>
         void NextBoss(BattleTable table, Dictionary<string, object> data, long now)
         {
             if (table.NextBossAt == 0) table.NextBossAt = now + settings.BossEverySeconds * 1000L;
-            var bosses = Bosses();
             data["nTSP"] = settings.BossEverySeconds > 0 ? (table.NextBossAt - now) / 1000f : 0f;
-            data["NextBossKind"] = settings.BossEverySeconds > 0 ? bosses[table.Bosses % bosses.Count] : 0;
+            data["NextBossKind"] = settings.BossEverySeconds > 0 ? NextBossKind(table) : 0;
         }
 
         void BossTimer(BattleTable table, long now)
         {
-            if (settings.BossEverySeconds > 0 && table.NextBossAt > 0 && table.NextBossAt <= now) SpawnBoss(table, Bosses()[table.Bosses % Bosses().Count], now);
+            if (settings.BossEverySeconds > 0 && table.NextBossAt > 0 && table.NextBossAt <= now) SpawnBoss(table, NextBossKind(table), now);
         }
 
         /// <summary>SPAWN_BOSS, with the next boss to come and (the jackpot boss) how long it stays and the jackpot.</summary>

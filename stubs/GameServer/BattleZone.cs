@@ -32,7 +32,10 @@ namespace GameServer
             string folder = state.Catalogue.Folder;
             foreach (var gun in Read(folder, "gun_config")["Guns"])
                 guns[(int)gun["ID"]] = gun["BulletMultiple"].Select(b => (int)b["Money"]).ToList();
-            foreach (JObject fish in Read(folder, "fish_wiki")["items"])
+            var fishWiki = Read(folder, "fish_wiki");
+            wiki = fishWiki["items"].ToDictionary(f => (int)f["FishKind"], f => (JObject)f);
+            effects = fishWiki["fish_special_effect_info"].ToDictionary(e => (int)e["EffectId"], e => (JObject)e);
+            foreach (JObject fish in fishWiki["items"])
                 if ((int)fish["GroupType"] == 0 && (int)fish["FishKind"] < BossKinds) fishKinds.Add(fish);
             foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
