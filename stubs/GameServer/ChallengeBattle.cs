@@ -138,12 +138,8 @@ namespace GameServer
             int bought = Count(c.Bought, seat.Account);
             if (bought >= buys.Count()) throw new ServerError(36, "ID_GUI_OUT_OF_QUICK_BUY_NUMBER");
             var buy = buys[bought];
-            long cost = (long)buy["Cost"];
-            bool gems = (int)buy["CostCurrency"] == 2;
             if (p.Vip < (int)buy["RequireVIP"]) throw new ServerError(37, "ID_GUI_NOT_ENOUGH_VIP");
-            if ((gems ? p.Gem : p.Gold) < cost) throw new ServerError(38, gems ? "ID_GUI_NOT_ENOUGH_GEM" : "ID_GUI_NOT_ENOUGH_GOLD");
-            if (gems) p.Gem -= cost;
-            else p.Gold -= cost;
+            LobbyService.Pay(p, (long)buy["Cost"], (int)buy["CostCurrency"] == 2);
             c.Bought[seat.Account] = bought + 1;
             seat.BattleGold += (long)buy["GoldBattleReceive"];
             return new Dictionary<string, object> { { "battle_gold", seat.BattleGold }, { "num_buy", bought + 1 } };

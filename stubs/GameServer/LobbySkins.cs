@@ -74,7 +74,7 @@ namespace GameServer
         }
 
         /// <summary>Takes the cost in gems or gold, refused when there is not enough.</summary>
-        static void Pay(Player p, long cost, bool gems)
+        internal static void Pay(Player p, long cost, bool gems)
         {
             if ((gems ? p.Gem : p.Gold) < cost) throw new ServerError(61, gems ? "ID_GUI_NOT_ENOUGH_GEM" : "ID_GUI_NOT_ENOUGH_GOLD");
             if (gems) p.Gem -= cost;
