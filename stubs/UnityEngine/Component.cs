@@ -100,9 +100,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<UnityStandIn.Player.Invocation> invokes = new List<UnityStandIn.Player.Invocation>();
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -142,12 +139,9 @@ namespace UnityEngine
             foreach (var co in coroutines.ToArray()) co.Stop();
         }
 
-        public void Invoke(string methodName, float time) { UnityStandIn.Player.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityStandIn.Player.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { UnityStandIn.Player.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
     }
 
     /// <summary>Calls Unity messages by name, private or public, anywhere in the class chain.</summary>

@@ -136,8 +136,6 @@ namespace UnityEngine
         public event Action<AsyncOperation> completed;
         public bool isDone { get { return done; } }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         internal void Complete()
         {

@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     public interface ILogger
     {
         bool logEnabled { get; set; }
@@ -20,19 +18,14 @@ namespace UnityEngine
     {
         public static ILogger unityLogger { get; } = new Logger();
 
-        /// <summary>When false, plain logs are not written (warnings, errors and exceptions still are).</summary>
-        public static bool isDebugBuild { get { return true; } }
         public static bool logEnabled = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
 
         public static void Log(object message) { if (logEnabled && unityLogger.logEnabled) Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { if (logEnabled && unityLogger.logEnabled) Console.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { if (unityLogger.logEnabled) Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception)
         {
             UnityStandIn.Player.Errors.Add(exception);

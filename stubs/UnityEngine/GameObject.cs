@@ -7,7 +7,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -43,7 +42,6 @@ namespace UnityEngine
         }
         public string tag { get { return tagValue; } set { tagValue = value; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool CompareTag(string tag) { return tagValue == tag; }
         public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
@@ -224,10 +222,6 @@ namespace UnityEngine
             }
             return AllActive().FirstOrDefault(g => g.name == name);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return AllActive().FirstOrDefault(g => g.CompareTag(tag)); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return AllActive().Where(g => g.CompareTag(tag)).ToArray(); }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 
         /// <summary>Every live, active GameObject of the scene, depth first.</summary>
         internal static IEnumerable<GameObject> AllActive()

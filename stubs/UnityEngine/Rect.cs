@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Rect: plain math, computed for real.
-using System;
-
 namespace UnityEngine
 {
     public struct Rect
@@ -13,10 +11,5 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
 
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
-
-        public float xMin { get { return Math.Min(m_XMin, m_XMin + m_Width); } }
-        public float yMin { get { return Math.Min(m_YMin, m_YMin + m_Height); } }
-        public float xMax { get { return Math.Max(m_XMin, m_XMin + m_Width); } }
-        public float yMax { get { return Math.Max(m_YMin, m_YMin + m_Height); } }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityStandIn
         {
             public MonoBehaviour target;
             public string method;
-            public float at, repeat;
+            public float at;
         }
 
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -32,9 +32,9 @@ namespace UnityStandIn
         internal static void Register(Behaviour b) { behaviours.Add(b); }
         internal static void Unregister(Behaviour b) { behaviours.Remove(b); }
         internal static void ScheduleDestroy(Object obj, float delay) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            var inv = new Invocation { target = target, method = method, at = Time.time + delay, repeat = repeat };
+            var inv = new Invocation { target = target, method = method, at = Time.time + delay };
             target.invokes.Add(inv);
             invocations.Add(inv);
         }
@@ -100,8 +100,8 @@ namespace UnityStandIn
             {
                 if (!inv.target.invokes.Contains(inv) || inv.target.isDestroyed) { invocations.Remove(inv); continue; }
                 if (inv.at > Time.time) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat;
-                else { invocations.Remove(inv); inv.target.invokes.Remove(inv); }
+                invocations.Remove(inv);
+                inv.target.invokes.Remove(inv);
                 if (!Messages.Send(inv.target, inv.method, null))
                     Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
             }

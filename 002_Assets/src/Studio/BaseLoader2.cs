@@ -1,6 +1,6 @@
 namespace Studio
 {
-    public static partial class BaseLoader2
+    public static class BaseLoader2
     {
         public static bool IsInternalResource;
         public static bool HasStreamingAsset;

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Studio
 {
     /// <summary>Hidden MonoBehaviour that runs the coroutines of code that has none of its own (Timer, BCCache); kept across scene loads.</summary>
-    public partial class CoroutineHost : MonoBehaviour
+    public class CoroutineHost : MonoBehaviour
     {
         static CoroutineHost _api;
 

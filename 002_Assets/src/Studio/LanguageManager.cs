@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Studio
 {
-    public partial class LanguageManager
+    public class LanguageManager
     {
         const string LocalePrefix = "localize.";
 

@@ -3,7 +3,7 @@ using UnityEngine.Networking;
 
 namespace Studio
 {
-    public static partial class Loader
+    public static class Loader
     {
         public static bool IsInited { get; private set; }
 

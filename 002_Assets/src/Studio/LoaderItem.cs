@@ -2,7 +2,7 @@ using System;
 
 namespace Studio
 {
-    public partial class LoaderItem
+    public class LoaderItem
     {
         public string Url;
         public Action<object, LoaderItem> onError;
@@ -13,7 +13,7 @@ namespace Studio
         }
     }
 
-    public partial class LoaderItem<T> : LoaderItem
+    public class LoaderItem<T> : LoaderItem
     {
         public Action<T, LoaderItem> onComplete;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio
 {
-    public partial class Timer
+    public class Timer
     {
         static Timer _async;
 

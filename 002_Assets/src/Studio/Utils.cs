@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Studio
 {
-    public static partial class Utils
+    public static class Utils
     {
         /// <summary>Parses JSON: objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, numbers long or double.</summary>
         public static Dictionary<string, object> JsonToDictionary(string json)

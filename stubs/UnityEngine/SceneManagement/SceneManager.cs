@@ -11,10 +11,6 @@ namespace UnityEngine.SceneManagement
     {
         internal int handle;
         public string name { get; internal set; }
-        public bool isLoaded { get { var h = handle; return SceneManager.loaded.Any(s => s.handle == h); } }
-        public bool IsValid() { return handle != 0; }
-        public GameObject[] GetRootGameObjects() { return GameObject.roots.Where(g => !g.dontDestroy).ToArray(); }
-        public int buildIndex { get { return -1; } }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
@@ -28,11 +24,9 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static int sceneCount { get { return loaded.Count; } }
 
         public static Scene GetActiveScene() { return loaded.Count > 0 ? loaded[0] : default(Scene); }
         public static Scene GetSceneByName(string name) { return loaded.FirstOrDefault(s => s.name == name); }
-        public static Scene GetSceneAt(int index) { return loaded[index]; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode)
@@ -42,7 +36,6 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var root in GameObject.roots.ToArray()) if (!root.dontDestroy) Object.Destroy(root);
                 foreach (var s in loaded.ToArray()) { loaded.Remove(s); sceneUnloaded?.Invoke(s); }
-                Time.LevelLoaded();
             }
             var scene = new Scene { handle = ++nextHandle, name = sceneName };
             loaded.Add(scene);
@@ -56,27 +49,6 @@ namespace UnityEngine.SceneManagement
             var op = new AsyncOperation();
             UnityStandIn.Player.Post(() => { LoadScene(sceneName, mode); op.Complete(); });
             return op;
-        }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            var scene = GetSceneByName(sceneName);
-            UnityStandIn.Player.Post(() =>
-            {
-                if (loaded.Remove(scene)) sceneUnloaded?.Invoke(scene);
-                op.Complete();
-            });
-            return op;
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!loaded.Remove(scene)) return false;
-            var old = GetActiveScene();
-            loaded.Insert(0, scene);
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
         }
 
         /// <summary>Host: forgets the loaded scenes (the host builds the first scene itself).</summary>

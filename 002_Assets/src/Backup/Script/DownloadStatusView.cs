@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The boot screen's status lines and progress bar.</summary>
-    public partial class DownloadStatusView : MonoBehaviour
+    public class DownloadStatusView : MonoBehaviour
     {
         public Text StatusText;
         public Slider ProgressSlider;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class InitFirstAssetController
+    public class InitFirstAssetController
     {
         const string Asset2DFolder = "Asset2D";
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class RefPrefabManageUI : MonoBehaviour
+    public class RefPrefabManageUI : MonoBehaviour
     {
         public GameObject objectReference;
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class LimitFunctionData
+    public class LimitFunctionData
     {
         public string FunctionName;
         public EnumLimitFunctionType Type;

@@ -1,6 +1,6 @@
 namespace Studio.Resource2D
 {
-    public abstract partial class AGameResource
+    public abstract class AGameResource
     {
         public string id;
         public string signature;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Studio.Resource2D
 {
     /// <summary>Resources kept in RAM together: when their images cost more than ramCostLimit, the oldest are let go (back to Free).</summary>
-    public partial class GRCacheGroup
+    public class GRCacheGroup
     {
         public string id;
         public int ramCostLimit;

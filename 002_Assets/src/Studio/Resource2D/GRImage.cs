@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.Resource2D
 {
-    public partial class GRImage : AGameResource
+    public class GRImage : AGameResource
     {
         public Texture2D Texture;
         public byte[] ByteDatas;

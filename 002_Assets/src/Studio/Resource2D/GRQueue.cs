@@ -7,7 +7,7 @@ namespace Studio.Resource2D
     /// <summary>Loads GameResource2's resources, maxThread at a time. One without a Url is an update: downloaded from BaseURLs into
     /// the cache. One with a Url is read into RAM (a bare id from the cache, or else from StreamingAssets) and handed to its
     /// onComplete. Each time the queue runs empty, onReady is called.</summary>
-    public partial class GRQueue
+    public class GRQueue
     {
         public string BaseURLs;
         public int maxLoadRam;

@@ -2,7 +2,7 @@ using System;
 
 namespace Studio.Resource2D
 {
-    public partial class GRText : AGameResource
+    public class GRText : AGameResource
     {
         public string Text;
         public Action<string> onComplete;

@@ -8,7 +8,7 @@ using Studio.BC;
 namespace Studio.Resource2D
 {
     /// <summary>Helpers of GameResource2: the cache folder, the map (id → signature, the type told by the id's extension) and files.</summary>
-    public static partial class GRUtils2
+    public static class GRUtils2
     {
         static readonly string[] TextExtensions = { "txt", "json" };
         static readonly string[] ImageExtensions = { "png", "jpg" };

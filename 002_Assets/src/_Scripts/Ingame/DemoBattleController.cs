@@ -7,7 +7,7 @@ namespace Studio.BC
 {
     /// <summary>The demo battle of the Weapon button, with no server: my seat with a gun to try (Next: the guns in turn), shots where I tap
     /// and the gun's skill (GunSkill); Back returns to the lobby.</summary>
-    public partial class DemoBattleController : MonoBehaviour
+    public class DemoBattleController : MonoBehaviour
     {
         public static DemoBattleController Api;
 

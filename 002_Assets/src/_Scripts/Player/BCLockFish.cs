@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCLockFish : MonoBehaviour
+    public class BCLockFish : MonoBehaviour
     {
     }
 }

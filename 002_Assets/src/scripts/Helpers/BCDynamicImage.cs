@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>An Image whose sprite is chosen at run time: art by name from Sprites/, or a Facebook user's picture.</summary>
-    public partial class BCDynamicImage : MonoBehaviour
+    public class BCDynamicImage : MonoBehaviour
     {
         const string FacebookPictureQuery = "/{0}/picture?type=large";
 

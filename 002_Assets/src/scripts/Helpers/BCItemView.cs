@@ -2,7 +2,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCItemView : TTBT.DynamicScroller.DynamicScrollerCellView
+    public class BCItemView : TTBT.DynamicScroller.DynamicScrollerCellView
     {
         public BCDynamicImage Item;
         public Image Border;

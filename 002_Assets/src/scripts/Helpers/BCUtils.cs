@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public static partial class BCUtils
+    public static class BCUtils
     {
         /// <summary>A copy of the object and, field by field, of every object it holds.</summary>
         public static T DeepClone<T>(this T source)

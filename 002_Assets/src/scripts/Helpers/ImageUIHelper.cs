@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>Sets the Image beside it to a sprite of Sprites/ by name.</summary>
-    public partial class ImageUIHelper : MonoBehaviour
+    public class ImageUIHelper : MonoBehaviour
     {
         public void SetSprite(string spriteName, bool isNativeSize = false)
         {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>A tab button: a click hands the tab to OnClickAction; Selected shows while it is the chosen tab.</summary>
-    public partial class BCTabView : MonoBehaviour
+    public class BCTabView : MonoBehaviour
     {
         public EnumFeature Type;
         public Action<BCTabView> OnClickAction;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class BroadcastInfo
+    public class BroadcastInfo
     {
         public int Interval;
         public int Priority;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCModel
+    public class BCModel
     {
         static BCModel _api;
 

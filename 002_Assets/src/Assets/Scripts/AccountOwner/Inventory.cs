@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class Inventory
+    public class Inventory
     {
         public List<ConsumableItemData> ListConsumable = new List<ConsumableItemData>();
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class PlayerBaseInfo
+    public class PlayerBaseInfo
     {
         public int PlayerId;
         public string Nick;

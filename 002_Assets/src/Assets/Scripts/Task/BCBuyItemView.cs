@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>Buys a quantity of a shop item: OK hands the quantity to OnClickOKAction.</summary>
-    public partial class BCBuyItemView : BaseView
+    public class BCBuyItemView : BaseView
     {
         public Action<int> OnClickOKAction;
         public Text Title;

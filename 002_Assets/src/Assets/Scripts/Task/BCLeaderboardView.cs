@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The ranking: a row per player (rank, nick, level) and the player's own rank.</summary>
-    public partial class BCLeaderboardView : BaseView
+    public class BCLeaderboardView : BaseView
     {
         public Transform List;
         public Text RowPrefab;

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The mailbox: a row per letter; reading a letter shows its text; each mail command answers the mailbox as it now is.</summary>
-    public partial class BCMailView : BaseView
+    public class BCMailView : BaseView
     {
         public Transform List;
         public BCMailCellView MailPrefab;

@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 namespace Studio.BC
 {
     /// <summary>In-app purchases through Unity IAP: the store is initialized with the product, then asked to buy it.</summary>
-    public partial class IapManager : IStoreListener
+    public class IapManager : IStoreListener
     {
         private static IapManager _api;
         public static IapManager Api

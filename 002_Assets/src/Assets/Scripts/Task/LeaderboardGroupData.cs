@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class LeaderboardGroupData
+    public class LeaderboardGroupData
     {
         public bool IsUpdatedData;
         public EnumLeaderboardType Type;

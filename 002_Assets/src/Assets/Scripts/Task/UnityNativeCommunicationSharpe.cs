@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The bridge to the device: opens a store page.</summary>
-    public partial class UnityNativeCommunicationSharpe
+    public class UnityNativeCommunicationSharpe
     {
         private static UnityNativeCommunicationSharpe _api;
         public static UnityNativeCommunicationSharpe Api

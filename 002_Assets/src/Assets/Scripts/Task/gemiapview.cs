@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The top-up popup: the in-app packages of a unit (config iap_package), each bought through the store.</summary>
-    public partial class gemiapview : BaseView
+    public class gemiapview : BaseView
     {
         public Transform List;
         public Button PackagePrefab;

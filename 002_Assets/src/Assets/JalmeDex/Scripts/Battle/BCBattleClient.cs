@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBattleClient : BCSmartFoxClient
+    public class BCBattleClient : BCSmartFoxClient
     {
         private static BCBattleClient _api = null;
         public static BCBattleClient Api

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class BCBattleService : BCBaseService
+    public class BCBattleService : BCBaseService
     {
         private static BCBattleService _api;
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The battle screen: the four seats (view stations, mine at the bottom), the contents the fish, bullets, nets and effects go in, the lock-on marker and the bar's buttons.</summary>
-    public partial class BCBattleView : MonoBehaviour
+    public class BCBattleView : MonoBehaviour
     {
         public BCBattleBackground BackGround;
         public BCBattleLeaderBoardView RightScene_LeaderBoard;

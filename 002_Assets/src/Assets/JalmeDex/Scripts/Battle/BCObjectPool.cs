@@ -7,7 +7,7 @@ namespace Studio.BC
 {
     /// <summary>The pools of the game's screens (on BC2D): bullets and nets (each station with its gun's prefab), effects by name; fish paths
     /// are made from their prefab. A free object waits inactive under the pool.</summary>
-    public partial class BCObjectPool : MonoBehaviour
+    public class BCObjectPool : MonoBehaviour
     {
         public static BCObjectPool Api;
 

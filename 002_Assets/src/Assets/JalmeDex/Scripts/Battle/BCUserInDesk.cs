@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>One seat at the table: the player sitting there (none: hidden), their gold, level and gun with its bullet value.</summary>
-    public partial class BCUserInDesk : MonoBehaviour
+    public class BCUserInDesk : MonoBehaviour
     {
         public UserInDeskInfo UserInfo = new UserInDeskInfo();
         public BCUserStationController UserStationController;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Studio.BC
 {
     /// <summary>The senders and rules of the battle mode being played (normal battle, challenge...).</summary>
-    public partial class BattleData
+    public class BattleData
     {
         public bool isBuyMore;
         public bool isUseAmmo;

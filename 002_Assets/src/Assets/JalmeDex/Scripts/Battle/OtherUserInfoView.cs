@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>Another player at the table: nick, level, VIP and gold, and my consumables to send them as a gift (each a copy of GiftButton; a refusal shows as every server error does).</summary>
-    public partial class OtherUserInfoView : MonoBehaviour
+    public class OtherUserInfoView : MonoBehaviour
     {
         public Text NickText;
         public Text LevelText;

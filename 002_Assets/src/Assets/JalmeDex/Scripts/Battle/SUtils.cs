@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.Utility
 {
-    public static partial class SUtils
+    public static class SUtils
     {
         public static List<object> ToListObject<T>(List<T> list)
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class SkillController : MonoBehaviour
+    public class SkillController : MonoBehaviour
     {
         public static SkillController Api;
 

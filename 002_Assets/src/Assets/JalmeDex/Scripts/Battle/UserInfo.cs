@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class UserInfo
+    public class UserInfo
     {
         public int UserId;
         public int StationId { get; set; }

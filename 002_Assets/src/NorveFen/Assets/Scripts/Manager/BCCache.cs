@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The config store of the session and the loaded prefabs, kept by name per family.</summary>
-    public partial class BCCache
+    public class BCCache
     {
         static BCCache _api;
 

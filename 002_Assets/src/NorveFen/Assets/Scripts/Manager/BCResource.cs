@@ -12,7 +12,7 @@ namespace Studio.BC
     /// <summary>The game's assets (Atlas/, Config/, Config/Global/, Localize/, Prefabs/&lt;Family&gt;/, Sounds/, Sprites/, &lt;MGName&gt;/): local resources
     /// come from the Resources folder; otherwise from asset bundles, one per folder, named by its path in lower case with '_' for '/',
     /// downloaded from the server into the cache when its hash in the server's list differs from the cached one.</summary>
-    public partial class BCResource
+    public class BCResource
     {
         static BCResource _api;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCExtraSkillController : MonoBehaviour
+    public class BCExtraSkillController : MonoBehaviour
     {
         /// <summary>A button of the bar's kind for each extra skill, by id.</summary>
         public Dictionary<int, BCItemSkillController> SetData(List<IngameSkillData> listSkillItems)

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The challenge list ("ChallengeView"): one cell per challenge the server lists; closing it leaves the challenge server.</summary>
-    public partial class BCChallengeView : BaseView, IDynamicScrollerDelegate
+    public class BCChallengeView : BaseView, IDynamicScrollerDelegate
     {
         public DynamicScroller Scroller;
         public BCChallengeCellView prefabCell;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class BuyMoreData
+    public class BuyMoreData
     {
         public int TimeBuy;
         public int RequireVIP;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class ChallengeActiveData
+    public class ChallengeActiveData
     {
         public Dictionary<string, object> RawData;
         public List<ChallengeData> Challenges = new List<ChallengeData>();

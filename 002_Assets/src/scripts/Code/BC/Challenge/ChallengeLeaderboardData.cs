@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Studio;
 using Studio.BC;
 
-public partial class ChallengeLeaderboardData
+public class ChallengeLeaderboardData
 {
     public int Rank;
     public PlayerBaseInfo Player;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class ChallengeRewardData
+    public class ChallengeRewardData
     {
         public int RankFrom;
         public int RankTo;

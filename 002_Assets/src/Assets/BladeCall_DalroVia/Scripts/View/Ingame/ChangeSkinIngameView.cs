@@ -10,7 +10,7 @@ namespace Studio.BC
     /// <summary>The skins in battle. Guns, one row each (BCChangeGunItemController): Use takes an owned gun at once. Wings (BCChangeWingCellView,
     /// worn from the wing list). A locked one's lock offers to buy it (BuySkinItemConfirm), its picture tells what it is (ChangeSkinItemInfoView);
     /// one bought shows as unlocked, ready to equip (UnlockSuccess).</summary>
-    public partial class ChangeSkinIngameView : MonoBehaviour, IDynamicScrollerDelegate
+    public class ChangeSkinIngameView : MonoBehaviour, IDynamicScrollerDelegate
     {
         public DynamicScroller Scroller;
         public BCChangeGunItemController PrefabGun;

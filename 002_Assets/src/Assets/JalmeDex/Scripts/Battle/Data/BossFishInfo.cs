@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class BossFishInfo
+    public class BossFishInfo
     {
         public int FishId;
         public int FishKind;

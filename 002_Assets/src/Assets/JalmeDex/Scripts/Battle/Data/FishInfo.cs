@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class FishInfo
+    public class FishInfo
     {
         public int FishId { get; set; }
         public int FishKind;

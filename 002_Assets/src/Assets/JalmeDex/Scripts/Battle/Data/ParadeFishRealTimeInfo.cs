@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class ParadeFishRealTimeInfo
+    public class ParadeFishRealTimeInfo
     {
         public int PathKind;
         public int BirthTime;

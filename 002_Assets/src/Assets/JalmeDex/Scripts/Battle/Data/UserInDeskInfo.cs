@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class UserInDeskInfo
+    public class UserInDeskInfo
     {
         public int StationId { get; set; }
         public int UserId;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBattleBackground : MonoBehaviour
+    public class BCBattleBackground : MonoBehaviour
     {
         public void BackgroundFadeAway(bool isFade)
         {

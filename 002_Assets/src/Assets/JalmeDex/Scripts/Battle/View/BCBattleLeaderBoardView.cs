@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBattleLeaderBoardView : MonoBehaviour
+    public class BCBattleLeaderBoardView : MonoBehaviour
     {
         public void HideLeaderBoard()
         {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The table's quest: the fish to catch and how many are caught; the reward of a quest done shows for RewardTime seconds.</summary>
-    public partial class BCRoomQuestView : MonoBehaviour
+    public class BCRoomQuestView : MonoBehaviour
     {
         public Text ProgressText;
         public Text RewardText;

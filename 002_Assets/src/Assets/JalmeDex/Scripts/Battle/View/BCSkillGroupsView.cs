@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSkillGroupsView : MonoBehaviour
+    public class BCSkillGroupsView : MonoBehaviour
     {
         public Dictionary<EnumIngameSkillType, Dictionary<int, BCItemSkillController>> ItemSkillGroups = new Dictionary<EnumIngameSkillType, Dictionary<int, BCItemSkillController>>();
         public GameObject SkillButton;

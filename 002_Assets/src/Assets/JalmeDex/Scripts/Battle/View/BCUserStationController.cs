@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The gun's parts at a seat: on the top stations the gun is turned over, its bullet value is kept upright.</summary>
-    public partial class BCUserStationController : MonoBehaviour
+    public class BCUserStationController : MonoBehaviour
     {
         public RectTransform GunRect;
         public RectTransform GunRootRect;

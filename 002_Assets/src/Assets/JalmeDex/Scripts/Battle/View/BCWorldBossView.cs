@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The next world boss: its multipliers and the time till it comes.</summary>
-    public partial class BCWorldBossView : MonoBehaviour
+    public class BCWorldBossView : MonoBehaviour
     {
         public Text TimeText;
         public Text MultipleText;

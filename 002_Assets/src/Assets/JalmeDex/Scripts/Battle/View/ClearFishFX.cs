@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class ClearFishFX : MonoBehaviour
+    public class ClearFishFX : MonoBehaviour
     {
         /// <summary>The fish cleared off the table die under the fade.</summary>
         public void AddClearFishList(Dictionary<int, BCFish> clearFishList)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class MedalFX : BCGoldFX
+    public class MedalFX : BCGoldFX
     {
         /// <summary>The medal of a big catch, in the middle of where it is put, kept shareTime seconds more.</summary>
         public void InitMedal(long goldReward, int fishKind, Vector3 targetPos, float shareTime)

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>A gift flying from the giver's avatar to the taker's, then back to the pool.</summary>
-    public partial class OtherUserGiftItemVisible : MonoBehaviour
+    public class OtherUserGiftItemVisible : MonoBehaviour
     {
         public BCDynamicImage ItemImage;
         public Text ItemName;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class FishPathChild
+    public class FishPathChild
     {
         public bool IsLeft;
         public int FishNum;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class FishPathData
+    public class FishPathData
     {
         public Dictionary<string, FishPathChild> Data = new Dictionary<string, FishPathChild>();
 

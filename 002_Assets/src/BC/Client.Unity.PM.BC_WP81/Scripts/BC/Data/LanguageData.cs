@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class LanguageData
+    public class LanguageData
     {
         public Dictionary<string, LanguageChangeData> Data = new Dictionary<string, LanguageChangeData>();
 

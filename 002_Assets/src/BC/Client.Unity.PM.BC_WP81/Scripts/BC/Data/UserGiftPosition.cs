@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class UserGiftPosition
+    public class UserGiftPosition
     {
 
 

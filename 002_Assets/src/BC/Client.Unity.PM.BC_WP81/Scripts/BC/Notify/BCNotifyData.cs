@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class BCNotifyData
+    public class BCNotifyData
     {
         public EnumNotifyType Type;
         public int Quantity;

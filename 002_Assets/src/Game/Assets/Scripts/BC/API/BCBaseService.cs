@@ -5,7 +5,7 @@ using Sfs2X.Entities.Data;
 
 namespace Studio.BC
 {
-    public partial class BCBaseService
+    public class BCBaseService
     {
         protected BCSmartFoxClient SFConnection;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCChatClient : BCSmartFoxClient
+    public class BCChatClient : BCSmartFoxClient
     {
         private static BCChatClient _api = null;
         public static BCChatClient Api

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCExternalService : BCBaseService
+    public class BCExternalService : BCBaseService
     {
         private static BCExternalService _api;
 

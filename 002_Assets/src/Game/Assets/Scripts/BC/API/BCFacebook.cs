@@ -3,7 +3,7 @@ using Facebook.Unity;
 
 namespace Studio.BC
 {
-    public partial class BCFacebook
+    public class BCFacebook
     {
         private static BCFacebook _api;
         public static BCFacebook Api

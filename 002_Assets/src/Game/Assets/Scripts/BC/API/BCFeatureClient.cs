@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCFeatureClient : BCSmartFoxClient
+    public class BCFeatureClient : BCSmartFoxClient
     {
         private static BCFeatureClient _api = null;
         public static BCFeatureClient Api

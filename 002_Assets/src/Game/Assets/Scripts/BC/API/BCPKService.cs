@@ -1,6 +1,6 @@
 namespace Studio.BC
 {
-    public partial class BCPKService : BCBaseService
+    public class BCPKService : BCBaseService
     {
         private static BCPKService _api;
 

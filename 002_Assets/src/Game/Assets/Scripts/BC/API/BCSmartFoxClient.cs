@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSmartFoxClient : MonoBehaviour
+    public class BCSmartFoxClient : MonoBehaviour
     {
         public Action<int> OnConnectionRetryAction;
 

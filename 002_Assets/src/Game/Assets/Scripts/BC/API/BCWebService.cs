@@ -7,7 +7,7 @@ using UnityEngine.Networking;
 namespace Studio.BC
 {
     /// <summary>Posts a command and its key/value pairs to the web service; the answer is {"code": 0, "data": {...}} or {"code": n, "message": "..."}.</summary>
-    public partial class BCWebService : MonoBehaviour
+    public class BCWebService : MonoBehaviour
     {
         private static BCWebService _api = null;
         public static BCWebService Api

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class AchievementItemData
+    public class AchievementItemData
     {
         public int Id;
         public string Asset;

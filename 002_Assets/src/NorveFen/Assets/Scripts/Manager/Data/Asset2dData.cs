@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class Asset2dData
+    public class Asset2dData
     {
         public string Id;
         public string Asset;

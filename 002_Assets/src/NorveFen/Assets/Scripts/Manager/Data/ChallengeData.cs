@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class ChallengeData
+    public class ChallengeData
     {
         public int Id;
         public int BattleID;

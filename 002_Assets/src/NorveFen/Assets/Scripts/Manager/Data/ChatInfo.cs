@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class ChatInfo
+    public class ChatInfo
     {
         public int Id;
         public string LocId;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class ConsumableItemData : ItemData
+    public class ConsumableItemData : ItemData
     {
         public int PriorityOrder;
         public EnumItemSubType SubType;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class FishKingData
+    public class FishKingData
     {
         public int FishKingId;
         public int FishChildId;

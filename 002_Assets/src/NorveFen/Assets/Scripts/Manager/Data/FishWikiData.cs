@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class FishWikiData
+    public class FishWikiData
     {
         public int FishKind;
         public int Order;

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Studio.BC
 {
-    public partial class GunConfigData
+    public class GunConfigData
     {
         public Dictionary<int, GunKindInfo> Guns = new Dictionary<int, GunKindInfo>();
         public Dictionary<int, GunGroupInfo> GunGroups = new Dictionary<int, GunGroupInfo>();

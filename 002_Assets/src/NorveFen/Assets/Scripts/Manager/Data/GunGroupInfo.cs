@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class GunGroupInfo
+    public class GunGroupInfo
     {
         public int ID;
         public string Name;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class GunKindInfo
+    public class GunKindInfo
     {
         public int ID;
         public int GroupID;

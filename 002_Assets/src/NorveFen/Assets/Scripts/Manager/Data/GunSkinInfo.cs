@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class GunSkinInfo
+    public class GunSkinInfo
     {
         public int ID;
         public string AvatarID;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class IngameSkillData
+    public class IngameSkillData
     {
         public int ID;
         public string Asset;

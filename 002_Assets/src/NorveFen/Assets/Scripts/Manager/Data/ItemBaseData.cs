@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class ItemBaseData
+    public class ItemBaseData
     {
         public EnumItemType ItemType;
         public int ShopId;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class ItemData
+    public class ItemData
     {
         public EnumItemType ItemType;
         public int ShopId;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class LifeQuestItemData
+    public class LifeQuestItemData
     {
         public int QuestId;
         public int GroupId;

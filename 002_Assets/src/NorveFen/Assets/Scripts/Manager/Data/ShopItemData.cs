@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class ShopItemData
+    public class ShopItemData
     {
         public int Id;
         public int ShopId;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class SkillHintData
+    public class SkillHintData
     {
         public int id;
 

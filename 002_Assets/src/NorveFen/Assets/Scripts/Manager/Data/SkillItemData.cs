@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class SkillItemData : ItemData
+    public class SkillItemData : ItemData
     {
         public string Asset_Skill;
         public bool IsEffectOnBoss;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class SpecialFishEffectData
+    public class SpecialFishEffectData
     {
         public int EffectId;
         public string EffectName;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class SuiteCommonData
+    public class SuiteCommonData
     {
         public int SuiteCommonId;
         public List<ItemBaseData> ListItem = new List<ItemBaseData>();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class SuiteDropRateData
+    public class SuiteDropRateData
     {
         public int SuiteDropRateId;
         public List<ItemBaseData> ListItem = new List<ItemBaseData>();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class TournamentData
+    public class TournamentData
     {
         public int Pos;
         public List<BuyMoreData> BuyMoreListData = new List<BuyMoreData>();

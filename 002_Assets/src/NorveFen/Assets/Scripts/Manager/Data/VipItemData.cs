@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class VipItemData
+    public class VipItemData
     {
         public int Level;
         public string Desc;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class WingKindInfo
+    public class WingKindInfo
     {
         public int ID;
         public string Name;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCMessageBox : MonoBehaviour
+    public class BCMessageBox : MonoBehaviour
     {
         public Text MessageText;
         private Action _onOkAction;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Studio.BC
 {
     /// <summary>The badges: every enabled BCNotifyInstance registers here, and gets the notify data of its type.</summary>
-    public partial class BCNotifyController
+    public class BCNotifyController
     {
         static BCNotifyController _api;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The PK event of the lobby (on the BC2D root, as BCViewHelper): PK_EVENT_START sets the event; the lobby's PK button shows while one runs.</summary>
-    public partial class BCPKController : MonoBehaviour
+    public class BCPKController : MonoBehaviour
     {
         public static BCPKController Api;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The game's sounds: clips kept by name, played on one hidden AudioSource that lives across scene loads.</summary>
-    public partial class BCSound
+    public class BCSound
     {
         static BCSound _api;
 

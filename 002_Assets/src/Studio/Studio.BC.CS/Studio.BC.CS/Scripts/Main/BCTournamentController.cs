@@ -4,7 +4,7 @@ namespace Studio.BC
 {
     /// <summary>The tournament session: a tournament is a run of a challenge (its id) in a class (its type, the Pos of tournament_config) on the
     /// challenge server, reached through BCChallengeController's connection, which also plays its battle; its quick buys are those of its type.</summary>
-    public partial class BCTournamentController
+    public class BCTournamentController
     {
         static BCTournamentController _api;
 

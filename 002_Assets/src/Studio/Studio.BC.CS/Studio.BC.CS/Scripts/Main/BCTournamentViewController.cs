@@ -6,7 +6,7 @@ namespace Studio.BC
 {
     /// <summary>The tournament ("TournamentView"): each class with the state and players of its last run (web GET_TOURNAMENT_INFO), and the join
     /// button: joining enters the tournament, which waits in the lobby for its start notice.</summary>
-    public partial class BCTournamentViewController : MonoBehaviour
+    public class BCTournamentViewController : MonoBehaviour
     {
         public Text InfoText;
         public Text2 JoinButton;

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace Studio.BC
 {
-    public partial class BCViewHelper : MonoBehaviour
+    public class BCViewHelper : MonoBehaviour
     {
         public static BCViewHelper Api;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCViewLayer : MonoBehaviour
+    public class BCViewLayer : MonoBehaviour
     {
         private const string ViewPath = "Prefabs/Views/";
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BaseView : MonoBehaviour
+    public class BaseView : MonoBehaviour
     {
         public bool IsPreload;
 

@@ -2,7 +2,7 @@ namespace Studio.BC
 {
     /// <summary>The game's wrapper of Firebase Dynamic Links. No Firebase here: no deep link ever arrives, so the links stay empty;
     /// what the game reports is recorded.</summary>
-    public partial class FirebaseDynamicLinks
+    public class FirebaseDynamicLinks
     {
         static FirebaseDynamicLinks _api;
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The preview of a reward suite: its items, one per line.</summary>
-    public partial class BCSuiteRewardView : BaseView
+    public class BCSuiteRewardView : BaseView
     {
         public Text Items;
 

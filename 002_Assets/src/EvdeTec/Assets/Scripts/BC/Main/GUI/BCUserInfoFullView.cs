@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The profile popup: the player's info tab (BCUserInfoView) and the quest tab (BCLifeQuestView).</summary>
-    public partial class BCUserInfoFullView : BaseView
+    public class BCUserInfoFullView : BaseView
     {
         public BCUserInfoView UserInfo;
         public BCLifeQuestView Quest;

@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 
 namespace Studio.BC
 {
-    public partial class BCAdsController : MonoBehaviour
+    public class BCAdsController : MonoBehaviour
     {
         /// <summary>The Gift button: a rewarded ad, offered while the player's gold is under BCConfig.MaxGoldAds.</summary>
         public void ShowAds()

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The developer's keys in the lobby, there with the local resource config only: F2 opens the fish-testing battle (BattleTest).</summary>
-    public partial class BCCode : MonoBehaviour
+    public class BCCode : MonoBehaviour
     {
         private void Update()
         {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The modes out of the normal battle ("NonBattleView"): one button per NonBattleData, whose ID is the mode's GAME_STATE.</summary>
-    public partial class NonBattleView : MonoBehaviour
+    public class NonBattleView : MonoBehaviour
     {
         public Button ModeButton;
 

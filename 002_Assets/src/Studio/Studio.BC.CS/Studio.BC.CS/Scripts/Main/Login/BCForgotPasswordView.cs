@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCForgotPasswordView : BaseView
+    public class BCForgotPasswordView : BaseView
     {
         public Text TitleText;
         public InputField UserName;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCLoginView : BaseView
+    public class BCLoginView : BaseView
     {
         public Text TitleText;
         public InputField UserName;

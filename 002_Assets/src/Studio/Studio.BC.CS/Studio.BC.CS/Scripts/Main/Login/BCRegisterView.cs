@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Studio.BC
 {
-    public partial class BCRegisterView : BaseView
+    public class BCRegisterView : BaseView
     {
         public Text TitleText;
         public InputField UserName;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCBigFishFX : BCGoldFX
+    public class BCBigFishFX : BCGoldFX
     {
         public void Init(long goldReward, Vector3 fishPos, Vector3 targetPos, bool isMoveToTarget = true, string prefix = "")
         {

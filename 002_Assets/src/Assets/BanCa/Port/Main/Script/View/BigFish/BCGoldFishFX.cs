@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCGoldFishFX : BCGoldFX
+    public class BCGoldFishFX : BCGoldFX
     {
         public void Init(long goldReward, Vector3 fishPos, Vector3 targetPos)
         {

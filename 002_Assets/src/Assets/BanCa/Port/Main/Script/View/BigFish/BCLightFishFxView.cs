@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCLightFishFxView : MonoBehaviour
+    public class BCLightFishFxView : MonoBehaviour
     {
         public float ShowTime = 0.3f;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSmallFishFX : BCGoldFX
+    public class BCSmallFishFX : BCGoldFX
     {
         public void Init(GameObject goldEffect, long goldReward, Vector3 fishPos, Vector3 targetPos)
         {

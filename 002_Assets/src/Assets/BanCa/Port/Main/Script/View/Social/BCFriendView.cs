@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Studio.BC
 {
     /// <summary>The friends popup: the friend list, the requests received and the recommended players, each row with its actions.</summary>
-    public partial class BCFriendView : BaseView
+    public class BCFriendView : BaseView
     {
         public Transform List;
         public BCFriendCellView CellPrefab;

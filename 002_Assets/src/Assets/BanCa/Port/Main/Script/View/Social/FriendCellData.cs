@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class FriendCellData
+    public class FriendCellData
     {
         public int PlayerId;
         public string Nick;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class FriendData
+    public class FriendData
     {
         public bool IsUpdatedFriendList;
         public List<FriendCellData> ListFriend = new List<FriendCellData>();

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>A fish on its path: registered with the battle while it lives, flashes when hit, plays its death for DieTime seconds, then goes.</summary>
-    public partial class BCFish : MonoBehaviour
+    public class BCFish : MonoBehaviour
     {
         protected const string SWIM_STATE = "swim";
         protected const string DEAD_STATE = "die";

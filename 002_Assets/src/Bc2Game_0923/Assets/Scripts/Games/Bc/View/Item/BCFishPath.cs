@@ -6,7 +6,7 @@ namespace Studio.BC
 {
     /// <summary>A fish path: its fish swim along its local x axis (towards -x on a path that starts on the left), one behind the other,
     /// Speed path units a second times the fish's own speed, from BirthTime seconds in. The path goes once its fish are gone or past the far edge.</summary>
-    public partial class BCFishPath : MonoBehaviour
+    public class BCFishPath : MonoBehaviour
     {
         public PATH_KIND PathKind;
         /// <summary>Path units a second (the path is scaled to the screen).</summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSpecialFishItemDeliveryView : MonoBehaviour
+    public class BCSpecialFishItemDeliveryView : MonoBehaviour
     {
         public float AppearTime;
         public BCItemView ItemView;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Studio.BC
 {
-    public partial class BCSpecialFishItemView : MonoBehaviour
+    public class BCSpecialFishItemView : MonoBehaviour
     {
         public ItemData itemData;
         public FishGameType FishGameId;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Studio.BC
 {
     /// <summary>The events popup ("EventView"): a tab for each shown event that has a page here (the weekly milestones, the tutorial).</summary>
-    public partial class BCEventView : BaseView
+    public class BCEventView : BaseView
     {
         public BCEventTabView TabPrefab;
         public BCWeeklyEventView WeeklyView;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class EventData
+    public class EventData
     {
         public int EventType;
         public bool IsHide;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Studio.BC
 {
-    public partial class EventMileStoneData
+    public class EventMileStoneData
     {
         public int EventDetailId;
         public EnumMilestoneStatus Status { get; set; }
