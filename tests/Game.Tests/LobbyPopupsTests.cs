@@ -272,6 +272,7 @@ namespace Game.Tests
                     s.Click("BC2D/System/ConfirmBox/ConfirmButton");
                     s.Until(() => Text(s, Lobby + "Buttons/Mail/Label") == (language == "en" ? "Mail" : "Hộp thư"));
                     Assert.Equal(language, s.Server.State.Accounts["player1"].Language);
+                    Assert.Single(UnityStandIn.Player.Roots, r => r.name == "BC2D");
                 }
             }
         }

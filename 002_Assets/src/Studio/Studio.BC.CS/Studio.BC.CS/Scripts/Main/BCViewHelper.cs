@@ -76,7 +76,6 @@ namespace Studio.BC
                 }
                 GameObject root = Instantiate(prefab);
                 root.name = prefab.name;
-                DontDestroyOnLoad(root);
                 if (sceneName == "BC2D")
                 {
                     Api.Main.Show("Login");
