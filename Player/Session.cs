@@ -230,7 +230,7 @@ namespace BCPlayer
             UnityStandIn.Player.Errors.Clear();
             foreach (var url in Application.OpenedUrls) output.WriteLine("opened " + url);
             Application.OpenedUrls.Clear();
-            return true;
+            return !Application.QuitRequested;
         }
 
         /// <summary>What the server side does on its own: go down or up, change a player's gold and gems, kick a player (from the battle table

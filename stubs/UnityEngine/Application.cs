@@ -35,7 +35,7 @@ namespace UnityEngine
             LoadLevelHook(name);
         }
 
-        public static bool QuitRequested { get; private set; }
+        public static bool QuitRequested { get; internal set; }
         public static void Quit() { QuitRequested = true; }
     }
 }

@@ -122,6 +122,7 @@ namespace UnityStandIn
             destroys.Clear();
             lock (posted) posted.Clear();
             Errors.Clear();
+            Application.QuitRequested = false;
             LeanTween.Reset();
             Time.Reset();
             InputState.Reset();

@@ -44,6 +44,7 @@ namespace Game.Tests
                 s.Wait(1f);
                 Assert.Null(s.Find("BC2D"));
                 Assert.Null(s.Find("GameActivator").GetComponent<BCLoading>());
+                Assert.False(s.Execute("click GameActivator/CanvasTranform/MessageBox/OkButton"));
             }
         }
 
