@@ -417,6 +417,7 @@ namespace Studio.Resource2D
             string vId = getValidId(id, GRType.Image);
             if(string.IsNullOrEmpty(vId))
             {
+                if(onComplete != null) onComplete(null);
                 return null;
             }
             GRImage gr = GetAResource<GRImage>(vId);
