@@ -90,6 +90,14 @@ namespace Game.Tests
                 s.Click(List + "prefabCell_1/RegisterButton");
                 UntilMessage(s, "ID_GUI_CHALLENGE_CLOSED");
                 Assert.Empty(s.Server.Challenge.Challenges[2].Points);
+
+                s.Execute("server kick player1 bye");
+                s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == "bye");
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                LobbySteps.LogIn(s, "player2");
+                OpenList(s);
+                Assert.NotNull(s.Find(List + "prefabCell_0/RegisterButton"));
             }
         }
 

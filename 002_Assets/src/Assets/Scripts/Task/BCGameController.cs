@@ -566,6 +566,10 @@ namespace Studio.BC
             {
                 BCTournamentController.Api.Leave();
             }
+            else
+            {
+                BCChallengeController.Api.Leave();
+            }
             BCViewHelper.Api.Main.Show("Login", null, true);
         }
 
