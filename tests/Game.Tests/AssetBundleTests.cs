@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using BCPlayer;
 using Studio.BC;
@@ -19,7 +17,7 @@ namespace Game.Tests
         [Fact]
         public void TheGameStartsFromDownloadedBundlesAndNextTimeDownloadsOnlyTheChangedOne()
         {
-            var data = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
+            var data = Play.Folder();
             using (var s = StartFromBundles(data))
             {
                 s.Until(() => s.Find(LoginButton) != null);
@@ -38,7 +36,7 @@ namespace Game.Tests
         [Fact]
         public void AFailedDownloadStopsTheStartWithAMessageWhoseOkTriesAgain()
         {
-            using (var s = StartFromBundles(Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"))))
+            using (var s = StartFromBundles(Play.Folder()))
             {
                 s.Execute("server bundle atlas broken");
                 s.Until(() => s.Shows("Khởi tạo dữ liệu thất bại. Vui lòng tải lại dữ liệu!"));

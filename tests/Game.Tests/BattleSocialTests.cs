@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using BCPlayer;
 using GameServer;
 using Xunit;
@@ -20,7 +19,7 @@ namespace Game.Tests
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             };
-            player.Environment["BC_DATA"] = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
+            player.Environment["BC_DATA"] = Play.Folder();
             var second = Process.Start(player);
             second.OutputDataReceived += (sender, e) => Console.WriteLine(e.Data);
             second.BeginOutputReadLine();

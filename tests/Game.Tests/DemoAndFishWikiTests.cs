@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using BCPlayer;
 using Studio.BC;
@@ -69,7 +67,7 @@ namespace Game.Tests
         [Fact]
         public void WithTheLocalConfigF2InTheLobbyOpensFishTestingWhereAChosenFishSwimsIn()
         {
-            using (var s = new Session(Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N")), resourceConfig: EnumResourceConfigType.Local))
+            using (var s = new Session(Play.Folder(), resourceConfig: EnumResourceConfigType.Local))
             {
                 const string Test = "BC2D/BattleCanvasGo/Battle/BattleTest/";
                 s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);

@@ -13,9 +13,10 @@ namespace Game.Tests
     {
         public static Session Start(ServerSettings settings = null, string dataPath = null)
         {
-            dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
-            return new Session(dataPath, settings);
+            return new Session(dataPath ?? Folder(), settings);
         }
+
+        public static string Folder() { return Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N")); }
 
         /// <summary>Runs frames until the screen shows the text (or the path), failing after the given seconds.</summary>
         public static void Until(this Session session, Func<bool> condition, float seconds = 15f)
