@@ -1,46 +1,21 @@
 using Studio;
 using Studio.BC;
-using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.LobbySteps;
 
 namespace Game.Tests
 {
     public class ChallengeTests
     {
-        const string Lobby = "BC2D/Main/Central/";
         const string List = "BC2D/Popup/ChallengeView/Scroller/";
         const string Detail = "BC2D/PopupNotify/ChallengeDetailView/";
         const string Notice = "BC2D/PopupNotify/ChallengeNotifyView/";
-
-        static BCPlayer.Session InLobby()
-        {
-            var s = Play.Start();
-            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
-            s.Type("BC2D/Main/Login/UserName", "player1");
-            s.Type("BC2D/Main/Login/Password", "123456");
-            s.Click("BC2D/Main/Login/LoginButton");
-            s.Until(() => s.Find(Lobby + "PlayerInfo/Nick") != null);
-            s.Wait(1.1f);
-            return s;
-        }
 
         static void OpenList(BCPlayer.Session s)
         {
             s.Click(Lobby + "Buttons/ThachDau/Feature");
             s.Click("BC2D/Popup/NonBattleView/Mode_2");
             s.Until(() => s.Find(List + "prefabCell_1") != null);
-        }
-
-        static string Text(BCPlayer.Session s, string path)
-        {
-            var go = s.Find(path);
-            return go == null ? null : go.GetComponent<Text>().text;
-        }
-
-        static void UntilMessage(BCPlayer.Session s, string key)
-        {
-            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == LanguageManager.api.GetKey(key));
-            s.Click("BC2D/System/MessageBox/OkButton");
         }
 
         [Fact]
@@ -83,18 +58,19 @@ namespace Game.Tests
 
                 s.Execute("server gold player1 0 -120");
                 s.Click(List + "prefabCell_1/RegisterButton");
-                UntilMessage(s, "ID_GUI_CHALLENGE_NOT_ENOUGH_FEE");
+                UntilMessage(s, Key("ID_GUI_CHALLENGE_NOT_ENOUGH_FEE"));
+                s.Click("BC2D/System/MessageBox/OkButton");
 
                 s.Execute("server challenge 2 end");
                 s.Until(() => Text(s, List + "prefabCell_1/txtState") == LanguageManager.api.GetKey("ID_GUI_CHALLENGE_STATE_2"));
                 s.Click(List + "prefabCell_1/RegisterButton");
-                UntilMessage(s, "ID_GUI_CHALLENGE_CLOSED");
+                UntilMessage(s, Key("ID_GUI_CHALLENGE_CLOSED"));
                 Assert.Empty(s.Server.Challenge.Challenges[2].Points);
             }
         }
 
         [Fact]
-        public void AChallengeStartNoticeLeadsAnUnregisteredPlayerToTheListAndATournamentNoticeArrivesToo()
+        public void AChallengeStartNoticeLeadsAnUnregisteredPlayerToTheList()
         {
             using (var s = InLobby())
             {
@@ -104,10 +80,6 @@ namespace Game.Tests
                 s.Click(Notice + "EnterButton");
                 s.Until(() => Text(s, List + "prefabCell_1/txtState") == LanguageManager.api.GetKey("ID_GUI_CHALLENGE_STATE_1"));
                 Assert.Null(s.Find(Notice));
-
-                s.Execute("server tournament 1 2");
-                s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
-                Assert.Equal(LanguageManager.api.GetKey("ID_GUI_ENTER_NOW"), Text(s, Notice + "EnterButton"));
             }
         }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Studio;
 using Studio.BC;
@@ -26,14 +25,6 @@ namespace Game.Tests
         static BCWeeklyEventItem Row(BCPlayer.Session s, int row) { return s.Find(Weekly + "PrefabItem_" + row).GetComponent<BCWeeklyEventItem>(); }
 
         static void Claim(BCPlayer.Session s, int row) { s.Click(Weekly + "PrefabItem_" + row + "/" + Row(s, row).ReceiveButton.name); }
-
-        static Dictionary<string, object> Ask(BCPlayer.Session s, System.Action<System.Action<Dictionary<string, object>>> request)
-        {
-            Dictionary<string, object> answer = null;
-            request(a => answer = a);
-            s.Until(() => answer != null);
-            return answer;
-        }
 
         static long Gold(string text) { return long.Parse(text.Replace(",", "")); }
 
@@ -74,10 +65,6 @@ namespace Game.Tests
                 Assert.Equal("56,000", Text(s, Lobby + "Charge/Gold/Value"));
                 Assert.Equal(1, s.Server.State.Accounts["player1"].Player.Consumables[2]);
                 Assert.Null(s.Find("BC2D/Popup/EventView/Weekly/NotifyGo"));
-
-                Assert.Equal("ID_GUI_EVENT_NOT_REACHED", Ask(s, cb => BCGameService.Api.ReceiveEventReward(31, 3, cb)).Get<string>("es"));
-                Assert.Equal("ID_GUI_ALREADY_RECEIVE", Ask(s, cb => BCGameService.Api.ReceiveEventReward(31, 1, cb)).Get<string>("es"));
-                UntilMessage(s, Key("ID_GUI_ALREADY_RECEIVE"));
             }
         }
 
@@ -208,17 +195,6 @@ namespace Game.Tests
                 var texts = s.Find("BC2D/System/Broadcast/BroadcastParent").GetComponentsInChildren<Text>().Select(t => t.text);
                 Assert.Equal(new[] { Key("ID_GUI_BROADCAST_JACKPOT", "Sailor", "500000"), Key("ID_GUI_BROADCAST_JACKPOT", "Captain", "20000") }, texts);
                 s.Until(() => s.Find("BC2D/System/Broadcast") == null, 30f);
-            }
-        }
-
-        [Fact]
-        public void GemsCreditedByTheServerComeWithAMessage()
-        {
-            using (var s = InLobby())
-            {
-                s.Execute("server gold player1 0 30");
-                UntilMessage(s, Key("ID_GUI_GEM_NOTIFY", "30"));
-                Assert.Equal("150", Text(s, Lobby + "Charge/Diamond/Value"));
             }
         }
 

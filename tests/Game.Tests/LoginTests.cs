@@ -1,15 +1,13 @@
-using System.IO;
 using Studio;
 using Studio.BC;
-using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.LobbySteps;
 
 namespace Game.Tests
 {
     public class LoginTests
     {
         const string Login = "BC2D/Main/Login/";
-        const string Lobby = "BC2D/Main/Central/";
 
         static BCPlayer.Session AtLogin(string dataPath = null)
         {
@@ -18,44 +16,18 @@ namespace Game.Tests
             return s;
         }
 
-        static void LogIn(BCPlayer.Session s, string user, string password)
-        {
-            s.Type(Login + "UserName", user);
-            s.Type(Login + "Password", password);
-            s.Click(Login + "LoginButton");
-        }
-
-        static string Text(BCPlayer.Session s, string path)
-        {
-            var go = s.Find(path);
-            return go == null ? null : go.GetComponent<Text>().text;
-        }
-
-        static void UntilMessage(BCPlayer.Session s, string text)
-        {
-            s.Until(() => Text(s, "BC2D/System/MessageBox/MessageText") == text);
-        }
-
-        static void UntilLobbyOf(BCPlayer.Session s, string nick)
-        {
-            s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == nick);
-        }
-
         [Fact]
         public void TwoAccountsInTurnEachSeeTheirOwnLobby()
         {
-            using (var s = AtLogin())
+            using (var s = InLobby())
             {
-                LogIn(s, "player1", "123456");
-                UntilLobbyOf(s, "Captain");
                 Assert.Equal("5", Text(s, Lobby + "PlayerInfo/Level"));
                 Assert.Equal("50,000", Text(s, Lobby + "Charge/Gold/Value"));
                 Assert.Equal("120", Text(s, Lobby + "Charge/Diamond/Value"));
 
                 BCGameController.Api.Logout();
                 s.Until(() => s.Find(Login + "LoginButton") != null);
-                LogIn(s, "player2", "123456");
-                UntilLobbyOf(s, "Sailor");
+                LogIn(s, "player2");
                 Assert.Equal("12", Text(s, Lobby + "PlayerInfo/Level"));
                 Assert.Equal("250,000", Text(s, Lobby + "Charge/Gold/Value"));
                 Assert.Equal("800", Text(s, Lobby + "Charge/Diamond/Value"));
@@ -67,16 +39,19 @@ namespace Game.Tests
         {
             using (var s = AtLogin())
             {
-                LogIn(s, "player1", "");
+                s.Type(Login + "UserName", "player1");
+                s.Click(Login + "LoginButton");
                 UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_LOGIN_EMPTY_FIELDS"));
                 s.Click("BC2D/System/MessageBox/OkButton");
-                LogIn(s, "player1", "wrong");
+                s.Type(Login + "Password", "wrong");
+                s.Click(Login + "LoginButton");
                 UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_LOGIN_WRONG_PASSWORD"));
                 Assert.Null(s.Find(Lobby));
                 Assert.Null(s.Server.State.Accounts["player1"].Token);
                 s.Click("BC2D/System/MessageBox/OkButton");
                 s.Server.Stop();
-                LogIn(s, "player1", "123456");
+                s.Type(Login + "Password", "123456");
+                s.Click(Login + "LoginButton");
                 UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_WEB_CONNECTION_ERROR"));
                 Assert.Null(s.Find(Lobby));
             }
@@ -98,7 +73,7 @@ namespace Game.Tests
                 s.Click(Register + "RegisterButton");
                 s.Until(() => s.Find("BC2D/Popup/Register") == null);
                 s.Click(Login + "LoginButton");
-                UntilLobbyOf(s, "Newbie");
+                s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == "Newbie");
                 Assert.Equal("1", Text(s, Lobby + "PlayerInfo/Level"));
             }
         }
@@ -121,15 +96,12 @@ namespace Game.Tests
         [Fact]
         public void TheSavedLoginLogsInByItselfOnTheNextStartUntilLogout()
         {
-            var data = Path.Combine(Path.GetTempPath(), "bc-test-" + System.Guid.NewGuid().ToString("N"));
+            var data = Play.Folder();
             using (var s = AtLogin(data))
-            {
-                LogIn(s, "player1", "123456");
-                UntilLobbyOf(s, "Captain");
-            }
+                LogIn(s, "player1");
             using (var s = Play.Start(null, data))
             {
-                UntilLobbyOf(s, "Captain");
+                s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == "Captain");
                 BCGameController.Api.Logout();
                 s.Until(() => s.Find(Login + "LoginButton") != null);
             }
@@ -157,32 +129,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGoldChangeOnTheServerUpdatesTheHeaderAndBars()
+        public void ResourcesCreditedByTheServerUpdateTheHeaderAndGemsComeWithAMessage()
         {
-            using (var s = AtLogin())
+            using (var s = InLobby())
             {
-                LogIn(s, "player1", "123456");
-                UntilLobbyOf(s, "Captain");
                 s.Server.State.ChangeResources("player1", 1000, 5);
                 s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "51,000");
                 Assert.Equal("125", Text(s, Lobby + "Charge/Diamond/Value"));
+                UntilMessage(s, Key("ID_GUI_GEM_NOTIFY", "5"));
             }
         }
 
         [Fact]
         public void ADroppedConnectionOrAKickShowsTheMessageThenTheLoginScreen()
         {
-            using (var s = AtLogin())
+            using (var s = InLobby())
             {
-                LogIn(s, "player1", "123456");
-                UntilLobbyOf(s, "Captain");
                 s.Server.Socket.Drop("player1");
                 UntilMessage(s, LanguageManager.api.GetKey("ID_GUI_CONNECTION_UNKNOWN"));
                 s.Click("BC2D/System/MessageBox/OkButton");
                 s.Until(() => s.Find(Login + "LoginButton") != null);
 
-                LogIn(s, "player1", "123456");
-                UntilLobbyOf(s, "Captain");
+                LogIn(s, "player1");
                 s.Server.State.KickUser("player1", "Bye");
                 UntilMessage(s, "Bye");
                 s.Click("BC2D/System/MessageBox/OkButton");
