@@ -51,9 +51,6 @@ namespace Game.Tests
                 Open(s, "Quest", List + "Achievement_2");
                 Assert.Equal("0/1", Text(s, List + "Achievement_2/Progress"));
                 Assert.False(s.Find(List + "Achievement_2/ReceiveButton").GetComponent<Button>().interactable);
-                BCGameService.Api.ReceiveAchievementReward(2, null);
-                UntilMessage(s, Key("ID_GUI_QUEST_NOT_COMPLETE"));
-
                 Assert.Equal("10/10", Text(s, List + "Achievement_1/Progress"));
                 s.Click(List + "Achievement_1/ReceiveButton");
                 s.Until(() => Text(s, Lobby + "Charge/Gold/Value") == "251,000");

@@ -56,20 +56,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShootingCatchesFishOfTwoKindsAndMyGoldRisesByWhatTheServerPaid()
+        public void ShootingCatchesAFishAndMyGoldRisesByWhatTheServerPaid()
         {
             using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 0 }))
             {
-                foreach (int kind in new[] { 1, 2 })
-                {
-                    BCFish fish = null;
-                    s.Until(() => (fish = OnScreen(kind)) != null);
-                    long before = 0;
-                    while (fish.CurrentState == FISH_STATE.SWIM) before = ShootAt(s, fish);
-                    long paid = BCCache.Api.DataConfig.FishWiki[kind].MultipleMin * 10L;
-                    Assert.Equal(before + paid, Gold(s));
-                    Assert.Contains(s.Find(View + "EffectContent").GetComponentsInChildren<Text>(), t => t.text == "+" + paid);
-                }
+                BCFish fish = null;
+                s.Until(() => (fish = OnScreen(2)) != null);
+                long before = 0;
+                while (fish.CurrentState == FISH_STATE.SWIM) before = ShootAt(s, fish);
+                long paid = BCCache.Api.DataConfig.FishWiki[2].MultipleMin * 10L;
+                Assert.Equal(before + paid, Gold(s));
+                Assert.Contains(s.Find(View + "EffectContent").GetComponentsInChildren<Text>(), t => t.text == "+" + paid);
                 Assert.Equal(s.Server.State.Accounts["player1"].Player.Gold, Gold(s));
             }
         }

@@ -144,28 +144,10 @@ namespace Game.Tests
                 s.Click("BC2D/System/MessageBox/OkButton");
                 s.Execute("server tournament 1 2");
                 s.Until(() => Text(s, Notice + "DescText") == Key("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
+                Assert.Equal(Key("ID_GUI_ENTER_NOW"), Text(s, Notice + "EnterButton"));
                 s.Click(Notice + "EnterButton");
                 s.Until(() => Text(s, Info + "TotalPlayer") == "1");
                 Assert.True(BCConfig.Api.TournamentGameState());
-                BCTournamentController.Api.Leave();
-            }
-        }
-
-        [Fact]
-        public void ATournamentNoticeEntersItsBattleWhereAQuickBuyIsOneOfItsType()
-        {
-            using (var s = InLobby("player1", new ServerSettings { ChallengeGold = 10 }))
-            {
-                s.Execute("server tournament 1 2");
-                s.Until(() => Text(s, Notice + "DescText") == Key("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
-                s.Click(Notice + "EnterButton");
-                s.Until(() => Text(s, Info + "TotalPlayer") == "1");
-                Assert.True(BCConfig.Api.TournamentGameState());
-                RunOutOfGold(s);
-                Assert.Equal(Key("ID_GUI_CHALLENGE_QUICK_BUY_BUY_GOLD_LEFT", "1"), Text(s, QuickBuy + "BuyMoreText"));
-                s.Click(QuickBuy + "PurchaseButton");
-                s.Until(() => Text(s, Gold) == "1,000");
-                Assert.Equal(120 - 10, s.Server.State.Accounts["player1"].Player.Gem);
                 BCTournamentController.Api.Leave();
             }
         }

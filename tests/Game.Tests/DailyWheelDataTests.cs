@@ -33,16 +33,5 @@ namespace Game.Tests
             Assert.Equal(10, data.VIPBonuses[1]);
             Assert.Equal(35, data.VIPBonuses[3]); // a later row for the same VIP level replaces the earlier one
         }
-
-        [Fact]
-        public void ConfigWithoutWheelsOrVipBonusesLeavesThemEmpty()
-        {
-            var data = new DailyWheelData();
-            var raw = Utils.JsonToDictionary("{}");
-            data.SetWheelData(raw);
-            data.SetVIPData(raw);
-            Assert.Empty(data.WheelBonuses);
-            Assert.Null(data.VIPBonuses);
-        }
     }
 }

@@ -1,6 +1,4 @@
-using System;
-using System.IO;
-using BCPlayer;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -8,24 +6,28 @@ namespace Game.Tests
     public class DynamicResourceTests
     {
         [Fact]
-        public void TheExampleLoadsATextAndAnImageWhichTheNextStartReadsFromTheCache()
+        public void DynamicResourceLoadsATextAndAnImageWhichTheNextStartReadsFromTheCache()
         {
-            var data = Path.Combine(Path.GetTempPath(), "bc-test-" + Guid.NewGuid().ToString("N"));
-            var output = new StringWriter();
-            using (var s = new Session(data, null, output))
+            var data = Play.Folder();
+            string text = null;
+            Texture2D image = null;
+            using (var s = Play.Start(null, data))
             {
-                s.Execute("dynamic Config/UserGiftPosition Sprites/btn_shop");
-                s.Until(() => output.ToString().Contains("Sprites/btn_shop: Sprites/btn_shop.png 2x2"));
-                Assert.Contains("Config/UserGiftPosition: {}", output.ToString());
+                DynamicResource.Init(s.Server.BaseUrl + "/resource", null, () =>
+                {
+                    DynamicResource.Api.LoadText("Config/UserGiftPosition", t => text = t);
+                    DynamicResource.Api.LoadTexture("Sprites/btn_shop", t => image = t);
+                });
+                s.Until(() => text != null && image != null);
+                Assert.Equal("{}\n", text);
+                Assert.Equal(2, image.width);
                 Assert.Contains("Sprites/btn_shop.png", s.Server.Assets.Downloads);
             }
-            using (var s = new Session(data))
+            using (var s = Play.Start(null, data))
             {
-                string url = s.Server.BaseUrl + "/resource", text = null;
-                bool ready = false;
-                DynamicResource.Api.Initialize(url + "/map.unity3d", "map.unity3d", url, () => ready = true, true);
-                s.Until(() => ready);
-                DynamicResource.Api.LoadText("Config/UserGiftPosition", t => text = t);
+                string url = s.Server.BaseUrl + "/resource";
+                text = null;
+                DynamicResource.Api.Initialize(url + "/map.unity3d", "map.unity3d", url, () => DynamicResource.Api.LoadText("Config/UserGiftPosition", t => text = t), true);
                 s.Until(() => text != null);
                 Assert.Empty(s.Server.Assets.Downloads);
             }
