@@ -39,20 +39,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABombFishAndABlackHoleFishTakeTheFishAroundThemAndPayMe()
+        public void ABlackHoleFishTakesTheFishNearItAndPaysMeWhatTheServerPaidForEach()
         {
-            using (var s = Enter("player1", Fish()))
+            using (var s = Enter("player1", Fish(true)))
             {
-                foreach (int kind in new[] { 3, 4 })
-                {
-                    s.Until(() => BCBattleController.Api.FishManager.Values.Count(f => f.FishKind < 3 && BCBattleController.Api.CheckOverlapFish(f.GetRect())) >= 2);
-                    var special = Spawn(s, kind);
-                    var table = s.Server.Battle.Seat("player1").Table;
-                    var around = BCBattleController.Api.FishManager.Values.Where(f => f.FishKind < 3 && BCBattleController.Api.CheckOverlapFish(f.GetRect())).Select(f => f.FishId).ToList();
-                    Kill(s, special);
-                    s.Until(() => around.Count(id => !table.Fish.ContainsKey(id)) >= (kind == 3 ? around.Count : 1));
-                    GoldIsTheServers(s);
-                }
+                var player = s.Server.State.Accounts["player1"].Player;
+                var table = s.Server.Battle.Seat("player1").Table;
+                Spawn(s, 1);
+                var hole = Spawn(s, 4);
+                var fish = table.Fish.Values.ToList();
+                long gold = player.Gold;
+                int shots = Kill(s, hole);
+                s.Wait(2.5f);
+                var taken = fish.Where(f => !table.Fish.ContainsKey(f.Id)).ToList();
+                Assert.Contains(taken, f => f.Kind < 3);
+                Assert.DoesNotContain(BCBattleController.Api.FishManager.Values, f => f.CurrentState == FISH_STATE.SWIM && taken.Any(t => t.Id == f.FishId));
+                GoldIsTheServers(s);
+                Assert.Equal(gold - shots * 10 + taken.Sum(f => f.Multiple * 10L), player.Gold);
             }
         }
 

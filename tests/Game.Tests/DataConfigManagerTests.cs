@@ -28,7 +28,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AConfigWithoutItemsLeavesTheListsAsTheyWere()
+        public void AShopConfigWithoutItemsLeavesTheShopAsItWas()
         {
             var data = new DataConfigManager();
             data.LoadData("cash_shop", @"{""items"": [{""ShopId"": 1, ""Order"": 1}]}");

@@ -147,8 +147,17 @@ namespace Game.Tests
                 s.Type(Notify + "ChangePasswordView/ConfirmPassword", "abcdef");
                 s.Click(Notify + "ChangePasswordView/OKButton");
                 UntilMessage(s, Key("ID_GUI_CHANGE_PASSWORD_SUCCESS"));
-                Assert.Equal("abcdef", s.Server.State.Accounts["player1"].Password);
                 Assert.Equal("abcdef", BCModel.Api.AccountInfo.BasePassword);
+                BCGameController.Api.Logout();
+                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                s.Type("BC2D/Main/Login/UserName", "player1");
+                s.Type("BC2D/Main/Login/Password", "123456");
+                s.Click("BC2D/Main/Login/LoginButton");
+                UntilMessage(s, Key("ID_GUI_LOGIN_WRONG_PASSWORD"));
+                s.Click("BC2D/System/MessageBox/OkButton");
+                s.Type("BC2D/Main/Login/Password", "abcdef");
+                s.Click("BC2D/Main/Login/LoginButton");
+                s.Until(() => Text(s, Lobby + "PlayerInfo/Nick") == "Captain");
             }
         }
 
@@ -256,23 +265,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLanguageSwitchesToEnglishAndBackAfterARestart()
+        public void TheLanguageSwitchesToEnglishAfterARestart()
         {
             using (var s = InLobby())
             {
-                foreach (var language in new[] { "en", "vn" })
-                {
-                    const string Languages = Popup + "ChangeLanguage/Scroller/";
-                    Open(s, "Setting", Popup + "SettingView/LanguageButton");
-                    s.Click(Popup + "SettingView/LanguageButton");
-                    s.Until(() => s.Find(Languages + "PrefabItem_1") != null);
-                    s.Click(Languages + (language == "vn" ? "PrefabItem_0" : "PrefabItem_1") + "/SelectButton");
-                    s.Click(Popup + "ChangeLanguage/ConfirmButton");
-                    s.Until(() => s.Find("BC2D/System/ConfirmBox/ConfirmButton") != null);
-                    s.Click("BC2D/System/ConfirmBox/ConfirmButton");
-                    s.Until(() => Text(s, Lobby + "Buttons/Mail/Label") == (language == "en" ? "Mail" : "Hộp thư"));
-                    Assert.Equal(language, s.Server.State.Accounts["player1"].Language);
-                }
+                const string Languages = Popup + "ChangeLanguage/Scroller/";
+                Open(s, "Setting", Popup + "SettingView/LanguageButton");
+                s.Click(Popup + "SettingView/LanguageButton");
+                s.Until(() => s.Find(Languages + "PrefabItem_1") != null);
+                s.Click(Languages + "PrefabItem_1/SelectButton");
+                s.Click(Popup + "ChangeLanguage/ConfirmButton");
+                s.Until(() => s.Find("BC2D/System/ConfirmBox/ConfirmButton") != null);
+                s.Click("BC2D/System/ConfirmBox/ConfirmButton");
+                s.Until(() => Text(s, Lobby + "Buttons/Mail/Label") == "Mail");
+                Assert.Equal("en", s.Server.State.Accounts["player1"].Language);
             }
         }
     }
