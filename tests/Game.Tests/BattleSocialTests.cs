@@ -39,14 +39,14 @@ namespace Game.Tests
                 sailor.Consumables[2] = 1;
                 // a challenge's battle, started meanwhile, plays at tables of its own
                 s.Execute("server challenge 1 start");
-                using (var second = SecondPlayer(s, "click " + View + "Chat\nclick " + View + "ChatPanel/Chat_1\nclick " + View + "Desk0/AvatarButton\nwait 1\n"
+                using (var second = SecondPlayer(s, "tap 320 700\nwait 1\ntap 320 700\nclick " + View + "Chat\nclick " + View + "ChatPanel/Chat_1\nclick " + View + "Desk0/AvatarButton\nwait 1\n"
                     + "click BC2D/Popup/OtherUserInfo/GiftList/Gift_2\nwait 8\n"))
                 {
                     s.Until(() => Text(s, theirDesk + "ChatText") == Key("ID_GUI_CHAT_1"), 40);
                     s.Until(() => Text(s, View + "TopPriorityContent/GiftItemUserVisible/ItemName") == Key("ID_GUI_ITEM_NAME_2"));
                     s.Click(theirDesk + "AvatarButton");
                     s.Until(() => Text(s, "BC2D/Popup/OtherUserInfo/NickText") == "Sailor");
-                    Assert.Equal("250,000", Text(s, "BC2D/Popup/OtherUserInfo/GoldText"));
+                    Assert.Equal("249,980", Text(s, "BC2D/Popup/OtherUserInfo/GoldText"));
                     s.Click("BC2D/Popup/OtherUserInfo/GiftList/Gift_85");
                     s.Until(() => s.Find("BC2D/Popup/OtherUserInfo") == null);
                     Assert.Equal(1, sailor.Consumables[85]);

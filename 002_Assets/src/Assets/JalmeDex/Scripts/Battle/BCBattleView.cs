@@ -250,6 +250,7 @@ namespace Studio.BC
 
         public void UserUpdateGold(int stationId, long totalGold)
         {
+            UserInDeskList[stationId].UserInfo.Gold = totalGold;
             UserInDeskList[stationId].GoldText.text = totalGold.ToMoneyFormat();
         }
 
