@@ -85,6 +85,7 @@ namespace Game.Tests
                 float x = fish.transform.position.x;
                 s.Wait(0.5f);
                 Assert.NotEqual(x, fish.transform.position.x);
+                Assert.Empty(UnityStandIn.Player.Errors);
                 s.Click(Test + "Back");
                 Assert.NotNull(s.Find(Lobby + "Buttons"));
             }
