@@ -109,5 +109,19 @@ namespace Game.Tests
                 Assert.Empty(UnityStandIn.Player.Errors);
             }
         }
+
+        [Fact]
+        public void BuyingAnExpiredGunAgainWithoutEnoughGemsSaysSo()
+        {
+            using (var s = Enter("player2"))
+            {
+                s.Server.State.ChangeResources("player2", 0, -750);
+                s.Server.State.Lobby.Rent("player2", 1, 2, 1);
+                s.Until(() => s.Find("BC2D/PopupNotify/EquipmentExpNotify") != null);
+                s.Click("BC2D/PopupNotify/EquipmentExpNotify/BuyGroupGo/BuyButton");
+                UntilMessage(s, Key("ID_MESSAGE_BUY_ITEM_NOT_ENOUGH_Diamond"));
+                Assert.DoesNotContain("ID_", Text(s, "BC2D/System/MessageBox/MessageText"));
+            }
+        }
     }
 }
