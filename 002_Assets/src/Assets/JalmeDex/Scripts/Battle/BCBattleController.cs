@@ -758,6 +758,7 @@ namespace Studio.BC
             _isShowIdleTimeoutWarning = false;
 
             BattleView.SkillGroupsView.SetAllItemCardQuantities();
+            BattleView.SetSkillQuantity(EnumIngameSkillType.GUN_SKILL, SkillController.GunSkillSlot, Utils.Get<int>(dataResponse, "quantity"), 0);
         }
 
         public void SetEffectItemCardQuantity(int shopId, int quantity)

@@ -10,7 +10,7 @@ namespace Studio.BC
         public GameObject SkillButton;
 
         /// <summary>The bar: one button for each skill of the in-game skill data (InGameSkillData), the extra skills under their container.</summary>
-        private void Start()
+        private void Awake()
         {
             foreach (IngameSkillData data in BCCache.Api.DataConfig.IngameSkillData.Values)
             {
