@@ -253,7 +253,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Every FishSpawnSeconds: one fish on a one-fish path, kinds and paths in turn; every ParadeEvery-th time the table is cleared for a parade.</summary>
+        /// <summary>Every FishSpawnSeconds: one fish on a one-fish path, kinds and paths in turn; every ParadeEvery-th time the table is cleared, bosses aside, for a parade.</summary>
         void Spawn(BattleTable table)
         {
             if (!tables.Contains(table)) return;
@@ -265,7 +265,7 @@ namespace GameServer
             var kind = fishKinds[table.Spawns % fishKinds.Count];
             if (settings.ParadeEvery > 0 && table.Spawns % settings.ParadeEvery == 0 && parades.Count > 0)
             {
-                table.Fish.Clear();
+                foreach (var gone in table.Fish.Values.Where(f => f.Kind < BossKinds).ToList()) table.Fish.Remove(gone.Id);
                 table.Push("CLEAR_FISH", new Dictionary<string, object>());
                 var parade = parades[table.Spawns / settings.ParadeEvery % parades.Count];
                 var list = new List<object>();

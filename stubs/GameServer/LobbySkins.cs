@@ -68,7 +68,7 @@ namespace GameServer
             if (type == 1 && p.Vip < (int)item["RequireVip"]) throw new ServerError(77, "ID_GUI_NOT_ENOUGH_VIP");
             Pay(p, (long)item["Cost"], (int)item["Currency"] == 2);
             Owned(p, type)[id] = 0;
-            Push(a, "UPDATE_USER_RESOURCE", GameState.Resources(p));
+            state.ChangeResources(a.UserName, 0, 0);
             Push(a, "UPDATE_ITEM_EXP_VALUE", new Dictionary<string, object> { { "id", id }, { "type", type }, { "exp_value", 0 } });
             return new Dictionary<string, object> { { "id", id } };
         }
@@ -97,7 +97,7 @@ namespace GameServer
         public long Give(Account giver, Account taker, int id)
         {
             int owned;
-            if (!giver.Player.Consumables.TryGetValue(id, out owned) || owned < 1) throw new ServerError(74, "ID_MESSAGE_NOT_ENOUGH_ITEM");
+            if (!giver.Player.Consumables.TryGetValue(id, out owned) || owned < 1) throw new ServerError(74, "ID_GUI_FRIEND_NOT_ALLOWED");
             Take(giver, id, 1);
             long shopId = (long)state.Catalogue.Consumables[id]["shop_id"];
             Grant(taker, new List<object> { Item(2, shopId, 1) });

@@ -40,13 +40,18 @@ namespace Game.Tests
                 // a challenge's battle, started meanwhile, plays at tables of its own
                 s.Execute("server challenge 1 start");
                 using (var second = SecondPlayer(s, "click " + View + "Chat\nclick " + View + "ChatPanel/Chat_1\nclick " + View + "Desk0/AvatarButton\nwait 1\n"
-                    + "click BC2D/Popup/OtherUserInfo/GiftList/Gift_2\nwait 8\n"))
+                    + "click BC2D/Popup/OtherUserInfo/GiftList/Gift_2\nclick " + View + "Skin\nclick BC2D/Popup/ChangeSkinIngameView/Scroller/PrefabGun_1/GunLock\n"
+                    + "click BC2D/PopupNotify/BuySkinItemConfirm/PurchaseButton\nwait 8\n"))
                 {
                     s.Until(() => Text(s, theirDesk + "ChatText") == Key("ID_GUI_CHAT_1"), 40);
                     s.Until(() => Text(s, View + "TopPriorityContent/GiftItemUserVisible/ItemName") == Key("ID_GUI_ITEM_NAME_2"));
                     s.Click(theirDesk + "AvatarButton");
                     s.Until(() => Text(s, "BC2D/Popup/OtherUserInfo/NickText") == "Sailor");
                     Assert.Equal("250,000", Text(s, "BC2D/Popup/OtherUserInfo/GoldText"));
+                    s.Until(() => Text(s, theirDesk + "GemText") == "700");
+                    s.Server.State.Accounts["player1"].Player.Consumables.Remove(1);
+                    s.Click("BC2D/Popup/OtherUserInfo/GiftList/Gift_1");
+                    UntilMessage(s, Key("ID_GUI_FRIEND_NOT_ALLOWED"));
                     s.Click("BC2D/Popup/OtherUserInfo/GiftList/Gift_85");
                     s.Until(() => s.Find("BC2D/Popup/OtherUserInfo") == null);
                     Assert.Equal(1, sailor.Consumables[85]);

@@ -220,7 +220,12 @@ namespace Game.Tests
                 float x = fish.transform.position.x;
                 s.Wait(0.5f);
                 Assert.NotEqual(x, fish.transform.position.x);
-                s.Until(() => BCBattleController.Api.FishManager.Values.Count(f => f.GetPathFish().PathKind == PATH_KIND.PARADE_FISH) == 3);
+                Assert.True(s.Server.Battle.SpawnBoss("player1", 101));
+                BCFish boss = null;
+                s.Until(() => (boss = OnScreen(101)) != null);
+                s.Until(() => BCBattleController.Api.FishManager.Values.Count(f => f.GetPathFish().PathKind == PATH_KIND.PARADE_FISH && f.FishId > boss.FishId) == 3);
+                for (int shots = 0; shots < 30 && boss.CurrentState == FISH_STATE.SWIM; shots++) ShootAt(s, boss);
+                Assert.Equal(FISH_STATE.DIE, boss.CurrentState);
             }
         }
     }
