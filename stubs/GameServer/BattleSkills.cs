@@ -15,11 +15,9 @@ namespace GameServer
 
     public partial class BattleZone
     {
-        List<JObject> skills;
-
-        List<JObject> Skills()
+        IEnumerable<JObject> Skills()
         {
-            return skills ?? (skills = Read(state.Catalogue.Folder, "skill_config")["list_skill_item"].Cast<JObject>().ToList());
+            return state.Catalogue.Read("skill_config")["list_skill_item"].Cast<JObject>();
         }
 
         /// <summary>The shop ids of the effect skills' cards.</summary>

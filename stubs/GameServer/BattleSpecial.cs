@@ -5,7 +5,6 @@
 // BossEverySeconds.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -65,7 +64,7 @@ namespace GameServer
         /// <summary>One reward of a suite of suite_drop_rate.json, drawn at random.</summary>
         Dictionary<string, object> Draw(int suite)
         {
-            var items = Read(state.Catalogue.Folder, "suite_drop_rate")["items"].First(s => (int)s["SuiteDropRateId"] == suite)["ListItem"].ToList();
+            var items = state.Catalogue.Read("suite_drop_rate")["items"].First(s => (int)s["SuiteDropRateId"] == suite)["ListItem"].ToList();
             return JsonPlain.ToDictionary(items[random.Next(items.Count)]);
         }
 
@@ -148,7 +147,7 @@ namespace GameServer
 
         JObject OneTwoThree()
         {
-            return (JObject)Read(Path.GetDirectoryName(state.Catalogue.Folder), "fish_game_config")["items"].First(g => (int)g["fish_game_id"] == 0);
+            return (JObject)state.Catalogue.Read("../fish_game_config")["items"].First(g => (int)g["fish_game_id"] == 0);
         }
 
         /// <summary>FISH_GAME_START: the 1-2-3 game of the fish game fish the player caught, with its times to play and the prize of a win.</summary>

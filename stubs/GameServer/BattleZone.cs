@@ -3,7 +3,6 @@
 // a fish is caught once the bullets spent on it reach its multiplier times the catching bullet's value, and pays that much.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -29,15 +28,14 @@ namespace GameServer
             this.state = state;
             this.settings = settings;
             this.sync = sync;
-            string folder = state.Catalogue.Folder;
-            foreach (var gun in Read(folder, "gun_config")["Guns"])
+            foreach (var gun in state.Catalogue.Read("gun_config")["Guns"])
                 guns[(int)gun["ID"]] = gun["BulletMultiple"].Select(b => (int)b["Money"]).ToList();
-            var fishWiki = Read(folder, "fish_wiki");
+            var fishWiki = state.Catalogue.Read("fish_wiki");
             wiki = fishWiki["items"].ToDictionary(f => (int)f["FishKind"], f => (JObject)f);
             effects = fishWiki["fish_special_effect_info"].ToDictionary(e => (int)e["EffectId"], e => (JObject)e);
             foreach (JObject fish in fishWiki["items"])
                 if ((int)fish["GroupType"] == 0 && (int)fish["FishKind"] < BossKinds) fishKinds.Add(fish);
-            foreach (var path in (JObject)Read(Path.GetDirectoryName(folder), "FishPathAnimationData")["Data"])
+            foreach (var path in (JObject)state.Catalogue.Read("../FishPathAnimationData")["Data"])
                 ((int)path.Value["FishNum"] > 1 ? parades : paths).Add(new KeyValuePair<string, JObject>(path.Key, (JObject)path.Value));
             state.ResourcesChanged += OthersSeeResources;
         }
@@ -55,11 +53,6 @@ namespace GameServer
         public BattleSeat Seat(string userName)
         {
             return tables.SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.Account.UserName == userName);
-        }
-
-        static JObject Read(string folder, string name)
-        {
-            return JObject.Parse(File.ReadAllText(Path.Combine(folder, name + ".json")));
         }
 
         static int Int(Dictionary<string, object> data, string key)

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the catalogue (guns, wings, avatars, consumables, events) read from the game's own config JSON.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -18,6 +19,7 @@ namespace GameServer
         public readonly Dictionary<int, JObject> Consumables = new Dictionary<int, JObject>();
         /// <summary>Events (type, event_id) that have a config file event_{type}_{event_id}.json, except event_0_1: the client's own tutorial event (BCGameController.ShowEvents adds it itself).</summary>
         public readonly List<KeyValuePair<int, int>> Events = new List<KeyValuePair<int, int>>();
+        readonly ConcurrentDictionary<string, JObject> files = new ConcurrentDictionary<string, JObject>();
 
         public Catalogue(string folder = null)
         {
@@ -55,10 +57,11 @@ namespace GameServer
             }
         }
 
+        /// <summary>A config file of the folder ("../name": of the folder above), parsed once; null when there is none.</summary>
         public JObject Read(string name)
         {
             var path = Path.Combine(Folder, name + ".json");
-            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : null;
+            return files.GetOrAdd(name, _ => File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : null);
         }
     }
 }

@@ -3,7 +3,6 @@
 // that the server pushes to the players of the game zone when an event starts. The challenge battle is in ChallengeBattle.cs.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -40,13 +39,13 @@ namespace GameServer
             this.state = state;
             this.settings = settings;
             this.sync = sync;
-            var path = Path.Combine(state.Catalogue.Folder, "challenge_config.json");
-            if (File.Exists(path))
-                foreach (JObject item in JObject.Parse(File.ReadAllText(path))["items"])
+            var config = state.Catalogue.Read("challenge_config");
+            if (config != null)
+                foreach (JObject item in config["items"])
                     Challenges[(int)item["Id"]] = new Challenge { Id = (int)item["Id"], Data = item };
-            path = Path.Combine(state.Catalogue.Folder, "tournament_config.json");
-            if (File.Exists(path))
-                foreach (JObject item in JObject.Parse(File.ReadAllText(path))["items"])
+            config = state.Catalogue.Read("tournament_config");
+            if (config != null)
+                foreach (JObject item in config["items"])
                     tournamentBuys[(int)item["Pos"]] = item["BuyMoreListData"];
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the shared state (accounts, players, inventory, captchas, online sessions) behind the web service and the game zone.
 using System;
 using System.Collections.Generic;
+using Facebook.Unity;
 
 namespace GameServer
 {
@@ -135,13 +136,16 @@ namespace GameServer
             }
         }
 
-        /// <summary>Web LOGIN with a token of the Facebook stand-in ("fbtoken-<userId>"; any other non-empty token names itself): a new account for a new id.</summary>
+        /// <summary>The id in a token of the Facebook stand-in; any other token names itself.</summary>
+        internal static string FacebookId(string token) { return token.StartsWith(FB.TokenPrefix, StringComparison.Ordinal) ? token.Substring(FB.TokenPrefix.Length) : token; }
+
+        /// <summary>Web LOGIN with a token of the Facebook stand-in: a new account for a new id.</summary>
         public Account LoginFacebook(string facebookToken)
         {
             lock (Sync)
             {
                 if (string.IsNullOrEmpty(facebookToken)) throw new ServerError(5, "ID_LOGIN_FACEBOOK_ERROR");
-                string facebookId = facebookToken.StartsWith("fbtoken-", StringComparison.Ordinal) ? facebookToken.Substring("fbtoken-".Length) : facebookToken;
+                string facebookId = FacebookId(facebookToken);
                 Account account = null;
                 foreach (var a in Accounts.Values) if (a.FacebookId == facebookId) account = a;
                 if (account == null)

@@ -436,7 +436,7 @@ namespace GameServer
             var a = ByToken(data);
             var token = (string)data["facebookToken"];
             if (string.IsNullOrEmpty(token)) throw new ServerError(5, "ID_LOGIN_FACEBOOK_ERROR");
-            var facebookId = token.StartsWith("fbtoken-", StringComparison.Ordinal) ? token.Substring("fbtoken-".Length) : token;
+            var facebookId = GameState.FacebookId(token);
             if (a.FacebookId != null || state.Accounts.Values.Any(x => x.FacebookId == facebookId)) throw new ServerError(16, "ID_GUI_FACEBOOK_ALREADY_LINKED");
             a.FacebookId = facebookId;
             Grant(a, SuiteItems(LinkFacebookSuite));
