@@ -26,6 +26,15 @@ namespace GameServer
             return Skills().Where(x => (double?)x["Duration"] > 0).Select(x => (int)x["shop_id"]).ToList();
         }
 
+        /// <summary>LOGIN_BATTLE's "quantity": the items of the gun's skill the player holds, as USER_FIRE_SKILL tells what is left.</summary>
+        internal long GunSkillItems(BattleSeat seat)
+        {
+            long items;
+            var skill = Skills().First(x => (int)x["Id"] == (int)state.Lobby.Equipment(1, seat.GunId)["SkillID"]);
+            state.Lobby.Lobby(seat.Account).Skills.TryGetValue((int)skill["shop_id"], out items);
+            return items;
+        }
+
         /// <summary>USER_FIRE_SKILL: the skill is paid for and shown to the others, with what is left of its cards or items.</summary>
         internal Dictionary<string, object> FireSkill(BattleSeat seat, Dictionary<string, object> data)
         {

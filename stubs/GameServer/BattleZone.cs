@@ -133,6 +133,7 @@ namespace GameServer
             var table = Sit(seat);
             var me = Desk(seat);
             me["energy"] = 0;
+            me["quantity"] = GunSkillItems(seat);
             seat.Session.Push("LOGIN_BATTLE", me);
             var others = table.Seats.Where(x => x != null && x != seat).Select(x => (object)Desk(x)).ToList();
             seat.Session.Push("ROOM_INFO", RoomInfo(table, others));

@@ -103,6 +103,7 @@ namespace GameServer
             var me = c.Rooms.Desk(seat);
             me["battle_point"] = c.Points[account];
             me["num_buy"] = Count(c.Bought, account);
+            me["quantity"] = c.Rooms.GunSkillItems(seat);
             s.Push("LOGIN_BATTLE", me);
             var info = Standing(c, account);
             info["UserInfoInDesk"] = table.Seats.Where(x => x != null && x != seat).Select(x => (object)c.Rooms.Desk(x)).ToList();

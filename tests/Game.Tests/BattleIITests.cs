@@ -10,10 +10,10 @@ namespace Game.Tests
 {
     public class BattleIITests
     {
-        /// <summary>A fish a second, or (quiet) one fish only: the server verbs bring the others.</summary>
-        static ServerSettings Fish(bool quiet = false)
+        /// <summary>One fish only: the server verbs bring the others.</summary>
+        static ServerSettings Fish()
         {
-            return new ServerSettings { FishSpawnSeconds = quiet ? 100 : 1, ParadeEvery = 0, BossEverySeconds = 0 };
+            return new ServerSettings { FishSpawnSeconds = 100, ParadeEvery = 0, BossEverySeconds = 0 };
         }
 
         /// <summary>Shoots the fish until it dies; the shots it took.</summary>
@@ -41,7 +41,7 @@ namespace Game.Tests
         [Fact]
         public void ABlackHoleFishTakesTheFishNearItAndPaysMeWhatTheServerPaidForEach()
         {
-            using (var s = Enter("player1", Fish(true)))
+            using (var s = Enter("player1", Fish()))
             {
                 var player = s.Server.State.Accounts["player1"].Player;
                 var table = s.Server.Battle.Seat("player1").Table;
@@ -64,7 +64,7 @@ namespace Game.Tests
         {
             const string game = "BC2D/Popup/OneTwoThreeView/";
             var hands = new[] { "ScissorsButton", "HammerButton", "BagButton" };
-            using (var s = Enter("player1", Fish(true)))
+            using (var s = Enter("player1", Fish()))
             {
                 var player = s.Server.State.Accounts["player1"].Player;
                 foreach (bool win in new[] { true, false })
@@ -91,7 +91,7 @@ namespace Game.Tests
         [Fact]
         public void ABossAndTheJackpotBossPayTheirCatcher()
         {
-            using (var s = Enter("player1", Fish(true)))
+            using (var s = Enter("player1", Fish()))
             {
                 var player = s.Server.State.Accounts["player1"].Player;
                 s.Server.Battle.RaiseJackpot(500);
@@ -115,14 +115,17 @@ namespace Game.Tests
         public void TheGunSkillAndTheIceCardEachCostOneAndTheIceStopsTheFishMyBulletsHit()
         {
             const string bar = View + "SkillGroupsView/", ice = bar + "Skill_Container/ExtraSkillController/Skill_102/";
-            using (var s = Enter("player2", Fish(true)))
+            using (var s = InLobby("player2", Fish()))
             {
                 var account = s.Server.State.Accounts["player2"];
                 s.Server.State.Lobby.Lobby(account).Skills[1] = 2;
+                s.Click("BC2D/Main/Central/Buttons/BanCa/Feature");
+                s.Until(() => Text(s, bar + "Skill_Gun/SkillQuantityText") == "x2");
                 var fish = Spawn(s, 2, false, "player2");
                 s.Click(bar + "Skill_Gun");
                 var at = UnityEngine.Camera.main.WorldToScreenPoint(fish.transform.position);
                 s.Hold(at.x, at.y, 0f);
+                s.Until(() => Text(s, bar + "Skill_Gun/floatingtextadd") == "-1");
                 s.Until(() => fish.CurrentState == FISH_STATE.DIE);
                 Assert.Equal("x1", Text(s, bar + "Skill_Gun/SkillQuantityText"));
                 Assert.Equal(1, s.Server.State.Lobby.Lobby(account).Skills[1]);
@@ -140,7 +143,7 @@ namespace Game.Tests
         [Fact]
         public void CatchingTheRoomQuestsFishPaysItsRewardAndTheNextQuestComes()
         {
-            var settings = Fish(true);
+            var settings = Fish();
             settings.RoomQuestFish = 1;
             using (var s = Enter("player1", settings))
             {
@@ -161,7 +164,7 @@ namespace Game.Tests
         public void ALuckyMatchQuestDoneIsSpunForOneOfItsCardsAndTheNextQuestComes()
         {
             const string board = "BC2D/Popup/UserQuestView/";
-            var settings = Fish(true);
+            var settings = Fish();
             settings.UserQuestFish = 1;
             using (var s = Enter("player1", settings))
             {
