@@ -129,11 +129,11 @@ namespace Game.Tests
                 s.Until(() => fish.CurrentState == FISH_STATE.DIE);
                 Assert.Equal("x1", Text(s, bar + "Skill_Gun/SkillQuantityText"));
                 Assert.Equal(1, s.Server.State.Lobby.Lobby(account).Skills[1]);
+                fish = Spawn(s, 2, false, "player2");
                 s.Click(bar + "Skill_Container");
                 s.Click(ice);
                 s.Until(() => Text(s, ice + "SkillQuantityText") == "x2");
                 Assert.Equal(2, account.Player.Consumables[102]);
-                fish = Spawn(s, 2, false, "player2");
                 ShootAt(s, fish);
                 s.Until(() => fish.Speed == 0f);
                 GoldIsTheServers(s, "player2");
@@ -149,8 +149,8 @@ namespace Game.Tests
             {
                 var player = s.Server.State.Accounts["player1"].Player;
                 var table = s.Server.Battle.Seat("player1").Table;
-                var quest = table.RoomQuest;
-                s.Until(() => Text(s, View + "RoomQuest/ProgressText") == Key("ID_GUI_FISH_NAME_" + quest.Target) + " 0/1");
+                BattleQuest quest = null;
+                s.Until(() => (quest = table.RoomQuest) != null && Text(s, View + "RoomQuest/ProgressText") == Key("ID_GUI_FISH_NAME_" + quest.Target) + " 0/1");
                 long gold = player.Gold;
                 int shots = Kill(s, Spawn(s, quest.Target));
                 s.Until(() => Text(s, View + "RoomQuest/RewardText") == "+1,000");
