@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AtATableWeChatSendGiftsAndOpenTheOtherPlayersInfo()
+        public void AtATableWeChatSendGiftsAndSeeEachOthersGoldAndGemsAndTheOtherPlayersInfo()
         {
             using (var s = Enter("player1"))
             {

@@ -205,7 +205,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EnteringARoomShowsMySeatAndFishSwimInThenAParadeAfterTheTableIsCleared()
+        public void EnteringARoomShowsMySeatAndFishSwimInThenAParadeAfterTheTableIsClearedOfAllButABossThatIsStillCaught()
         {
             using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1, ParadeEvery = 3 }))
             {

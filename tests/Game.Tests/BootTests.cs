@@ -36,7 +36,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MaintenanceShowsItsMessageAndGoesNoFurther()
+        public void MaintenanceShowsItsMessageGoesNoFurtherAndItsOkQuits()
         {
             using (var s = Play.Start(new ServerSettings { Maintain = true }))
             {
