@@ -65,10 +65,8 @@ namespace Game.Tests
         [Fact]
         public void TheEgtStoreAndTheFanpageOpenTheServersPages()
         {
-            using (var s = Play.Start(new ServerSettings { WebPages = true }))
+            using (var s = InLobby("player1", new ServerSettings { WebPages = true }))
             {
-                s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
-                LogIn(s, "player1");
                 Application.OpenedUrls.Clear();
                 s.Click(Lobby + "Buttons/EGT/Feature");
                 s.Click(Lobby + "Buttons/Charge/Feature");

@@ -3,16 +3,23 @@ using UnityEngine.UI;
 
 namespace Game.Tests
 {
-    /// <summary>The steps the lobby popup tests share: log in and wait in the lobby, read a text, a localised key, a message.</summary>
+    /// <summary>The steps the lobby popup tests share: wait at the login screen, log in and wait in the lobby, read a text, a localised key, a message.</summary>
     static class LobbySteps
     {
         public const string Lobby = "BC2D/Main/Central/";
 
         public static BCPlayer.Session InLobby(string user = "player1", GameServer.ServerSettings settings = null)
         {
-            var s = Play.Start(settings);
-            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+            var s = AtLogin(settings);
             LogIn(s, user);
+            return s;
+        }
+
+        /// <summary>Starts the game and waits for the login screen.</summary>
+        public static BCPlayer.Session AtLogin(GameServer.ServerSettings settings = null, string dataPath = null)
+        {
+            var s = Play.Start(settings, dataPath);
+            s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
             return s;
         }
 

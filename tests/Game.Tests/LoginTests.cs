@@ -9,13 +9,6 @@ namespace Game.Tests
     {
         const string Login = "BC2D/Main/Login/";
 
-        static BCPlayer.Session AtLogin(string dataPath = null)
-        {
-            var s = Play.Start(null, dataPath);
-            s.Until(() => s.Find(Login + "LoginButton") != null);
-            return s;
-        }
-
         [Fact]
         public void TwoAccountsInTurnEachSeeTheirOwnLobby()
         {
@@ -97,7 +90,7 @@ namespace Game.Tests
         public void TheSavedLoginLogsInByItselfOnTheNextStartUntilLogout()
         {
             var data = Play.Folder();
-            using (var s = AtLogin(data))
+            using (var s = AtLogin(null, data))
                 LogIn(s, "player1");
             using (var s = Play.Start(null, data))
             {
@@ -105,7 +98,7 @@ namespace Game.Tests
                 BCGameController.Api.Logout();
                 s.Until(() => s.Find(Login + "LoginButton") != null);
             }
-            using (var s = AtLogin(data))
+            using (var s = AtLogin(null, data))
             {
                 s.Wait(2f);
                 Assert.Null(s.Find(Lobby));
