@@ -225,7 +225,7 @@ namespace BCPlayer
                     default: output.WriteLine("unknown command: " + parts[0]); break;
                 }
             }
-            catch (ArgumentException e) { output.WriteLine(e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is OverflowException) { output.WriteLine(e.Message); }
             foreach (var e in UnityStandIn.Player.Errors) output.WriteLine("exception: " + e.Message);
             UnityStandIn.Player.Errors.Clear();
             foreach (var url in Application.OpenedUrls) output.WriteLine("opened " + url);

@@ -32,6 +32,8 @@ namespace Game.Tests
                 Assert.Equal("Đăng nhập", LanguageManager.api.GetKey("ID_GUI_LOGIN_TITLE"));
                 Assert.True(s.Shows("LoginButton [button]"));
                 Assert.Equal("minigame", BCConfig.Api.MGName);
+                Assert.True(s.Execute("frames"));
+                Assert.True(s.Execute("wait soon"));
             }
         }
 
