@@ -84,7 +84,7 @@ namespace Studio.BC
                 _currentGold = currentGold;
             }
 
-            if (targetGold > currentGold)
+            if (targetGold > _currentGold)
             {
                 _isTargetGoldMoreThanCurrentGold = true;
                 _penaltyGold = (_targetGold - _currentGold) * addingPercentPerTick;

@@ -33,7 +33,7 @@ public class PopupLightHelper : MonoBehaviour
         Image image = GetComponent<Image>();
         if (image != null)
         {
-            if (image.sprite.name.Equals("box_192x173x161x166"))
+            if (image.sprite != null && image.sprite.name.Equals("box_192x173x161x166"))
                 Type = EnumPopupLightType.BigLight;
             else
                 Type = EnumPopupLightType.SmallLight;

@@ -61,6 +61,7 @@ namespace Studio.BC
             {
                 this.txtRequired.SetTokens(new string[] { Utils.ToQuantityFormat(vipExpRequire, false),
                     (BCModel.Api.Player.InfoBase.VIPLevel + 1).ToString() });
+                this.txtRequired.gameObject.SetActive(true);
             }
             else
             {

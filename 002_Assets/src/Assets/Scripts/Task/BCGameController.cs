@@ -195,7 +195,7 @@ namespace Studio.BC
         void OnServerResponse(string cmd, Dictionary<string, object> data, Action<Dictionary<string, object>> onCallComplete)
         {
             int ec = data.Get<int>("ec", true);
-            if (ec != 0)
+            if (ec != 0 && cmd != "CARD_PUZZLE_SHOW")
             {
                 OnServerError(cmd, data);
                 return;

@@ -26,7 +26,7 @@ namespace Studio.BC
         private string _stateName;
 
         private int curProcess = 0;
-        private int maxProcess = 5;
+        private int maxProcess = 6;
 
         public IEnumerator LoadResources()
         {

@@ -35,13 +35,14 @@ namespace Studio.BC
                         hour --;
                         if (hour >= 0)
                         {
-                            minute = 60;
+                            minute = 59;
+                            second += 60;
                         }
                     }
                     else
                     {
                         minute --;
-                        second = 60;
+                        second += 60;
                     }
                 }
 

@@ -2319,7 +2319,7 @@ namespace Studio.BC
             {
                 bcBullet.OnHitFishAction = OnHitListFishAction;
             }
-            bcBullet.Init(stationId, GunID, gunRadius);
+            bcBullet.Init(stationId, gunID, gunRadius);
             
             BCSound.Api.PlaySound("gun_shot");
             return bcBullet;
@@ -2428,6 +2428,7 @@ namespace Studio.BC
 
 
             //Medal Process
+            if (stationId >= 0)
             switch ((FISH_MEDAL_TYPE)fishConfig.MedalType)
             {
                 case FISH_MEDAL_TYPE.REGULAR_MEDAL:

@@ -343,11 +343,11 @@ public class DataConfigManager
                         }                        
                     }
                 }
-                ListConsumable.Values.ToList().Sort((a, b) =>
-                { return (a.PriorityOrder.CompareTo(b.PriorityOrder)); });
+                ListConsumable = ListConsumable.Values.OrderBy(a => a.PriorityOrder).ToDictionary(a => a.ShopId);
                 break;
             case "suite_common":
                 List<object> suites_common = Utils.Get<List<object>>(json, "items", true);
+                SuiteCommonData.Clear();
                 if (suites_common is not null)
                 {
                     foreach (Dictionary<string, object> i in suites_common)
@@ -366,6 +366,7 @@ public class DataConfigManager
                 break;
             case "suite_drop_rate":
                 List<object> suites_drop_rate = Utils.Get<List<object>>(json, "items", true);
+                SuiteDropRateData.Clear();
                 if (suites_drop_rate is not null)
                 {
                     foreach (Dictionary<string, object> i in suites_drop_rate)
@@ -464,8 +465,7 @@ public class DataConfigManager
                         this.FishWiki.Add(fishInfo.FishKind, fishInfo);
                     }
                 }
-                FishWiki.Values.ToList().Sort((a, b) =>
-                { return (a.Order.CompareTo(b.Order)); });
+                _fishWiki = FishWiki.Values.OrderBy(a => a.Order).ToDictionary(a => a.FishKind);
 
 
                 List<object> specialFishEffects = Utils.Get<List<object>>(json, "fish_special_effect_info", true);
@@ -586,6 +586,10 @@ public class DataConfigManager
                 if (!RawDataConfig.ContainsKey(configName))
                 {
                     RawDataConfig.Add(configName, data);
+                }
+                else
+                {
+                    RawDataConfig[configName] = data;
                 }
                 break;
         }

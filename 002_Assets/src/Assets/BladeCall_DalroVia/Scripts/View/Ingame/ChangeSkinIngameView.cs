@@ -102,6 +102,10 @@ namespace Studio.BC
             GunKindInfo gun = BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(cell.GunInfo.GunID);
             BCBattleController.Api.ChangeMyselfGunInGame(gun.ID, gun.BulletMultiple[0].Money);
             BCBattleController.Api.SendChangeGunIngame(gun.ID);
+            foreach (InGameGunGroupInfo info in _guns)
+            {
+                info.IsInUse = info.GunID == gun.ID;
+            }
             foreach (BCChangeGunItemController row in Scroller.ActiveCells)
             {
                 row.ShowUseButton();

@@ -39,7 +39,7 @@ namespace Studio.BC
         public IEnumerator ShowTutorial()
         {
             yield return new WaitForSeconds(BCConfig.Api.RandomTutorialDelayTime);
-            if (_randomTutorialMaxTime <= BCConfig.Api.RandomTutorialMaxTime)
+            if (_randomTutorialMaxTime < BCConfig.Api.RandomTutorialMaxTime)
             {
                 if (DictTutorial != null && DictTutorial.Count > 0)
                 {

@@ -60,7 +60,7 @@ namespace Studio.BC
                 }
                 _listVIPData = _listVIPData.OrderByDescending(x => x.VIP).ToList();
                 Scroller.ReloadData();
-                Scroller.JumpToDataIndex(userVIPLevel, 0.5f);
+                Scroller.JumpToDataIndex(_listVIPData.FindIndex(x => x.IsSelected), 0.5f);
             }
         }
     }

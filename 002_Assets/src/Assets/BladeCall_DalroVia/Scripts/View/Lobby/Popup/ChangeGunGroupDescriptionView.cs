@@ -25,7 +25,7 @@ namespace Studio.BC
         public void InitGunDescription(int gunID)
         {
             GunKindInfo gunInfo = BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(gunID);
-            GunGroupInfo groupInfo = BCCache.Api.DataConfig.Skins.GetGunGroupBaseOnGunGroupID(gunInfo.GroupID);
+            GunGroupInfo groupInfo = gunInfo == null ? null : BCCache.Api.DataConfig.Skins.GetGunGroupBaseOnGunGroupID(gunInfo.GroupID);
 
             GunGo.SetActive(true);
             WingGo.SetActive(false);
@@ -44,6 +44,7 @@ namespace Studio.BC
             }
 
             BCUtils.AddClickListener(CloseButton, GetType().Name, OnCloseButtonClick);
+            if (gunInfo != null)
             DescriptionText.text = LanguageManager.api.GetKey(gunInfo.Description, gunInfo.ParamList);
         }
 
@@ -72,6 +73,7 @@ namespace Studio.BC
             }
 
             BCUtils.AddClickListener(CloseButton, GetType().Name, OnCloseButtonClick);
+            if (wingInfo != null)
             DescriptionText.text = LanguageManager.api.GetKey(wingInfo.Description,wingInfo.ParamList);
         }
 

@@ -121,13 +121,14 @@ namespace Studio.BC
 
         private IEnumerator DownloadCaptcha(string url)
         {
+            string captchaId = _captchaId;
             UnityWebRequest request = UnityWebRequest.Get(url);
             yield return request.SendWebRequest();
             if (request.isNetworkError || request.isHttpError)
             {
                 DebugX.Log("Captcha download failed: " + url + " " + request.error);
             }
-            else
+            else if (captchaId == _captchaId)
             {
                 CaptchaText.text = request.downloadHandler.text;
             }

@@ -171,6 +171,7 @@ namespace Studio.BC
 
         IEnumerator Quit(float delayQuitTime)
         {
+            if (_isQuit) yield break;
             _isQuit = true;
             yield return new WaitForSeconds(delayQuitTime);
 

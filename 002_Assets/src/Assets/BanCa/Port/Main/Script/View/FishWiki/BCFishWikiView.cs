@@ -96,6 +96,11 @@ namespace Studio.BC
                     BCViewHelper.Api.HideLoading();
                     _isLoading = false;
                 }
+                else
+                {
+                    BCViewHelper.Api.HideLoading();
+                    _isLoading = false;
+                }
             });
         }
 
