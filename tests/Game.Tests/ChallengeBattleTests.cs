@@ -117,6 +117,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithNoQuickBuyLeftClosingTheQuickBuyQuitsToTheList()
+        {
+            using (var s = Entered(2, new ServerSettings { ChallengeGold = 10 }))
+            {
+                s.Server.Challenge.Challenges[2].Bought[s.Server.State.Accounts["player1"]] = 1;
+                BackFromTheList(s, View + "Quit");
+                Assert.Equal(Key("ID_GUI_OUT_OF_QUICK_BUY_NUMBER"), Text(s, QuickBuy + "BuyMoreText"));
+                s.Click(QuickBuy + "CloseButton");
+                s.Until(() => s.Find("BC2D/Popup/ChallengeView") != null);
+            }
+        }
+
+        [Fact]
         public void WhenTheChallengeTimeRunsOutTheResultShowsMyPointsAndRankAndAcceptingLeavesTheChallengeServer()
         {
             using (var s = Entered(1, new ServerSettings { ChallengeSeconds = 2 }))

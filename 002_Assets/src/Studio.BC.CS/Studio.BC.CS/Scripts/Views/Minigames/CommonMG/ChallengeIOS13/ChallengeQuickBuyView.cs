@@ -21,6 +21,7 @@ namespace Studio.BC
 		public void InitQuickBuy(List<BuyMoreData> buyMoreListData, bool isUseAmmo, Action onCloseAction = null)
 		{
 			BuyMoreData suitablePackage = null;
+			_onCloseAction = onCloseAction;
 
 			if (buyMoreListData.Count > BCConfig.Api.M_ChallengeQuickBuyNumber && BCConfig.Api.M_ChallengeQuickBuyNumber >= 0)
 			{
@@ -106,8 +107,6 @@ namespace Studio.BC
 
 				BuyMoreText.text = outOfQuickBuyNumberText;
 			}
-
-			_onCloseAction = onCloseAction;
 		}
 
 		private string ReSizeString(string stringtext, int stringSize)
