@@ -78,10 +78,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AChallengeStartNoticeLeadsAnUnregisteredPlayerToTheList()
+        public void AChallengeStartNoticeAfterATournamentNoticeLeadsAnUnregisteredPlayerToTheList()
         {
             using (var s = InLobby())
             {
+                s.Execute("server tournament 2 2");
+                s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
                 s.Execute("server challenge 2 start");
                 s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_CHALLENGE_REGISTER_NOTIFY_DESC"));
                 Assert.Equal(LanguageManager.api.GetKey("ID_GUI_REGISTER_NOW"), Text(s, Notice + "EnterButton"));

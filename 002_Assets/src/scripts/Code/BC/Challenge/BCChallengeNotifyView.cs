@@ -26,11 +26,11 @@ public class BCChallengeNotifyView : BaseView
     {
         _isRegister = isRegister;
         _challengeId = challengeId;
+        _tournamentType = type;
 
         EnterButton.SetLocalize("ID_GUI_ENTER_NOW");
         if (type > 0)
         {
-            _tournamentType = type;
             DescText.SetLocalize("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC");
         }
         else
