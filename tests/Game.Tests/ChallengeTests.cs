@@ -55,6 +55,12 @@ namespace Game.Tests
                 s.Click(Detail + "Tabs/Leaderboard");
                 s.Until(() => Text(s, Detail + "Leaderboard/Scroller/prefabCell_0/txtName") == "Captain");
                 s.Click(Detail + "CloseButton");
+                s.Click(List + "prefabCell_1/DetailButton");
+                s.Click(Detail + "Tabs/Leaderboard");
+                s.Until(() => s.Find(Detail + "NoLeaderBoardDataText") != null);
+                s.Click(Detail + "Tabs/Leaderboard");
+                Assert.NotNull(s.Find(Detail + "NoLeaderBoardDataText"));
+                s.Click(Detail + "CloseButton");
 
                 s.Execute("server gold player1 0 -120");
                 s.Click(List + "prefabCell_1/RegisterButton");

@@ -57,6 +57,7 @@ public class BCChallengeDetailView : BaseView
 
                             Leaderboard.SetData(_leaderBoardResult);
                         } else {
+                            _leaderBoardResult = null;
                             NoLeaderBoardDataText.SetActive(true);
                         }
                         BCViewHelper.Api.HideLoading();
