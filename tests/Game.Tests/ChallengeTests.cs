@@ -55,6 +55,12 @@ namespace Game.Tests
                 s.Click(Detail + "Tabs/Leaderboard");
                 s.Until(() => Text(s, Detail + "Leaderboard/Scroller/prefabCell_0/txtName") == "Captain");
                 s.Click(Detail + "CloseButton");
+                s.Click(List + "prefabCell_1/DetailButton");
+                s.Click(Detail + "Tabs/Leaderboard");
+                s.Until(() => s.Find(Detail + "NoLeaderBoardDataText") != null);
+                s.Click(Detail + "Tabs/Leaderboard");
+                Assert.NotNull(s.Find(Detail + "NoLeaderBoardDataText"));
+                s.Click(Detail + "CloseButton");
 
                 s.Execute("server gold player1 0 -120");
                 s.Click(List + "prefabCell_1/RegisterButton");
@@ -78,10 +84,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AChallengeStartNoticeLeadsAnUnregisteredPlayerToTheList()
+        public void AChallengeStartNoticeAfterATournamentNoticeLeadsAnUnregisteredPlayerToTheList()
         {
             using (var s = InLobby())
             {
+                s.Execute("server tournament 2 2");
+                s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_TOURNAMENT_NOTIFY_DESC"));
                 s.Execute("server challenge 2 start");
                 s.Until(() => Text(s, Notice + "DescText") == LanguageManager.api.GetKey("ID_MESSAGE_CHALLENGE_REGISTER_NOTIFY_DESC"));
                 Assert.Equal(LanguageManager.api.GetKey("ID_GUI_REGISTER_NOW"), Text(s, Notice + "EnterButton"));
