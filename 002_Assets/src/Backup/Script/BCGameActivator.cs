@@ -339,6 +339,7 @@ namespace Studio.BC
         {
             ServiceConfigLink_Release = url;
             BCConfig.Api.ServiceConfigURL_Release = url;
+            ServiceConfigLink_Egt = url;
             ServiceConfigLink = url;
             BCConfig.Api.ServiceConfigURL = url;
         }
