@@ -249,12 +249,14 @@ namespace Studio.BC
             }
             else
             {
+                Coroutine loadGlobalFiles = null;
                 yield return StartCoroutine(BCResource.Api.LoadOnlineGlobalConfig("_global", delegate (string globalName, string globalText)
                 {
                     var glbFileNames = Utils.JsonToDictionary(globalText);
                     var dataNames = Utils.Get<List<object>>(glbFileNames, "data");
-                    StartCoroutine(LoadGlobalFiles(dataNames));
+                    loadGlobalFiles = StartCoroutine(LoadGlobalFiles(dataNames));
                 }));
+                yield return loadGlobalFiles;
             }
         }
 
