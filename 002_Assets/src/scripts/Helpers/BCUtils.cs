@@ -1,30 +1,35 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine.UI;
 
 namespace Studio.BC
 {
     public static class BCUtils
     {
-        /// <summary>A copy of the object and, field by field, of every object it holds.</summary>
+        /// <summary>A copy of the object and, field by field, of every object it holds (each once: an object met again is its one copy).</summary>
         public static T DeepClone<T>(this T source)
         {
-            return (T)Clone(source);
+            return (T)Clone(source, new ConditionalWeakTable<object, object>());
         }
 
-        private static object Clone(object source)
+        private static object Clone(object source, ConditionalWeakTable<object, object> copies)
         {
             if (source == null || source is string || source.GetType().IsValueType) return source;
+            object known;
+            if (copies.TryGetValue(source, out known)) return known;
             if (source is Array array)
             {
                 var copyArray = (Array)array.Clone();
-                for (int i = 0; i < array.Length; i++) copyArray.SetValue(Clone(array.GetValue(i)), i);
+                copies.Add(source, copyArray);
+                for (int i = 0; i < array.Length; i++) copyArray.SetValue(Clone(array.GetValue(i), copies), i);
                 return copyArray;
             }
             var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(source, null);
+            copies.Add(source, copy);
             for (var type = source.GetType(); type != null; type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    field.SetValue(copy, Clone(field.GetValue(source)));
+                    field.SetValue(copy, Clone(field.GetValue(source), copies));
             return copy;
         }
 
