@@ -20,7 +20,7 @@ namespace GameServer
         readonly Dictionary<string, string> folders = new Dictionary<string, string>();
         readonly Dictionary<string, byte[]> bundles = new Dictionary<string, byte[]>();
         readonly Dictionary<string, int> builds = new Dictionary<string, int>();
-        /// <summary>Bundles whose downloads fail.</summary>
+        /// <summary>Bundles whose downloads fail; while it holds "map.unity3d", the resources' map is served empty.</summary>
         public readonly HashSet<string> Broken = new HashSet<string>();
         /// <summary>The bundles and resources downloaded, in order.</summary>
         public readonly List<string> Downloads = new List<string>();
@@ -92,7 +92,7 @@ namespace GameServer
                     else if (!bundles.TryGetValue(name, out answer)) status = 404;
                 }
                 else if (path == "/resource/map.unity3d")
-                    answer = Json(Directory.GetFiles(Folder, "*", SearchOption.AllDirectories).ToDictionary(f => Path.GetRelativePath(Folder, f).Replace('\\', '/'), f => Hash(File.ReadAllBytes(f))));
+                    answer = Broken.Contains("map.unity3d") ? null : Json(Directory.GetFiles(Folder, "*", SearchOption.AllDirectories).ToDictionary(f => Path.GetRelativePath(Folder, f).Replace('\\', '/'), f => Hash(File.ReadAllBytes(f))));
                 else if (path.StartsWith("/resource/"))
                 {
                     Downloads.Add(path.Substring("/resource/".Length));

@@ -13,11 +13,13 @@ namespace Game.Tests
             Texture2D image = null;
             using (var s = Play.Start(null, data))
             {
-                DynamicResource.Init(s.Server.BaseUrl + "/resource", null, () =>
-                {
-                    DynamicResource.Api.LoadText("Config/UserGiftPosition", t => text = t);
-                    DynamicResource.Api.LoadTexture("Sprites/btn_shop", t => image = t);
-                });
+                s.Server.Assets.Broken.Add("map.unity3d"); // the map comes empty, then whole: its load is tried again
+                DynamicResource.Init(s.Server.BaseUrl + "/resource", null, null);
+                s.Wait(1f);
+                s.Server.Assets.Broken.Clear();
+                s.Until(() => DynamicResource.Api.Status == Studio.Resource2D.GRStatus.READY);
+                DynamicResource.Api.LoadText("Config/UserGiftPosition", t => text = t);
+                DynamicResource.Api.LoadTexture("Sprites/btn_shop", t => image = t);
                 s.Until(() => text != null && image != null);
                 Assert.Equal("{}\n", text);
                 Assert.Equal(2, image.width);

@@ -165,6 +165,7 @@ namespace Studio.Resource2D
             if(string.IsNullOrEmpty(jsonString))
             {
                 DebugX.LogWarning("Invalid configuration (should not be null or empty) ... ");
+                OnConfigError(jsonString, ldi);
                 return;
             }
 
@@ -189,6 +190,7 @@ namespace Studio.Resource2D
             if(string.IsNullOrEmpty(jsonString))
             {
                 DebugX.LogWarning("Invalid configuration (should not be null or empty) ... ");
+                OnLocalConfigError(jsonString, ldi);
                 return;
             }
 
@@ -259,7 +261,7 @@ namespace Studio.Resource2D
             DebugX.Log("1");
             Status = GRStatus.READY;
             DebugX.Log("2");
-            if(_onReady == null)
+            if(_onReady == null && _newConfigData == null)
             {
                 return;
             }
@@ -323,7 +325,7 @@ namespace Studio.Resource2D
             }
 
             string type = GRUtils2.GetExtension(id);
-            var url = GetResourcePath(id).Replace(type, "unity3d");
+            var url = id.Replace(type, "unity3d");
             
             bool isLocal = !_resourcesHasUpdate.Contains(id) && !File.Exists(LocalUrl + url);
 
@@ -401,7 +403,7 @@ namespace Studio.Resource2D
                 gr.onComplete += onComplete;
             }
             string type = GRUtils2.GetExtension(vId);
-            var url = GetResourcePath(vId).Replace(type, "unity3d");
+            var url = vId.Replace(type, "unity3d");
             bool isLocal = !_resourcesHasUpdate.Contains(vId) && !File.Exists(LocalUrl + url);
             gr.Url = GetResourcePath(vId);
             gr.IsLocal = isLocal;
@@ -470,7 +472,7 @@ namespace Studio.Resource2D
             }
 
             string type = GRUtils2.GetExtension(vId);
-            var url = GetResourcePath(vId).Replace(type, "unity3d");
+            var url = vId.Replace(type, "unity3d");
             bool isLocal = !_resourcesHasUpdate.Contains(vId) && !File.Exists(LocalUrl + url);
 
             gr.Url = GetResourcePath(vId);
