@@ -114,7 +114,7 @@ namespace GameServer
                     { "countDownViewAd", 0 },
                     { "totalAdViewToday", 0 },
                     { "serverData", serverInfo },
-                    { "serverQCData", serverInfo },
+                    { "serverQCData", new Dictionary<string, object>(serverInfo) { ["serverCode"] = "BC1-QC" } },
                 };
             }
         }

@@ -92,6 +92,13 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheOnlineBuildPlaysOnTheServerOfTheOnlineEntry()
+        {
+            using (var s = LobbySteps.InLobby())
+                Assert.Equal("BC1", BCModel.Api.AccountInfo.CurrentServer.Code);
+        }
+
         static string PathOf(Transform t)
         {
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;

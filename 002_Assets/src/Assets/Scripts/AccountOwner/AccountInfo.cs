@@ -60,7 +60,7 @@ namespace Studio.BC
                     serverData = Utils.Get<Dictionary<string, object>>(data, "serverQCData");
                     break;
                 case EnumResourceConfigType.Online:
-                    serverData = Utils.Get<Dictionary<string, object>>(data, "serverQCData");
+                    serverData = Utils.Get<Dictionary<string, object>>(data, "serverData");
                     break;
             }
 
