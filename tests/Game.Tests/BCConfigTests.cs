@@ -46,8 +46,10 @@ namespace Game.Tests
             Assert.Equal(3, config.M_BulletBounce);
             config.AddGunBulletBounce(EnumGunBounceSource.GUN, 20);
             Assert.Equal(10, config.M_BulletBounce);
+            config.AddGunBulletBounce(EnumGunBounceSource.GUN, 3);
+            Assert.Equal(3, config.M_BulletBounce);
             config.RemoveGunBulletBounce(EnumGunBounceSource.GUN);
-            Assert.Equal(1, config.M_BulletBounce);
+            Assert.Equal(0, config.M_BulletBounce);
             config.ResetGunBulletBounce();
             Assert.Equal(0, config.M_BulletBounce);
         }

@@ -163,6 +163,7 @@ namespace Studio.BC
         int MIN_BULLET_BOUNCE = 1;
         public int M_BulletBounce_Origin = 0;
         public int M_BulletBounce = 0;
+        int M_BulletBounce_Total = 0;
         Dictionary<EnumGunBounceSource, int> _listBounceEffect = null;        
         public Dictionary<EnumGunBounceSource, int> ListBounceEffect
         {
@@ -177,15 +178,16 @@ namespace Studio.BC
         {
             if (ListBounceEffect.ContainsKey(sourceID))
             {
-                M_BulletBounce -= ListBounceEffect[sourceID];
+                M_BulletBounce_Total -= ListBounceEffect[sourceID];
                 ListBounceEffect[sourceID] = bounce;
-                M_BulletBounce += bounce;
+                M_BulletBounce_Total += bounce;
             }
             else
             {
                 ListBounceEffect.Add(sourceID, bounce);
-                M_BulletBounce += bounce;
+                M_BulletBounce_Total += bounce;
             }
+            M_BulletBounce = M_BulletBounce_Origin + M_BulletBounce_Total;
             if (M_BulletBounce > MAX_BULLET_BOUNCE)
                 M_BulletBounce = MAX_BULLET_BOUNCE;
             if (M_BulletBounce < MIN_BULLET_BOUNCE)
@@ -197,10 +199,11 @@ namespace Studio.BC
             if (ListBounceEffect.ContainsKey(sourceID))
             {
                 int bounce = ListBounceEffect[sourceID];
-                M_BulletBounce -= bounce;
+                M_BulletBounce_Total -= bounce;
+                M_BulletBounce = M_BulletBounce_Origin + M_BulletBounce_Total;
                 if (M_BulletBounce > MAX_BULLET_BOUNCE)
                     M_BulletBounce = MAX_BULLET_BOUNCE;
-                if (M_BulletBounce < MIN_BULLET_BOUNCE)
+                if (M_BulletBounce < MIN_BULLET_BOUNCE && ListBounceEffect.Count > 1)
                     M_BulletBounce = MIN_BULLET_BOUNCE;
                 ListBounceEffect.Remove(sourceID);
             }
@@ -209,6 +212,7 @@ namespace Studio.BC
         public void ResetGunBulletBounce()
         {
             ListBounceEffect.Clear();
+            M_BulletBounce_Total = 0;
             M_BulletBounce = M_BulletBounce_Origin;
         }
 
