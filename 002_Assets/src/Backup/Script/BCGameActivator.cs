@@ -203,7 +203,7 @@ namespace Studio.BC
 
                 string msg = ErrorContent + " 1";
                 msg = msg + " (version:" + this.ServiceConfigVersion + ")";
-                BCViewHelper.ShowMessageBoxStatic(ErrorContent,this.transform, () =>
+                BCViewHelper.ShowMessageBoxStatic(msg,this.transform, () =>
                 {
                     _retry++;
                     StartCoroutine("LoadServiceConfig");
