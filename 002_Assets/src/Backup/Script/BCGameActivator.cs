@@ -203,7 +203,7 @@ namespace Studio.BC
 
                 string msg = ErrorContent + " 1";
                 msg = msg + " (version:" + this.ServiceConfigVersion + ")";
-                BCViewHelper.ShowMessageBoxStatic(ErrorContent,this.transform, () =>
+                BCViewHelper.ShowMessageBoxStatic(msg,this.transform, () =>
                 {
                     _retry++;
                     StartCoroutine("LoadServiceConfig");
@@ -339,6 +339,7 @@ namespace Studio.BC
         {
             ServiceConfigLink_Release = url;
             BCConfig.Api.ServiceConfigURL_Release = url;
+            ServiceConfigLink_Egt = url;
             ServiceConfigLink = url;
             BCConfig.Api.ServiceConfigURL = url;
         }
