@@ -83,13 +83,18 @@ namespace Game.Tests
             using (var s = Enter("player1", new ServerSettings { FishSpawnSeconds = 1 }))
             {
                 s.Server.State.Lobby.Rent("player1", 1, 2, 4);
-                UseSilverGun(s);
-                s.Until(() => s.Find("BC2D/PopupNotify/EquipmentExpNotify") != null);
+                s.Until(() => BCModel.Api.Player.InfoBase.GunActiveList.ContainsKey(2));
+                s.Click(View + "Skin");
+                s.Click(SilverGun + "Gun_2");
+                s.Until(() => s.Find(Desk + "gun_2") != null);
+                s.Until(() => s.Find("BC2D/PopupNotify/EquipmentExpNotify") != null && s.Find(SilverGun + "ExpGo") == null);
                 Assert.Equal(Key("ID_GUI_EQUIMENT_NOTIFY_DESC_NOTBUY"), Text(s, "BC2D/PopupNotify/EquipmentExpNotify/DescText2"));
                 Assert.Equal(1, s.Server.State.Accounts["player1"].Player.ActiveGun);
                 s.Click("BC2D/PopupNotify/EquipmentExpNotify/CloseButton");
                 s.Until(() => s.Find(Desk + "gun_1") != null);
                 Assert.Null(s.Find("BC2D/PopupNotify/EquipmentExpNotify"));
+                s.Click(Guns + "Scroller/PrefabGun_0/Gun_1");
+                Assert.False(s.Find(SilverGun + "Gun_2").GetComponent<UnityEngine.UI.Button>().interactable);
             }
         }
 

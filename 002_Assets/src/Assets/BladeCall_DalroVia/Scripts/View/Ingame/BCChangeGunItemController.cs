@@ -49,6 +49,7 @@ namespace Studio.BC
                         ExpGo.SetActive(false);
                         GunLock.SetActive(true);
                         GunInfo.IsActive = false;
+                        IsActive = false;
 
                         UseButton.interactable = false;
                      
