@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BCPlayer;
 using GameServer;
@@ -183,6 +184,9 @@ namespace Game.Tests
                 s.Click(board + "ID_GUI_CONFIRM");
                 Assert.Equal("0/1", Text(s, board + "ProgressText"));
                 Assert.Equal(seat.Quests[1].Id, BCBattleController.Api.BattleView.UserQuest.DictQuest[1].QuestID);
+                seat.Session.Push("BATTLE_USER_QUEST", new Dictionary<string, object> { { "ID", 99 }, { "group_id", 4 }, { "current_quantity", 1 } });
+                s.Wait(0.5f);
+                Assert.DoesNotContain(UnityStandIn.Player.Errors, e => e is KeyNotFoundException);
             }
         }
     }

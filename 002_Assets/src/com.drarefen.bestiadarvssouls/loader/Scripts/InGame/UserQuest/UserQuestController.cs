@@ -51,7 +51,7 @@ namespace Studio.BC
                 var questID = Utils.Get<int>(userQuestData, "ID", true);
                 var groupID = Utils.Get<int>(userQuestData, "group_id", true);
                 var currentQuantity = Utils.Get<int>(userQuestData, "current_quantity", true);
-                var savedQuestData = DictQuest[groupID];
+                var savedQuestData = DictQuest.ContainsKey(groupID) ? DictQuest[groupID] : null;
                 if (savedQuestData != null && currentQuantity == 0)
                 {
                     NewQuestData = new UserQuestData().Parse(userQuestData);
