@@ -117,7 +117,7 @@ namespace Studio.BC
                 this._selectedObject.transform.SetParent(base.gameObject.transform, false);
                 this._selectedObject.SetActive(true);
             });
-            this.enabled = false;
+            this.enabled = true;
         }
 
         public void UnSelected()
@@ -126,7 +126,7 @@ namespace Studio.BC
             {
                 BCObjectPool.Api.PushEffect(this._selectedObject.name, this._selectedObject);
             }
-            this.enabled = false;
+            this.enabled = true;
         }
 
         public void ChangeGunSkillIcon(int skillID)
