@@ -19,6 +19,7 @@ namespace Studio.BC
         private readonly List<BCFish> _fish = new List<BCFish>();
         private float _direction;
         private bool _isPause;
+        private int _loading;
 
         public void InitFish(string pathKind, FishInfo fishInfo, FishPathChild pathChild, bool hasFlipView, bool isFlipFish, int leftSign)
         {
@@ -64,8 +65,10 @@ namespace Studio.BC
         private void AddFish(int fishKind, float birthTime, int index, Action<BCFish, FishWikiData> init)
         {
             FishWikiData wiki = BCCache.Api.DataConfig.FishWiki[fishKind];
+            _loading++;
             BCCache.Api.GetFishPrefabAsync(wiki.Asset3D, prefab =>
             {
+                _loading--;
                 if (prefab == null || this == null)
                 {
                     return;
@@ -98,7 +101,7 @@ namespace Studio.BC
                 return;
             }
             _fish.RemoveAll(x => x == null || x.CurrentState == FISH_STATE.DISAPEAR);
-            if (_fish.Count == 0)
+            if (_fish.Count == 0 && _loading == 0)
             {
                 Destroy();
                 return;
