@@ -138,10 +138,12 @@ namespace Game.Tests
                 s.Execute("server endevent 1");
                 s.Execute("server endevent 31");
                 s.Until(() => s.Find("BC2D/Main/Login/LoginButton") != null);
+                BCCache.Api.DataConfig.RawDataConfig["event_0_1"] = "{\"items\": {\"type\": 0, \"event_id\": 1, \"details\": []}}";
                 LogIn(s, "player1");
                 UntilMessage(s, Key("event.is.not.happening"));
                 Assert.NotNull(s.Find("BC2D/Popup/EventView/TutorialView"));
                 Assert.Null(s.Find("BC2D/Popup/EventView/WeeklyView"));
+                Assert.Empty(UnityStandIn.Player.Errors);
             }
         }
 

@@ -20,11 +20,10 @@ namespace Studio.BC
             BCUtils.AddClickListener(RightArrow, "Event Tutorial", OnRightArrowButtonClick);
 
             var details = Utils.Get<List<object>>(rawData, "details");
+            _data = new Dictionary<int, EventTutorialData>();
 
             if (details != null && details.Count > 0)
             {
-                _data = new Dictionary<int, EventTutorialData>();
-
                 foreach (Dictionary<string, object> item in details)
                 {
                     var id = Utils.Get<int>(item, "id");
@@ -40,6 +39,8 @@ namespace Studio.BC
         private void ShowTutorial(int id)
         {
             _currentID = id;
+            if (_data.Count == 0)
+                return;
             TutorialImage.SetImage(_data[_currentID].Asset2d);
             TutorialText.SetLocalize("ID_GUI_EVENT_TUTORIAL_" + _data[_currentID].LocID);
         }
