@@ -280,6 +280,12 @@ namespace Game.Tests
                 s.Until(() => Text(s, Lobby + "Buttons/Mail/Label") == "Mail");
                 Assert.Equal("en", s.Server.State.Accounts["player1"].Language);
                 Assert.Single(UnityStandIn.Player.Roots, r => r.name == "BC2D");
+                BCConfig.Api.M_LanguageData.Data.Remove("en");
+                Open(s, "Setting", Popup + "SettingView/LanguageButton");
+                s.Click(Popup + "SettingView/LanguageButton");
+                s.Until(() => s.Find(Languages + "PrefabItem_0") != null);
+                s.Click(Languages + "PrefabItem_0/SelectButton");
+                Assert.Empty(UnityStandIn.Player.Errors);
             }
         }
     }

@@ -92,9 +92,12 @@ namespace Studio.BC
 
         public void OnClickChangeLanguage(ChangeLanguageItem selectedItem)
         {
-            LanguageData.Find(x=>x.LanguageID == _selectedLanguageID).isSelected = false;
+            var selectedData = LanguageData.Find(x=>x.LanguageID == _selectedLanguageID);
+            if (selectedData != null)
+                selectedData.isSelected = false;
 
-            _selectedItem.Select(false);
+            if (_selectedItem != null)
+                _selectedItem.Select(false);
             _selectedItem = selectedItem;
             _selectedItem.Select(true);
             _selectedLanguageID = selectedItem.Data.LanguageID;
