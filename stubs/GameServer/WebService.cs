@@ -148,13 +148,14 @@ namespace GameServer
             return new Dictionary<string, object> { { "uid", account.Player.PlayerId }, { "gameServerId", Int(data, "gameServerId") } };
         }
 
-        /// <summary>LANGUAGE_CHANGE (web): the account of webServiceToken; BCGameService.SendChangeLanguage reads code.</summary>
+        /// <summary>LANGUAGE_CHANGE (web): the account of webServiceToken takes the language; BCGameService.SendChangeLanguage reads code.</summary>
         object LanguageChange(JObject data)
         {
             var account = state.FindByToken(Str(data, "webServiceToken"));
             if (account == null) throw new ServerError(11, "ID_GUI_LOGIN_TOKEN_INVALID");
             var language = Str(data, "language");
-            if (!string.IsNullOrEmpty(language)) account.Language = language;
+            if (string.IsNullOrEmpty(language)) throw new ServerError(2, "ID_GUI_WEB_BAD_REQUEST");
+            account.Language = language;
             return new Dictionary<string, object> { { "code", 0 }, { "language", account.Language } };
         }
 

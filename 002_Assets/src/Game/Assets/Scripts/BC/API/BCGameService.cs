@@ -785,7 +785,7 @@ namespace Studio.BC
 
         public void SendLanguageChangeToWeb(Action<Dictionary<string, object>> onCompleteAction, Action<Dictionary<string, object>> onErrorAction, string selectedLanguageID)
         {
-            SendWebRequest(onCompleteAction, onErrorAction, "LANGUAGE_CHANGE", "webServiceToken", BCModel.Api.AccountInfo.LoginToken);
+            SendWebRequest(onCompleteAction, onErrorAction, "LANGUAGE_CHANGE", "webServiceToken", BCModel.Api.AccountInfo.LoginToken, "language", selectedLanguageID);
         }
 
         public void SendCardPuzzleShow(Action<Dictionary<string, object>> onCompleteAction, int shopID)
