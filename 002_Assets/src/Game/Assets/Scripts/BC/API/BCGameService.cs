@@ -125,7 +125,9 @@ namespace Studio.BC
                 confirmPassword, "nick",
                 nickName, "cId",
                 captchaID, "captcha",
-                captcha);
+                captcha, "phone",
+                phone, "email",
+                email);
         }
 
         public void ForgotPassword(string userName, string email, Action OnCompleteAction)
