@@ -222,6 +222,7 @@ namespace Studio.BC
                     if (isTokenExpired)
                     {
                         LoginFacebook(string.Empty);
+                        return;
                     }
                     else
                     {
