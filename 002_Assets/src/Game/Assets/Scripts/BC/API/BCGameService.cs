@@ -397,6 +397,7 @@ namespace Studio.BC
                 }
             }, (dataResponse) =>
             {
+                BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey(Utils.Get<string>(dataResponse, "message")));
             }, BCConfig.Api.M_Language);
         }
 
