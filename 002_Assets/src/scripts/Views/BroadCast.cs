@@ -155,7 +155,7 @@ namespace Studio.BC
             {
                 for (int i = _maxBroadcast; i < _broadcastMessageList.Count - 1; i++)
                 {
-                    for (int j = _maxBroadcast + 1; j < _broadcastMessageList.Count; j++)
+                    for (int j = i + 1; j < _broadcastMessageList.Count; j++)
                     {
                         if (_broadcastMessageList[j].Data.Priority > _broadcastMessageList[i].Data.Priority)
                         {
