@@ -10,7 +10,7 @@ namespace Studio.BC
         public BCAvatarCellView PrefabItem;
 
         private List<Asset2dData> _avatars;
-        private BCAvatarCellView _selected;
+        private string _selected;
 
         protected override void OnEnable()
         {
@@ -35,7 +35,7 @@ namespace Studio.BC
         {
             var cell = scroller.GetCellView(PrefabItem, dataIndex) as BCAvatarCellView;
             cell.SetData(_avatars[dataIndex]);
-            cell.EnableSelected(_avatars[dataIndex].Id == BCModel.Api.Player.InfoBase.Avatar);
+            cell.EnableSelected(_avatars[dataIndex].Id == (_selected ?? BCModel.Api.Player.InfoBase.Avatar));
             cell.OnClickAction = OnClickAvatar;
             return cell;
         }
@@ -46,7 +46,7 @@ namespace Studio.BC
             {
                 other.EnableSelected(other == cell);
             }
-            _selected = cell;
+            _selected = cell.id;
         }
 
         public void OnClickOK()
@@ -56,7 +56,7 @@ namespace Studio.BC
                 Close();
                 return;
             }
-            string id = _selected.id;
+            string id = _selected;
             BCGameService.Api.ChangeAvatar(id, response =>
             {
                 if (response.Get<int>("ec") != 0) return;
