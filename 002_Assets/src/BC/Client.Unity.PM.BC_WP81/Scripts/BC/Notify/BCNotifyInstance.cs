@@ -67,7 +67,7 @@ namespace Studio.BC
             if (_notify != null && _notify.gameObject.activeSelf)
                 _notify.gameObject.SetActive(isEnable);
             else
-                SetData(null);
+                SetData(Data);
         }
         public void Reset()
         {
