@@ -34,6 +34,8 @@ namespace Studio.BC
                 }
                 BCCache.Api.GetEffectPrefabAsync(BigNotification ? "BigNotification" : "NormalNotification", go =>
                 {
+                    if (_notify != null)
+                        return;
                     _notify = Instantiate(go);
                     _notify.transform.SetParent(this.transform, false);
                     _notify.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
