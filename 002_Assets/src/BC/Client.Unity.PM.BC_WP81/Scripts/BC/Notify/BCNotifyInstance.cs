@@ -34,6 +34,8 @@ namespace Studio.BC
                 }
                 BCCache.Api.GetEffectPrefabAsync(BigNotification ? "BigNotification" : "NormalNotification", go =>
                 {
+                    if (_notify != null)
+                        return;
                     _notify = Instantiate(go);
                     _notify.transform.SetParent(this.transform, false);
                     _notify.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
@@ -67,7 +69,7 @@ namespace Studio.BC
             if (_notify != null && _notify.gameObject.activeSelf)
                 _notify.gameObject.SetActive(isEnable);
             else
-                SetData(null);
+                SetData(Data);
         }
         public void Reset()
         {

@@ -125,7 +125,9 @@ namespace Studio.BC
                 confirmPassword, "nick",
                 nickName, "cId",
                 captchaID, "captcha",
-                captcha);
+                captcha, "phone",
+                phone, "email",
+                email);
         }
 
         public void ForgotPassword(string userName, string email, Action OnCompleteAction)
@@ -220,6 +222,7 @@ namespace Studio.BC
                     if (isTokenExpired)
                     {
                         LoginFacebook(string.Empty);
+                        return;
                     }
                     else
                     {
@@ -394,6 +397,7 @@ namespace Studio.BC
                 }
             }, (dataResponse) =>
             {
+                BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey(Utils.Get<string>(dataResponse, "message")));
             }, BCConfig.Api.M_Language);
         }
 
@@ -785,7 +789,7 @@ namespace Studio.BC
 
         public void SendLanguageChangeToWeb(Action<Dictionary<string, object>> onCompleteAction, Action<Dictionary<string, object>> onErrorAction, string selectedLanguageID)
         {
-            SendWebRequest(onCompleteAction, onErrorAction, "LANGUAGE_CHANGE", "webServiceToken", BCModel.Api.AccountInfo.LoginToken);
+            SendWebRequest(onCompleteAction, onErrorAction, "LANGUAGE_CHANGE", "webServiceToken", BCModel.Api.AccountInfo.LoginToken, "language", selectedLanguageID);
         }
 
         public void SendCardPuzzleShow(Action<Dictionary<string, object>> onCompleteAction, int shopID)
