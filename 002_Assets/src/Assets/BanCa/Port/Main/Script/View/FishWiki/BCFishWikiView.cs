@@ -93,14 +93,9 @@ namespace Studio.BC
                     goFish.gameObject.SetActive(true);
                     goFish.transform.localScale = new Vector3(scale, scale, scale);
                     goFish.name = data.FishKind.ToString();
-                    BCViewHelper.Api.HideLoading();
-                    _isLoading = false;
                 }
-                else
-                {
-                    BCViewHelper.Api.HideLoading();
-                    _isLoading = false;
-                }
+                BCViewHelper.Api.HideLoading();
+                _isLoading = false;
             });
         }
 
