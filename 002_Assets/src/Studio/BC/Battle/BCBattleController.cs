@@ -22,7 +22,7 @@ namespace Studio.BC
         List<BCBullet> _bulletManager = null;
 
         Dictionary<int, int> _stationViewManager = null;
-        Dictionary<int, float> _stationAngleViewManger = null;
+        Dictionary<int, float> _stationAngleViewManager = null;
 
         float _timeLastShot = 0f;
         float _battleBoardScaleValue = 0f;
@@ -67,7 +67,7 @@ namespace Studio.BC
             FishManager = new Dictionary<int, BCFish>();
             _bulletManager = new List<BCBullet>();
             _stationViewManager = new Dictionary<int, int>();
-            _stationAngleViewManger = new Dictionary<int, float>();
+            _stationAngleViewManager = new Dictionary<int, float>();
             BattleView = GetComponent<BCBattleView>();
             if (BattleView.BackGround != null)
             {
@@ -705,7 +705,7 @@ namespace Studio.BC
 
         public float GetAngleView(int stationView)
         {
-            if (_stationAngleViewManger.ContainsKey(stationView))
+            if (_stationAngleViewManager.ContainsKey(stationView))
             {
                 return -1f;
             }
@@ -737,10 +737,10 @@ namespace Studio.BC
 
                 _stationViewManager.Add(2, 0);
                 _stationViewManager.Add(3, 1);
-                _stationAngleViewManger.Add(2, -1f);
-                _stationAngleViewManger.Add(3, -1f);
-                _stationAngleViewManger.Add(0, 1f);
-                _stationAngleViewManger.Add(1, 1f);
+                _stationAngleViewManager.Add(2, -1f);
+                _stationAngleViewManager.Add(3, -1f);
+                _stationAngleViewManager.Add(0, 1f);
+                _stationAngleViewManager.Add(1, 1f);
             }
 
             int stationViewId = GetStationView(userInDeskInfo.StationId);
