@@ -1061,12 +1061,6 @@ namespace Studio.BC
             angle.y = (pathDirection == -1) ? 180 : 0;
             angle.x = (!hasFlipView) ? 0 : 180;
 
-            var scaleTemp = scale;
-            var posTemp = pos;
-            var spawnParadeRealTimeInfoTemp = spawnParadeRealTimeInfo;
-            var pathChildTemp = pathChild;
-            var hasFlipViewTemp = hasFlipView;
-
             BCObjectPool.Api.GetPathAsync (pathKind, delegate (GameObject pathGo) {
 				
                 if(BattleView.FishContent == null)
@@ -1076,14 +1070,14 @@ namespace Studio.BC
                 }
 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = posTemp;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
 
                 //Config
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitParadeFish (pathKind, spawnParadeRealTimeInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish);
+                bcFishPath.InitParadeFish (pathKind, spawnParadeRealTimeInfo, pathChild, hasFlipView, BattleView.IsFlipFish);
 			});
         }
 
@@ -1129,12 +1123,6 @@ namespace Studio.BC
             Vector3 angle = Vector3.zero;
             angle.x = (!hasFlipView) ? 0 : 180;
             
-            var scaleTemp = scale;
-            var posTemp = pos;
-            var pathKindTemp = pathKind;
-            var bossFishInfoTemp = bossFishInfo;
-            var pathChildTemp = pathChild;
-            var hasFlipViewTemp = hasFlipView;
             BCObjectPool.Api.GetPathAsync (pathKind, delegate (GameObject pathGo) {
                 
                 if(BattleView.FishContent == null)
@@ -1144,14 +1132,14 @@ namespace Studio.BC
                 }
 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = posTemp;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
 
                 //Config
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitBossFish(pathKindTemp, bossFishInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish);
+                bcFishPath.InitBossFish(pathKind, bossFishInfo, pathChild, hasFlipView, BattleView.IsFlipFish);
 			});
         }
 
@@ -1180,22 +1168,18 @@ namespace Studio.BC
                 fishInfo.FishId = fishDemoId;
             }
             
-            var fishInfoTemp = fishInfo;
-            var pathChildTemp = pathChild;
-            var scaleTemp = scale;
-            var hasFlipViewTemp = hasFlipView;
             BCObjectPool.Api.GetPathAsync ("" + fishInfo.PathKind, delegate (GameObject pathGo) {
                 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = fishInfoTemp.Pos;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = fishInfo.Pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
                 
                 //Config
                                     
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitFish ("" + fishInfoTemp.PathKind, fishInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish, temp);
+                bcFishPath.InitFish ("" + fishInfo.PathKind, fishInfo, pathChild, hasFlipView, BattleView.IsFlipFish, temp);
             });
         }
 
@@ -1679,32 +1663,25 @@ namespace Studio.BC
                     //instance effect
                     var effectData = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     string effectName = effectData.EffectName;
-                    BCFish fishTemp = fish;
-                    int stationIdTemp = stationId;
-                    long goldRewardTemp = goldReward;
                     
                     BCObjectPool.Api.GetEffectAsync (effectName, delegate (GameObject bulletHitHxGo) {
                         bulletHitHxGo.name = effectName;
 				
                         bulletHitHxGo.transform.SetParent (BattleView.NetContent, false);
-                        bulletHitHxGo.transform.position = new Vector3 (fishTemp.transform.position.x, fishTemp.transform.position.y, 0);
+                        bulletHitHxGo.transform.position = new Vector3 (fish.transform.position.x, fish.transform.position.y, 0);
                         bulletHitHxGo.transform.localScale = Vector3.one;
                         bulletHitHxGo.transform.SetAsLastSibling ();
                         bulletHitHxGo.SetActive (true);
 
                         StartCoroutine (BCObjectPool.Api.DelayPushEffect (4f, bulletHitHxGo.name, bulletHitHxGo));
 
-                        InstanceFishFx(stationIdTemp, goldRewardTemp, fishTemp);
-                        fishTemp.Destroy();
+                        InstanceFishFx(stationId, goldReward, fish);
+                        fish.Destroy();
                     });
                     break;
                 case EnumFishGroupType.BlackHole:
                     var effectDataBlackHole = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     string effectNameBlackHole = effectDataBlackHole.EffectName;
-                    BCFish fishTempBlackHole = fish;
-                    int fishId2 = fishId;
-                    int stationIdTempBlackHole = stationId;
-                    long goldRewardTempBlackHole = goldReward;
                     
                     BCObjectPool.Api.GetEffectAsync(effectNameBlackHole, delegate(GameObject go)
                     {
@@ -1712,7 +1689,7 @@ namespace Studio.BC
                         go.SetActive(true);
                         BCBlackHoleFishFxView blackObj = go.GetComponent<BCBlackHoleFishFxView>();
                         blackObj.transform.SetParent(BattleView.NetContent, false);
-                        blackObj.transform.position = new Vector3(fishTempBlackHole.transform.position.x,fishTempBlackHole.transform.position.y,0);
+                        blackObj.transform.position = new Vector3(fish.transform.position.x,fish.transform.position.y,0);
                         blackObj.transform.localScale = Vector3.one;
                         blackObj.gameObject.SetActive(true);
                         blackObj.Init(effectDataBlackHole);
@@ -1746,7 +1723,7 @@ namespace Studio.BC
                             {
                                 if (BCConfig.Api.GameBattleData.SendCatchSpecialFish != null)
                                 {
-                                    BCConfig.Api.GameBattleData.SendCatchSpecialFish(fishId2, fishConfig.EffectId, fishIds, gunID);
+                                    BCConfig.Api.GameBattleData.SendCatchSpecialFish(fishId, fishConfig.EffectId, fishIds, gunID);
                                 }
                                 else
                                 {
@@ -1760,8 +1737,8 @@ namespace Studio.BC
                         {
                         });
 
-                        InstanceFishFx(stationIdTempBlackHole, goldRewardTempBlackHole, fishTempBlackHole);
-                        fishTempBlackHole.PlayDie();
+                        InstanceFishFx(stationId, goldReward, fish);
+                        fish.PlayDie();
                         
                     });
 
@@ -1817,8 +1794,6 @@ namespace Studio.BC
                             }
 
                             string effectNameLight = effectDataLight.EffectName;
-                            BCFish curFishTemp = curFish;
-                            BCFish nextFishTemp = nextFish;
                             BCObjectPool.Api.GetEffectAsync (effectNameLight, delegate (GameObject go) {
                                 go.name = effectNameLight;
                                 BCLightFishFxView lightFx = go.transform.GetComponent<BCLightFishFxView>();
@@ -1826,9 +1801,9 @@ namespace Studio.BC
                                 
                                 go.SetActive(true);
 
-                                if (curFishTemp != null && nextFishTemp != null)
+                                if (curFish != null && nextFish != null)
                                 {
-                                    lightFx.Init(curFishTemp.gameObject, nextFishTemp.gameObject);
+                                    lightFx.Init(curFish.gameObject, nextFish.gameObject);
                                 }
                                 else
                                 {
@@ -1892,7 +1867,6 @@ namespace Studio.BC
                     var effectDataWheel = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     int effectValue = effectDataWheel.EffectValue;
                     var rewards = BCCache.Api.DataConfig.GetSuiteDropRateRewards(effectValue);
-                    var stationIdTempWheel = stationId;
                     BCObjectPool.Api.GetEffectAsync (effectDataWheel.EffectName, delegate (GameObject goFx) {
                         goFx.name = effectDataWheel.EffectName;
                         BCSpinFishFxView wheelFx = goFx.GetComponent<BCSpinFishFxView>();
@@ -1900,7 +1874,7 @@ namespace Studio.BC
 						
                         Vector3 finalPos = fishPosition;
                         finalPos.z = 0;
-                        BCUserInDesk targetDesk = BattleView.UserInDeskList[stationIdTempWheel];
+                        BCUserInDesk targetDesk = BattleView.UserInDeskList[stationId];
                         wheelFx.transform.SetParent(targetDesk.transform, false);
                         wheelFx.transform.localScale = targetDesk.transform.localScale;
                         wheelFx.transform.SetAsLastSibling();
@@ -1910,7 +1884,6 @@ namespace Studio.BC
                         LeanTween.delayedCall(wheelFx.TotalDelay(), () =>
                         {
                             if (wheelFx.dropItem == null) return;
-                            var wheelFxTemp = wheelFx;
                             BCObjectPool.Api.GetEffectAsync ("FishItemDelivery", delegate(GameObject goDelivery)
                             {
                                 if (BCBattleController.Api != null)
@@ -1918,19 +1891,19 @@ namespace Studio.BC
                                     goDelivery.name = "FishItemDelivery";
                                     BCSpecialFishItemDeliveryView deliveryView =
                                         goDelivery.GetComponent<BCSpecialFishItemDeliveryView>();
-                                    deliveryView.transform.SetParent(wheelFxTemp.transform.parent);
+                                    deliveryView.transform.SetParent(wheelFx.transform.parent);
                                     goDelivery.SetActive(true);
                                     deliveryView.AppearTime *= 2;
-                                    deliveryView.transform.position = wheelFxTemp.goFxWin.transform.position;
+                                    deliveryView.transform.position = wheelFx.goFxWin.transform.position;
 
-                                    var scale = wheelFxTemp.transform.parent.localScale;
-                                    if ( wheelFxTemp.transform.lossyScale.y < 0f)
+                                    var scale = wheelFx.transform.parent.localScale;
+                                    if ( wheelFx.transform.lossyScale.y < 0f)
                                     {
                                         scale.y *= -1;
                                     }
 
                                     deliveryView.transform.localScale = scale;
-                                    deliveryView.Init(wheelFxTemp.dropItem, targetDesk.AvatarImage.transform.position, true,true);
+                                    deliveryView.Init(wheelFx.dropItem, targetDesk.AvatarImage.transform.position, true,true);
                                 
                                 }
                             
