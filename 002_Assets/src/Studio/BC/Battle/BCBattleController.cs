@@ -327,9 +327,9 @@ namespace Studio.BC
         public bool CheckOverlapFish(List<Vector2> fishRect)
         {
             Vector2 mainSize = BCViewHelper.Api.GetMainSize();
-            foreach (Vector2 vector2 in fishRect)
+            foreach (Vector2 point in fishRect)
             {
-                if (vector2.x > -mainSize.x / 2f && vector2.x < mainSize.x / 2f && vector2.y > -mainSize.y / 2f && vector2.y < mainSize.y / 2f)
+                if (point.x > -mainSize.x / 2f && point.x < mainSize.x / 2f && point.y > -mainSize.y / 2f && point.y < mainSize.y / 2f)
                 {
                     //Check overlap fish out of screen
                     return true;
@@ -451,7 +451,7 @@ namespace Studio.BC
                     int realStationID = GetStationView(stationID);
                     if (MySelfInfo.StationId == realStationID)
                     {
-                        List<int> uncompleteSuiteID = new List<int>();
+                        List<int> suiteCommonIds = new List<int>();
                         List<object> rewardList = Utils.Get<List<object>>(dataResponse, "reward");
                         foreach (Dictionary<string, object> data in rewardList)
                         {
@@ -460,9 +460,9 @@ namespace Studio.BC
                             {
                                 MySelfInfo.Level = lvl;
                             }
-                            uncompleteSuiteID.Add(Utils.Get<int>(data, "suite_common_id"));
+                            suiteCommonIds.Add(Utils.Get<int>(data, "suite_common_id"));
                         }
-                        BattleView.UserLevelUpAddItem(uncompleteSuiteID);
+                        BattleView.UserLevelUpAddItem(suiteCommonIds);
                     }
                 }
                 break;
@@ -674,8 +674,8 @@ namespace Studio.BC
         public void ShowUserInfo()
         {
             BCViewHelper.Api.Popup.Show("UserInfoFullView", (go) => {
-                BCUserInfoFullView fk = go.GetComponent<BCUserInfoFullView>();
-                if (fk != null) fk.OpenFeature(EnumFeature.UserInfo);
+                BCUserInfoFullView userInfoView = go.GetComponent<BCUserInfoFullView>();
+                if (userInfoView != null) userInfoView.OpenFeature(EnumFeature.UserInfo);
             });
         }
         
@@ -1157,7 +1157,7 @@ namespace Studio.BC
                 ? ((pathChild.IsLeft) ? -1 : 1)
                 : ((pathChild.IsLeft) ? 1 : -1);
 
-            int temp = (pathChild.IsLeft) ? -1 : 1;
+            int leftSign = (pathChild.IsLeft) ? -1 : 1;
             Vector3 angle = Vector3.zero;
             angle.x = (!hasFlipView) ? 0 : 180;
             angle.y = (pathDirection == -1) ? 180 : 0;
@@ -1179,7 +1179,7 @@ namespace Studio.BC
                 //Config
                                     
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitFish ("" + fishInfo.PathKind, fishInfo, pathChild, hasFlipView, BattleView.IsFlipFish, temp);
+                bcFishPath.InitFish ("" + fishInfo.PathKind, fishInfo, pathChild, hasFlipView, BattleView.IsFlipFish, leftSign);
             });
         }
 
@@ -1241,9 +1241,9 @@ namespace Studio.BC
         /// </summary>
         public void FlipAllFishManager(bool isFlip)
         {
-            foreach (var key in FishManager)
+            foreach (var entry in FishManager)
             {
-                key.Value.TopFlip(isFlip);
+                entry.Value.TopFlip(isFlip);
             }
         }
 
@@ -1664,16 +1664,16 @@ namespace Studio.BC
                     var effectData = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     string effectName = effectData.EffectName;
                     
-                    BCObjectPool.Api.GetEffectAsync (effectName, delegate (GameObject bulletHitHxGo) {
-                        bulletHitHxGo.name = effectName;
+                    BCObjectPool.Api.GetEffectAsync (effectName, delegate (GameObject bombFxGo) {
+                        bombFxGo.name = effectName;
 				
-                        bulletHitHxGo.transform.SetParent (BattleView.NetContent, false);
-                        bulletHitHxGo.transform.position = new Vector3 (fish.transform.position.x, fish.transform.position.y, 0);
-                        bulletHitHxGo.transform.localScale = Vector3.one;
-                        bulletHitHxGo.transform.SetAsLastSibling ();
-                        bulletHitHxGo.SetActive (true);
+                        bombFxGo.transform.SetParent (BattleView.NetContent, false);
+                        bombFxGo.transform.position = new Vector3 (fish.transform.position.x, fish.transform.position.y, 0);
+                        bombFxGo.transform.localScale = Vector3.one;
+                        bombFxGo.transform.SetAsLastSibling ();
+                        bombFxGo.SetActive (true);
 
-                        StartCoroutine (BCObjectPool.Api.DelayPushEffect (4f, bulletHitHxGo.name, bulletHitHxGo));
+                        StartCoroutine (BCObjectPool.Api.DelayPushEffect (4f, bombFxGo.name, bombFxGo));
 
                         InstanceFishFx(stationId, goldReward, fish);
                         fish.Destroy();
@@ -1744,17 +1744,17 @@ namespace Studio.BC
 
                     break;
                 case EnumFishGroupType.Lighting:
-                    List<BCFish> listTemp = new List<BCFish>();
+                    List<BCFish> chainFish = new List<BCFish>();
 
                     foreach (var item in FishManager.Values)
                     {
                         if (item != null && item.FishKind != fish.FishKind &&  CheckOverlapFish(item.GetRect()))
                         {
-                            listTemp.Add(item);
+                            chainFish.Add(item);
                         }
                     }
 
-                    listTemp.Sort(delegate (BCFish X, BCFish Y)
+                    chainFish.Sort(delegate (BCFish X, BCFish Y)
                     {
                         float distanceX = (fish.transform.position - X.transform.position).magnitude;
                         float distanceY = (fish.transform.position - Y.transform.position).magnitude;
@@ -1765,22 +1765,22 @@ namespace Studio.BC
                     var effectDataLight = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     
                     int numberEffect = effectDataLight.EffectValue;
-                    if (listTemp.Count < numberEffect)
+                    if (chainFish.Count < numberEffect)
                     {
-                        numberEffect = listTemp.Count;
+                        numberEffect = chainFish.Count;
                     }
 
                     float time = 0.2f;
 
                     if (numberEffect > 0)
                     {
-                        listTemp.Insert(0, fish);
+                        chainFish.Insert(0, fish);
                         numberEffect += 1;
                         List<int> listId = new List<int>();
                         for (int i = 0; i < numberEffect - 1; i++)
                         {
-                            BCFish curFish = listTemp[i];
-                            BCFish nextFish = listTemp[i + 1];
+                            BCFish curFish = chainFish[i];
+                            BCFish nextFish = chainFish[i + 1];
                             curFish.PlayBulletHit();
                             curFish.GetPathFish().Pause();
                             nextFish.GetPathFish().Pause();
@@ -2055,8 +2055,8 @@ namespace Studio.BC
                             (MySelfInfo.Gold <= 0 && BCConfig.Api.GameBattleData.isUseAmmo))
                         {
                             
-                            var checkLockFish= BattleView.CheckLockFishCoolDown();
-                            if (checkLockFish > 0)
+                            var lockTimeLeft= BattleView.CheckLockFishCoolDown();
+                            if (lockTimeLeft > 0)
                             {
                                 RefreshLockFish();
                             }
@@ -2560,8 +2560,8 @@ namespace Studio.BC
                     BCObjectPool.Api.GetEffectAsync ("GoldFishFX", delegate (GameObject goldEffectGo) {
                         goldEffectGo.transform.SetParent (BattleView.EffectContent, false);
                         goldEffectGo.SetActive (true);
-                        BCGoldFishFX bcBigFish = goldEffectGo.GetComponent<BCGoldFishFX> ();
-                        bcBigFish.Init (goldReward, fishPos, gunPos);
+                        BCGoldFishFX bcGoldFish = goldEffectGo.GetComponent<BCGoldFishFX> ();
+                        bcGoldFish.Init (goldReward, fishPos, gunPos);
                     });
                     break;
                 case FISH_SIZE.BOSS:
