@@ -2119,7 +2119,7 @@ namespace Studio.BC
             }
         }
         
-        public void ShowNotEnoughMoneyBox(GunKindInfo gunKindInfo, bool isBuyMore, List<BuyMoreData> buyMoreData)
+        public void ShowNotEnoughMoneyBox(GunKindInfo gunKindInfo, bool isUseAmmo, List<BuyMoreData> buyMoreData)
         {
 
             if (_confirmNoMoney == null)
@@ -2345,7 +2345,7 @@ namespace Studio.BC
             BCBattleService.Api.SendRequest("USER_FIRE_SKILL", "Angle", angle, "PosX", posX, "PosY", posY, "GunID", gunID, "SkillID", skillId);
         }
 
-        public void SendSkillCatchFish(int skillId, int bulletId, List<int> listFish)
+        public void SendSkillCatchFish(int skillId, int gunID, List<int> listFish)
         {
             foreach (int id in listFish)
             {
@@ -2765,7 +2765,7 @@ namespace Studio.BC
         //SKILL MECHANICS
         #region SKILL MECHANICS
 
-        public void SendChangeGunIngame(int GunID)
+        public void SendChangeGunIngame(int gunID)
         {
             BCBattleService.Api.SendChangeGunIngame((dataResponse) =>
             {
@@ -2773,7 +2773,7 @@ namespace Studio.BC
                 int energy = Utils.Get<int>(dataResponse, "energy");
 
                 SkillController.Api.UpdateUserSkillEnergy(energy);
-            }, GunID);
+            }, gunID);
         }
         #endregion
     }
