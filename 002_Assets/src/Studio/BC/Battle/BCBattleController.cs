@@ -341,8 +341,7 @@ namespace Studio.BC
         private float GetLatencySpawnFish(Dictionary<string, object> dataResponse)
         {
             var dataServerTime = Utils.Get<long>(dataResponse, "time_server");
-            float ratency = BCModel.Api.GetLatency(dataServerTime);
-            return ratency;
+            return BCModel.Api.GetLatency(dataServerTime);
         }
 
         #endregion
@@ -2699,8 +2698,7 @@ namespace Studio.BC
 
         private void PlaySoundBackground()
         {
-            string musicName = "bg_battle1";
-            BCSound.Api.PlayMusic(musicName);
+            BCSound.Api.PlayMusic("bg_battle1");
         }
 
         #endregion
