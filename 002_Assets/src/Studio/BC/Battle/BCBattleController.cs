@@ -1085,14 +1085,14 @@ namespace Studio.BC
             BossFishInfo bossFishInfo = new BossFishInfo().Parse(dataResponse);
             bossFishInfo.BirthTime += (int)GetLatencySpawnFish(dataResponse);
             
-            if (bossFishInfo.BirthTime <= 2l)
+            if (bossFishInfo.BirthTime <= 2)
             {
                 yield return new WaitForSeconds(2f);
                 InstanceBossAppearFx(bossFishInfo.FishKind);
             }
             else
             {
-                bossFishInfo.BirthTime -= 2l;
+                bossFishInfo.BirthTime -= 2;
             }
 
             float nextBossTime = Utils.Get<float>(dataResponse, "nTSP");
@@ -1319,7 +1319,7 @@ namespace Studio.BC
         };
 
             //Spawn
-            base.StartCoroutine(SpawnParadeRealTimeResponse(parade));
+            StartCoroutine(SpawnParadeRealTimeResponse(parade));
         }
         #endregion
         //SPAWN FISH END
