@@ -2177,7 +2177,7 @@ namespace Studio.BC
         {
             BattleView.UserInDeskList[MySelfInfo.StationId].UpdateGunKindID(MySelfInfo.StationId, bulletMultiple, gunID);
             int skillID = BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(gunID).SkillID;
-            BattleView.SkillGroupsView.SetSkillIcon(EnumIngameSkillType.GUN_SKILL, 1, skillID);
+            BattleView.SkillGroupsView.SetSkillIcon(EnumIngameSkillType.GUN_SKILL, SkillController.GunSkillSlot, skillID);
             InstanceChangeGunFx("change_gun", MySelfInfo.StationId, 1.5f);
         }
 
