@@ -22,7 +22,7 @@ namespace Studio.BC
         List<BCBullet> _bulletManager = null;
 
         Dictionary<int, int> _stationViewManager = null;
-        Dictionary<int, float> _stationAngleViewManger = null;
+        Dictionary<int, float> _stationAngleViewManager = null;
 
         float _timeLastShot = 0f;
         float _battleBoardScaleValue = 0f;
@@ -67,7 +67,7 @@ namespace Studio.BC
             FishManager = new Dictionary<int, BCFish>();
             _bulletManager = new List<BCBullet>();
             _stationViewManager = new Dictionary<int, int>();
-            _stationAngleViewManger = new Dictionary<int, float>();
+            _stationAngleViewManager = new Dictionary<int, float>();
             BattleView = GetComponent<BCBattleView>();
             if (BattleView.BackGround != null)
             {
@@ -327,9 +327,9 @@ namespace Studio.BC
         public bool CheckOverlapFish(List<Vector2> fishRect)
         {
             Vector2 mainSize = BCViewHelper.Api.GetMainSize();
-            foreach (Vector2 vector2 in fishRect)
+            foreach (Vector2 point in fishRect)
             {
-                if (vector2.x > -mainSize.x / 2f && vector2.x < mainSize.x / 2f && vector2.y > -mainSize.y / 2f && vector2.y < mainSize.y / 2f)
+                if (point.x > -mainSize.x / 2f && point.x < mainSize.x / 2f && point.y > -mainSize.y / 2f && point.y < mainSize.y / 2f)
                 {
                     //Check overlap fish out of screen
                     return true;
@@ -341,8 +341,7 @@ namespace Studio.BC
         private float GetLatencySpawnFish(Dictionary<string, object> dataResponse)
         {
             var dataServerTime = Utils.Get<long>(dataResponse, "time_server");
-            float ratency = BCModel.Api.GetLatency(dataServerTime);
-            return ratency;
+            return BCModel.Api.GetLatency(dataServerTime);
         }
 
         #endregion
@@ -451,7 +450,7 @@ namespace Studio.BC
                     int realStationID = GetStationView(stationID);
                     if (MySelfInfo.StationId == realStationID)
                     {
-                        List<int> uncompleteSuiteID = new List<int>();
+                        List<int> suiteCommonIds = new List<int>();
                         List<object> rewardList = Utils.Get<List<object>>(dataResponse, "reward");
                         foreach (Dictionary<string, object> data in rewardList)
                         {
@@ -460,9 +459,9 @@ namespace Studio.BC
                             {
                                 MySelfInfo.Level = lvl;
                             }
-                            uncompleteSuiteID.Add(Utils.Get<int>(data, "suite_common_id"));
+                            suiteCommonIds.Add(Utils.Get<int>(data, "suite_common_id"));
                         }
-                        BattleView.UserLevelUpAddItem(uncompleteSuiteID);
+                        BattleView.UserLevelUpAddItem(suiteCommonIds);
                     }
                 }
                 break;
@@ -674,8 +673,8 @@ namespace Studio.BC
         public void ShowUserInfo()
         {
             BCViewHelper.Api.Popup.Show("UserInfoFullView", (go) => {
-                BCUserInfoFullView fk = go.GetComponent<BCUserInfoFullView>();
-                if (fk != null) fk.OpenFeature(EnumFeature.UserInfo);
+                BCUserInfoFullView userInfoView = go.GetComponent<BCUserInfoFullView>();
+                if (userInfoView != null) userInfoView.OpenFeature(EnumFeature.UserInfo);
             });
         }
         
@@ -705,7 +704,7 @@ namespace Studio.BC
 
         public float GetAngleView(int stationView)
         {
-            if (_stationAngleViewManger.ContainsKey(stationView))
+            if (_stationAngleViewManager.ContainsKey(stationView))
             {
                 return -1f;
             }
@@ -737,10 +736,10 @@ namespace Studio.BC
 
                 _stationViewManager.Add(2, 0);
                 _stationViewManager.Add(3, 1);
-                _stationAngleViewManger.Add(2, -1f);
-                _stationAngleViewManger.Add(3, -1f);
-                _stationAngleViewManger.Add(0, 1f);
-                _stationAngleViewManger.Add(1, 1f);
+                _stationAngleViewManager.Add(2, -1f);
+                _stationAngleViewManager.Add(3, -1f);
+                _stationAngleViewManager.Add(0, 1f);
+                _stationAngleViewManager.Add(1, 1f);
             }
 
             int stationViewId = GetStationView(userInDeskInfo.StationId);
@@ -1061,12 +1060,6 @@ namespace Studio.BC
             angle.y = (pathDirection == -1) ? 180 : 0;
             angle.x = (!hasFlipView) ? 0 : 180;
 
-            var scaleTemp = scale;
-            var posTemp = pos;
-            var spawnParadeRealTimeInfoTemp = spawnParadeRealTimeInfo;
-            var pathChildTemp = pathChild;
-            var hasFlipViewTemp = hasFlipView;
-
             BCObjectPool.Api.GetPathAsync (pathKind, delegate (GameObject pathGo) {
 				
                 if(BattleView.FishContent == null)
@@ -1076,14 +1069,14 @@ namespace Studio.BC
                 }
 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = posTemp;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
 
                 //Config
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitParadeFish (pathKind, spawnParadeRealTimeInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish);
+                bcFishPath.InitParadeFish (pathKind, spawnParadeRealTimeInfo, pathChild, hasFlipView, BattleView.IsFlipFish);
 			});
         }
 
@@ -1092,14 +1085,14 @@ namespace Studio.BC
             BossFishInfo bossFishInfo = new BossFishInfo().Parse(dataResponse);
             bossFishInfo.BirthTime += (int)GetLatencySpawnFish(dataResponse);
             
-            if (bossFishInfo.BirthTime <= 2l)
+            if (bossFishInfo.BirthTime <= 2)
             {
                 yield return new WaitForSeconds(2f);
                 InstanceBossAppearFx(bossFishInfo.FishKind);
             }
             else
             {
-                bossFishInfo.BirthTime -= 2l;
+                bossFishInfo.BirthTime -= 2;
             }
 
             float nextBossTime = Utils.Get<float>(dataResponse, "nTSP");
@@ -1129,12 +1122,6 @@ namespace Studio.BC
             Vector3 angle = Vector3.zero;
             angle.x = (!hasFlipView) ? 0 : 180;
             
-            var scaleTemp = scale;
-            var posTemp = pos;
-            var pathKindTemp = pathKind;
-            var bossFishInfoTemp = bossFishInfo;
-            var pathChildTemp = pathChild;
-            var hasFlipViewTemp = hasFlipView;
             BCObjectPool.Api.GetPathAsync (pathKind, delegate (GameObject pathGo) {
                 
                 if(BattleView.FishContent == null)
@@ -1144,14 +1131,14 @@ namespace Studio.BC
                 }
 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = posTemp;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
 
                 //Config
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitBossFish(pathKindTemp, bossFishInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish);
+                bcFishPath.InitBossFish(pathKind, bossFishInfo, pathChild, hasFlipView, BattleView.IsFlipFish);
 			});
         }
 
@@ -1169,7 +1156,7 @@ namespace Studio.BC
                 ? ((pathChild.IsLeft) ? -1 : 1)
                 : ((pathChild.IsLeft) ? 1 : -1);
 
-            int temp = (pathChild.IsLeft) ? -1 : 1;
+            int leftSign = (pathChild.IsLeft) ? -1 : 1;
             Vector3 angle = Vector3.zero;
             angle.x = (!hasFlipView) ? 0 : 180;
             angle.y = (pathDirection == -1) ? 180 : 0;
@@ -1180,22 +1167,18 @@ namespace Studio.BC
                 fishInfo.FishId = fishDemoId;
             }
             
-            var fishInfoTemp = fishInfo;
-            var pathChildTemp = pathChild;
-            var scaleTemp = scale;
-            var hasFlipViewTemp = hasFlipView;
             BCObjectPool.Api.GetPathAsync ("" + fishInfo.PathKind, delegate (GameObject pathGo) {
                 
                 pathGo.transform.SetParent(BattleView.FishContent, false);
-                pathGo.transform.localScale = scaleTemp;
-                pathGo.transform.localPosition = fishInfoTemp.Pos;
+                pathGo.transform.localScale = scale;
+                pathGo.transform.localPosition = fishInfo.Pos;
                 pathGo.transform.localRotation = Quaternion.Euler (angle);
                 pathGo.SetActive (true);
                 
                 //Config
                                     
                 BCFishPath bcFishPath = pathGo.GetComponent<BCFishPath>();
-                bcFishPath.InitFish ("" + fishInfoTemp.PathKind, fishInfoTemp, pathChildTemp, hasFlipViewTemp, BattleView.IsFlipFish, temp);
+                bcFishPath.InitFish ("" + fishInfo.PathKind, fishInfo, pathChild, hasFlipView, BattleView.IsFlipFish, leftSign);
             });
         }
 
@@ -1257,9 +1240,9 @@ namespace Studio.BC
         /// </summary>
         public void FlipAllFishManager(bool isFlip)
         {
-            foreach (var key in FishManager)
+            foreach (var entry in FishManager)
             {
-                key.Value.TopFlip(isFlip);
+                entry.Value.TopFlip(isFlip);
             }
         }
 
@@ -1336,7 +1319,7 @@ namespace Studio.BC
         };
 
             //Spawn
-            base.StartCoroutine(SpawnParadeRealTimeResponse(parade));
+            StartCoroutine(SpawnParadeRealTimeResponse(parade));
         }
         #endregion
         //SPAWN FISH END
@@ -1679,32 +1662,25 @@ namespace Studio.BC
                     //instance effect
                     var effectData = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     string effectName = effectData.EffectName;
-                    BCFish fishTemp = fish;
-                    int stationIdTemp = stationId;
-                    long goldRewardTemp = goldReward;
                     
-                    BCObjectPool.Api.GetEffectAsync (effectName, delegate (GameObject bulletHitHxGo) {
-                        bulletHitHxGo.name = effectName;
+                    BCObjectPool.Api.GetEffectAsync (effectName, delegate (GameObject bombFxGo) {
+                        bombFxGo.name = effectName;
 				
-                        bulletHitHxGo.transform.SetParent (BattleView.NetContent, false);
-                        bulletHitHxGo.transform.position = new Vector3 (fishTemp.transform.position.x, fishTemp.transform.position.y, 0);
-                        bulletHitHxGo.transform.localScale = Vector3.one;
-                        bulletHitHxGo.transform.SetAsLastSibling ();
-                        bulletHitHxGo.SetActive (true);
+                        bombFxGo.transform.SetParent (BattleView.NetContent, false);
+                        bombFxGo.transform.position = new Vector3 (fish.transform.position.x, fish.transform.position.y, 0);
+                        bombFxGo.transform.localScale = Vector3.one;
+                        bombFxGo.transform.SetAsLastSibling ();
+                        bombFxGo.SetActive (true);
 
-                        StartCoroutine (BCObjectPool.Api.DelayPushEffect (4f, bulletHitHxGo.name, bulletHitHxGo));
+                        StartCoroutine (BCObjectPool.Api.DelayPushEffect (4f, bombFxGo.name, bombFxGo));
 
-                        InstanceFishFx(stationIdTemp, goldRewardTemp, fishTemp);
-                        fishTemp.Destroy();
+                        InstanceFishFx(stationId, goldReward, fish);
+                        fish.Destroy();
                     });
                     break;
                 case EnumFishGroupType.BlackHole:
                     var effectDataBlackHole = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     string effectNameBlackHole = effectDataBlackHole.EffectName;
-                    BCFish fishTempBlackHole = fish;
-                    int fishId2 = fishId;
-                    int stationIdTempBlackHole = stationId;
-                    long goldRewardTempBlackHole = goldReward;
                     
                     BCObjectPool.Api.GetEffectAsync(effectNameBlackHole, delegate(GameObject go)
                     {
@@ -1712,7 +1688,7 @@ namespace Studio.BC
                         go.SetActive(true);
                         BCBlackHoleFishFxView blackObj = go.GetComponent<BCBlackHoleFishFxView>();
                         blackObj.transform.SetParent(BattleView.NetContent, false);
-                        blackObj.transform.position = new Vector3(fishTempBlackHole.transform.position.x,fishTempBlackHole.transform.position.y,0);
+                        blackObj.transform.position = new Vector3(fish.transform.position.x,fish.transform.position.y,0);
                         blackObj.transform.localScale = Vector3.one;
                         blackObj.gameObject.SetActive(true);
                         blackObj.Init(effectDataBlackHole);
@@ -1746,7 +1722,7 @@ namespace Studio.BC
                             {
                                 if (BCConfig.Api.GameBattleData.SendCatchSpecialFish != null)
                                 {
-                                    BCConfig.Api.GameBattleData.SendCatchSpecialFish(fishId2, fishConfig.EffectId, fishIds, gunID);
+                                    BCConfig.Api.GameBattleData.SendCatchSpecialFish(fishId, fishConfig.EffectId, fishIds, gunID);
                                 }
                                 else
                                 {
@@ -1760,24 +1736,24 @@ namespace Studio.BC
                         {
                         });
 
-                        InstanceFishFx(stationIdTempBlackHole, goldRewardTempBlackHole, fishTempBlackHole);
-                        fishTempBlackHole.PlayDie();
+                        InstanceFishFx(stationId, goldReward, fish);
+                        fish.PlayDie();
                         
                     });
 
                     break;
                 case EnumFishGroupType.Lighting:
-                    List<BCFish> listTemp = new List<BCFish>();
+                    List<BCFish> chainFish = new List<BCFish>();
 
                     foreach (var item in FishManager.Values)
                     {
                         if (item != null && item.FishKind != fish.FishKind &&  CheckOverlapFish(item.GetRect()))
                         {
-                            listTemp.Add(item);
+                            chainFish.Add(item);
                         }
                     }
 
-                    listTemp.Sort(delegate (BCFish X, BCFish Y)
+                    chainFish.Sort(delegate (BCFish X, BCFish Y)
                     {
                         float distanceX = (fish.transform.position - X.transform.position).magnitude;
                         float distanceY = (fish.transform.position - Y.transform.position).magnitude;
@@ -1788,22 +1764,22 @@ namespace Studio.BC
                     var effectDataLight = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     
                     int numberEffect = effectDataLight.EffectValue;
-                    if (listTemp.Count < numberEffect)
+                    if (chainFish.Count < numberEffect)
                     {
-                        numberEffect = listTemp.Count;
+                        numberEffect = chainFish.Count;
                     }
 
                     float time = 0.2f;
 
                     if (numberEffect > 0)
                     {
-                        listTemp.Insert(0, fish);
+                        chainFish.Insert(0, fish);
                         numberEffect += 1;
                         List<int> listId = new List<int>();
                         for (int i = 0; i < numberEffect - 1; i++)
                         {
-                            BCFish curFish = listTemp[i];
-                            BCFish nextFish = listTemp[i + 1];
+                            BCFish curFish = chainFish[i];
+                            BCFish nextFish = chainFish[i + 1];
                             curFish.PlayBulletHit();
                             curFish.GetPathFish().Pause();
                             nextFish.GetPathFish().Pause();
@@ -1817,8 +1793,6 @@ namespace Studio.BC
                             }
 
                             string effectNameLight = effectDataLight.EffectName;
-                            BCFish curFishTemp = curFish;
-                            BCFish nextFishTemp = nextFish;
                             BCObjectPool.Api.GetEffectAsync (effectNameLight, delegate (GameObject go) {
                                 go.name = effectNameLight;
                                 BCLightFishFxView lightFx = go.transform.GetComponent<BCLightFishFxView>();
@@ -1826,9 +1800,9 @@ namespace Studio.BC
                                 
                                 go.SetActive(true);
 
-                                if (curFishTemp != null && nextFishTemp != null)
+                                if (curFish != null && nextFish != null)
                                 {
-                                    lightFx.Init(curFishTemp.gameObject, nextFishTemp.gameObject);
+                                    lightFx.Init(curFish.gameObject, nextFish.gameObject);
                                 }
                                 else
                                 {
@@ -1892,7 +1866,6 @@ namespace Studio.BC
                     var effectDataWheel = BCCache.Api.DataConfig.SpecialFishFx[fishConfig.EffectId];
                     int effectValue = effectDataWheel.EffectValue;
                     var rewards = BCCache.Api.DataConfig.GetSuiteDropRateRewards(effectValue);
-                    var stationIdTempWheel = stationId;
                     BCObjectPool.Api.GetEffectAsync (effectDataWheel.EffectName, delegate (GameObject goFx) {
                         goFx.name = effectDataWheel.EffectName;
                         BCSpinFishFxView wheelFx = goFx.GetComponent<BCSpinFishFxView>();
@@ -1900,7 +1873,7 @@ namespace Studio.BC
 						
                         Vector3 finalPos = fishPosition;
                         finalPos.z = 0;
-                        BCUserInDesk targetDesk = BattleView.UserInDeskList[stationIdTempWheel];
+                        BCUserInDesk targetDesk = BattleView.UserInDeskList[stationId];
                         wheelFx.transform.SetParent(targetDesk.transform, false);
                         wheelFx.transform.localScale = targetDesk.transform.localScale;
                         wheelFx.transform.SetAsLastSibling();
@@ -1910,7 +1883,6 @@ namespace Studio.BC
                         LeanTween.delayedCall(wheelFx.TotalDelay(), () =>
                         {
                             if (wheelFx.dropItem == null) return;
-                            var wheelFxTemp = wheelFx;
                             BCObjectPool.Api.GetEffectAsync ("FishItemDelivery", delegate(GameObject goDelivery)
                             {
                                 if (BCBattleController.Api != null)
@@ -1918,19 +1890,19 @@ namespace Studio.BC
                                     goDelivery.name = "FishItemDelivery";
                                     BCSpecialFishItemDeliveryView deliveryView =
                                         goDelivery.GetComponent<BCSpecialFishItemDeliveryView>();
-                                    deliveryView.transform.SetParent(wheelFxTemp.transform.parent);
+                                    deliveryView.transform.SetParent(wheelFx.transform.parent);
                                     goDelivery.SetActive(true);
                                     deliveryView.AppearTime *= 2;
-                                    deliveryView.transform.position = wheelFxTemp.goFxWin.transform.position;
+                                    deliveryView.transform.position = wheelFx.goFxWin.transform.position;
 
-                                    var scale = wheelFxTemp.transform.parent.localScale;
-                                    if ( wheelFxTemp.transform.lossyScale.y < 0f)
+                                    var scale = wheelFx.transform.parent.localScale;
+                                    if ( wheelFx.transform.lossyScale.y < 0f)
                                     {
                                         scale.y *= -1;
                                     }
 
                                     deliveryView.transform.localScale = scale;
-                                    deliveryView.Init(wheelFxTemp.dropItem, targetDesk.AvatarImage.transform.position, true,true);
+                                    deliveryView.Init(wheelFx.dropItem, targetDesk.AvatarImage.transform.position, true,true);
                                 
                                 }
                             
@@ -2082,8 +2054,8 @@ namespace Studio.BC
                             (MySelfInfo.Gold <= 0 && BCConfig.Api.GameBattleData.isUseAmmo))
                         {
                             
-                            var checkLockFish= BattleView.CheckLockFishCoolDown();
-                            if (checkLockFish > 0)
+                            var lockTimeLeft= BattleView.CheckLockFishCoolDown();
+                            if (lockTimeLeft > 0)
                             {
                                 RefreshLockFish();
                             }
@@ -2146,7 +2118,7 @@ namespace Studio.BC
             }
         }
         
-        public void ShowNotEnoughMoneyBox(GunKindInfo gunKindInfo, bool isBuyMore, List<BuyMoreData> buyMoreData)
+        public void ShowNotEnoughMoneyBox(GunKindInfo gunKindInfo, bool isUseAmmo, List<BuyMoreData> buyMoreData)
         {
 
             if (_confirmNoMoney == null)
@@ -2205,7 +2177,7 @@ namespace Studio.BC
         {
             BattleView.UserInDeskList[MySelfInfo.StationId].UpdateGunKindID(MySelfInfo.StationId, bulletMultiple, gunID);
             int skillID = BCCache.Api.DataConfig.Skins.GetGunBaseOnGunID(gunID).SkillID;
-            BattleView.SkillGroupsView.SetSkillIcon(EnumIngameSkillType.GUN_SKILL, 1, skillID);
+            BattleView.SkillGroupsView.SetSkillIcon(EnumIngameSkillType.GUN_SKILL, SkillController.GunSkillSlot, skillID);
             InstanceChangeGunFx("change_gun", MySelfInfo.StationId, 1.5f);
         }
 
@@ -2372,7 +2344,7 @@ namespace Studio.BC
             BCBattleService.Api.SendRequest("USER_FIRE_SKILL", "Angle", angle, "PosX", posX, "PosY", posY, "GunID", gunID, "SkillID", skillId);
         }
 
-        public void SendSkillCatchFish(int skillId, int bulletId, List<int> listFish)
+        public void SendSkillCatchFish(int skillId, int gunID, List<int> listFish)
         {
             foreach (int id in listFish)
             {
@@ -2587,8 +2559,8 @@ namespace Studio.BC
                     BCObjectPool.Api.GetEffectAsync ("GoldFishFX", delegate (GameObject goldEffectGo) {
                         goldEffectGo.transform.SetParent (BattleView.EffectContent, false);
                         goldEffectGo.SetActive (true);
-                        BCGoldFishFX bcBigFish = goldEffectGo.GetComponent<BCGoldFishFX> ();
-                        bcBigFish.Init (goldReward, fishPos, gunPos);
+                        BCGoldFishFX bcGoldFish = goldEffectGo.GetComponent<BCGoldFishFX> ();
+                        bcGoldFish.Init (goldReward, fishPos, gunPos);
                     });
                     break;
                 case FISH_SIZE.BOSS:
@@ -2726,8 +2698,7 @@ namespace Studio.BC
 
         private void PlaySoundBackground()
         {
-            string musicName = "bg_battle1";
-            BCSound.Api.PlayMusic(musicName);
+            BCSound.Api.PlayMusic("bg_battle1");
         }
 
         #endregion
@@ -2792,7 +2763,7 @@ namespace Studio.BC
         //SKILL MECHANICS
         #region SKILL MECHANICS
 
-        public void SendChangeGunIngame(int GunID)
+        public void SendChangeGunIngame(int gunID)
         {
             BCBattleService.Api.SendChangeGunIngame((dataResponse) =>
             {
@@ -2800,7 +2771,7 @@ namespace Studio.BC
                 int energy = Utils.Get<int>(dataResponse, "energy");
 
                 SkillController.Api.UpdateUserSkillEnergy(energy);
-            }, GunID);
+            }, gunID);
         }
         #endregion
     }
