@@ -4,14 +4,14 @@ namespace Studio.BC
 {
     public class PlayerInfo
     {
-        private bool _inInited;
+        private bool _isInited;
         private PlayerBaseInfo _infoBase;
         private Inventory _inventory;
         public long BeginTimeStamp;
 
         public bool IsInited
         {
-            get { return _inInited; }
+            get { return _isInited; }
         }
 
         public PlayerBaseInfo InfoBase
@@ -57,7 +57,7 @@ namespace Studio.BC
 
         public void Parse(Dictionary<string, object> data)
         {
-            _inInited = true;
+            _isInited = true;
             BeginTimeStamp = Utils.Get<long>(data,"time_server");
             
             var playerBaseInfo = Utils.Get<Dictionary<string,object>>(data, "playerBase");
