@@ -144,10 +144,10 @@ public class MailItemData
                             int id = Utils.Get<int>(itemData, "shop_id");
                             if (BCCache.Api.DataConfig.SkillInfos.ContainsKey(id))
                             {
-                                SkillItemData cItem = BCCache.Api.DataConfig.SkillInfos[id];
-                                cItem = BCUtils.DeepClone(cItem);
-                                cItem.Quantity = Utils.Get<int>(itemData, "quantity");
-                                Rewards.Add(cItem);
+                                SkillItemData skillItem = BCCache.Api.DataConfig.SkillInfos[id];
+                                skillItem = BCUtils.DeepClone(skillItem);
+                                skillItem.Quantity = Utils.Get<int>(itemData, "quantity");
+                                Rewards.Add(skillItem);
                             }
                             break;
                         }
