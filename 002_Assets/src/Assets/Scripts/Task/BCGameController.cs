@@ -159,7 +159,7 @@ namespace Studio.BC
 
         public BCCentralView CentralView;
 
-        bool _isFirstLogin = false;
+        bool _isFirstLoginDone = false;
         public void SaveLogin()
         {
             var loginInfo = new Dictionary<string, object>();
@@ -218,9 +218,9 @@ namespace Studio.BC
                             CentralView.ShowTreasureWheelButton(BCConfig.Api.isShowTreasureWheelButton);
                         }, true);
                         SaveLogin();
-                        if (!_isFirstLogin)
+                        if (!_isFirstLoginDone)
                         {
-                            _isFirstLogin = true;
+                            _isFirstLoginDone = true;
                             BCGameService.Api.SendChangeLanguage();
                         }
                         BCGameService.Api.LoginWebGame();
