@@ -848,7 +848,7 @@ namespace Studio.BC
                 if (evts.Count > 0)
                 {
                     var data = evts[0];
-                    BCGameService.Api.GetEventDetail(data.EventType, (response2) =>
+                    BCGameService.Api.GetEventDetail(data.EventType, (detailResponse) =>
                     {
                         BCViewHelper.Api.Popup.Show("EventView", (go) =>
                         {
