@@ -10,7 +10,7 @@ namespace Studio.BC
 
         public Action<int> OnConnectionRetryAction;
 
-        public Action OnConnectionResumAction;
+        public Action OnConnectionResumeAction;
 
         public Action<int> OnPingPongAction;
 
@@ -40,11 +40,11 @@ namespace Studio.BC
                 }
             };
 
-            SFConnection.OnConnectionResumAction = () =>
+            SFConnection.OnConnectionResumeAction = () =>
             {
-                if (OnConnectionResumAction != null)
+                if (OnConnectionResumeAction != null)
                 {
-                    OnConnectionResumAction();
+                    OnConnectionResumeAction();
                 }
             };
 

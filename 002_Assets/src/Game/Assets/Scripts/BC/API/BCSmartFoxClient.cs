@@ -13,7 +13,7 @@ namespace Studio.BC
     {
         public Action<int> OnConnectionRetryAction;
 
-        public Action OnConnectionResumAction;
+        public Action OnConnectionResumeAction;
 
         public Action<int> OnPingPongAction;
 
