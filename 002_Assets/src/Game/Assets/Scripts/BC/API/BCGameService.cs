@@ -567,7 +567,7 @@ namespace Studio.BC
             SendServerRequest(onCompleteAction, "RECEIVE_REWARD_EVENT", "type", type, "eventDetailId", eventDetailId);
         }
 
-        public void GetTopEventLeatherBoard(int type, Action<Dictionary<string, object>> onCompleteAction)
+        public void GetTopEventLeaderboard(int type, Action<Dictionary<string, object>> onCompleteAction)
         {
             SendServerRequest(onCompleteAction, "GET_TOP_EVENT_LEADERBOARD", "type", type);
         }
