@@ -371,7 +371,7 @@ namespace Studio.BC
 
         public void LoginWebGame()
         {
-            SendWebRequest((Action<Dictionary<string, object>>)null, "LOGIN_GAME", "uid", BCModel.Api.Player.InfoBase.PlayerId, "gameServerId", BCModel.Api.AccountInfo.CurrentServer.Id);
+            SendWebRequest(null, "LOGIN_GAME", "uid", BCModel.Api.Player.InfoBase.PlayerId, "gameServerId", BCModel.Api.AccountInfo.CurrentServer.Id);
         }
 
         public void SendChangeLanguage(Action onCompleteAction = null)
