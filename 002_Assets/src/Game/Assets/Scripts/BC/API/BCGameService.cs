@@ -61,7 +61,6 @@ namespace Studio.BC
         {
             if (!PlayerPrefs.HasKey("UPDATE_FIRST_OPEN"))
             {
-                string deviceID = Utils.GetDeviceUniqueIdentifier();
                 SendWebRequest((Dictionary<string, object> dataResponse) =>
                 {
                     PlayerPrefs.SetInt("UPDATE_FIRST_OPEN", 1);
