@@ -32,14 +32,14 @@ namespace Studio.BC
         {
             if (!FB.IsInitialized)
             {
-                FB.Init(() => LogIn(onCompleteAction, permissions));
+                FB.Init(() => LogInWithReadPermissions(onCompleteAction, permissions));
                 return;
             }
 
-            LogIn(onCompleteAction, permissions);
+            LogInWithReadPermissions(onCompleteAction, permissions);
         }
 
-        private void LogIn(Action<string, DateTime> onCompleteAction, string[] permissions)
+        private void LogInWithReadPermissions(Action<string, DateTime> onCompleteAction, string[] permissions)
         {
             FB.LogInWithReadPermissions(permissions, (ILoginResult result) =>
             {
