@@ -92,8 +92,8 @@ public class ServiceConfigData
         }
         DataConfigUrl = Utils.Get<string>(dicData, "data_config_url");
 
-        var giatri = Utils.Get<List<object>>(dicData, "gioi_han_tinh_nang_data");
-        this.ParseLimitFunctionData(giatri);
+        var limitFunctionList = Utils.Get<List<object>>(dicData, "gioi_han_tinh_nang_data");
+        this.ParseLimitFunctionData(limitFunctionList);
 
         ParseDataInGame(dicData);
 
@@ -241,10 +241,10 @@ public class ServiceConfigData
 
         if (dicData.ContainsKey("limit_function"))
         {
-            var tmp = Utils.Get<List<object>>(dicData, "limit_function");
-            if (tmp != null)
+            var limitFunctions = Utils.Get<List<object>>(dicData, "limit_function");
+            if (limitFunctions != null)
             {
-                foreach (Dictionary<string, object> limit_function in tmp)
+                foreach (Dictionary<string, object> limit_function in limitFunctions)
                 {
                     BCCache.Api.DataConfig.LimitFunction.Add(new LimitFunctionData(limit_function));
                 }
