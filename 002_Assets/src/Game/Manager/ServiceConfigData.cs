@@ -398,9 +398,9 @@ public class ServiceConfigData
         return ProcessLimitFunction(funName, btn, txt);
     }
 
-    public bool ProcessLimitFunction(string funName, Toggle btn)
+    public bool ProcessLimitFunction(string funName, Toggle toggle)
     {
-        var txtT = btn.transform.Find("Text");
+        var txtT = toggle.transform.Find("Text");
         Text2 txt = null;
 
         if (txtT == null)
@@ -410,7 +410,7 @@ public class ServiceConfigData
         {
             txt = txtT.GetComponent<Text2>();
         }
-        return ProcessLimitFunction(funName, btn, txt);
+        return ProcessLimitFunction(funName, toggle, txt);
     }
 
     public bool ProcessLimitFunction(string funName, GameObject gobj, bool defaultParam = false)
@@ -466,14 +466,14 @@ public class ServiceConfigData
         return false;
     }
 
-    public bool ProcessLimitFunction(string funName, Toggle btn, Text2 txt)
+    public bool ProcessLimitFunction(string funName, Toggle toggle, Text2 txt)
     {
 
         LimitFunctionData lf = BCConfig.Api.ServiceConfigData.GetLockedFunction(funName);
 
-        btn.interactable = true;
+        toggle.interactable = true;
 
-        btn.gameObject.SetActive(true);
+        toggle.gameObject.SetActive(true);
 
         if (lf == null)
         {
@@ -496,11 +496,11 @@ public class ServiceConfigData
                 txt.OnLanguageChanged();
             }
 
-            btn.interactable = false;
+            toggle.interactable = false;
         }
         else
         {
-            btn.gameObject.SetActive(false);
+            toggle.gameObject.SetActive(false);
         }
 
         return false;
