@@ -413,12 +413,12 @@ public class ServiceConfigData
         return ProcessLimitFunction(funName, toggle, txt);
     }
 
-    public bool ProcessLimitFunction(string funName, GameObject gobj, bool defaultParam = false)
+    public bool ProcessLimitFunction(string funName, GameObject gobj, bool isActiveWhenUnlocked = false)
     {
         LimitFunctionData lf = BCConfig.Api.ServiceConfigData.GetLockedFunction(funName);
         if (lf == null)
         {
-            if (defaultParam)
+            if (isActiveWhenUnlocked)
             {
                 gobj.gameObject.SetActive(true);
             }
