@@ -92,8 +92,8 @@ public class ServiceConfigData
         }
         DataConfigUrl = Utils.Get<string>(dicData, "data_config_url");
 
-        var giatri = Utils.Get<List<object>>(dicData, "gioi_han_tinh_nang_data");
-        this.ParseLimitFunctionData(giatri);
+        var limitFunctionList = Utils.Get<List<object>>(dicData, "gioi_han_tinh_nang_data");
+        this.ParseLimitFunctionData(limitFunctionList);
 
         ParseDataInGame(dicData);
 
@@ -241,10 +241,10 @@ public class ServiceConfigData
 
         if (dicData.ContainsKey("limit_function"))
         {
-            var tmp = Utils.Get<List<object>>(dicData, "limit_function");
-            if (tmp != null)
+            var limitFunctions = Utils.Get<List<object>>(dicData, "limit_function");
+            if (limitFunctions != null)
             {
-                foreach (Dictionary<string, object> limit_function in tmp)
+                foreach (Dictionary<string, object> limit_function in limitFunctions)
                 {
                     BCCache.Api.DataConfig.LimitFunction.Add(new LimitFunctionData(limit_function));
                 }
@@ -398,9 +398,9 @@ public class ServiceConfigData
         return ProcessLimitFunction(funName, btn, txt);
     }
 
-    public bool ProcessLimitFunction(string funName, Toggle btn)
+    public bool ProcessLimitFunction(string funName, Toggle toggle)
     {
-        var txtT = btn.transform.Find("Text");
+        var txtT = toggle.transform.Find("Text");
         Text2 txt = null;
 
         if (txtT == null)
@@ -410,15 +410,15 @@ public class ServiceConfigData
         {
             txt = txtT.GetComponent<Text2>();
         }
-        return ProcessLimitFunction(funName, btn, txt);
+        return ProcessLimitFunction(funName, toggle, txt);
     }
 
-    public bool ProcessLimitFunction(string funName, GameObject gobj, bool defaultParam = false)
+    public bool ProcessLimitFunction(string funName, GameObject gobj, bool isActiveWhenUnlocked = false)
     {
         LimitFunctionData lf = BCConfig.Api.ServiceConfigData.GetLockedFunction(funName);
         if (lf == null)
         {
-            if (defaultParam)
+            if (isActiveWhenUnlocked)
             {
                 gobj.gameObject.SetActive(true);
             }
@@ -466,14 +466,14 @@ public class ServiceConfigData
         return false;
     }
 
-    public bool ProcessLimitFunction(string funName, Toggle btn, Text2 txt)
+    public bool ProcessLimitFunction(string funName, Toggle toggle, Text2 txt)
     {
 
         LimitFunctionData lf = BCConfig.Api.ServiceConfigData.GetLockedFunction(funName);
 
-        btn.interactable = true;
+        toggle.interactable = true;
 
-        btn.gameObject.SetActive(true);
+        toggle.gameObject.SetActive(true);
 
         if (lf == null)
         {
@@ -496,11 +496,11 @@ public class ServiceConfigData
                 txt.OnLanguageChanged();
             }
 
-            btn.interactable = false;
+            toggle.interactable = false;
         }
         else
         {
-            btn.gameObject.SetActive(false);
+            toggle.gameObject.SetActive(false);
         }
 
         return false;

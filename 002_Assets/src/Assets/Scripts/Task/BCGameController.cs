@@ -159,7 +159,7 @@ namespace Studio.BC
 
         public BCCentralView CentralView;
 
-        bool _isFirstLogin = false;
+        bool _isFirstLoginDone = false;
         public void SaveLogin()
         {
             var loginInfo = new Dictionary<string, object>();
@@ -218,9 +218,9 @@ namespace Studio.BC
                             CentralView.ShowTreasureWheelButton(BCConfig.Api.isShowTreasureWheelButton);
                         }, true);
                         SaveLogin();
-                        if (!_isFirstLogin)
+                        if (!_isFirstLoginDone)
                         {
-                            _isFirstLogin = true;
+                            _isFirstLoginDone = true;
                             BCGameService.Api.SendChangeLanguage();
                         }
                         BCGameService.Api.LoginWebGame();
@@ -848,7 +848,7 @@ namespace Studio.BC
                 if (evts.Count > 0)
                 {
                     var data = evts[0];
-                    BCGameService.Api.GetEventDetail(data.EventType, (response2) =>
+                    BCGameService.Api.GetEventDetail(data.EventType, (detailResponse) =>
                     {
                         BCViewHelper.Api.Popup.Show("EventView", (go) =>
                         {

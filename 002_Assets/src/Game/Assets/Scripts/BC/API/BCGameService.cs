@@ -10,7 +10,7 @@ namespace Studio.BC
 
         public Action<int> OnConnectionRetryAction;
 
-        public Action OnConnectionResumAction;
+        public Action OnConnectionResumeAction;
 
         public Action<int> OnPingPongAction;
 
@@ -40,11 +40,11 @@ namespace Studio.BC
                 }
             };
 
-            SFConnection.OnConnectionResumAction = () =>
+            SFConnection.OnConnectionResumeAction = () =>
             {
-                if (OnConnectionResumAction != null)
+                if (OnConnectionResumeAction != null)
                 {
-                    OnConnectionResumAction();
+                    OnConnectionResumeAction();
                 }
             };
 
@@ -61,7 +61,6 @@ namespace Studio.BC
         {
             if (!PlayerPrefs.HasKey("UPDATE_FIRST_OPEN"))
             {
-                string deviceID = Utils.GetDeviceUniqueIdentifier();
                 SendWebRequest((Dictionary<string, object> dataResponse) =>
                 {
                     PlayerPrefs.SetInt("UPDATE_FIRST_OPEN", 1);
@@ -371,7 +370,7 @@ namespace Studio.BC
 
         public void LoginWebGame()
         {
-            SendWebRequest((Action<Dictionary<string, object>>)null, "LOGIN_GAME", "uid", BCModel.Api.Player.InfoBase.PlayerId, "gameServerId", BCModel.Api.AccountInfo.CurrentServer.Id);
+            SendWebRequest(null, "LOGIN_GAME", "uid", BCModel.Api.Player.InfoBase.PlayerId, "gameServerId", BCModel.Api.AccountInfo.CurrentServer.Id);
         }
 
         public void SendChangeLanguage(Action onCompleteAction = null)
@@ -567,7 +566,7 @@ namespace Studio.BC
             SendServerRequest(onCompleteAction, "RECEIVE_REWARD_EVENT", "type", type, "eventDetailId", eventDetailId);
         }
 
-        public void GetTopEventLeatherBoard(int type, Action<Dictionary<string, object>> onCompleteAction)
+        public void GetTopEventLeaderboard(int type, Action<Dictionary<string, object>> onCompleteAction)
         {
             SendServerRequest(onCompleteAction, "GET_TOP_EVENT_LEADERBOARD", "type", type);
         }
