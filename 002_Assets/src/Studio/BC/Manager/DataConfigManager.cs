@@ -390,8 +390,8 @@ public class DataConfigManager
                     this.ListLifeQuest.Clear();
                     foreach (Dictionary<string, object> i in listQuestDatas)
                     {
-                        LifeQuestItemData data1 = new LifeQuestItemData(i);
-                        this.ListLifeQuest.Add(data1);
+                        LifeQuestItemData lifeQuest = new LifeQuestItemData(i);
+                        this.ListLifeQuest.Add(lifeQuest);
                     }
                 }
                 break;
@@ -510,11 +510,11 @@ public class DataConfigManager
                 }
                 break;
             case "skill_config":
-                List<object> skypes = Utils.Get<List<object>>(json, "list_skill_item", true);
-                if (skypes is not null)
+                List<object> skillItems = Utils.Get<List<object>>(json, "list_skill_item", true);
+                if (skillItems is not null)
                 {
                     this.SkillInfos.Clear();
-                    foreach (Dictionary<string, object> i in skypes)
+                    foreach (Dictionary<string, object> i in skillItems)
                     {
                         SkillItemData skill = new SkillItemData(i);
                         this.SkillInfos.Add(skill.ShopId, skill);
@@ -571,11 +571,11 @@ public class DataConfigManager
                 }
                 break;
             case "card_puzzle_config":
-                List<object> cardPuzzleDictData = Utils.Get<List<object>>(json, "items", true);
-                if (cardPuzzleDictData != null && cardPuzzleDictData.Count > 0)
+                List<object> cardPuzzleDatas = Utils.Get<List<object>>(json, "items", true);
+                if (cardPuzzleDatas != null && cardPuzzleDatas.Count > 0)
                 {
                     CardPuzzleDictData.Clear();
-                    foreach (Dictionary<string, object> item in cardPuzzleDictData)
+                    foreach (Dictionary<string, object> item in cardPuzzleDatas)
                     {
                         CardPuzzleData cardPuzzleData = new CardPuzzleData().Parse(item);
                         CardPuzzleDictData.Add(cardPuzzleData.ShopId, cardPuzzleData);
