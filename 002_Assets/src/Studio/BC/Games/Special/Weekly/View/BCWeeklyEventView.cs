@@ -102,7 +102,7 @@ public class BCWeeklyEventView : MonoBehaviour, IDynamicScrollerDelegate
 
     public void OnReceiveButtonClick(BCWeeklyEventItem item)
     {
-        BCGameService.Api.ReceiveEventReward(31, item.Data.BaseData.EventDetailId, (dataResponse) =>
+        BCGameService.Api.ReceiveEventReward((int)EnumEventType.Weekly, item.Data.BaseData.EventDetailId, (dataResponse) =>
         {
             var ec = Utils.Get<int>(dataResponse, "ec");
             if (ec == 0)
