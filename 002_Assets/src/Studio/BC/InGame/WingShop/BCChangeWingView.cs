@@ -95,14 +95,14 @@ namespace Studio.BC
 
         public void ChangeActiveWing(int id)
         {
-            var cell = Scroller.GetCellView(ActiveWing - 1) as BCChangeWingCellView;
-            if (cell != null) cell.ActiveWing(false);
+            var oldCell = Scroller.GetCellView(ActiveWing - 1) as BCChangeWingCellView;
+            if (oldCell != null) oldCell.ActiveWing(false);
             ActiveWing = id;
 
             selectedIndex = Items.FindIndex(x => x.ID == ActiveWing);
             BCModel.Api.Player.InfoBase.Active_Wing = id;
-            var cell2 = Scroller.GetCellView(ActiveWing - 1) as BCChangeWingCellView;
-            cell2.ActiveWing(true);
+            var newCell = Scroller.GetCellView(ActiveWing - 1) as BCChangeWingCellView;
+            newCell.ActiveWing(true);
         }
 
         #endregion
