@@ -96,7 +96,7 @@ namespace Studio.BC
             CurrentTab = null;
             foreach (var quest in DictQuest.Values)
             {
-                var tabObject = Instantiate(TabPrefab, TabGroup) as GameObject;
+                var tabObject = Instantiate(TabPrefab, TabGroup);
                 tabObject.SetActive(true);
                 var tabView = tabObject.GetComponent<UserQuestTabView>();
                 tabView.SetTabData(quest);
@@ -130,8 +130,7 @@ namespace Studio.BC
             ShowAllCards(listItemData);
             HideAllRankTabs();
             selectedQuest.gameObject.transform.Find("selected").gameObject.SetActive(true);
-            var percent = (float)selectedQuest.TabData.CurrentQuantity / (float)selectedQuest.TabData.TargetQuantity;
-            ProgressPercentImage.fillAmount = percent;
+            ProgressPercentImage.fillAmount = (float)selectedQuest.TabData.CurrentQuantity / selectedQuest.TabData.TargetQuantity;
             ProgressText.text = selectedQuest.TabData.CurrentQuantity + "/" + selectedQuest.TabData.TargetQuantity;
             if(selectedQuest.TabData.CurrentQuantity >= selectedQuest.TabData.TargetQuantity)
             {
@@ -279,7 +278,6 @@ namespace Studio.BC
             BCObjectPool.Api.PushEffect(CardFX.name, CardFX);
 
             CurrentTab.SetActiveNotify(false);
-            UserQuestData tempData = CurrentTab.TabData;
             CurrentTab.TabData = UserQuest.NewQuestData;
             DictQuest[CurrentTab.TabData.GroupID] = CurrentTab.TabData;
             TabContainer[CurrentTab.TabData.GroupID] = CurrentTab;
