@@ -48,8 +48,7 @@ namespace Studio.BC
             }
             var title = "ID_GUI_QUEST_DESC_"+ data.Type +"_"+ data.GroupId +"_" + data.QuestId;
             txtQuestTitle.SetLocalize(title);
-            var process = (float) data.Current/ (float) data.Quantity;
-            progressBar.value = process;
+            progressBar.value = (float) data.Current/ data.Quantity;
             txtProgressing.text = data.Current + "/" + data.Quantity;
             btnReceive.interactable = data.Current >= data.Quantity && !data.IsReceived;
             btnReceive.name = "btnReceive_"+title;
