@@ -204,9 +204,9 @@ namespace Studio.BC
 			CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
 			object typeObj = methodctor.Invoke(context, null);
             
-			CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(string)));
-			CLRSharp.IMethod method032 = wantType.GetMethod("Init", list2);
-			method032.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
+			CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(string)));
+			CLRSharp.IMethod initMethod = wantType.GetMethod("Init", initParams);
+			initMethod.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
             
 			BCViewHelper.Api.HideLoading();
 		}
@@ -245,10 +245,10 @@ namespace Studio.BC
 			CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
 			object typeObj = methodctor.Invoke(context, null);
                     
-			CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)),
+			CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)),
 				env.GetType(typeof(string)));
-			CLRSharp.IMethod method032 = wantType.GetMethod("YourInitMethod", list2);
-			method032.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
+			CLRSharp.IMethod initMethod = wantType.GetMethod("YourInitMethod", initParams);
+			initMethod.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
 		}
 
 		#region funciton
@@ -463,9 +463,9 @@ namespace Studio.BC
                                 CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
                                 object typeObj = methodctor.Invoke(context, null);
                                 
-                                CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(Dictionary<string, object>)));
-                                CLRSharp.IMethod method032 = wantType.GetMethod("Init", list2);
-                                method032.Invoke(context, typeObj, new object[] { go, response});
+                                CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(Dictionary<string, object>)));
+                                CLRSharp.IMethod initMethod = wantType.GetMethod("Init", initParams);
+                                initMethod.Invoke(context, typeObj, new object[] { go, response});
                             }
 	                    }));
 				
