@@ -105,7 +105,7 @@ namespace Studio.BC
 				case EnumFeature.None:
 					break;
 				case EnumFeature.Inventory:
-					OnInventoryButtoncClick();
+					OnInventoryButtonClick();
 					break;
 				case EnumFeature.Quest:
 					OnQuestButtonClick();
@@ -135,7 +135,7 @@ namespace Studio.BC
 					OnSettingButtonClick();
 					break;
 				case EnumFeature.Help:
-					onHelpButtonClick();
+					OnHelpButtonClick();
 					break;
 				case EnumFeature.Gift:
 					OnGiftButtonClick();
@@ -357,7 +357,7 @@ namespace Studio.BC
 			BCGameController.Api.ShowEvents();
 		}
 
-		private void OnInventoryButtoncClick()
+		private void OnInventoryButtonClick()
 		{
 			BCViewHelper.Api.Popup.Show("InventoryView");
 		}
@@ -373,7 +373,7 @@ namespace Studio.BC
 			BCViewHelper.Api.Popup.Show("ShopView");
 		}
 
-		private void onHelpButtonClick()
+		private void OnHelpButtonClick()
 		{
 			BCSound.Api.PlaySound("button3");
 			BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey("ID_GUI_CSKH"));
