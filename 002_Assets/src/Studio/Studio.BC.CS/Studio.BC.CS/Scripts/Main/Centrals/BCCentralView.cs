@@ -435,26 +435,22 @@ namespace Studio.BC
 			BCGameService.Api.SendWebRequest(response =>
 			{
 				BCViewHelper.Api.HideLoading();
-				TextAsset dllLoader = null;
 				DebugX.Log(MinigameType.mgtreasurewheel.ToString());
                     StartCoroutine(BCResource.Api.LoadMGS( BCConfig.Api.MGName + "/" + MinigameType.mgtreasurewheel.ToString(), MinigameType.mgtreasurewheel.ToString(), (resultTextAsset) =>
                     {
 	                    DebugX.Log("Success");
-                        dllLoader = resultTextAsset;
                         
                         var env = new CLRSharp.CLRSharp_Environment(new CLRLogger());
-                        var msDll = new System.IO.MemoryStream(dllLoader.bytes);
+                        var msDll = new System.IO.MemoryStream(resultTextAsset.bytes);
                         env.LoadModule(msDll);
                         
-                        GameObject prefabLoader = null;
                         StartCoroutine(BCResource.Api.LoadMGPrefab( BCConfig.Api.MGName + "/prefabs/" + MinigameType.mgtreasurewheel.ToString(), MinigameType.mgtreasurewheel.ToString(), (goResult) =>
 	                    {
-		                    prefabLoader = goResult;
                             
-                            GameObject go = GameObject.Instantiate(prefabLoader);
+                            GameObject go = GameObject.Instantiate(goResult);
                             if (go != null)
                             {
-                                go.name = prefabLoader.name;
+                                go.name = goResult.name;
                                 BCViewHelper.Api.Popup.Show(go);
 
                                 var context = new CLRSharp.ThreadContext(env);
