@@ -100,7 +100,7 @@ namespace Studio.Resource2D
             Loader.LoadBinary(url).OnComplete(OnConfigComplete).OnError(OnConfigError);
         }
 
-        public void LocalLocalConfig()
+        public void LoadLocalConfig()
         {
             if(_resourcesHasUpdate.Contains(_versionFileName) && !File.Exists(LocalUrl + _versionFileName))
             {
@@ -109,7 +109,7 @@ namespace Studio.Resource2D
 
             string localMapUrl = GetResourcePath(_versionFileName);
 
-            DebugX.LogError("LocalLocalConfig:: " + localMapUrl);
+            DebugX.LogError("LoadLocalConfig:: " + localMapUrl);
             Loader.LoadBinary(localMapUrl).OnComplete(OnLocalConfigComplete).OnError(OnLocalConfigError);
         }
 
@@ -170,7 +170,7 @@ namespace Studio.Resource2D
             }
 
             _config.dict = GRUtils2.ParseConfig(jsonString);
-            LocalLocalConfig();
+            LoadLocalConfig();
         }
 
         protected virtual void OnLocalConfigError(object error, LoaderItem ldi)
@@ -180,7 +180,7 @@ namespace Studio.Resource2D
 
             _retryLoadConfig++;
 
-            Timer.Async.Call(LocalLocalConfig, 2);
+            Timer.Async.Call(LoadLocalConfig, 2);
         }
 
         protected virtual void OnLocalConfigComplete(byte[] content, LoaderItem ldi)
