@@ -336,7 +336,7 @@ namespace Studio.Resource2D
             return tex;
         }
 
-        public byte[] GetByteTexure(string id)
+        public byte[] GetByteTexture(string id)
         {
             GRImage ri = GetAResource<GRImage>(id);
             if (ri == null)
