@@ -105,7 +105,7 @@ namespace Studio.BC
 				case EnumFeature.None:
 					break;
 				case EnumFeature.Inventory:
-					OnInventoryButtoncClick();
+					OnInventoryButtonClick();
 					break;
 				case EnumFeature.Quest:
 					OnQuestButtonClick();
@@ -135,7 +135,7 @@ namespace Studio.BC
 					OnSettingButtonClick();
 					break;
 				case EnumFeature.Help:
-					onHelpButtonClick();
+					OnHelpButtonClick();
 					break;
 				case EnumFeature.Gift:
 					OnGiftButtonClick();
@@ -204,9 +204,9 @@ namespace Studio.BC
 			CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
 			object typeObj = methodctor.Invoke(context, null);
             
-			CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(string)));
-			CLRSharp.IMethod method032 = wantType.GetMethod("Init", list2);
-			method032.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
+			CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(string)));
+			CLRSharp.IMethod initMethod = wantType.GetMethod("Init", initParams);
+			initMethod.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
             
 			BCViewHelper.Api.HideLoading();
 		}
@@ -245,10 +245,10 @@ namespace Studio.BC
 			CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
 			object typeObj = methodctor.Invoke(context, null);
                     
-			CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)),
+			CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)),
 				env.GetType(typeof(string)));
-			CLRSharp.IMethod method032 = wantType.GetMethod("YourInitMethod", list2);
-			method032.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
+			CLRSharp.IMethod initMethod = wantType.GetMethod("YourInitMethod", initParams);
+			initMethod.Invoke(context, typeObj, new object[] { go, BCConfig.Api.MGName });
 		}
 
 		#region funciton
@@ -357,7 +357,7 @@ namespace Studio.BC
 			BCGameController.Api.ShowEvents();
 		}
 
-		private void OnInventoryButtoncClick()
+		private void OnInventoryButtonClick()
 		{
 			BCViewHelper.Api.Popup.Show("InventoryView");
 		}
@@ -373,7 +373,7 @@ namespace Studio.BC
 			BCViewHelper.Api.Popup.Show("ShopView");
 		}
 
-		private void onHelpButtonClick()
+		private void OnHelpButtonClick()
 		{
 			BCSound.Api.PlaySound("button3");
 			BCViewHelper.Api.ShowMessageBox(LanguageManager.api.GetKey("ID_GUI_CSKH"));
@@ -435,26 +435,22 @@ namespace Studio.BC
 			BCGameService.Api.SendWebRequest(response =>
 			{
 				BCViewHelper.Api.HideLoading();
-				TextAsset dllLoader = null;
 				DebugX.Log(MinigameType.mgtreasurewheel.ToString());
                     StartCoroutine(BCResource.Api.LoadMGS( BCConfig.Api.MGName + "/" + MinigameType.mgtreasurewheel.ToString(), MinigameType.mgtreasurewheel.ToString(), (resultTextAsset) =>
                     {
 	                    DebugX.Log("Success");
-                        dllLoader = resultTextAsset;
                         
                         var env = new CLRSharp.CLRSharp_Environment(new CLRLogger());
-                        var msDll = new System.IO.MemoryStream(dllLoader.bytes);
+                        var msDll = new System.IO.MemoryStream(resultTextAsset.bytes);
                         env.LoadModule(msDll);
                         
-                        GameObject prefabLoader = null;
                         StartCoroutine(BCResource.Api.LoadMGPrefab( BCConfig.Api.MGName + "/prefabs/" + MinigameType.mgtreasurewheel.ToString(), MinigameType.mgtreasurewheel.ToString(), (goResult) =>
 	                    {
-		                    prefabLoader = goResult;
                             
-                            GameObject go = GameObject.Instantiate(prefabLoader);
+                            GameObject go = GameObject.Instantiate(goResult);
                             if (go != null)
                             {
-                                go.name = prefabLoader.name;
+                                go.name = goResult.name;
                                 BCViewHelper.Api.Popup.Show(go);
 
                                 var context = new CLRSharp.ThreadContext(env);
@@ -463,9 +459,9 @@ namespace Studio.BC
                                 CLRSharp.IMethod methodctor = wantType.GetMethod(".ctor", CLRSharp.MethodParamList.constEmpty());
                                 object typeObj = methodctor.Invoke(context, null);
                                 
-                                CLRSharp.MethodParamList list2 = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(Dictionary<string, object>)));
-                                CLRSharp.IMethod method032 = wantType.GetMethod("Init", list2);
-                                method032.Invoke(context, typeObj, new object[] { go, response});
+                                CLRSharp.MethodParamList initParams = CLRSharp.MethodParamList.Make(env.GetType(typeof(GameObject)), env.GetType(typeof(Dictionary<string, object>)));
+                                CLRSharp.IMethod initMethod = wantType.GetMethod("Init", initParams);
+                                initMethod.Invoke(context, typeObj, new object[] { go, response});
                             }
 	                    }));
 				
