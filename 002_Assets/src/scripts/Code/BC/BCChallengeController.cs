@@ -22,9 +22,9 @@ namespace Studio.BC
             {
                 if (_api == null)
                 {
-                    GameObject pf = new GameObject("_ChallengeController");
-                    _api = pf.AddComponent<BCChallengeController>();
-                    DontDestroyOnLoad(pf);
+                    GameObject go = new GameObject("_ChallengeController");
+                    _api = go.AddComponent<BCChallengeController>();
+                    DontDestroyOnLoad(go);
                 }
                 return _api;
             }
@@ -33,7 +33,7 @@ namespace Studio.BC
         private Dictionary<string, object> roomData;
         private Dictionary<string, object> loginData;
         private int _challengeId = 0;
-        private int _ChallengebattleId = 0;
+        private int _challengeBattleId = 0;
         private bool _isChallengeEnd = false;
         private Action onCompleteAction;
 
@@ -123,7 +123,7 @@ namespace Studio.BC
                     BCBattleController.Api.ChallengeRoomInfo(data);
                     if (data.ContainsKey("battle_id"))
                     {
-                        _ChallengebattleId = Utils.Get<int>(data, "battle_id");
+                        _challengeBattleId = Utils.Get<int>(data, "battle_id");
                     } 
                     break;
             
@@ -170,8 +170,8 @@ namespace Studio.BC
                 case "CHALLENGE_QUICK_BUY":
                     if (data.ContainsKey("battle_gold"))
                     {
-                        var battlePoint = Utils.Get<long>(data, "battle_gold");
-                        BCBattleController.Api.UpdateMyselfGold(battlePoint);
+                        var battleGold = Utils.Get<long>(data, "battle_gold");
+                        BCBattleController.Api.UpdateMyselfGold(battleGold);
                     }
                     if (data.ContainsKey("num_buy"))
                     {
@@ -210,7 +210,7 @@ namespace Studio.BC
 
         public int GetChallengeBattleID()
         {
-            return _ChallengebattleId;
+            return _challengeBattleId;
         }
         
         private void OnServerDisconnect(string type, string reason)
