@@ -49,7 +49,7 @@ namespace Studio.BC
         private float _speed;
         private float _currentPosX;
         private float _posXDefault;
-        private BroadcastView _lastBroadcatView;
+        private BroadcastView _lastBroadcastView;
 
         // Thực hiện di chuyển và Push icon hết thời gian
         private void Update()
@@ -72,10 +72,10 @@ namespace Studio.BC
                     // instance 
                     if (item.View == null)
                     {
-                        var posX = _lastBroadcatView == null ? _posXDefault : _lastBroadcatView.GetPosX();
+                        var posX = _lastBroadcastView == null ? _posXDefault : _lastBroadcastView.GetPosX();
                         var viewTemp = InstanceBroadcastGo(item.Data, posX);
                         item.View =  viewTemp.GetComponent<RectTransform>();
-                        _lastBroadcatView = item;
+                        _lastBroadcastView = item;
                         break;
                     }
                     //cho qua thang nao da ra khoi man hinh
@@ -91,9 +91,9 @@ namespace Studio.BC
 
                         PushBroadcast(item.View.gameObject);
                         item.View = null;
-                        if (item == _lastBroadcatView)
+                        if (item == _lastBroadcastView)
                         {
-                            _lastBroadcatView = null;
+                            _lastBroadcastView = null;
                         }
                         continue;
                     }
