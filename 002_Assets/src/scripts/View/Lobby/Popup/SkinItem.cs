@@ -65,13 +65,13 @@ namespace Studio.BC
                     GunNameText.text = LanguageManager.api.GetKey(wingInfo.Name);
                     BCCache.Api.GetPrefabWingAsync("wing_" + id, (prefab) =>
                     {
-                        GameObject Obj = Instantiate(prefab);
-                        Utils.SetLayer(Obj, "UI");
-                        Obj.SetActive(true);
-                        Obj.transform.SetParent(GunParent.transform, false);
-                        Obj.transform.eulerAngles = Vector3.zero;
-                        Obj.transform.localPosition = Vector3.zero;
-                        Obj.transform.localScale = Vector3.one;
+                        GameObject wingObject = Instantiate(prefab);
+                        Utils.SetLayer(wingObject, "UI");
+                        wingObject.SetActive(true);
+                        wingObject.transform.SetParent(GunParent.transform, false);
+                        wingObject.transform.eulerAngles = Vector3.zero;
+                        wingObject.transform.localPosition = Vector3.zero;
+                        wingObject.transform.localScale = Vector3.one;
                     });
                   
                     break;
