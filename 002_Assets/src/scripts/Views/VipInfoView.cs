@@ -73,7 +73,6 @@ namespace Studio.BC
 
             this.SetData(this.items[0]);
             var vipLevel =  BCModel.Api.Player.InfoBase.VIPLevel;
-            var vipCurrent = this.items.Find(x => x.Level == vipLevel);
             var vipNext = this.items.Find(x => x.Level == vipLevel + 1);
             if (vipNext == null)
             {
