@@ -14,7 +14,7 @@ namespace Studio.BC
         public void SetData(ChallengeRewardData data)
         {
             string rank = (data.RankTo > data.RankFrom) ? data.RankFrom + "-" + data.RankTo : data.RankFrom.ToString();
-            txtRank.text = rank.ToString();
+            txtRank.text = rank;
             txtGold.text = BCCache.Api.DataConfig.GetSuiteCommonRewards(data.Gold)[0].Quantity.ToString();
             txtMedal.text = BCCache.Api.DataConfig.GetSuiteCommonRewards(data.Medal)[0].Quantity.ToString();
         }
