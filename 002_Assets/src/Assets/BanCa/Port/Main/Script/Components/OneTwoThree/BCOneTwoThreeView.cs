@@ -244,10 +244,8 @@ namespace Studio.BC
             {
                 var timesPlayLeft = Utils.Get<int>(dataResponse, "times_play_left", true);
                 _oneTwoThreeID = Utils.Get<int>(dataResponse, "one_two_three_id", true);
-                var currentGold = Utils.Get<long>(dataResponse, "current_gold", true);
-                _currentGold = currentGold;
-                var prizeGold = Utils.Get<long>(dataResponse, "prize_gold", true);
-                _prizeGold = prizeGold;
+                _currentGold = Utils.Get<long>(dataResponse, "current_gold", true);
+                _prizeGold = Utils.Get<long>(dataResponse, "prize_gold", true);
                 var result = (OneTwoThreeResultType)Utils.Get<int>(dataResponse, "result", true);
 
                 if (timesPlayLeft <= 0 && result != OneTwoThreeResultType.THUA)
