@@ -20,14 +20,14 @@ namespace Studio.BC
                 return _api;
             }
         }
-        List<BCRandomTutorial> _dictTutorial = null;
-        public List<BCRandomTutorial> DictTutorial
+        List<BCRandomTutorial> _listTutorial = null;
+        public List<BCRandomTutorial> ListTutorial
         {
             get
             {
-                if (_dictTutorial == null)
-                    _dictTutorial = new List<BCRandomTutorial>();
-                return _dictTutorial;
+                if (_listTutorial == null)
+                    _listTutorial = new List<BCRandomTutorial>();
+                return _listTutorial;
             }
         }
         int _randomTutorialMaxTime = 0;
@@ -41,10 +41,10 @@ namespace Studio.BC
             yield return new WaitForSeconds(BCConfig.Api.RandomTutorialDelayTime);
             if (_randomTutorialMaxTime < BCConfig.Api.RandomTutorialMaxTime)
             {
-                if (DictTutorial != null && DictTutorial.Count > 0)
+                if (ListTutorial != null && ListTutorial.Count > 0)
                 {
-                    int index = Random.Range(0, DictTutorial.Count);
-                    DictTutorial[index].ShowTutorial();
+                    int index = Random.Range(0, ListTutorial.Count);
+                    ListTutorial[index].ShowTutorial();
                 }
                 _randomTutorialMaxTime++;
                 StartCoroutine(ShowTutorial());
@@ -52,14 +52,14 @@ namespace Studio.BC
         }
         public void AddTutorial(BCRandomTutorial tutorial)
         {
-            if (!DictTutorial.Contains(tutorial))
-                DictTutorial.Add(tutorial);
+            if (!ListTutorial.Contains(tutorial))
+                ListTutorial.Add(tutorial);
         }
         public void RemoveTutorial(BCRandomTutorial tutorial)
         {
-            BCRandomTutorial t = DictTutorial.Find(x => x == tutorial);
+            BCRandomTutorial t = ListTutorial.Find(x => x == tutorial);
             if (t != null)
-                DictTutorial.Remove(t);
+                ListTutorial.Remove(t);
         }
     }
 }
