@@ -30,23 +30,23 @@ namespace Studio.BC
                 return _listTutorial;
             }
         }
-        int _randomTutorialMaxTime = 0;
+        int _randomTutorialTimes = 0;
         public void StartTutorial()
         {
-            _randomTutorialMaxTime = 0;
+            _randomTutorialTimes = 0;
             StartCoroutine(ShowTutorial());
         }
         public IEnumerator ShowTutorial()
         {
             yield return new WaitForSeconds(BCConfig.Api.RandomTutorialDelayTime);
-            if (_randomTutorialMaxTime < BCConfig.Api.RandomTutorialMaxTime)
+            if (_randomTutorialTimes < BCConfig.Api.RandomTutorialMaxTime)
             {
                 if (ListTutorial != null && ListTutorial.Count > 0)
                 {
                     int index = Random.Range(0, ListTutorial.Count);
                     ListTutorial[index].ShowTutorial();
                 }
-                _randomTutorialMaxTime++;
+                _randomTutorialTimes++;
                 StartCoroutine(ShowTutorial());
             }
         }
