@@ -13,7 +13,7 @@ namespace Studio.BC
         private bool _beginCounting;
         private float _currentGold;
         private float _targetGold;
-        private float _penaltyGold;
+        private float _goldPerTick;
         private bool _isTargetGoldMoreThanCurrentGold;
         private System.Action _onComplete;
 
@@ -25,7 +25,7 @@ namespace Studio.BC
                 {
                     if (_currentGold < _targetGold)
                     {
-                        _currentGold += _penaltyGold;
+                        _currentGold += _goldPerTick;
                         txt.text = Utils.ToMoneyFormat((long)_currentGold);
                     }
                     else
@@ -43,7 +43,7 @@ namespace Studio.BC
                 {
                     if (_targetGold < _currentGold)
                     {
-                        _currentGold -= _penaltyGold;
+                        _currentGold -= _goldPerTick;
                         txt.text = Utils.ToMoneyFormat((long)_currentGold);
                     }
                     else
@@ -87,12 +87,12 @@ namespace Studio.BC
             if (targetGold > _currentGold)
             {
                 _isTargetGoldMoreThanCurrentGold = true;
-                _penaltyGold = (_targetGold - _currentGold) * addingPercentPerTick;
+                _goldPerTick = (_targetGold - _currentGold) * addingPercentPerTick;
             }
             else
             {
                 _isTargetGoldMoreThanCurrentGold = false;
-                _penaltyGold = (_currentGold - _targetGold) * addingPercentPerTick;
+                _goldPerTick = (_currentGold - _targetGold) * addingPercentPerTick;
             }
 
             _beginCounting = true;
