@@ -64,7 +64,6 @@ namespace Studio.BC
         public void SetGold(long targetGold, long currentGold = 0, float addingPercentPerTick = 0.05f, System.Action onComplete =null)
         {
             _onComplete = onComplete;
-            Text txtNormal = gameObject.GetComponent<Text>();
             Text2 txtAdditional = gameObject.GetComponent<Text2>();
             
             if (txtAdditional != null)
