@@ -10,12 +10,12 @@ namespace Studio.BC
     {
         public Text MessageText;
         private Action _onConfirmAction;
-        private Action _onCLoseAction;
+        private Action _onCloseAction;
         
         public void Init(string message, Action onConfirmAction = null, Action onCloseAction = null)
         {
             _onConfirmAction = onConfirmAction;
-            _onCLoseAction = onCloseAction;
+            _onCloseAction = onCloseAction;
             MessageText.text = message;
         }
         
@@ -27,7 +27,7 @@ namespace Studio.BC
 
         public void OnCloseButtonOnClick()
         {
-            _onCLoseAction?.Invoke();
+            _onCloseAction?.Invoke();
             Destroy(gameObject);
         }
     }
