@@ -17,14 +17,14 @@ namespace Studio.BC
                 {
                     var id = vipBonus.Get<int>("id");
                     var vipRequire = vipBonus.Get<int>("vipRequire");
-                    var vipBonusKey = vipBonus.Get<int>("vipBonus");
+                    var bonusPercent = vipBonus.Get<int>("vipBonus");
                     if (!VIPBonuses.ContainsKey(vipRequire))
                     {
-                        VIPBonuses.Add(vipRequire, vipBonusKey);
+                        VIPBonuses.Add(vipRequire, bonusPercent);
                     }
                     else
                     {
-                        VIPBonuses[vipRequire] = vipBonusKey;
+                        VIPBonuses[vipRequire] = bonusPercent;
                     }
                 }
             }

@@ -73,10 +73,10 @@ namespace Studio.BC
             {
 
                 _loginDays = dataResponse.Get<int>("login_days");
-                foreach (var wheelBonuse in DailyWheelConfigData.WheelBonuses)
+                foreach (var wheelBonus in DailyWheelConfigData.WheelBonuses)
                 {
-                    WheelBonusView[wheelBonuse.Key].SetData(wheelBonuse.Key, this, _loginDays);
-                    WheelBonusView[wheelBonuse.Key].ClickSpinButtonAction = SpinWheel;
+                    WheelBonusView[wheelBonus.Key].SetData(wheelBonus.Key, this, _loginDays);
+                    WheelBonusView[wheelBonus.Key].ClickSpinButtonAction = SpinWheel;
                 }
                 LoginDaysTxt.SetLocalize("ID_GUI_DAY_N", _loginDays.ToString());
                 
