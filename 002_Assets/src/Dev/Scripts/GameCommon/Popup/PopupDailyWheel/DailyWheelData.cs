@@ -15,7 +15,6 @@ namespace Studio.BC
                 VIPBonuses = new Dictionary<int, int>();
                 foreach (Dictionary<string, object> vipBonus in vipBonuses)
                 {
-                    var id = vipBonus.Get<int>("id");
                     var vipRequire = vipBonus.Get<int>("vipRequire");
                     var bonusPercent = vipBonus.Get<int>("vipBonus");
                     if (!VIPBonuses.ContainsKey(vipRequire))
