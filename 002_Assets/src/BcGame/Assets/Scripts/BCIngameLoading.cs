@@ -239,10 +239,10 @@ namespace Studio.BC
             if (!string.IsNullOrEmpty(dataConfig))
             {
                 var data = Utils.JsonToDictionary(dataConfig);
-                var dataSkill = Utils.Get<List<object>>(data, "data");
-                var total = dataSkill.Count;
+                var dataChatEmotion = Utils.Get<List<object>>(data, "data");
+                var total = dataChatEmotion.Count;
                 var completeCounter = 0;
-                foreach (var cache in dataSkill)
+                foreach (var cache in dataChatEmotion)
                 {
                     yield return StartCoroutine(BCResource.Api.LoadEmotions(cache.ToString(), delegate (GameObject go)
                     {
@@ -377,9 +377,9 @@ namespace Studio.BC
                 foreach (var item in ingameSkillDatas)
                 {
                     var da = item as Dictionary<string, object>;
-                    var ingameDatalSkill = new IngameSkillData().Parse(da);
-                    if (!BCCache.Api.DataConfig.IngameSkillData.ContainsKey(ingameDatalSkill.ID))
-                        BCCache.Api.DataConfig.IngameSkillData.Add(ingameDatalSkill.ID, ingameDatalSkill);
+                    var ingameSkill = new IngameSkillData().Parse(da);
+                    if (!BCCache.Api.DataConfig.IngameSkillData.ContainsKey(ingameSkill.ID))
+                        BCCache.Api.DataConfig.IngameSkillData.Add(ingameSkill.ID, ingameSkill);
 
                     if (completeCounter == total - 1)
                     {
