@@ -30,9 +30,9 @@ namespace Studio.BC
         public void SetData(string asset)
         {
             isHiding = false;
-            Transform FishImage = gameObject.transform.Find("Fish").gameObject.transform.GetChild(0);
-            FishImage.GetComponent<BCDynamicImage>().Type = EnumDynamicImageType.Fish;
-            FishImage.GetComponent<BCDynamicImage>().SetImage(asset);
+            Transform fishImage = gameObject.transform.Find("Fish").gameObject.transform.GetChild(0);
+            fishImage.GetComponent<BCDynamicImage>().Type = EnumDynamicImageType.Fish;
+            fishImage.GetComponent<BCDynamicImage>().SetImage(asset);
             RootImage.color = new Color(1, 1, 1, 1);
             this.FishImage.color = new Color(1, 1, 1, 1);
             if (BCConfig.Api.M_Language == "vn")
