@@ -239,9 +239,7 @@ namespace Studio.BC
                 }
             }
 
-            ServiceConfigData serverConfig = new ServiceConfigData().Parse(dict);
-            
-            BCConfig.Api.ServiceConfigData = serverConfig;
+            BCConfig.Api.ServiceConfigData = new ServiceConfigData().Parse(dict);
             
             BCConfig.Api.isEncryptWebMessage = hasEncrypt;
             
@@ -264,11 +262,8 @@ namespace Studio.BC
             DownloadStatus.SetDownloadStatus(BCConfig.Api.GetFirstLocalize("ID_GUI_EXCUTING_DATA"));
             DownloadStatus.SetDownloadProgress(0);
 
-            IEnumerator loadMessageCour =
-                bcLoading.LoadResources((process) => { DownloadStatus.SetDownloadProgress(process); });
-            yield return StartCoroutine(loadMessageCour);
-            AsyncOperation unloadResource = Resources.UnloadUnusedAssets();
-            yield return unloadResource;
+            yield return StartCoroutine(bcLoading.LoadResources((process) => { DownloadStatus.SetDownloadProgress(process); }));
+            yield return Resources.UnloadUnusedAssets();
             System.GC.Collect();
             BCGameController.Api.Init();
 
