@@ -274,7 +274,6 @@ namespace Studio.BC
             FirebaseDynamicLinks.Api.Init();
             if(Resource != EnumResourceType.Local)
             {
-                float tStart = Time.realtimeSinceStartup; //init timer
                 ServiceConfigData serverConfig = BCConfig.Api.ServiceConfigData;
 
                 bool hasChange = false;
@@ -369,9 +368,7 @@ namespace Studio.BC
             if (!BCConfig.Api.ServiceConfigData.IsMaintainServer)
                 return false;
 
-            string title = BCConfig.Api.ServiceConfigData.TitileMaintain;
             string msg = BCConfig.Api.ServiceConfigData.MessageMaintain;
-            string CloseText = BCConfig.Api.ServiceConfigData.CloseText;
             BCViewHelper.ShowMessageBoxStatic(msg, CanvasTranform, () =>
             {
                 Application.Quit();
@@ -383,9 +380,7 @@ namespace Studio.BC
         {
             if (!BCConfig.Api.ServiceConfigData.forceUpdateGame)
                 return false;
-            string title = BCConfig.Api.ServiceConfigData.MessageBoxTitle;
             string msg = BCConfig.Api.ServiceConfigData.forceUpdateGameMessage;
-            string CloseText = BCConfig.Api.ServiceConfigData.CloseText;
             BCViewHelper.ShowMessageBoxStatic(msg, CanvasTranform, () =>
             {
                 Application.OpenURL(BCConfig.Api.ServiceConfigData.forceUpdateGameUrl);
