@@ -70,13 +70,13 @@ public class BCNonStaticHelper :  MonoBehaviour
     public void RegisterDelayCall(float delay, System.Action onCompleteAction=null)
     {
 
-        LTDescr delayedCall = LeanTween.delayedCall(this.gameObject, delay, onCompleteAction);
+        LeanTween.delayedCall(this.gameObject, delay, onCompleteAction);
 
     }
     public void RegisterDelayCall(GameObject go, float delay, System.Action onCompleteAction = null)
     {
 
-        LTDescr delayedCall = LeanTween.delayedCall(go, delay, onCompleteAction);
+        LeanTween.delayedCall(go, delay, onCompleteAction);
 
     }
     public void LeanTweenCancel()
