@@ -239,9 +239,7 @@ namespace Studio.BC
                 }
             }
 
-            ServiceConfigData serverConfig = new ServiceConfigData().Parse(dict);
-            
-            BCConfig.Api.ServiceConfigData = serverConfig;
+            BCConfig.Api.ServiceConfigData = new ServiceConfigData().Parse(dict);
             
             BCConfig.Api.isEncryptWebMessage = hasEncrypt;
             
@@ -264,11 +262,8 @@ namespace Studio.BC
             DownloadStatus.SetDownloadStatus(BCConfig.Api.GetFirstLocalize("ID_GUI_EXCUTING_DATA"));
             DownloadStatus.SetDownloadProgress(0);
 
-            IEnumerator loadMessageCour =
-                bcLoading.LoadResources((process) => { DownloadStatus.SetDownloadProgress(process); });
-            yield return StartCoroutine(loadMessageCour);
-            AsyncOperation unloadResource = Resources.UnloadUnusedAssets();
-            yield return unloadResource;
+            yield return StartCoroutine(bcLoading.LoadResources((process) => { DownloadStatus.SetDownloadProgress(process); }));
+            yield return Resources.UnloadUnusedAssets();
             System.GC.Collect();
             BCGameController.Api.Init();
 
@@ -279,7 +274,6 @@ namespace Studio.BC
             FirebaseDynamicLinks.Api.Init();
             if(Resource != EnumResourceType.Local)
             {
-                float tStart = Time.realtimeSinceStartup; //init timer
                 ServiceConfigData serverConfig = BCConfig.Api.ServiceConfigData;
 
                 bool hasChange = false;
@@ -374,9 +368,7 @@ namespace Studio.BC
             if (!BCConfig.Api.ServiceConfigData.IsMaintainServer)
                 return false;
 
-            string title = BCConfig.Api.ServiceConfigData.TitileMaintain;
             string msg = BCConfig.Api.ServiceConfigData.MessageMaintain;
-            string CloseText = BCConfig.Api.ServiceConfigData.CloseText;
             BCViewHelper.ShowMessageBoxStatic(msg, CanvasTranform, () =>
             {
                 Application.Quit();
@@ -388,9 +380,7 @@ namespace Studio.BC
         {
             if (!BCConfig.Api.ServiceConfigData.forceUpdateGame)
                 return false;
-            string title = BCConfig.Api.ServiceConfigData.MessageBoxTitle;
             string msg = BCConfig.Api.ServiceConfigData.forceUpdateGameMessage;
-            string CloseText = BCConfig.Api.ServiceConfigData.CloseText;
             BCViewHelper.ShowMessageBoxStatic(msg, CanvasTranform, () =>
             {
                 Application.OpenURL(BCConfig.Api.ServiceConfigData.forceUpdateGameUrl);
