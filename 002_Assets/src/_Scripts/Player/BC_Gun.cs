@@ -17,7 +17,7 @@ namespace Studio.BC
         public Transform BulletPosition;
         private const string GUN_SHOT_ANIM = "g_1_fire";
         private Animation _gunAnimation;
-        private Transform _effectTran;
+        private Transform _bulletPosTransform;
         private Outline _outline;
         private bool _isMine;
 
@@ -120,11 +120,11 @@ namespace Studio.BC
 
         public Vector3 BulletPos()
         {
-            if (this._effectTran == null)
+            if (this._bulletPosTransform == null)
             {
-                this._effectTran = this.GunObject.transform.Find("BulletPos");
+                this._bulletPosTransform = this.GunObject.transform.Find("BulletPos");
             }
-            return this._effectTran.position;
+            return this._bulletPosTransform.position;
         }
 
         public Vector3 GetGunPostion()
