@@ -127,7 +127,7 @@ namespace Studio.BC
             return this._bulletPosTransform.position;
         }
 
-        public Vector3 GetGunPostion()
+        public Vector3 GetGunPosition()
         {
             return this.transform.position;
         }
