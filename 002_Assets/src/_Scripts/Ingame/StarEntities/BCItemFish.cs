@@ -17,8 +17,7 @@ namespace Studio.BC
         {
             if (this._fishGo != null)
             {
-                Vector3 curPos = this._fishGo.position + this._pos;
-                this.transform.position = curPos;
+                this.transform.position = this._fishGo.position + this._pos;
             }
         }
     }

@@ -21,9 +21,7 @@ namespace Studio.BC
 
         public void InitEndChallengeView(long battleGold,int rank, Action onAcceptComplete)
         { 
-            string str = string.Format(LanguageManager.api.GetKey("ID_GUI_CHALLENGE_END"), Utils.ToMoneyFormat(battleGold), rank.ToString());
-
-            EndChallengeText.text = str;
+            EndChallengeText.text = string.Format(LanguageManager.api.GetKey("ID_GUI_CHALLENGE_END"), Utils.ToMoneyFormat(battleGold), rank.ToString());
 
             OnAcceptComplete = onAcceptComplete;
 
