@@ -131,8 +131,8 @@ namespace Studio.BC
                         BCCache.Api.DataConfig.FishAnimations.Clear();
                         foreach (var item in dataFish)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var fish = new FishAnimationData(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var fish = new FishAnimationData(itemDict);
                             BCCache.Api.DataConfig.FishAnimations.Add(fish.FishAnimationId, fish);
                         }
                     }
@@ -151,9 +151,9 @@ namespace Studio.BC
                         gameData.Clear();
                         foreach (var item in dataConfig)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var gameType = (FishGameType)Utils.Get<int>(i, "fish_game_id");
-                            gameData.Add(gameType, i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var gameType = (FishGameType)Utils.Get<int>(itemDict, "fish_game_id");
+                            gameData.Add(gameType, itemDict);
                         }
 
                         if (dataConfig != null && dataConfig.Count > 0)
@@ -177,8 +177,8 @@ namespace Studio.BC
                     {
                         foreach (var item in dataResource)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var resource = new NonBattleData().Parse(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var resource = new NonBattleData().Parse(itemDict);
                             BCCache.Api.DataConfig.NonBattleDatas.Add(resource);
                         }
                     }
@@ -196,8 +196,8 @@ namespace Studio.BC
                         BCCache.Api.DataConfig.StationData.Clear();
                         foreach (var item in dataStation)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var stationData = new StationData().Parse(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var stationData = new StationData().Parse(itemDict);
                             BCCache.Api.DataConfig.StationData.Add(stationData.ID, stationData);
                         }
                     }
