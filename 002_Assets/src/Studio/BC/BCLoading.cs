@@ -282,7 +282,6 @@ namespace Studio.BC
             {
                 var data = Utils.JsonToDictionary(dataConfig);
                 var dataEffect = Utils.Get<List<object>>(data, "data");
-                var total = dataEffect.Count;
                 foreach (var cache in dataEffect)
                 {
                     yield return StartCoroutine(BCResource.Api.LoadEffect(cache.ToString(), delegate(GameObject go)
@@ -309,7 +308,6 @@ namespace Studio.BC
             }));
 
             var soundManager = BCSound.Api.Init();
-            var total = audioClipData.Count;
             foreach (var clipName in audioClipData)
             {
                 yield return StartCoroutine(BCResource.Api.LoadAudioClip(clipName, delegate(AudioClip ac)
@@ -351,7 +349,6 @@ namespace Studio.BC
             {
                 var data = Utils.JsonToDictionary(dataConfig);
                 var dataFishPath = Utils.Get<List<object>>(data, "data");
-                var total = dataFishPath.Count;
                 foreach (var cache in dataFishPath)
                 {
                     yield return StartCoroutine(BCResource.Api.LoadFishPath(cache.ToString(), delegate(GameObject go)
