@@ -62,13 +62,13 @@ namespace Studio.BC
                 Utils.ClearAllChild(WingImage.gameObject.transform);
                 BCCache.Api.GetPrefabWingAsync("wing_" + wingInfo.ID, (prefab) =>
                 {
-                    GameObject Obj = Instantiate(prefab);
-                    Obj.SetActive(true);
-                    Obj.transform.SetParent(WingImage.transform);
-                    Obj.transform.eulerAngles = Vector3.zero;
-                    Obj.transform.localPosition = new Vector3(0,0,-200);
-                    Obj.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-                    Utils.SetLayer(Obj, "UI");
+                    GameObject wing = Instantiate(prefab);
+                    wing.SetActive(true);
+                    wing.transform.SetParent(WingImage.transform);
+                    wing.transform.eulerAngles = Vector3.zero;
+                    wing.transform.localPosition = new Vector3(0,0,-200);
+                    wing.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                    Utils.SetLayer(wing, "UI");
                 });
             }
 
