@@ -45,17 +45,17 @@ namespace Studio.BC
 
         public DynamicScrollerCellView GetCellView(DynamicScroller scroller, int dataIndex)
         {
-            ChangeLanguageItem vLog = scroller.GetCellView(PrefabItem, dataIndex) as ChangeLanguageItem;
+            ChangeLanguageItem item = scroller.GetCellView(PrefabItem, dataIndex) as ChangeLanguageItem;
 
-            vLog.SetData(LanguageData[dataIndex]);
-            vLog.OnClickSelectAction = OnClickChangeLanguage;
+            item.SetData(LanguageData[dataIndex]);
+            item.OnClickSelectAction = OnClickChangeLanguage;
 
             if (LanguageData[dataIndex].LanguageID == _selectedLanguageID)
             {
-                _selectedItem = vLog;
+                _selectedItem = item;
             }
 
-            return vLog;
+            return item;
         }
         #endregion
 
