@@ -131,8 +131,8 @@ namespace Studio.BC
                         BCCache.Api.DataConfig.FishAnimations.Clear();
                         foreach (var item in dataFish)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var fish = new FishAnimationData(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var fish = new FishAnimationData(itemDict);
                             BCCache.Api.DataConfig.FishAnimations.Add(fish.FishAnimationId, fish);
                         }
                     }
@@ -151,9 +151,9 @@ namespace Studio.BC
                         gameData.Clear();
                         foreach (var item in dataConfig)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var gameType = (FishGameType)Utils.Get<int>(i, "fish_game_id");
-                            gameData.Add(gameType, i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var gameType = (FishGameType)Utils.Get<int>(itemDict, "fish_game_id");
+                            gameData.Add(gameType, itemDict);
                         }
 
                         if (dataConfig != null && dataConfig.Count > 0)
@@ -177,8 +177,8 @@ namespace Studio.BC
                     {
                         foreach (var item in dataResource)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var resource = new NonBattleData().Parse(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var resource = new NonBattleData().Parse(itemDict);
                             BCCache.Api.DataConfig.NonBattleDatas.Add(resource);
                         }
                     }
@@ -196,8 +196,8 @@ namespace Studio.BC
                         BCCache.Api.DataConfig.StationData.Clear();
                         foreach (var item in dataStation)
                         {
-                            var i = item as Dictionary<string, object>;
-                            var stationData = new StationData().Parse(i);
+                            var itemDict = item as Dictionary<string, object>;
+                            var stationData = new StationData().Parse(itemDict);
                             BCCache.Api.DataConfig.StationData.Add(stationData.ID, stationData);
                         }
                     }
@@ -282,7 +282,6 @@ namespace Studio.BC
             {
                 var data = Utils.JsonToDictionary(dataConfig);
                 var dataEffect = Utils.Get<List<object>>(data, "data");
-                var total = dataEffect.Count;
                 foreach (var cache in dataEffect)
                 {
                     yield return StartCoroutine(BCResource.Api.LoadEffect(cache.ToString(), delegate(GameObject go)
@@ -309,7 +308,6 @@ namespace Studio.BC
             }));
 
             var soundManager = BCSound.Api.Init();
-            var total = audioClipData.Count;
             foreach (var clipName in audioClipData)
             {
                 yield return StartCoroutine(BCResource.Api.LoadAudioClip(clipName, delegate(AudioClip ac)
@@ -351,7 +349,6 @@ namespace Studio.BC
             {
                 var data = Utils.JsonToDictionary(dataConfig);
                 var dataFishPath = Utils.Get<List<object>>(data, "data");
-                var total = dataFishPath.Count;
                 foreach (var cache in dataFishPath)
                 {
                     yield return StartCoroutine(BCResource.Api.LoadFishPath(cache.ToString(), delegate(GameObject go)

@@ -17,7 +17,7 @@ namespace Studio.BC
         public Transform BulletPosition;
         private const string GUN_SHOT_ANIM = "g_1_fire";
         private Animation _gunAnimation;
-        private Transform _effectTran;
+        private Transform _bulletPosTransform;
         private Outline _outline;
         private bool _isMine;
 
@@ -90,19 +90,17 @@ namespace Studio.BC
 
         private void ChangeBulletInBattle(int stationId, string bulletId)
         {
-            int stationIdTemp = stationId;
             BCCache.Api.GetBulletPrefabAsync("bul_" + bulletId, (prefab) =>
             {
-                BCObjectPool.Api.ChangeBulletPrefab(stationIdTemp, prefab);
+                BCObjectPool.Api.ChangeBulletPrefab(stationId, prefab);
             });
         }
 
         private void ChangeNetInBattle(int stationId, string netId)
         {
-            int stationIdTemp = stationId;
             BCCache.Api.GetNetPrefabAsync("web_" + netId, (prefab) =>
             {
-                BCObjectPool.Api.ChangeNetPrefab(stationIdTemp, prefab);
+                BCObjectPool.Api.ChangeNetPrefab(stationId, prefab);
             });
         }
 
@@ -122,14 +120,14 @@ namespace Studio.BC
 
         public Vector3 BulletPos()
         {
-            if (this._effectTran == null)
+            if (this._bulletPosTransform == null)
             {
-                this._effectTran = this.GunObject.transform.Find("BulletPos");
+                this._bulletPosTransform = this.GunObject.transform.Find("BulletPos");
             }
-            return this._effectTran.position;
+            return this._bulletPosTransform.position;
         }
 
-        public Vector3 GetGunPostion()
+        public Vector3 GetGunPosition()
         {
             return this.transform.position;
         }
