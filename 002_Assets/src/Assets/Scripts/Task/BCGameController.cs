@@ -129,7 +129,7 @@ namespace Studio.BC
             BCSound.Api.SetKey("banca68");
 
             //Preload BC2D scene
-            BCViewHelper.LoadScenAddtive("BC2D");
+            BCViewHelper.LoadSceneAdditive("BC2D");
         }
 
         List<ISServerResponse> _listServerResponsesListener;

@@ -64,7 +64,7 @@ namespace Studio.BC
             go.GetComponent<BCMessageBox>().Init(message, onClose);
         }
 
-        public static void LoadScenAddtive(string sceneName)
+        public static void LoadSceneAdditive(string sceneName)
         {
             AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
             operation.completed += (op) =>
