@@ -162,7 +162,7 @@ namespace Studio.BC
                                 targetPos = Camera.main.ScreenToWorldPoint( Input.mousePosition);
                             }
 
-                            Vector3 position = BattleView.GetGunPositon(MySelfInfo.StationId);
+                            Vector3 position = BattleView.GetGunPosition(MySelfInfo.StationId);
                             Vector3 direction = (targetPos - position).normalized;
                             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
@@ -297,7 +297,7 @@ namespace Studio.BC
                 {
                     BCFish fish = FishManager[LockFishId];
                     Vector3 targetPos = fish.transform.position;
-                    Vector3 position = BattleView.GetGunPositon(MySelfInfo.StationId);
+                    Vector3 position = BattleView.GetGunPosition(MySelfInfo.StationId);
                     Vector3 direction = (targetPos - position).normalized;
                     float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
                     Vector3 bulletPos = BattleView.GetBulletPosition(MySelfInfo.StationId);
@@ -2376,7 +2376,7 @@ namespace Studio.BC
 
             if (stationId >= 0)
             {
-                gunPos = BattleView.GetGunPositon(stationId);
+                gunPos = BattleView.GetGunPosition(stationId);
                 avatarPos = BattleView.GetPlayerAvatarPosition(stationId);
             }
 

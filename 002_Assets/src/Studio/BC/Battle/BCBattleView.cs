@@ -107,7 +107,7 @@ namespace Studio.BC
             SettingPanel.SetActive(!isHide);
         }
 
-        public Vector3 GetGunPositon(int stationId)
+        public Vector3 GetGunPosition(int stationId)
         {
             return UserInDeskList[stationId].Gun.transform.position;
         }

@@ -176,7 +176,7 @@ namespace Studio.BC
             yield return new WaitForSeconds(delayQuitTime);
 
             int stationID = BCBattleController.Api.MySelfInfo.StationId;
-            Vector3 gunPos = BCBattleController.Api.BattleView.GetGunPositon(stationID);
+            Vector3 gunPos = BCBattleController.Api.BattleView.GetGunPosition(stationID);
 
             if (_currentGold > 0) 
             {
