@@ -1694,7 +1694,7 @@ namespace Studio.BC
                         blackObj.Init(effectDataBlackHole);
                         blackObj.transform.SetAsLastSibling();
 
-                        blackObj.OnUpdateBlackHoldFx = ((fxData) =>
+                        blackObj.OnUpdateBlackHoleFx = ((fxData) =>
                         {
                             List<int> fishIds = new List<int>();
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public class BCBlackHoleFishFxView : MonoBehaviour
 {
-    public System.Action<BCBlackHoleFishFxView> OnUpdateBlackHoldFx; //UPDATE TIME CO FISH TRONG MHINH, MOI LAN UPDATE DEU CHECK
+    public System.Action<BCBlackHoleFishFxView> OnUpdateBlackHoleFx; //UPDATE TIME CO FISH TRONG MHINH, MOI LAN UPDATE DEU CHECK
     public System.Action<BCBlackHoleFishFxView> OnCompleteFx; //KHI KET THUC CA CO HIEU UNG
     public SpecialFishEffectData Data;
 
@@ -51,8 +51,8 @@ public class BCBlackHoleFishFxView : MonoBehaviour
 
             #region Update effect
 
-            if (OnUpdateBlackHoldFx != null)
-                OnUpdateBlackHoldFx(this);
+            if (OnUpdateBlackHoleFx != null)
+                OnUpdateBlackHoleFx(this);
 
             #endregion
         }
