@@ -20,7 +20,7 @@ public class ServiceConfigData
     public String LanguageDefault;
     public String FontDefault;
     public bool IsMaintainServer;
-    public string TitileMaintain;
+    public string TitleMaintain;
     public string MessageMaintain;
     public bool IsHaveNotifyBoard;
     public int MaxThread;
@@ -69,7 +69,7 @@ public class ServiceConfigData
         
         IsMaintainServer = Utils.Get<bool>(maintain,"is_maintain");
         
-        TitileMaintain = Utils.Get<string>(maintain,"title");
+        TitleMaintain = Utils.Get<string>(maintain,"title");
         MessageMaintain = Utils.Get<string>(maintain, "message");
 
         MaxThread = dicData.ContainsKey("max_thread")
