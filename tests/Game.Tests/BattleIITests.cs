@@ -171,6 +171,8 @@ namespace Game.Tests
             {
                 var seat = s.Server.Battle.Seat("player1");
                 var bronze = seat.Quests[1];
+                var suite = s.Server.State.Catalogue.Read("suite_drop_rate")["items"].First(x => (int)x["SuiteDropRateId"] == 3)["ListItem"];
+                foreach (var other in suite.Where(x => (int)x["BaseID"] != 2).ToList()) other.Remove();
                 Kill(s, Spawn(s, bronze.Target));
                 s.Until(() => s.Find(View + "Desk0/Notify") != null);
                 s.Click(View + "UserQuest");
@@ -180,7 +182,8 @@ namespace Game.Tests
                 s.Click(board + "BoardObject/1");
                 s.Until(() => s.Find(board + "ID_GUI_CONFIRM") != null);
                 Assert.NotSame(bronze, seat.Quests[1]);
-                Assert.NotNull(s.Find(board + "BoardObject/1/Card").GetComponent<BCItemView>().Data);
+                s.Wait(1.1f);
+                Assert.Equal(2, s.Find(board + "BoardObject/1/Card").GetComponent<BCItemView>().Data.BaseID);
                 s.Click(board + "ID_GUI_CONFIRM");
                 Assert.Equal("0/1", Text(s, board + "ProgressText"));
                 Assert.Equal(seat.Quests[1].Id, BCBattleController.Api.BattleView.UserQuest.DictQuest[1].QuestID);

@@ -239,7 +239,7 @@ namespace Studio.BC
                 var winPosition = 0;
                 for (int i = 0; i < result.Count; i++)
                 {
-                    if (result[i].Id == winning.ShopId)
+                    if (result[i].BaseID == winning.BaseID)
                     {
                         winPosition = i;
                         break;
